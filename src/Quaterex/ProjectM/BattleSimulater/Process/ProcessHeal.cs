@@ -1,0 +1,27 @@
+using Quaterex.ProjectM.BattleSimulater.FightActorNs;
+using Quaterex.ProjectM.Config;
+using Quaterex.ProjectM.LogicData;
+
+namespace Quaterex.ProjectM.BattleSimulater.Process
+{
+    /// <summary>
+    /// Heal step. It has a single OnHit event with Index 0.
+    /// </summary>
+    [ServerClientAllSame]
+    class ProcessHeal : ProcessBase
+    {
+        public ProcessHeal(FightActor ownerActor, ProcessSource source)
+            : base(ownerActor, source)
+        {
+            m_processType = FightProcessType.FightProcessType_Heal;
+        }
+
+        internal override void CheckProcessData()
+        {
+            if (m_processData.EventList.Count != 1 ||
+                m_processData.EventList[0].EventType != ProcessEventType.OnHit ||
+                m_processData.EventList[0].Index != 0)
+                throw new ProjectMException("检查ProcessData错误，Type: ProcessHeal, Reason: 该类型的ProcessData只能有一个event，且event类型必须为OnHit, Index必须为0");
+        }
+    }
+}

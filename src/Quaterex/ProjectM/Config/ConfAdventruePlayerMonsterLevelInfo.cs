@@ -1,0 +1,36 @@
+using System;
+using ProtoBuf;
+namespace Quaterex.ProjectM.Config
+{
+	/// <summary>
+	/// Carries only a key and an ID. Extra data columns are held as extension fields.
+	/// </summary>
+	[System.Serializable, ProtoContract(Name="ConfAdventruePlayerMonsterLevelInfo")]
+	public  class ConfAdventruePlayerMonsterLevelInfo : IExtensible
+	{
+		private int _PrimaryKey;
+		/// <summary>
+		/// A required key, written even when its value is 0.
+		/// </summary>
+		[ProtoMember(1, IsRequired = true, Name="PrimaryKey", DataFormat = DataFormat.TwosComplement)]
+		public int PrimaryKey
+		{
+			get { return _PrimaryKey;}
+			set { _PrimaryKey = value; }
+		}
+
+		private int _ID;
+		[ProtoMember(2, IsRequired = true, Name="ID", DataFormat = DataFormat.TwosComplement)]
+		public int ID
+		{
+			get { return _ID;}
+			set { _ID = value; }
+		}
+
+		private ProtoBuf.IExtension extensionObject;
+		IExtension IExtensible.GetExtensionObject(bool createIfMissing) 
+		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+
+	}
+
+}

@@ -1,0 +1,38 @@
+namespace Quaterex.ProjectM.Config
+{
+    #region Enums
+    #endregion
+
+    #region Beans
+    // 抢夺功法对应NPC表
+    [global::System.SerializableAttribute()]
+    [global::ProtoBuf.ProtoContractAttribute(Name = "ConfKongfuRobNPCInfo")]
+    public class ConfKongfuRobNPCInfo : global::ProtoBuf.IExtensible
+    {
+        /// <summary>
+        /// Only the required keys are declared; any other columns in the data go into the extension
+        /// object.
+        /// </summary>
+        private int _PrimaryKey;
+        [global::ProtoBuf.ProtoMemberAttribute(1, IsRequired = true, Name = "PrimaryKey", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        public int PrimaryKey
+        {
+            get { return _PrimaryKey; }
+            set { _PrimaryKey = value;  }
+        }
+        private int _ID;
+        [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = true, Name = "ID", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        public int ID
+        {
+            get { return _ID; }
+            set { _ID = value;  }
+        }
+        /// <summary>
+        /// Keeps unknown tags from newer data.
+        /// </summary>
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing); }
+    }
+    #endregion
+}

@@ -1,0 +1,38 @@
+namespace Quaterex.ProjectM.Config
+{
+  using global::System;
+  using global::ProtoBuf;
+  using global::System.Collections.Generic;
+  
+  [global::ProtoBuf.ProtoContract(Name=@"ConfNPCKongfuTemplate")]
+  [global::System.Serializable]
+  public partial class ConfNPCKongfuTemplate : global::ProtoBuf.IExtensible
+  {
+    /// <summary>
+    /// Only key and ID are declared; any other fields are kept in the extension object.
+    /// </summary>
+    public ConfNPCKongfuTemplate() {}
+    
+    private int _PrimaryKey;
+    [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"PrimaryKey", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public int PrimaryKey
+    {
+      get { return _PrimaryKey; }
+      set { _PrimaryKey = value; }
+    }
+    private int _ID;
+    [global::ProtoBuf.ProtoMember(2, IsRequired = true, Name=@"ID", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public int ID
+    {
+      get { return _ID; }
+      set { _ID = value; }
+    }
+    /// <summary>
+    /// Keeps undeclared fields for round trips.
+    /// </summary>
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+  
+}

@@ -1,0 +1,41 @@
+using System;
+using ProtoBuf;
+
+namespace Quaterex.ProjectM.Config
+{
+    /// <summary>
+    /// Treasure-hunt map circle row with only a key and an ID; changing tags breaks existing data.
+    /// </summary>
+    [Serializable, ProtoContract(Name = @"ConfTreasureHuntMapCircleInfo")]
+    public class ConfTreasureHuntMapCircleInfo
+        : IExtensible
+    {
+        private int _PrimaryKey;
+
+        [ProtoMember(1, IsRequired = true, Name = @"PrimaryKey", DataFormat = DataFormat.TwosComplement)]
+        public int PrimaryKey
+        {
+            get { return _PrimaryKey; }
+            set { _PrimaryKey = value; }
+        }
+
+        private int _ID;
+
+        [ProtoMember(2, IsRequired = true, Name = @"ID", DataFormat = DataFormat.TwosComplement)]
+        public int ID
+        {
+            get { return _ID; }
+            set { _ID = value; }
+        }
+
+        private IExtension extensionObject;
+
+        /// <summary>
+        /// Stores fields with unknown tags.
+        /// </summary>
+        IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+        {
+            return Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        }
+    }
+}
