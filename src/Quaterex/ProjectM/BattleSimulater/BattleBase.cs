@@ -7,6 +7,7 @@ namespace Quaterex.ProjectM.BattleSimulater
     using Quaterex.ProjectM.LogicData;
     using System;
     using System.Collections.Generic;
+    using System.Diagnostics;
 
     public abstract class BattleBase
     {

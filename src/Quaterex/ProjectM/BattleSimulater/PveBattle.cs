@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.LogicData;
-using Quaterex.ProjectM.Twn;
 using Quaterex.ProjectM.BattleSimulater.FightActorNs;
 using Quaterex.ProjectM.BattleSimulater.Buf;
 

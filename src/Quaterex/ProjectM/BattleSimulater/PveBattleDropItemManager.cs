@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.LogicData;
@@ -292,7 +293,7 @@ namespace Quaterex.ProjectM.BattleSimulater
             {
                 if (i < waveMonsterList.Count)
                 {
-                    if (ItemType.ItemType_None != dropItemList[i].Key)
+                    if (ItemType.ItemType_Invalid != dropItemList[i].Key)
                     {
                         // Dictionary.Add throws if one monster id shows up twice among the
                         // monsters that receive items.

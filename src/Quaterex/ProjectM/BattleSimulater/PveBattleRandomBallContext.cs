@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.LogicData;
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Text;
 using Quaterex.ProjectM.LogicData;
 using Quaterex.ProjectM.Config;

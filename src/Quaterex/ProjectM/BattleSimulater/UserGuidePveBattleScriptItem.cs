@@ -4,7 +4,6 @@ using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.BattleSimulater.FightActorNs;
 using Quaterex.ProjectM.BattleSimulater;
 
-using Quaterex.ProjectM.ComSystem.UserGuideSystem;
 
 namespace Quaterex.ProjectM.BattleSimulater
 {

@@ -16,5 +16,9 @@ namespace Quaterex.ProjectM.LogicData
         /// </summary>
         public static UInt32 DebufFightFlag =  0x1F;
         public static Int32 BattleTickFrameTime = 10;
+        /// <summary>
+        /// Rates and chances are counted out of this many.
+        /// </summary>
+        public static Int32 PerMyriad = 10000;
     }
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Lava;
 using Quaterex.ProjectM;
 using Quaterex.ProjectM.Config;
 using Quaterex.LibClient;

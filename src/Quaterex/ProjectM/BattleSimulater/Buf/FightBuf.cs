@@ -164,9 +164,9 @@ namespace Quaterex.ProjectM.BattleSimulater.Buf
         {
             // A buff that sets only fight flags and no property ids still counts as modifying
             // properties.
-            get { return (m_confBufInfo.PropertiesId1 != PropertiesId.PropertiesId_None
-                         || m_confBufInfo.PropertiesId2 != PropertiesId.PropertiesId_None
-                         || m_confBufInfo.PropertiesId3 != PropertiesId.PropertiesId_None
+            get { return (m_confBufInfo.PropertiesId1 != PropertiesId.PropertiesId_Invalid
+                         || m_confBufInfo.PropertiesId2 != PropertiesId.PropertiesId_Invalid
+                         || m_confBufInfo.PropertiesId3 != PropertiesId.PropertiesId_Invalid
                          || m_confBufInfo.FightFlags != 0); }
         }
 

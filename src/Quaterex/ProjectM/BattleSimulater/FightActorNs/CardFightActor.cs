@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Quaterex.ProjectM.BattleSimulater.Buf;
-using Quaterex.ProjectM.BattleSimulater.FightActorNs.FightActorAI;
 using Quaterex.ProjectM.BattleSimulater.Process;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.LogicData;

@@ -1,5 +1,4 @@
 using Quaterex.ProjectM.BattleSimulater.Buf;
-using Quaterex.ProjectM.BattleSimulater.FightActorNs.FightActorAI;
 using Quaterex.ProjectM.BattleSimulater.Process;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.LogicData;

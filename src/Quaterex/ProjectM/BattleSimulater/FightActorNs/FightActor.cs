@@ -2,6 +2,7 @@ namespace Quaterex.ProjectM.BattleSimulater.FightActorNs
 {
 	using System;
 	using System.Collections.Generic;
+	using System.Diagnostics;
 	using Quaterex.ProjectM.BattleSimulater;
 	using Quaterex.ProjectM.BattleSimulater.Buf;
 	using Quaterex.ProjectM.BattleSimulater.Process;
@@ -1807,6 +1808,8 @@ namespace Quaterex.ProjectM.BattleSimulater.FightActorNs
 		protected List<FightBuf> m_bufList = new List<FightBuf>();
 		
 		public virtual string Name { get { return null; } }
+		public abstract ProfessionType ProfessionType { get; }
+		public abstract string AnimationName { get; }
 		public ushort ActorId { get; private set; }
 		public int TeamId { get; private set; }
 		/// <summary>

@@ -1,7 +1,7 @@
 using System;
+using System.Diagnostics;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.LogicData;
-using Quaterex.ProjectM.LogicData.Formula;
 using Quaterex.ProjectM.BattleSimulater.Buf;
 using Quaterex.ProjectM.BattleSimulater.Skill;
 using Quaterex.ProjectM.BattleSimulater.Process;

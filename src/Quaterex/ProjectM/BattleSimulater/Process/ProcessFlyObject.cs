@@ -121,11 +121,11 @@ namespace Quaterex.ProjectM.BattleSimulater.Process
                 // elapsed time.
                 CurrLocation = Vector2D.InterpolateInX(CurrLocation, Direction * BattleFieldDefine.LocationXMax, ConfFlyObjectInfo.Speed, detalTime);
                 //collide test
-                var collidedFightActor = m_battle.GetFirstActorInRadius(CurrLocation, ConfFlyObjectInfo.CollisionRadius, m_targetTeamId, retAllDirectTest: false, exceptActorIdList: m_collidedActorIdList);
+                var collidedFightActor = m_battle.GetFirstActorInRadius(CurrLocation, ConfFlyObjectInfo.CollisionRadius, m_targetTeamId, onlyInGrids: false, excludeActorList: m_collidedActorIdList);
                 while (m_collideInvisable == false && collidedFightActor != null && collidedFightActor.IsVisible() == false)
                 {
                     m_collidedActorIdList.Add(collidedFightActor.ActorId);
-                    collidedFightActor = m_battle.GetFirstActorInRadius(CurrLocation, ConfFlyObjectInfo.CollisionRadius, m_targetTeamId, retAllDirectTest: false, exceptActorIdList: m_collidedActorIdList);
+                    collidedFightActor = m_battle.GetFirstActorInRadius(CurrLocation, ConfFlyObjectInfo.CollisionRadius, m_targetTeamId, onlyInGrids: false, excludeActorList: m_collidedActorIdList);
                 }
                 // At most one actor is hit per tick.
                 if (collidedFightActor != null)

@@ -1,6 +1,5 @@
 using Quaterex.ProjectM.BattleSimulater.Buf;
 using Quaterex.ProjectM.BattleSimulater.FightActorNs;
-using Quaterex.ProjectM.BattleSimulater.Job;
 using Quaterex.ProjectM.BattleSimulater.Process;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.LogicData;
@@ -302,7 +301,7 @@ namespace Quaterex.ProjectM.BattleSimulater.Skill
             return m_battle.Random.Next(ConstDefine.PerMyriad) < hitRate;
         }
 
-        protected virtual int CalcSkillDamage(FightActor destActor, bool critical)
+        protected virtual int CalcSkillDamage(FightActor destActor, bool critical = false)
         {
             int damage = Formula.CalcDamage(
                                        m_ownerFightActor.CalcAttackFinalWithTarget(destActor),                                 // 攻击力

@@ -1,7 +1,6 @@
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.BattleSimulater.FightActorNs;
 using Quaterex.ProjectM.LogicData;
-using Quaterex.ProjectM.LogicData.Util;
 
 namespace Quaterex.ProjectM.BattleSimulater.Skill
 {

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 
 using Quaterex.ProjectM.BattleSimulater.FightActorNs;
-using Quaterex.ProjectM.LogicData.Util;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.BattleSimulater.Buf;
-using Quaterex.ProjectM.BattleSimulater.Property;
 using Quaterex.ProjectM.BattleSimulater.Process;
 using Quaterex.ProjectM.LogicData;
 

@@ -4,7 +4,6 @@ using Quaterex.ProjectM.BattleSimulater.Process;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.BattleSimulater.FightActorNs;
 using Quaterex.ProjectM.LogicData;
-using Quaterex.ProjectM.LogicData.Util;
 
 namespace Quaterex.ProjectM.BattleSimulater.Skill
 {

@@ -2,8 +2,6 @@ using Quaterex.ProjectM.BattleSimulater.Process;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.BattleSimulater.FightActorNs;
 using Quaterex.ProjectM.LogicData;
-using Quaterex.ProjectM.LogicData.Util;
-using Quaterex.ProjectM.BattleSimulater.Property;
 using Quaterex.ProjectM.BattleSimulater.Buf;
 
 namespace Quaterex.ProjectM.BattleSimulater.Skill

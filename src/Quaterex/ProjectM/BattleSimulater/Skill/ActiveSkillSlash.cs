@@ -90,7 +90,7 @@ namespace  Quaterex.ProjectM.BattleSimulater.Skill
             }
         }
 
-        protected override int CalcSkillDamage(FightActor destActor, bool critical)
+        protected override int CalcSkillDamage(FightActor destActor, bool critical = false)
         {
             // Shooters and healers deal half damage with this melee strike unless the ignore flag
             // is set; integer division rounds down, 25 becomes 12.
