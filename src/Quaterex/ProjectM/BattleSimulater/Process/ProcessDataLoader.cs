@@ -20,9 +20,8 @@ namespace Quaterex.ProjectM.BattleSimulater.Process
 
         public ProcessDataLoader(string path)
         {
-            // A backslash separator is appended to the given folder. The file is read once here,
-            // and a missing file throws from the constructor.
-            _processDataPath = path + @"\ProcessData.json";
+            // The file is read once here, and a missing file throws from the constructor.
+            _processDataPath = Path.Combine(path, "ProcessData.json");
             string json = File.ReadAllText(_processDataPath, Encoding.UTF8);
             // The outer key is the animation name and the inner key the FightProcessType name from
             // ToString, so renaming an enum member breaks lookups.
