@@ -1,6 +1,3 @@
-using Lava;
-using Lava.Serialization;
-using Lava.WhiteBoard;
 using ProtoBuf;
 using System;
 using System.Collections.Generic;

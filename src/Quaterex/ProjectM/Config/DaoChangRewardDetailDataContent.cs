@@ -1,0 +1,34 @@
+using System;
+using ProtoBuf;
+
+namespace Quaterex.ProjectM.Config
+{
+    [Serializable, ProtoContract(Name=@"DaoChangRewardDetailDataContent")]
+    public class DaoChangRewardDetailDataContent : IExtensible
+    {
+        private ItemType _Type;
+        [ProtoMember(1, IsRequired = true, Name=@"Type", DataFormat = DataFormat.TwosComplement)]
+        public ItemType Type
+        {
+            get { return _Type; }
+            set { _Type = value; }
+        }
+        private int _Id;
+        [ProtoMember(2, IsRequired = true, Name=@"Id", DataFormat = DataFormat.TwosComplement)]
+        public int Id
+        {
+            get { return _Id; }
+            set { _Id = value; }
+        }
+        private uint _Num;
+        [ProtoMember(3, IsRequired = true, Name=@"Num", DataFormat = DataFormat.TwosComplement)]
+        public uint Num
+        {
+            get { return _Num; }
+            set { _Num = value; }
+        }
+        private IExtension extensionObject;
+        IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+        { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    }
+}
