@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Lava;
 using Quaterex.ProjectM.Protocol;
 
 /// <summary>

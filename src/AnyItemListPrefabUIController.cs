@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using SLua;
-using Lava;
 using Quaterex.ProjectM;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.ClientLogicData;

@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using Quaterex.ProjectM;
 using Quaterex.ProjectM.Core;
-using Quaterex.ProjectM.Core.PLogic;
-using Quaterex.ProjectM.Logic;
 using Quaterex.ProjectM.SDK;
 using UnityEngine;
-using Quaterex.ProjectM.LPacket.Client;
 
 /// <summary>
 /// Channel adapter for the Baidu build; calls into Java are absent, and results arrive only through

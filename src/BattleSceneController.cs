@@ -6,7 +6,6 @@ using Quaterex.ProjectM.BattleSimulater;
 using Quaterex.ProjectM.BattleSimulater.FightActorNs;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM;
-using Lava;
 using Quaterex.ProjectM.Core;
 
 public class BattleSceneController : Lava_Behaviour

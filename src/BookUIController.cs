@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Lava;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM;
 using Quaterex.ProjectM.LogicData;
-using Quaterex.ProjectM.ClientCore.Common;
-using Quaterex.ProjectM.ClientCore.Core;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,3 @@
-using Quaterex.ProjectM.ClientCore.Common;
-using Quaterex.ProjectM.ClientCore.Core;
 using UnityEngine;
 
 /// <summary>

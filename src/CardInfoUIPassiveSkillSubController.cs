@@ -1,12 +1,10 @@
 using System.Collections.Generic;
 
-using Lava;
 
 using UnityEngine;
 
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.ClientLogicData;
-using Quaterex.ProjectM.ClientLogicDataClass;
 
 /// <summary>
 /// Lists a card's passive skills as copies of a template row, stacked downward inside a scroll

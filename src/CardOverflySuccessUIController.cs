@@ -2,10 +2,8 @@ using System;
 
 using UnityEngine;
 
-using Lava;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.ClientLogicData;
-using Quaterex.ProjectM.ClientLogicDataClass;
 
 /// <summary>
 /// Plays the upgrade-success sequence. The tap area stays disabled until the last effect has

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using Lava;
 using Quaterex.ProjectM.Core;
 
 /// <summary>

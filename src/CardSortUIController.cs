@@ -2,10 +2,8 @@ using System;
 
 using UnityEngine;
 
-using Lava;
 
 using Quaterex.ProjectM.ClientLogicData;
-using Quaterex.ProjectM.ClientLogicDataClass;
 
 /// <summary>
 /// Sort menu shared by card and equipment lists. Choosing any option sets it as current and then

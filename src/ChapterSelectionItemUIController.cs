@@ -1,6 +1,5 @@
 using UnityEngine;
 using Quaterex.ProjectM.ClientLogicData;
-using Quaterex.ProjectM.ConfigLogicData;
 using Quaterex.ProjectM.Core;
 /// <summary>
 /// One chapter tile in the chapter list; raises eventOnSpriteClick with itself when its picture is

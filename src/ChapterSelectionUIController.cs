@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Quaterex.ProjectM.ConfigLogicData;
 using Quaterex.ProjectM.ClientLogicData;
 using Quaterex.ProjectM.Core;
 

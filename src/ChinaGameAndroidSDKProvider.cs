@@ -1,10 +1,8 @@
 using System;
 using Quaterex.ProjectM;
 using Quaterex.ProjectM.Core;
-using Quaterex.ProjectM.Core.PLogic;
 using Quaterex.ProjectM.SDK;
 using UnityEngine;
-using Quaterex.ProjectM.LPacket.Client;
 
 
 /// <summary>

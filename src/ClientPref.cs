@@ -1,7 +1,6 @@
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.Protocol;
 using System.Security.Cryptography;
-using IronStone.Core;
 using UnityEngine;
 
 /// <summary>

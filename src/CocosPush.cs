@@ -2,8 +2,6 @@ using System;
 using Quaterex.ProjectM;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.Core;
-using Quaterex.ProjectM.Core.PLogic;
-using Quaterex.ProjectM.Logic;
 using Quaterex.ProjectM.SDK;
 using UnityEngine;
 public class CocosPush

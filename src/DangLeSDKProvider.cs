@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using Quaterex.ProjectM;
 using Quaterex.ProjectM.Core;
-using Quaterex.ProjectM.Core.PLogic;
-using Quaterex.ProjectM.Logic;
 using Quaterex.ProjectM.SDK;
 using UnityEngine;
-using Quaterex.ProjectM.LPacket.Client;
 
 /// <summary>
 /// Channel adapter for the DangLe build; the ISDKProvider members only log, and the work happens in

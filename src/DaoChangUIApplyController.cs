@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Quaterex.ProjectM.ClientLogicData;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.Core;
-using AssemblyCSharp;
 
 /// <summary>
 /// Event sign-up panel: deadline, duration and requirement text, a sign-up or already-signed-up

@@ -3,8 +3,6 @@ using System;
 using System.Collections.Generic;
 using Quaterex.ProjectM.ClientLogicData;
 using Quaterex.ProjectM.Core;
-using AssemblyCSharp;
-using Quaterex.ProjectM.Captian;
 
 /// <summary>
 /// Sign-up confirmation popup with requirement text and up to seven battle team card images.

@@ -1,5 +1,4 @@
 using Quaterex.ProjectM.Core;
-using MsgPart;
 using UnityEngine;
 
 public class DaoChangUIDidNotSignUpController : UIControllerBase

@@ -1,6 +1,5 @@
 using Quaterex.ProjectM.Core;
 using System;
-using MsgPart;
 using UnityEngine;
 
 public class DaoChangUIExplainInfoController : UIControllerBase

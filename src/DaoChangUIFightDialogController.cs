@@ -1,7 +1,6 @@
 using Quaterex.ProjectM.Core;
 using System.Collections.Generic;
 using System;
-using MsgPart;
 using UnityEngine;
 using System.Linq;
 

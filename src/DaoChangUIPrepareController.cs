@@ -1,11 +1,10 @@
 using Quaterex.ProjectM.Core;
 using System.Collections.Generic;
 using System;
-using MsgPart;
 using UnityEngine;
 using System.Linq;
 using Quaterex.ProjectM.Config;
-using Quaterex.ProjectM.ClientLogicData.ClientDaoChangActivity;
+using static Quaterex.ProjectM.ClientLogicData.ClientDaoChangActivity;
 
 /// <summary>
 /// Before-start panel. It shows the introduction, the sign-up requirement, the start time and up to

@@ -1,11 +1,6 @@
 using UnityEngine;
 using Quaterex.ProjectM.Core;
-using Quaterex.ProjectM.Core.Misc;
-using Quaterex.ProjectM.Core.UI;
-using Lava;
-using Lava.Algorithm;
 using System.Collections.Generic;
-using LNetwork;
 using ProtoBuf;
 
 public class DataEyeManger : MonoBehaviour

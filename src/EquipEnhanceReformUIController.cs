@@ -1,14 +1,10 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using Lava;
-using Lava.ClientConfigHelper;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.ClientLogicData;
 using Quaterex.ProjectM.LogicData;
-using Lava.WorldEvent;
-using Lava.Random;
 
 
 /// <summary>

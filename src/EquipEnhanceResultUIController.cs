@@ -2,14 +2,10 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;
-using Lava;
-using Lava.ClientConfigHelper;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.ClientLogicData;
 using Quaterex.ProjectM.LogicData;
-using Lava.WorldEvent;
-using Lava.Random;
 
 /// <summary>
 /// Popup with stat gains that plays its tweens from the start and hides itself after 3 seconds.

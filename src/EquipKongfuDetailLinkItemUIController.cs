@@ -1,12 +1,8 @@
 using UnityEngine;
-using Lava;
-using Lava.ClientConfigHelper;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.ClientLogicData;
 using Quaterex.ProjectM.LogicData;
-using Lava.WorldEvent;
-using Lava.Random;
 
 /// <summary>
 /// One linked-bonus entry in an item's detail view.

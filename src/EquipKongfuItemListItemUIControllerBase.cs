@@ -1,7 +1,7 @@
 using UnityEngine;
-using Core;
-using ClientLogicData;
-using LogicData;
+using Quaterex.ProjectM.Core;
+using Quaterex.ProjectM.ClientLogicData;
+using Quaterex.ProjectM.LogicData;
 
 /// <summary>
 /// Shared visuals for equipment, kongfu and shop entries: rarity board, icon, fragment marker, type

@@ -1,5 +1,5 @@
 using UnityEngine;
-using ClientLogicData;
+using Quaterex.ProjectM.ClientLogicData;
 using System.Collections.Generic;
 using System;
 

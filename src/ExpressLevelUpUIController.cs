@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Lava.Data;
 using Quaterex.ProjectM.LogicData;
 using Quaterex.ProjectM.Core;
 

@@ -4,7 +4,6 @@ using UnityEngine;
 using Quaterex.ProjectM;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.LogicData;
-using Quaterex.ProjectM.LogicData.Entity;
 using System.Globalization;
 using Quaterex.ProjectM.Protocol;
 using Quaterex.ProjectM.Core;

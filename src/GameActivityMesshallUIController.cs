@@ -3,7 +3,6 @@ using UnityEngine;
 using Quaterex.ProjectM;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.LogicData;
-using Quaterex.ProjectM.LogicData.Entity;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.Protocol;
 using Quaterex.ProjectM.Core;

@@ -1,10 +1,7 @@
-using ClientServerCommonLib;
-using Lava;
 using Quaterex.ProjectM.Core;
 using System;
 using UnityEngine;
 using Quaterex.ProjectM.LogicData;
-using Quaterex.ProjectM.Logic;
 
 /// <summary>
 /// Screen controller for the activity tabs. The Messhall panel is bound from the scene. Every other

@@ -1,20 +1,11 @@
 using System;
 using System.Collections.Generic;
-using Lava;
 using Quaterex.ProjectM;
-using Quaterex.ProjectM.Network.TableStrcture;
-using Quaterex.ProjectM.World.Environment;
 using Quaterex.ProjectM.Protocol;
 using Quaterex.ProjectM.ClientLogicData;
-using Quaterex.ProjectM.World;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.Config;
-using Quaterex.ProjectM.ObjectLogic;
 using Quaterex.ProjectM.LogicData;
-using Quaterex.ProjectM.CameraManager;
-using AI.BehaviorTreeAPI;
-using Quaterex.ProjectM.ClientLogicData.ClientDaoChangActivity;
-using Quaterex.ProjectM.Tool;
 
 /// <summary>
 /// Shows up to five martial-art reward slots built from item ids.

@@ -3,8 +3,6 @@ using System.Linq;
 using UnityEngine;
 using Quaterex.ProjectM.SDK;
 using Quaterex.ProjectM.Core;
-using Quaterex.ProjectM.Core.Misc;
-using Lava;
 
 public class GuoPanAndroidSDKProvider : MonoBehaviour, ISDKProvider
 {

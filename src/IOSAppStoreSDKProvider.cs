@@ -2,10 +2,8 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Quaterex.ProjectM.SDK;
-using Lava;
 using Quaterex.ProjectM.Core;
 using System.Net;
-using Quaterex.ProjectM.Core.Misc;
 
 public class IOSAppStoreSDKProvider : MonoBehaviour, ISDKProvider
 {

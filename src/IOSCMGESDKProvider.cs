@@ -2,9 +2,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Quaterex.ProjectM.SDK;
-using Lava;
 using Quaterex.ProjectM.Core;
-using Quaterex.ProjectM.Core.Misc;
 
 public class IOSCMGESDKProvider : MonoBehaviour, ISDKProvider
 {

@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using Quaterex.ProjectM.SDK;
 using Quaterex.ProjectM.Core;
-using Quaterex.ProjectM.Network;
 
 /// <summary>
 /// Hx IOSSDK 封装 

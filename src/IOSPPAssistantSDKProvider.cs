@@ -3,7 +3,6 @@
 using UnityEngine;
 using Quaterex.ProjectM.SDK;
 using Quaterex.ProjectM.Core;
-using Quaterex.ProjectM.Network;
 
 /// <summary>
 /// IOS PP的SDK 封装 

@@ -2,14 +2,11 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-using Lava;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.ClientLogicData;
 using Quaterex.ProjectM.LogicData;
-using Quaterex.ProjectM.GameEvent;
 
-using PBMessages;
 
 /// <summary>
 /// Popup listing one chest's rewards. Its buttons depend on the state set in SetBaseInfo.

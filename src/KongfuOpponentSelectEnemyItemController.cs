@@ -2,12 +2,10 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-using Lava;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.ClientLogicData;
 using Quaterex.ProjectM.LogicData;
-using Quaterex.ProjectM.GameEvent;
 
 
 /// <summary>

@@ -2,7 +2,6 @@ using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.LogicData;
 using System.Collections.Generic;
 using Quaterex.ProjectM.Protocol;
-using Lava.Log;
 using UnityEngine;
 
 /// <summary>

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Quaterex.ProjectM.ClientLogicData;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.Tasks;
-using MetaData;
 
 /// <summary>
 /// Screen controller for picking a technique and showing which of its fragments the player owns,

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using MobileGameLib.Library;
 using Quaterex.ProjectM.Core;
 
 public class LoginUIController : UIControllerBase

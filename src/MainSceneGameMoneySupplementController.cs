@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Module;
-using Module.Log;
 public class MainSceneGameMoneySupplementController : UIControllerBase
 {
     [AutoBind]

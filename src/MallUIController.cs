@@ -5,7 +5,6 @@ using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.ClientLogicData;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.LogicData;
-using Quaterex.ProjectM.Net.Message;
 using Quaterex.ProjectM;
 
 /// <summary>

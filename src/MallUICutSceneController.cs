@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Quaterex.ProjectM.CommonUtility;
 using Quaterex.ProjectM.ClientLogicData;
-using UnityLogDebug;
 using System;
 using Quaterex.ProjectM.Core;
 

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using Quaterex.ProjectM.Utilities;
 using System.Text;
 
 public static class MD5

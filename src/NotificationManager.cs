@@ -3,10 +3,7 @@ using Quaterex.ProjectM.Core;
 using System;
 using Quaterex.ProjectM.LogicData;
 using System.Collections.Generic;
-using Quaterex.ProjectM.Services;
 using Quaterex.ProjectM.Protocol;
-using Quaterex.ProjectM.Protocol.Codec;
-using Quaterex.ProjectM.Protocol.Msg;
 
 public class NotificationManager : MonoBehaviour
 {

@@ -1,4 +1,3 @@
-using Lava;
 using Quaterex.ProjectM;
 using Quaterex.ProjectM.BattleSimulater;
 using Quaterex.ProjectM.BattleSimulater.FightActorNs;

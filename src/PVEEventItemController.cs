@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Quaterex.ProjectM.Config;
-using Quaterex.ProjectM.Client.Context;
 
 /// <summary>
 /// Base for an entry on the single-player event map: it shows a lock state, a select animation and

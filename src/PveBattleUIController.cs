@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
 using Quaterex.ProjectM.Core;
-using Quaterex.ProjectM.Core.LiveData;
 using Quaterex.ProjectM.Config;
-using Quaterex.ProjectM.Data;
 using Quaterex.ProjectM.CommonUtility;
 using UnityEngine;
-using protobuf;
 using Quaterex.ProjectM.Tasks;
 
 #if UNITY_EDITOR

@@ -2,16 +2,10 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using ClientServiceUtility;
-using Lava;
 using Quaterex.ProjectM;
-using Quaterex.ProjectM.ObjectSystem;
 using Quaterex.ProjectM.ClientLogicData;
 using Quaterex.ProjectM.Core;
-using Quaterex.ProjectM.GeneratedProtobuf;
-using Quaterex.ProjectM.SceneService.CurrencyObtainSceneService;
 using Quaterex.ProjectM.Tasks;
-using Quaterex.ProjectM.UIExtention;
 using Object = UnityEngine.Object;
 
 /// <summary>

@@ -1,6 +1,4 @@
 using System;
-using Lava;
-using Lava.Common;
 using System.Collections.Generic;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.Tasks;

@@ -2,15 +2,12 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Quaterex.ProjectM.Core;
-using Quaterex.ProjectM.Renderer;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.Tasks;
 using Quaterex.ProjectM.BattleSimulater.FightActorNs;
 using Quaterex.ProjectM.LogicData;
-using DefaultNamespace;
 using Quaterex.ProjectM.BattleSimulater;
 using Quaterex.ProjectM.Protocol;
-using Quaterex.ProjectM.Battle;
 
 /// <summary>
 /// Match-screen overlay for a PvP battle. The defensive side is shown on the right as the player

@@ -6,7 +6,6 @@ using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.LogicData;
 using Quaterex.ProjectM.ClientLogicData;
 using Quaterex.ProjectM.Protocol;
-using Lava.UI;
 
 /// <summary>
 /// Detail view for one offered task: fills name, story, condition text, duration, head icon and up

@@ -3,9 +3,6 @@ using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.LogicData;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.ClientLogicData;
-using Quaterex.ProjectM.CoreData;
-using Lava.LuaSystem;
-using Lava.UI;
 using System;
 
 /// <summary>

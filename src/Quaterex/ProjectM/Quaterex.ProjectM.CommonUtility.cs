@@ -3,8 +3,6 @@ using UnityEngine;
 using Quaterex.ProjectM.BattleSimulater;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.LogicData;
-using Quaterex.ProjectM.Simulater;
-using Lava.SampleBase;
 
 namespace Quaterex.ProjectM
 {

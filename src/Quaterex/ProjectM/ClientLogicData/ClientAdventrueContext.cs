@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Quaterex.ProjectM.Protocol;
-using LavaCommon;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.LogicData;
 using Quaterex.ProjectM.Core;

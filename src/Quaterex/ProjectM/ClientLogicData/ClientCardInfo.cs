@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Quaterex.ProjectM.Protocol;
-using LavaCommon;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.LogicData;
 using Quaterex.ProjectM.Core;

@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
 using Quaterex.ProjectM.Config;
-using Quaterex.ProjectM.Combat;
 using Quaterex.ProjectM;
 using Quaterex.ProjectM.LibClient;
 using Quaterex.ProjectM.Protocol;
-using Quaterex.ProjectM.Gm;
-using Quaterex.ProjectM.UICommon;
 using Quaterex.ProjectM.LogicData;
 using Quaterex.ProjectM.Tasks;
 using Quaterex.ProjectM.ClientLogicData;

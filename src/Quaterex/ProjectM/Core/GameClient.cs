@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Threading;
-using Lava;
 using Quaterex.ProjectM.ConfigDataLoader;
 using Quaterex.ProjectM.BattleSimulater;
 using Quaterex.ProjectM.SDK;

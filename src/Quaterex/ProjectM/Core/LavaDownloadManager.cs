@@ -4,8 +4,6 @@ using System.IO;
 using Newtonsoft.Json;
 using UnityEngine;
 using Quaterex.ProjectM.SDK;
-using Quaterex.ProjectM.Data;
-using Quaterex.ProjectM.Utilities;
 
 
 namespace Quaterex.ProjectM.Core

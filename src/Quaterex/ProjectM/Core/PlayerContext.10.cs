@@ -1,17 +1,10 @@
 using Quaterex.ProjectM.LibClient;
 using Quaterex.ProjectM.BattleSimulater;
 using Quaterex.ProjectM.Config;
-using Quaterex.ProjectM.Domain;
 using Quaterex.ProjectM.LogicData;
 using Quaterex.ProjectM.ClientLogicData;
 using Quaterex.ProjectM.Protocol;
-using Quaterex.ProjectM.Utils;
-using Quaterex.ProjectM.Network;
-using Quaterex.ProjectM.EventSystem;
-using Quaterex.ProjectM.UI;
 using Quaterex.ProjectM.Tasks;
-using Quaterex.ProjectM.Task;
-using Quaterex.ProjectM.MicroChain;
 
 namespace Quaterex.ProjectM.Core
 {

@@ -6,7 +6,6 @@ using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.ClientLogicData;
 using Quaterex.ProjectM.LibClient;
 using System.Linq;
-using Quaterex.ProjectM.LibProtoGen;
 using Quaterex.ProjectM.BattleSimulater;
 using Quaterex.ProjectM.Protocol;
 

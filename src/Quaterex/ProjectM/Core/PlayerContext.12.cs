@@ -1,17 +1,10 @@
 using Quaterex.ProjectM.ClientLogicData;
 using Quaterex.ProjectM.Config;
-using Quaterex.ProjectM.Config.Define;
-using Quaterex.ProjectM.Core.SceneLogic;
-using Quaterex.ProjectM.Core.SceneLogic.Component;
-using Quaterex.ProjectM.Core.SceneLogic.Component.ActorComponent;
 using Quaterex.ProjectM.LibClient;
 using Quaterex.ProjectM.LogicData;
-using Quaterex.ProjectM.Mono;
 using Quaterex.ProjectM.Protocol;
 using Quaterex.ProjectM.SDK;
 using Quaterex.ProjectM.Tasks;
-using Quaterex.ProjectM.Utility;
-using Quaterex.SharpUtils;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Quaterex.ProjectM.Protocol;
 using Quaterex.ProjectM.Config;
-using Quaterex.UnityEngine;
 using Quaterex.ProjectM.LibClient;
 using Quaterex.ProjectM.LogicData;
 using Quaterex.ProjectM.ClientLogicData;

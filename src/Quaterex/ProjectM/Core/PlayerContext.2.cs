@@ -2,7 +2,6 @@ using System;
 
 using UnityEngine;
 using ProtoBuf;
-using Quaterex.ProjectM.Logic;
 using Quaterex.ProjectM.LibClient;
 using Quaterex.ProjectM.Protocol;
 

@@ -9,7 +9,6 @@ namespace Quaterex.ProjectM.Core;
 
 using Array = System.Array;
 using Config = Quaterex.ProjectM.Config;
-using Utils = Quaterex.ProjectM.LogicData.Utils;
 
 public partial class PlayerContext : IClientEventHandler
 {

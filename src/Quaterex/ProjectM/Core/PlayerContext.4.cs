@@ -4,11 +4,7 @@ using UnityEngine;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.LibClient;
 using Quaterex.ProjectM.Protocol;
-using Quaterex.ProjectM.LibEngine.Storage;
-using Quaterex.ProjectM.LibEngine.Network;
-using Quaterex.ProjectM.Client;
 using Quaterex.ProjectM.LogicData;
-using UnityEngine.SocialPlatforms;
 
 namespace Quaterex.ProjectM.Core
 {

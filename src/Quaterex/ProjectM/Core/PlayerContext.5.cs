@@ -4,10 +4,8 @@ using Quaterex.ProjectM;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.Protocol;
 using Quaterex.ProjectM.LibClient;
-using Quaterex.ProjectM.Platform;
 using Quaterex.ProjectM.LogicData;
 using Quaterex.ProjectM.BattleSimulater;
-using Quaterex.ProjectM.GUI;
 using Quaterex.ProjectM.Tasks;
 
 namespace Quaterex.ProjectM.Core

@@ -1,14 +1,11 @@
 using Quaterex.ProjectM.ClientLogicData;
 using Quaterex.ProjectM.Config;
-using Quaterex.ProjectM.Core.Systems;
 using Quaterex.ProjectM.LibClient;
-using Quaterex.ProjectM.Logic;
 using Quaterex.ProjectM.LogicData;
 using Quaterex.ProjectM.Protocol;
 using Quaterex.ProjectM.Tasks;
 using System;
 using System.Collections.Generic;
-using UnityEngine.Assertions;
 
 namespace Quaterex.ProjectM.Core
 {

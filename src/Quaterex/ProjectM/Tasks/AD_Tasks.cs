@@ -1,18 +1,7 @@
 using UnityEngine;
 using Quaterex.ProjectM;
-using Quaterex.ProjectM.Client;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.Protocol;
-using Quaterex.ProjectM.Resource;
-using Quaterex.ProjectM.MonoSingletons;
-using Quaterex.ProjectM.Configuration;
-using Quaterex.ProjectM.UI;
-using Lava.LavaTest;
-using Lava;
-using Quaterex.ProjectM.Managers;
-using Quaterex.ProjectM.Bundle;
-using LuaInterface;
-using Quaterex.ProjectM.Protocol.Event;
 
 namespace Quaterex.ProjectM.Tasks
 {

@@ -11,15 +11,6 @@ using Quaterex.ProjectM.BattleSimulater.FightActorNs;
 using Quaterex.ProjectM.BattleSimulater.Buf;
 using Quaterex.ProjectM.BattleSimulater.Process;
 using Quaterex.ProjectM.BattleSimulater.Skill;
-using Quaterex.ProjectM.Client;
-using Quaterex.ProjectM.Client.UI;
-using Quaterex.ProjectM.Client.AnimationController;
-using Quaterex.ProjectM.Client.UI.Battle;
-using Quaterex.ProjectM.Client.SceneController;
-using Quaterex.ProjectM.Client.Task;
-using Quaterex.ProjectM.Client.UI.UILogic;
-using Quaterex.ProjectM.NetWork.Protocol;
-using Quaterex.ProjectM.ClientDefine;
 using FlyObject = Quaterex.ProjectM.BattleSimulater.Process.ProcessFlyObject.FlyObject;
 
 namespace Quaterex.ProjectM.Tasks

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.Protocol;
-using Quaterex.ProjectM.Utils;
 
 namespace Quaterex.ProjectM.Tasks
 {

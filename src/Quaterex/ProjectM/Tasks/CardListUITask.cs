@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Quaterex.ProjectM.UI;
 using Quaterex.ProjectM.Core;
-using Lava.TableauVi;
 using Quaterex.ProjectM.ClientLogicData;
 using Quaterex.ProjectM.CommonUtility;
 using Quaterex.ProjectM.Config;

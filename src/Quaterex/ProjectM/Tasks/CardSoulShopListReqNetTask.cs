@@ -1,5 +1,4 @@
 using Quaterex.ProjectM.Core;
-using Quaterex.ProjectM.Data;
 using Quaterex.ProjectM.Log;
 using Quaterex.ProjectM.Protocol;
 

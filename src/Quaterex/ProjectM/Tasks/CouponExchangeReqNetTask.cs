@@ -1,16 +1,9 @@
 using Quaterex.ProjectM.Core;
-using Quaterex.ProjectM.GameLogic;
-using UnityEngine.UI;
 using UnityEngine;
 using Quaterex.ProjectM.CommonUtility;
-using Quaterex.ProjectM.CommonUtility.UGUI;
-using DG.Tweening;
 using Quaterex.ProjectM;
-using Quaterex.ProjectM.CommonUtility.WidgetBehaviour;
 using Quaterex.ProjectM.LogicData;
 using Quaterex.ProjectM.SDK;
-using UnityEngine.EventSystems;
-using UnityEngine.Events;
 
 namespace Quaterex.ProjectM.Tasks
 {

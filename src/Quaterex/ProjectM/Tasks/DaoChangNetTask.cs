@@ -1,7 +1,6 @@
 #if UNITY_EDITOR
 using Quaterex.GameLogic;
 #endif
-using Quaterex.Local;
 
 namespace Quaterex.ProjectM.Tasks
 {

@@ -10,7 +10,6 @@ namespace Quaterex.ProjectM.Tasks
 	using Quaterex.ProjectM.Core;
 	using Quaterex.ProjectM.Protocol;
 	using Quaterex.ProjectM.Config;
-	using Quaterex.ProjectM.UI;
 	using Quaterex.ProjectM.LogicData;
 	using Quaterex.ProjectM.ClientLogicData;
 	using Quaterex.ProjectM.CommonUtility;

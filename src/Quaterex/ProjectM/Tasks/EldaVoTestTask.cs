@@ -1,6 +1,5 @@
 using Quaterex.ProjectM.Protocol;
 using Quaterex.ProjectM.Core;
-using LuaInterface;
 
 namespace Quaterex.ProjectM.Tasks
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Lava;
 using Quaterex.ProjectM;
 using Quaterex.ProjectM.ClientLogicData;
 using Quaterex.ProjectM.Config;

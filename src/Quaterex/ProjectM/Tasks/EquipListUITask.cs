@@ -7,7 +7,6 @@ namespace Quaterex.ProjectM.Tasks
     using Config;
     using LogicData;
     using Protocol;
-    using Protocol.Defines;
     using CommonUtility;
 
     //装备列表UI任务

@@ -1,11 +1,7 @@
-using Lava;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.Core;
-using Quaterex.ProjectM.CommonUILib;
 using Quaterex.ProjectM.LogicData;
-using Quaterex.ProjectM.Net.Protocol;
 using Quaterex.ProjectM.ClientLogicData;
-using Quaterex.ProjectM.Utils;
 using Quaterex.ProjectM.Protocol;
 using PMCommonUtility = Quaterex.ProjectM.CommonUtility.PMCommonUtility;
 

@@ -1,10 +1,7 @@
 using UnityEngine;
 
-using NetWork;
-using Lava.Service;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.Protocol;
-using Quaterex.ProjectM.Page;
 using Quaterex.ProjectM.LogicData;
 
 namespace Quaterex.ProjectM.Tasks

@@ -4,11 +4,8 @@ using System.Collections.Generic;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.CommonUtility;
 using Quaterex.ProjectM.Core;
-using Quaterex.ProjectM.Page;
 using Quaterex.ProjectM.LogicData;
 using Quaterex.ProjectM.Protocol;
-using NetWork;
-using Lava.Service ;
 
 
 namespace Quaterex.ProjectM.Tasks

@@ -1,14 +1,10 @@
-using Lava;
 using Quaterex.ProjectM.Tasks;
 using Quaterex.ProjectM.Config;
 using System;
 using System.Collections.Generic;
 using Quaterex.ProjectM.Core;
-using Quaterex.ProjectM.CommonUILib;
-using Quaterex.ProjectM.Net.Protocol;
 using Quaterex.ProjectM.LogicData;
 using Quaterex.ProjectM.ClientLogicData;
-using Quaterex.ProjectM.Utils;
 using PMCommonUtility = Quaterex.ProjectM.CommonUtility.PMCommonUtility;
 
 namespace Quaterex.ProjectM.Tasks

@@ -1,8 +1,6 @@
 using System;
 using Quaterex.ProjectM.Protocol;
 using Quaterex.ProjectM.Core;
-using ProjectBase.Network;
-using Google.ProtocolBuffers.Collections;
 using UnityEngine;
 namespace Quaterex.ProjectM.Tasks
 {

@@ -1,4 +1,3 @@
-using Lava;
 using Quaterex.ProjectM;
 using Quaterex.ProjectM.Protocol;
 using Quaterex.ProjectM.Config;

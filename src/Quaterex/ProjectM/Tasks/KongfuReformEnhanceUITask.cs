@@ -1,4 +1,3 @@
-using Lava;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Lava;
 using Quaterex.ProjectM.Protocol;
 using Quaterex.ProjectM.Core;
 

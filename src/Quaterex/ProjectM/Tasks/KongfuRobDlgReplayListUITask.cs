@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Quaterex;
 using Quaterex.ProjectM;
-using Quaterex.ProjectM.Apollo.Npc;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.CommonUtility;
 using Quaterex.ProjectM.Config;

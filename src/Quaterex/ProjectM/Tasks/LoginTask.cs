@@ -1,4 +1,3 @@
-using Lava;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.LogicData;
 using Quaterex.ProjectM.Protocol;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Lava;
 using Quaterex.ProjectM;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.LogicData;

@@ -1,7 +1,6 @@
 ///邮件列表界面逻辑代码
 using UnityEngine;
 using System;
-using Lava;
 using Quaterex.ProjectM;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.Protocol;

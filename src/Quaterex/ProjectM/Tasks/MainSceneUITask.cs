@@ -6,17 +6,12 @@ using System.Linq;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
 
-using Lava;
-using Lava.ClientConfigLoader;
 using Quaterex.ProjectM;
 using Quaterex.ProjectM.Protocol;
 using Quaterex.ProjectM.LogicData;
 using Quaterex.ProjectM.Config;
-using Lava.DataCenter;
-using Lava.UI;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.ClientLogicData;
-using Lava.LuaAccessor;
 using Quaterex.ProjectM.CommonUtility;
 
 namespace Quaterex.ProjectM.Tasks

@@ -4,7 +4,6 @@ using System.Linq;
 using UnityEngine;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.Config;
-using Quaterex.ProjectM.CommonData;
 using Quaterex.ProjectM.ClientLogicData;
 using Quaterex.ProjectM.LogicData;
 using Quaterex.ProjectM.CommonUtility;

@@ -6,8 +6,6 @@ using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.ClientLogicData;
 using Quaterex.ProjectM.CommonUtility;
 using Quaterex.ProjectM.LogicData;
-using Quaterex.ProjectM.LogicData.Battle;
-using Quaterex.ProjectM.PlayerData;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.Protocol;
 

@@ -6,9 +6,7 @@ using Quaterex.ProjectM.Config;
 
 using Quaterex.ProjectM.ClientLogicData;
 using Quaterex.ProjectM.LogicData;
-using Quaterex.ProjectM.PlayerData;
 using Quaterex.ProjectM.Protocol;
-using Quaterex.ProjectM.TCP;
 using Quaterex.ProjectM.CommonUtility;
 
 namespace Quaterex.ProjectM.Tasks

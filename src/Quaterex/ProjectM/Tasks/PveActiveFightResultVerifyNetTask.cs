@@ -1,5 +1,4 @@
 using UnityEngine;
-using Lava;
 using Quaterex.ProjectM;
 using Quaterex.ProjectM.Protocol;
 using Quaterex.ProjectM.Config;

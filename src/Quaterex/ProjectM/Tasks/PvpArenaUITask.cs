@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using Quaterex.ProjectM;
 using Quaterex.ProjectM.Core;
-using Quaterex.ProjectM.UI;
 using Quaterex.ProjectM.Protocol;
 using Quaterex.ProjectM.LogicData;
 using Quaterex.ProjectM.Config;

@@ -7,7 +7,6 @@ using Quaterex.ProjectM.CommonUtility;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.LogicData;
-using Quaterex.ProjectM.LogicData.LogicDataHelper;
 using Quaterex.ProjectM.Protocol;
 using Quaterex.ProjectM.SDK;
 using System;

@@ -1,13 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Lava;
 using System;
-using Lava.Core;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.LogicData;
 using Quaterex.ProjectM.Core;
-using Quaterex.ProjectM.Service;
-using Quaterex.ProjectM.Domain;
 using Quaterex.ProjectM.Protocol;
 using Quaterex.ProjectM.CommonUtility;
 using Quaterex.ProjectM.SDK;

@@ -5,9 +5,7 @@ using Quaterex.ProjectM.CommonUtility;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.LogicData;
-using Quaterex.ProjectM.NetTask;
 using Quaterex.ProjectM.Protocol;
-using Quaterex.Slate;
 using UnityEngine;
 
 namespace Quaterex.ProjectM.Tasks

@@ -1,14 +1,8 @@
 using System.Collections.Generic;
-using Lava;
-using Lava.Net;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.Config;
-using Quaterex.ProjectM.Core.Managers;
-using Quaterex.ProjectM.Model;
 using Quaterex.ProjectM.Protocol;
-using PMSDK;
 using UnityEngine;
-using Lava.Sound;
 
 namespace Quaterex.ProjectM.Tasks
 {

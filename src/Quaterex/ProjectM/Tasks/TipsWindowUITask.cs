@@ -1,10 +1,8 @@
 using System;
-using Lava;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.Protocol;
 using Quaterex.ProjectM.CommonUtility;
 using UnityEngine;
-using Quaterex.ProjectM.Utility;
 
 
 namespace Quaterex.ProjectM.Tasks
