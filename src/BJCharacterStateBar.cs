@@ -8,7 +8,7 @@ using Quaterex.ProjectM.Config;
 /// Sits above a fighter on screen, drawing its HP bar, a red trailing bar that drains toward the
 /// real value, and skill-ready or PvP skill-ball state.
 /// </summary>
-public class BJCharacterStateBar : Lava_Behaviour
+public class BJCharacterStateBar : Quaterex_Behaviour
 {
     /// <summary>
     /// Subscribes on every set and never unsubscribes here except on death, so setting it twice
@@ -67,25 +67,25 @@ public class BJCharacterStateBar : Lava_Behaviour
 	public float offsetWithHeight;
     private float mLocalScale = 1.0f;
 
-    [AutoBind("SpriteHP", Quaterex.ProjectM.Core.BindRange.InChildren)]
+    [AutoBind("SpriteHP", BindRange.InChildren)]
     public UIProgressBar progressbarHP;
-    [AutoBind("SpriteHPBG", Quaterex.ProjectM.Core.BindRange.InChildren)]
+    [AutoBind("SpriteHPBG", BindRange.InChildren)]
     public UISprite spriteHPBG;
-    [AutoBind("SpriteHPRed", Quaterex.ProjectM.Core.BindRange.InChildren)]
+    [AutoBind("SpriteHPRed", BindRange.InChildren)]
     public UIProgressBar progressbarHPRed;
-    [AutoBind("SpriteSkillDisable", Quaterex.ProjectM.Core.BindRange.InChildren)]
+    [AutoBind("SpriteSkillDisable", BindRange.InChildren)]
     public UISprite spriteSkillDisable;
-	[AutoBind("SpriteSkillEnable", Quaterex.ProjectM.Core.BindRange.InChildren)]
+	[AutoBind("SpriteSkillEnable", BindRange.InChildren)]
     public UISprite spriteSkillEnable;
-	[AutoBind("SpriteStateFrame", Quaterex.ProjectM.Core.BindRange.InChildren)]
+	[AutoBind("SpriteStateFrame", BindRange.InChildren)]
     public UISprite spriteStateFrame;
-    [AutoBind("SpriteEnableAnim", Quaterex.ProjectM.Core.BindRange.InChildren)]
+    [AutoBind("SpriteEnableAnim", BindRange.InChildren)]
     public UISprite SpriteEnableAnim;
-    [AutoBind("SpriteCharType", Quaterex.ProjectM.Core.BindRange.InChildren)]
+    [AutoBind("SpriteCharType", BindRange.InChildren)]
     public UISprite spriteCharType;
-    [AutoBind("SpriteCharTypeBG", Quaterex.ProjectM.Core.BindRange.InChildren)]
+    [AutoBind("SpriteCharTypeBG", BindRange.InChildren)]
     public UISprite spriteCharTypeBG;
-    [AutoBind("SkillBallGrid", Quaterex.ProjectM.Core.BindRange.InChildren)]
+    [AutoBind("SkillBallGrid", BindRange.InChildren)]
     public UIGrid skillBallGrid;
 
     private int mCurrentSkillBallCount = 0;
@@ -93,7 +93,7 @@ public class BJCharacterStateBar : Lava_Behaviour
     private bool mIsPvP = false;
 
     #region 技能攻击球图片
-    [AutoBind("Assets/ArtistAssets/Prefabs/UI/PVPStateBarSkillBall.prefab", Quaterex.ProjectM.Core.BindRange.InProject)]
+    [AutoBind("Assets/ArtistAssets/Prefabs/UI/PVPStateBarSkillBall.prefab", BindRange.InProject)]
     [UnbindDependenceAttribute]
     public GameObject pvpStateBarSkillBallItemPrefab;
     #endregion

@@ -8,7 +8,7 @@ using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM;
 using Quaterex.ProjectM.Core;
 
-public class BattleSceneController : Lava_Behaviour
+public class BattleSceneController : Quaterex_Behaviour
 {
     /// <summary>
     /// Length of one coin burst round in seconds.

@@ -10,7 +10,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 [ExecuteInEditMode]
-public class PMCharacterController : Lava_Behaviour
+public class PMCharacterController : Quaterex_Behaviour
 {
     private Transform mLeftHand;
     private Transform mRightHand;

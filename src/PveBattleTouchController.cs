@@ -13,7 +13,7 @@ using Quaterex.ProjectM.CommonUtility;
 [RequireComponent(typeof(FingerMotionDetector))]
 [RequireComponent(typeof(FingerUpDetector))]
 [RequireComponent(typeof(ScreenRaycaster))]
-public class PveBattleTouchController : Lava_Behaviour
+public class PveBattleTouchController : Quaterex_Behaviour
 {
     public enum TouchMotionType
     {

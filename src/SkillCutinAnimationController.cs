@@ -7,7 +7,7 @@ using Quaterex.ProjectM;
 /// a second "phantom" copy, header and footer bars fill, and three particle effects play. The
 /// portrait tween's end hides the whole object again.
 /// </summary>
-public class SkillCutinAnimationController : Lava_Behaviour
+public class SkillCutinAnimationController : Quaterex_Behaviour
 {
     private string mSkillName;
 

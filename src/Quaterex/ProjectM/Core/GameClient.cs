@@ -40,7 +40,7 @@ namespace Quaterex.ProjectM.Core
         public ClientPref preferences { get; protected set; }
 
         //coroutine manager
-        public Lava_CoroutineManager coroutineManager { get; protected set; }
+        public Quaterex_CoroutineManager coroutineManager { get; protected set; }
         //Special task manager
         public TaskManager taskManager { get; protected set; }
         //Resource system
@@ -105,7 +105,7 @@ namespace Quaterex.ProjectM.Core
 
             UnityEngine.Application.targetFrameRate = 60;
 
-            coroutineManager = Lava_CoroutineManager.instance;
+            coroutineManager = Quaterex_CoroutineManager.instance;
             sceneManager = SceneManager.instance;
             taskManager = TaskManager.instance;
 

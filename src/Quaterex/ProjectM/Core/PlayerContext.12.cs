@@ -561,9 +561,9 @@ namespace Quaterex.ProjectM.Core
                 // The comparison ignores case, so an upper-case hex digest from the server matches
                 // a lower-case local one. The loop keeps going after a mismatch so that every bad
                 // file is logged. An empty file list reports a match.
-                if (string.Compare(serverMd5, QuaterexDownloadManager.Instance.GetConfigFileMD5(filePath), true) != 0)
+                if (string.Compare(serverMd5, LavaDownloadManager.Instance.GetConfigFileMD5(filePath), true) != 0)
                 {
-                    Debug.LogError(string.Format("MD5 check fail for {0} S[{1}] C[{2}]", filePath, serverMd5, QuaterexDownloadManager.Instance.GetConfigFileMD5(filePath)));
+                    Debug.LogError(string.Format("MD5 check fail for {0} S[{1}] C[{2}]", filePath, serverMd5, LavaDownloadManager.Instance.GetConfigFileMD5(filePath)));
                     md5Match = false;
                 }
             }

@@ -448,8 +448,8 @@ namespace Quaterex.ProjectM.Tasks
                         {
                             Quaterex.ProjectM.BattleSimulater.Vector2D pos = obj.CurrLocation;
                             Quaterex.ProjectM.BattleSimulater.Vector2D adjustPos = new Quaterex.ProjectM.BattleSimulater.Vector2D();
-                            adjustPos.X = pos.X + Quaterex.ProjectM.LogicData.ClientDefine.FLYOBJECT_OFFSET_X * obj.Direction;
-                            adjustPos.Y = pos.Y + Quaterex.ProjectM.LogicData.ClientDefine.FLYOBJECT_OFFSET_Y;
+                            adjustPos.X = pos.X + ClientDefine.FLYOBJECT_OFFSET_X * obj.Direction;
+                            adjustPos.Y = pos.Y + ClientDefine.FLYOBJECT_OFFSET_Y;
                             mBattleSceneCtrl.UpdateSceneObjectPosition(pair.Key, adjustPos);
                         }
                     }

@@ -141,7 +141,7 @@ namespace Quaterex.ProjectM.Tasks
             int strength = PlayerPrefs.GetInt("Strength", 1);
             _settingsUICtrl.SetStrengthValue(strength == 1);
 
-            string seqId = QuaterexDownloadManager.Instance.GetDownloadClientVersionSeq();
+            string seqId = LavaDownloadManager.Instance.GetDownloadClientVersionSeq();
             // The downloaded version sequence takes priority; the stored preference is used only
             // when the download manager returns null or empty.
             seqId = string.IsNullOrEmpty(seqId) ? GameClient.instance.preferences.ClientVersionSeq : seqId;
