@@ -1,0 +1,190 @@
+// Stand-in for the Unity engine: the built-in components the game touches, holding what it sets; nothing is drawn or played.
+using System;
+using System.Collections;
+
+namespace UnityEngine
+{
+    public class Renderer : Component
+    {
+        private Material[] _materials = { new Material() };
+
+        public bool enabled { get; set; } = true;
+        public Material material { get { return _materials[0]; } set { _materials[0] = value; } }
+        public Material sharedMaterial { get { return _materials[0]; } set { _materials[0] = value; } }
+        public Material[] materials { get { return _materials; } set { _materials = value; } }
+        public Material[] sharedMaterials { get { return _materials; } set { _materials = value; } }
+        public int sortingOrder { get; set; }
+        public string sortingLayerName { get; set; }
+        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
+    }
+
+    public class MeshRenderer : Renderer { }
+
+    public class SkinnedMeshRenderer : Renderer
+    {
+        public Mesh sharedMesh { get; set; }
+    }
+
+    public class ParticleSystemRenderer : Renderer
+    {
+        public Mesh mesh { get; set; }
+    }
+
+    public class MeshFilter : Component
+    {
+        public Mesh mesh { get; set; }
+        public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
+    }
+
+    public class Collider : Component
+    {
+        public bool enabled { get; set; } = true;
+    }
+
+    public class BoxCollider : Collider
+    {
+        public Vector3 center { get; set; }
+        public Vector3 size { get; set; } = Vector3.one;
+    }
+
+    public class CapsuleCollider : Collider
+    {
+        public Vector3 center { get; set; }
+        public float height { get; set; } = 2f;
+        public float radius { get; set; } = 0.5f;
+    }
+
+    public struct RaycastHit
+    {
+        public Vector3 point { get; set; }
+        public Collider collider { get; set; }
+        public Transform transform { get { return collider != null ? collider.transform : null; } }
+    }
+
+    public class Camera : Behaviour
+    {
+        public static Camera main
+        {
+            get { return FindObjectOfType<Camera>(); }
+        }
+
+        public float orthographicSize { get; set; } = 5f;
+        public bool orthographic { get; set; }
+        public float depth { get; set; }
+        public float fieldOfView { get; set; } = 60f;
+        public Color backgroundColor { get; set; }
+        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
+        public int cullingMask { get; set; } = -1;
+        public Matrix4x4 projectionMatrix { get; set; }
+
+        public void ResetProjectionMatrix() { }
+
+        // A view the size of the screen centred on the camera, orthographic.
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            Vector3 local = transform.InverseTransformPoint(position);
+            float unit = Screen.height / (2f * orthographicSize);
+            return new Vector3(Screen.width / 2f + local.x * unit, Screen.height / 2f + local.y * unit, local.z);
+        }
+
+        public Vector3 ScreenToWorldPoint(Vector3 position)
+        {
+            float unit = Screen.height / (2f * orthographicSize);
+            return transform.TransformPoint(new Vector3((position.x - Screen.width / 2f) / unit, (position.y - Screen.height / 2f) / unit, position.z));
+        }
+    }
+
+    public enum CameraClearFlags
+    {
+        Skybox = 1,
+        SolidColor = 2,
+        Depth = 3,
+        Nothing = 4
+    }
+
+    public class Light : Behaviour
+    {
+        public Color color { get; set; } = Color.white;
+        public float intensity { get; set; } = 1f;
+    }
+
+    public class AudioListener : Behaviour
+    {
+        public static float volume { get; set; } = 1f;
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip { get; set; }
+        public bool loop { get; set; }
+        public bool playOnAwake { get; set; } = true;
+        public float volume { get; set; } = 1f;
+        public bool mute { get; set; }
+        public bool isPlaying { get; private set; }
+
+        public void Play() { isPlaying = clip != null; }
+        public void Play(ulong delay) { Play(); }
+        public void Stop() { isPlaying = false; }
+        public void Pause() { isPlaying = false; }
+        public void PlayOneShot(AudioClip clip) { }
+        public void PlayOneShot(AudioClip clip, float volumeScale) { }
+    }
+
+    public class Animation : Behaviour, IEnumerable
+    {
+        public AnimationClip clip { get; set; }
+        public bool playAutomatically { get; set; } = true;
+        public bool isPlaying { get { return false; } }
+
+        public bool Play() { return true; }
+        public bool Play(string animation) { return true; }
+        public void Stop() { }
+        public void Stop(string name) { }
+        public bool IsPlaying(string name) { return false; }
+        public void Rewind() { }
+        public void Sample() { }
+        public void CrossFade(string animation) { }
+        public void CrossFade(string animation, float fadeLength) { }
+        public IEnumerator GetEnumerator() { return new object[0].GetEnumerator(); }
+    }
+
+    public class Animator : Behaviour
+    {
+        public float speed { get; set; } = 1f;
+        public int layerCount { get { return 1; } }
+        public Avatar avatar { get; set; }
+        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+
+        public void SetBool(string name, bool value) { }
+        public bool GetBool(string name) { return false; }
+        public void SetInteger(string name, int value) { }
+        public void SetFloat(string name, float value) { }
+        public void SetTrigger(string name) { }
+        public void SetLayerWeight(int layerIndex, float weight) { }
+        public void Play(string stateName) { }
+        public void Play(string stateName, int layer) { }
+        public void Play(string stateName, int layer, float normalizedTime) { }
+    }
+
+    public class ParticleSystem : Component
+    {
+        private bool _playing;
+
+        public bool playOnAwake { get; set; } = true;
+        public float playbackSpeed { get; set; } = 1f;
+        public float duration { get; set; } = 1f;
+        public bool loop { get; set; }
+        public bool isPlaying { get { return _playing; } }
+        public bool isStopped { get { return !_playing; } }
+        public bool isPaused { get { return false; } }
+
+        public void Play() { Play(true); }
+        public void Play(bool withChildren) { _playing = true; }
+        public void Stop() { Stop(true); }
+        public void Stop(bool withChildren) { _playing = false; }
+        public void Pause() { _playing = false; }
+        public void Clear() { }
+        public void Clear(bool withChildren) { }
+        public void Simulate(float t) { }
+    }
+}

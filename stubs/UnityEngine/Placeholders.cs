@@ -1,0 +1,130 @@
+// Stand-in for the Unity engine: blank placeholders for art that is not on disk, grown from what the code asks of them.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    internal static class Placeholders
+    {
+        // The editor would have bound arrays of UI items; the code loops over them or indexes them with data.
+        private const int ArraySize = 10;
+        // How deep blank children get their own fields filled.
+        private const int MaxDepth = 4;
+
+        private static readonly Dictionary<Type, Type> _concrete = new Dictionary<Type, Type>();
+
+        // A concrete type for an abstract one that is asked for (Renderer gives the first renderer found).
+        internal static Type Concrete(Type type)
+        {
+            if (!type.IsAbstract && !type.IsInterface)
+                return type;
+            if (!_concrete.TryGetValue(type, out Type found))
+            {
+                found = type.Assembly.GetTypes().Concat(typeof(Object).Assembly.GetTypes())
+                    .FirstOrDefault(t => !t.IsAbstract && !t.IsGenericTypeDefinition && type.IsAssignableFrom(t) && typeof(Object).IsAssignableFrom(t));
+                _concrete[type] = found ?? type;
+            }
+            return _concrete[type];
+        }
+
+        // A placeholder has the component it is asked for.
+        internal static Component Grow(GameObject go, Type type)
+        {
+            if (!go._placeholder || !typeof(Component).IsAssignableFrom(type) || Concrete(type).IsAbstract)
+                return null;
+            return go.AddComponent(type);
+        }
+
+        internal static GameObject NewObject(string name, bool asset)
+        {
+            return new GameObject(name, asset) { _placeholder = true };
+        }
+
+        internal static Transform MakeChildPath(Transform t, string path)
+        {
+            foreach (string part in path.Split('/'))
+            {
+                if (part.Length == 0)
+                    continue;
+                t = t.FindExisting(part) ?? MakeChild(t, part);
+            }
+            return t;
+        }
+
+        private static Transform MakeChild(Transform parent, string name)
+        {
+            GameObject child = NewObject(name, parent.gameObject._asset);
+            child.layer = parent.gameObject.layer;
+            child.transform.SetParent(parent, false);
+            return child.transform;
+        }
+
+        // A blank asset of the asked type: a GameObject (with the component when one is asked for) or a plain object.
+        internal static Object Asset(Type type, string name)
+        {
+            if (type == typeof(Object) || type == typeof(GameObject))
+                return NewObject(name, true);
+            if (typeof(Component).IsAssignableFrom(type))
+                return NewObject(name, true).GetComponent(type);
+            var blank = (Object)Activator.CreateInstance(Concrete(type), true);
+            blank.name = name;
+            return blank;
+        }
+
+        // Fills the null public fields of engine-object types of a component added to a placeholder.
+        internal static void FillFields(Component c)
+        {
+            int depth = 0;
+            for (Transform t = c.transform._parent; t != null && t.gameObject._placeholder; t = t._parent)
+                depth++;
+            if (depth >= MaxDepth)
+                return;
+            foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                if (f.IsInitOnly || f.DeclaringType.Assembly == typeof(Object).Assembly && f.DeclaringType.Namespace == "UnityEngine")
+                    continue;
+                Type ft = f.FieldType;
+                object value = f.GetValue(c);
+                if (typeof(Object).IsAssignableFrom(ft))
+                {
+                    if (!(value as Object))
+                        f.SetValue(c, Blank(ft, f.Name, c.transform));
+                }
+                else if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()))
+                {
+                    if (value == null || ((Array)value).Length == 0)
+                    {
+                        Array a = Array.CreateInstance(ft.GetElementType(), ArraySize);
+                        for (int i = 0; i < ArraySize; i++)
+                            a.SetValue(Blank(ft.GetElementType(), f.Name + i, c.transform), i);
+                        f.SetValue(c, a);
+                    }
+                }
+                else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && typeof(Object).IsAssignableFrom(ft.GetGenericArguments()[0]))
+                {
+                    if (value == null || ((IList)value).Count == 0)
+                    {
+                        var list = (IList)(value ?? Activator.CreateInstance(ft));
+                        for (int i = 0; i < ArraySize; i++)
+                            list.Add(Blank(ft.GetGenericArguments()[0], f.Name + i, c.transform));
+                        f.SetValue(c, list);
+                    }
+                }
+            }
+        }
+
+        private static Object Blank(Type type, string name, Transform parent)
+        {
+            if (type == typeof(GameObject) || type == typeof(Object))
+                return MakeChildPath(parent, name).gameObject;
+            if (type == typeof(Transform))
+                return MakeChildPath(parent, name);
+            if (typeof(Component).IsAssignableFrom(type))
+                return MakeChildPath(parent, name).gameObject.GetComponent(type);
+            return Asset(type, name);
+        }
+    }
+}
