@@ -24,6 +24,7 @@ namespace UnityEngine
         public float GetFloat(string name) { return _values.TryGetValue(name, out object v) ? (float)v : 0f; }
         public void SetTexture(string name, Texture value) { _values[name] = value; }
         public Texture GetTexture(string name) { return _values.TryGetValue(name, out object v) ? (Texture)v : null; }
+        public void SetTextureOffset(string name, Vector2 offset) { _values[name + "_ST"] = offset; }
         public bool HasProperty(string name) { return true; }
         public void EnableKeyword(string keyword) { }
         public void DisableKeyword(string keyword) { }

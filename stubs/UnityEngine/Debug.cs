@@ -18,6 +18,8 @@ namespace UnityEngine
         public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
         public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
         public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
+        public static void WriteLine(object message) { Log(message); }
+        public static void SystemLogException(string message, string stackTrace) { LogError(message + "\n" + stackTrace); }
         public static void Assert(bool condition) { if (!condition) LogError("Assertion failed"); }
         public static void Assert(bool condition, object message) { if (!condition) LogError("Assertion failed: " + message); }
         public static void DrawLine(Vector3 start, Vector3 end) { }
