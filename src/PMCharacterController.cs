@@ -1,4 +1,3 @@
-using Lava;
 using Quaterex.ProjectM;
 using Quaterex.ProjectM.BattleSimulater;
 using Quaterex.ProjectM.BattleSimulater.FightActorNs;
@@ -11,7 +10,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 [ExecuteInEditMode]
-public class PMCharacterController : Lava_Behaviour
+public class PMCharacterController : Quaterex_Behaviour
 {
     private Transform mLeftHand;
     private Transform mRightHand;
