@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Quaterex.ProjectM;
 using Quaterex.ProjectM.Config;
-using Quaterex.ProjectM.Logging;
 
 namespace Quaterex.ProjectM.ConfigDataLoader
 {
@@ -393,7 +392,7 @@ namespace Quaterex.ProjectM.ConfigDataLoader
 
         ConfLoginGiftInfo GetLoginGiftInfoByTime(DateTime now);
 
-        IEnumerable<KeyValuePair<int, ConfPveInstanceInfo>> GetPveInstanceInfoMap();
+        Dictionary<int, ConfPveInstanceInfo> GetPveInstanceInfoMap();
 
         Dictionary<int, ConfArenaReward> GetArenaRewardMap();
 
