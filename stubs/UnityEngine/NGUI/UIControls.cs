@@ -158,6 +158,11 @@ public class UIProgressBar : UIWidgetContainer
             current = null;
         }
     }
+
+    // Only the drawing would follow the value.
+    public void ForceUpdate()
+    {
+    }
 }
 
 public class UIScrollBar : UIProgressBar
