@@ -1,4 +1,5 @@
 // Stand-in for the Spine runtime's SkeletonAnimation: each animation lasts a fixed time, then its state raises Complete.
+using System;
 using UnityEngine;
 
 namespace Spine
@@ -26,17 +27,17 @@ namespace Spine
 public class SkeletonAnimation : MonoBehaviour
 {
     // How long one play of any animation lasts here.
-    public const float AnimationDuration = 1f;
+    private const float AnimationDuration = 1f;
 
     public bool loop = true;
 
     private string mAnimationName;
     private float mElapsed;
     private int mLoopCount;
-    private Spine.AnimationState mState;
-    private Spine.Skeleton mSkeleton;
+    // Made on first use and not copied, so a copied object gets its own state and listeners.
+    [NonSerialized] private Spine.AnimationState mState;
+    [NonSerialized] private Spine.Skeleton mSkeleton;
 
-    // Made on first use, so a copied object gets its own state and listeners.
     public Spine.AnimationState state
     {
         get
