@@ -6,8 +6,18 @@ using System;
 [AttributeUsage(AttributeTargets.All)]
 public class AutoBindAttribute : System.Attribute
 {
+  /// <summary>
+  /// What the binder does to the bound object's state; NotInit leaves it as found.
+  /// </summary>
+  public enum InitState
+  {
+    NotInit,
+  }
+
   public readonly string name;
   public readonly BindRange bindRange;
+  public readonly InitState initState;
+  public readonly bool optional;
 
   /// <summary>
   /// With no arguments, name stays null and the range defaults to InChildren.
@@ -28,5 +38,20 @@ public class AutoBindAttribute : System.Attribute
   {
     this.name = name_;
     this.bindRange = bindRange_;
+  }
+
+  public AutoBindAttribute(string name_, InitState initState_, bool optional_)
+  {
+    this.name = name_;
+    this.bindRange = BindRange.InChildren;
+    this.initState = initState_;
+    this.optional = optional_;
+  }
+
+  public AutoBindAttribute(string name_, InitState initState_, BindRange bindRange_)
+  {
+    this.name = name_;
+    this.bindRange = bindRange_;
+    this.initState = initState_;
   }
 }

@@ -23,7 +23,7 @@ public class KongfuOpponentSelectBoxItemController : UIControllerBase
 	[AutoBind("WinCountLabel")]
 	public UILabel winCountLabel;
 	[UnbindDependence]
-	[AutoBind("Assets/ArtistAssets/Effects/UI/5030_box.prefab", AutoBindAttribute.InitState.NotInit, AutoBindAttribute.BindRange.InProject)]
+	[AutoBind("Assets/ArtistAssets/Effects/UI/5030_box.prefab", AutoBindAttribute.InitState.NotInit, BindRange.InProject)]
 	public GameObject boxEffectSource;
 	private ParticleSystem _boxEffect;
 	[HideInInspector]

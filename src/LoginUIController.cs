@@ -84,7 +84,7 @@ public class LoginUIController : UIControllerBase
     public GameObject RecentServerRoot;
 
     [UnbindDependence]
-    [AutoBind("Assets/ArtistAssets/Prefabs/UI/ServerListItemUIPrefab.prefab", AutoBindAttribute.InitState.NotInit, AutoBindAttribute.BindRange.InProject)]
+    [AutoBind("Assets/ArtistAssets/Prefabs/UI/ServerListItemUIPrefab.prefab", AutoBindAttribute.InitState.NotInit, BindRange.InProject)]
     public GameObject ServerListItemUIPrefab;
 
     [AutoBind]

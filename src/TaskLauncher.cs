@@ -9,7 +9,7 @@ using UnityEngine;
 
 /// <summary>
 /// Runs at scene start: it finishes streaming-asset preprocessing, then starts each task named in
-/// taskList from the Lava.ProjectM.Tasks namespace.
+/// taskList from the Quaterex.ProjectM.Tasks namespace.
 /// </summary>
 public class TaskLauncher : MonoBehaviour
 {
@@ -43,7 +43,7 @@ public class TaskLauncher : MonoBehaviour
             // Empty entries are skipped so gaps in the inspector list are allowed.
             if (string.IsNullOrEmpty(taskName))
                 continue;
-            var className = "Lava.ProjectM.Tasks." + taskName;
+            var className = "Quaterex.ProjectM.Tasks." + taskName;
             var hdl = Activator.CreateInstance(null, className);
             if (hdl == null)
             {

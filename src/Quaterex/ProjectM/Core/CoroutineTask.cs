@@ -19,8 +19,7 @@ namespace Quaterex.ProjectM.Core
 
         /// <summary>
         /// The coroutine is created on the first tick, and the task goes on while MoveNext returns
-        /// true; after it returns false, later ticks keep calling MoveNext on the finished
-        /// enumerator.
+        /// true; when it returns false the task stops.
         /// </summary>
         protected override bool OnTick()
         {

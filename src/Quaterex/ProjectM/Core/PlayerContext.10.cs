@@ -197,7 +197,7 @@ namespace Quaterex.ProjectM.Core
             // not.
             foreach (var confItem in BiaoJuProfitInfoList)
             {
-                if (confItem.State == (uint)TaskState.TaskState_Completed)
+                if (confItem.State == 2)
                     return true;
             }
 
@@ -236,12 +236,12 @@ namespace Quaterex.ProjectM.Core
                 // been reached is promoted to Completed here, so calling the marker check updates
                 // the gift list. It returns on the first such gift, so later gifts are promoted
                 // only on later calls.
-                if (fightPower >= item.ConfPlayerFightPowerGift.FightPower && item.State == (uint)TaskState.TaskState_Processing)
+                if (fightPower >= item.ConfPlayerFightPowerGift.FightPower && item.State == 0)
                 {
-                    item.State = (uint)TaskState.TaskState_Completed;
+                    item.State = 2;
                     return true;
                 }
-                if (item.State == (uint)TaskState.TaskState_Completed)
+                if (item.State == 2)
                     return true;
             }
 

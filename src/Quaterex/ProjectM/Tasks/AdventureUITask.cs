@@ -848,7 +848,7 @@ namespace Quaterex.ProjectM.Tasks
             }
         }
 
-        private LavaScreenLayer _adventureUILayer
+        private QuaterexScreenLayer _adventureUILayer
         {
             get
             {

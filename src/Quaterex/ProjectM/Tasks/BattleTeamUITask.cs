@@ -2436,8 +2436,8 @@ namespace Quaterex.ProjectM.Tasks
         }
 
         private AccompanyMessageUIController _accompanyUICtrl;
-        private LavaScreenLayer _formationUILayer;
-        private LavaScreenLayer _accompanyUILayer;
+        private QuaterexScreenLayer _formationUILayer;
+        private QuaterexScreenLayer _accompanyUILayer;
 
         private BattleTeamFormationUIController _formationUICtrl;
 

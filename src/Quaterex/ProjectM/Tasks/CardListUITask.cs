@@ -20,7 +20,7 @@ namespace Quaterex.ProjectM.Tasks
         private Action _returnAction;
         private string _specialSrcTaskName;
 
-        private LavaScreenLayer _sortUILayer;
+        private QuaterexScreenLayer _sortUILayer;
         private CardSortUIController _sortUIController;
 
         private DateTime _lastBattleTeamInfoUpdateTime = DateTime.MinValue;

@@ -1769,7 +1769,7 @@ namespace Quaterex.ProjectM.Tasks
         private string _specialSrcTaskName;
 
 
-        private LavaScreenLayer _sortUILayer;
+        private QuaterexScreenLayer _sortUILayer;
         private CardSortUIController _sortUIController;
         private SortType _currSortType;
 

@@ -339,7 +339,7 @@ namespace Quaterex.ProjectM.Tasks
         {
             SceneManager sceneManager = SceneManager.instance;
             // Both the local and the field receive the layer.
-            ScreenLayer layer = _uiLayer = sceneManager.FindOrCreateLayer("GameActivityUI", ScreenLayerType.UI, new string[] { ResourcePathHelper.GetResPath("GameActivityUI") });
+            QuaterexScreenLayer layer = _uiLayer = sceneManager.FindOrCreateLayer("GameActivityUI", ScreenLayerType.UI, new string[] { ResourcePathHelper.GetResPath("GameActivityUI") });
 
             layer.events += OnLayerLoadFinished;
         }

@@ -55,7 +55,7 @@ namespace Quaterex.ProjectM.Tasks
 			}
 		}
 
-		private LavaScreenLayer _guildListUILayer
+		private QuaterexScreenLayer _guildListUILayer
 		{
 			get
 			{

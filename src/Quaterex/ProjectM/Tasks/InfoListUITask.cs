@@ -70,7 +70,7 @@ namespace Quaterex.ProjectM.Tasks
         protected override void StartLoadLayerRes(ScreenLayerDelegate OnLayerLoadFinished)
         {
             var sceneMgr = SceneManager.instance;
-            _uiLayer = sceneMgr.FindOrCreateLayer("InfoListUIPrefab", Quaterex.ProjectM.Core.ScreenLayerType.UI, new string[1] { ResourcePathHelper.GetResPath("InfoListUIPrefab") });
+            _uiLayer = sceneMgr.FindOrCreateLayer("InfoListUIPrefab", ScreenLayerType.UI, new string[1] { ResourcePathHelper.GetResPath("InfoListUIPrefab") });
             
             _uiLayer.events += OnLayerLoadFinished;
         }

@@ -676,13 +676,13 @@ namespace Quaterex.ProjectM.Tasks
 			}
 		}
 		
-		LavaScreenLayer _itemInfoUILayer;
+		QuaterexScreenLayer _itemInfoUILayer;
 		ItemInfoUIController _itemInfoUICtrl;
 
-		LavaScreenLayer _reNameTaskUILayer;
+		QuaterexScreenLayer _reNameTaskUILayer;
 		RenameUIController _reNameTaskUICtrl;
 
-		LavaScreenLayer _selectUseItemUILayer;
+		QuaterexScreenLayer _selectUseItemUILayer;
 		SelectMultiItemFactoryController _selectUIFactoryCtrl;
 		SelectMultiItemUIController _selectUseItemUICtrl;
 

@@ -22,8 +22,8 @@ namespace Quaterex.ProjectM.Tasks
             set { _uiCtrl = value; }
         }
 
-        protected LavaScreenLayer _difficultSelectLayer;
-        protected LavaScreenLayer _levelActionLayer;
+        protected QuaterexScreenLayer _difficultSelectLayer;
+        protected QuaterexScreenLayer _levelActionLayer;
 
         protected JuXianZhuangDifficultSelectUIController _difficultSelectController;
         protected JuXianZhuangLevelActionUIController _levelActionController;

@@ -8,7 +8,7 @@ namespace Quaterex.ProjectM.Tasks
     /// </summary>
     class LoadingUITask : Core.Task
     {
-        LavaScreenLayer _uiLayer;
+        QuaterexScreenLayer _uiLayer;
         private bool inited;
         LoadingUIController _uiCtrl;
         public LoadingUITask()

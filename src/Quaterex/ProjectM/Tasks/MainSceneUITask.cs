@@ -3146,18 +3146,18 @@ namespace Quaterex.ProjectM.Tasks
       }
     }
 
-    private LavaScreenLayer _bgLayer;
-    private LavaScreenLayer _characterShowLayer;
-    private LavaScreenLayer _playerInfoUILayer;
-    private LavaScreenLayer _dailyTaskUILayer;
-    private LavaScreenLayer _renameUILayer;
+    private QuaterexScreenLayer _bgLayer;
+    private QuaterexScreenLayer _characterShowLayer;
+    private QuaterexScreenLayer _playerInfoUILayer;
+    private QuaterexScreenLayer _dailyTaskUILayer;
+    private QuaterexScreenLayer _renameUILayer;
 
     private MainSceneCharacterShowController _charShowCtrl;
     private PlayerInfoUIController _playerInfoUICtrl;
     /// <summary>
     /// Aliases the base class layer field, so base loading logic and this class share one layer.
     /// </summary>
-    private LavaScreenLayer _mainSceneUILayer { get { return _uiLayer; } set { _uiLayer = value; } }
+    private QuaterexScreenLayer _mainSceneUILayer { get { return _uiLayer; } set { _uiLayer = value; } }
     /// <summary>
     /// Reads the base controller through an as cast. It is null while no controller is set or when
     /// the stored controller is another type.

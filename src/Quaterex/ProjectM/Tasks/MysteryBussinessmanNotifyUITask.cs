@@ -24,7 +24,7 @@ namespace Quaterex.ProjectM.Tasks
         /// <summary>
         /// These two properties are aliases over the base-class layer and controller fields.
         /// </summary>
-        private LavaScreenLayer _guildListUILayer
+        private QuaterexScreenLayer _guildListUILayer
         {
             get { return _uiLayer; }
             set { _uiLayer = value; }

@@ -33,7 +33,7 @@ namespace Quaterex.ProjectM.Tasks
         /// A timeout of 0 or less disables the timeout check in OnTick; the default waits 8 seconds
         /// of real time.
         /// </summary>
-        public NetworkTransactionTask(string name, int priority, float timeout = 8, bool autoResend = false, UITaskBase blockTask = null) : base(name, priority)
+        public NetworkTransactionTask(string name, int priority = 0, float timeout = 8, bool autoResend = false, UITaskBase blockTask = null) : base(name, priority)
         {
             _timeout = timeout;
             _toBlockUIInputTask = blockTask;
@@ -227,6 +227,7 @@ namespace Quaterex.ProjectM.Tasks
                 isSuccess = false;
                 ClearOnStopEvent();
                 Stop();
+                return;
             }
 
             if (_autoResend)

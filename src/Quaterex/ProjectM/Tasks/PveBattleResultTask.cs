@@ -13,10 +13,10 @@ namespace Quaterex.ProjectM.Tasks
 {
     public class PveBattleResultTask : Task
     {
-        private LavaScreenLayer _fightersModelLayer;
-        private LavaScreenLayer _mainBattleResultUILayer;
-        private LavaScreenLayer _battleResultExpPBLayer;
-        private LavaScreenLayer _expressLevelUpLayer;
+        private QuaterexScreenLayer _fightersModelLayer;
+        private QuaterexScreenLayer _mainBattleResultUILayer;
+        private QuaterexScreenLayer _battleResultExpPBLayer;
+        private QuaterexScreenLayer _expressLevelUpLayer;
 
         private PveBattleResultSceneController _battleResultFightersSceneCtrl;
         private PveBattleResultUIController _mainBattleResultUICtrl;

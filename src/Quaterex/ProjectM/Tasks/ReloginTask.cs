@@ -227,6 +227,6 @@ namespace Quaterex.ProjectM.Tasks
             
         }
 
-        public LavaScreenLayer _uiLayer { get; set; }
+        public QuaterexScreenLayer _uiLayer { get; set; }
     }
 }

@@ -16,7 +16,7 @@ namespace Quaterex.ProjectM.Tasks
     /// </summary>
     public class SweepMsgBoxUITask : UITaskBase
     {
-        private LavaScreenLayer _levelUpDlgLayer = null;
+        private QuaterexScreenLayer _levelUpDlgLayer = null;
         private ExpressLevelUpUIController _levelUpDlgController = null;
 
 

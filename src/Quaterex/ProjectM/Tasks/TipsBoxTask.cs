@@ -13,7 +13,7 @@ namespace Quaterex.ProjectM.Tasks
         public string tipsInfo{ get; private set; }
         static TipsBoxTask _instance;
         SceneManager _sceneManager;
-        private LavaScreenLayer _uiLayer;
+        private QuaterexScreenLayer _uiLayer;
         private TipsBoxUIController _controller;
         protected TipsBoxTask()
             : base(typeof(TipsBoxTask).Name, 2)
@@ -21,10 +21,25 @@ namespace Quaterex.ProjectM.Tasks
             _sceneManager = SceneManager.instance;
             tipsInfo = String.Empty;
         }
-        public static void Show(string info, int time = 2)
+        public enum TipsType { OnlyYes, YELLOW, ErrorTipsBox }
+        public enum TipType { ShowUntilFingerDown }
+        public enum TipsLevel { Blocked }
+        public enum Option { All }
+        public enum TipsBoxType { RichText }
+        public enum BoxType { OK }
+
+        public static void Show(string info, float time = 2)
         {
             _instance.tipsInfo = info;
             _instance.ShowUI(time);
+        }
+
+        /// <summary>
+        /// The box has one look, so a tip of any kind shows for the default time.
+        /// </summary>
+        public static void Show(string info, Enum tipsKind)
+        {
+            Show(info);
         }
         public static void Hide()
         {
@@ -62,7 +77,7 @@ namespace Quaterex.ProjectM.Tasks
             }
         }
 
-        private void ShowUI(int time = 0)
+        private void ShowUI(float time = 0)
         {
 
             // Tips requested before the prefab has loaded are dropped.
@@ -100,4 +115,11 @@ namespace Quaterex.ProjectM.Tasks
             _sceneManager.DestroyLayer(_uiLayer);
         }
     }
+
+    public static class TipsBoxParam
+    {
+        public enum ShowTimeLevel { Short }
+    }
+
+    public enum PMTipsReportType { NetTask }
 }

@@ -28,7 +28,7 @@ namespace Quaterex.ProjectM.Tasks
 		protected bool boc = false;
 
 
-		protected LavaScreenLayer _uiLayer = null;
+		protected QuaterexScreenLayer _uiLayer = null;
 		protected UIControllerBase _uiCtrl = null;
 
 		public UITaskBase(string name) : base(name, 2) { }

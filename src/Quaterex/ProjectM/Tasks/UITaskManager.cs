@@ -326,7 +326,7 @@ namespace Quaterex.ProjectM.Tasks
 
         private bool LaunchTask<TaskType>(TaskType task, Action<TaskType> setupForLaunch) where TaskType : Task
         {
-            if (task.state == TaskState.NotStarted)
+            if (task.state == TaskState.Init)
             {
                 UnityEngine.Debug.Log("UITaskManager::LaunchTask start " + task.name);
                 if (setupForLaunch != null)

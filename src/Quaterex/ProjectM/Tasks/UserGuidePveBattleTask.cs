@@ -184,7 +184,7 @@ namespace Quaterex.ProjectM.Tasks
 			get { return currBattle as UserGuidePveBattle; }
 			set { currBattle = value; }
 		}
-		protected LavaScreenLayer _guideUILayer;
+		protected QuaterexScreenLayer _guideUILayer;
 		protected UserGuideBattleUIController _guideUICtrl;
 		protected List<UserGuidePveBattleScriptItem> _guideBattleScript;
 
