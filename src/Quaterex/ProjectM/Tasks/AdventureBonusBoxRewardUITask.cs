@@ -15,6 +15,7 @@ namespace Quaterex.ProjectM.Tasks
     /// </summary>
     internal class AdventureBonusBoxRewardUITask : UITaskBase
     {
+        bool _isUIInputBlocked { get { return boc; } }
         private AdventureUISpecialWayPointController _boxController;
         /// <summary>
         /// Index-aligned with _rewardDropItemList. The icon click index selects from both lists, so

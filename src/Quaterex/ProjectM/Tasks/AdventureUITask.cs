@@ -10,6 +10,7 @@ namespace Quaterex.ProjectM.Tasks
 
     public class AdventureUITask : UITaskBaseWithLoading
     {
+        bool IsNopasue { get { return boc; } }
         public AdventureUITask():base(typeof(AdventureUITask).Name)
         {
         }

@@ -13,6 +13,7 @@ namespace Quaterex.ProjectM.Tasks {
     /// shows and the owned/total counter.
     /// </summary>
     public class BookUITask : UITaskBaseWithLoading {
+        bool isBlockInput { get { return boc; } }
         private const int _bookItemCountPerPage = 18;
         private int? _currKongfuPageIndex;
         private int? _currEquipPageIndex;

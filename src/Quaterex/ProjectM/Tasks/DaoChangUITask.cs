@@ -17,6 +17,7 @@ namespace Quaterex.ProjectM.Tasks
     /// </summary>
     public class DaoChangUITask : UITaskBaseWithLoading
     {
+        bool isBlockedInput { get { return boc; } }
         public DaoChangUITask() : base(typeof(DaoChangUITask).Name)
         {
 

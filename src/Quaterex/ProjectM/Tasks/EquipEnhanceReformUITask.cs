@@ -9,6 +9,7 @@ namespace Quaterex.ProjectM.Tasks
 {
     internal class EquipEnhanceReformUITask : UITaskBase
     {
+        bool _blockUI { get { return boc; } }
         private event Action eventOnUserGuideEnd;
 
         private UnityEngine.GameObject EnhanceEffectGameObject;

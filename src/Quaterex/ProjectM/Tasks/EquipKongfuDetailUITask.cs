@@ -372,7 +372,7 @@ namespace Quaterex.ProjectM.Tasks
 			// Every button handler ignores clicks while back is blocked or the task is not
 			// Running. This keeps double taps and taps during transitions from sending a second
 			// request or opening a second screen.
-			if (base.blockBack)
+			if (base.boc)
 			{
 				return;
 			}
@@ -390,7 +390,7 @@ namespace Quaterex.ProjectM.Tasks
 		private void OnUIEquipButtonClick()
 		{
 			Debug.Log("EquipKongfuDetailUITask::OnUIAcceptButtonClick");
-			if (base.blockBack)
+			if (base.boc)
 			{
 				return;
 			}
@@ -726,7 +726,7 @@ namespace Quaterex.ProjectM.Tasks
 		private void OnUIEquipEnhanceButtonClick()
 		{
 			Debug.Log("EquipKongfuDetailUITask::OnUIEquipEnhanceButtonClick");
-			if (base.blockBack)
+			if (base.boc)
 			{
 				return;
 			}
@@ -756,7 +756,7 @@ namespace Quaterex.ProjectM.Tasks
 		private void OnUIExchangeButtonClick()
 		{
 			Debug.Log("EquipKongfuDetailUITask::OnUIExchangeButtonClick");
-			if (base.blockBack)
+			if (base.boc)
 			{
 				return;
 			}
@@ -885,7 +885,7 @@ namespace Quaterex.ProjectM.Tasks
 		private void OnUIFindButtonClick()
 		{
 			Debug.Log("EquipKongfuDetailUITask::OnUIKongfuEnhanceButtonClick");
-			if (base.blockBack)
+			if (base.boc)
 			{
 				return;
 			}
@@ -936,7 +936,7 @@ namespace Quaterex.ProjectM.Tasks
 		private void OnUIKongfuEnhanceButtonClick()
 		{
 			Debug.Log("EquipKongfuDetailUITask::OnUIKongfuEnhanceButtonClick");
-			if (base.blockBack)
+			if (base.boc)
 			{
 				return;
 			}
@@ -963,7 +963,7 @@ namespace Quaterex.ProjectM.Tasks
 		private void OnUIRemoveButtonClick()
 		{
 			Debug.Log("EquipKongfuDetailUITask::OnUIRemoveButtonClick");
-			if (base.blockBack)
+			if (base.boc)
 			{
 				return;
 			}

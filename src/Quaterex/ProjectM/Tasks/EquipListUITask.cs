@@ -12,6 +12,7 @@ namespace Quaterex.ProjectM.Tasks
     //装备列表UI任务
     class EquipListUITask:UITaskBaseWithLoading
     {
+        bool blockUIInput { get { return boc; } }
         protected EquipListUIController _equipListUICtrl
         {
             get { return _uiCtrl as EquipListUIController;}

@@ -22,6 +22,7 @@ namespace Quaterex.ProjectM.Tasks
     /// </summary>
     public class GameActivityUITask : UITaskBaseWithLoading
     {
+        bool _toplayerBlock { get { return boc; } set { boc = value; } }
         #region beg UI icon path
         /// <summary>
         /// Prefab paths double as keys into LoadAssetsTask.loadedAssets, so the string added in

@@ -9,6 +9,7 @@ namespace Quaterex.ProjectM.Tasks
 {
     public class GuildDetailInfoUITak : PipePoweredUITaskBase
     {
+        bool isUIBlocked { get { return boc; } set { boc = value; } }
         private string _mode;
         private ProGuildMemberInfo _proGuildMemberInfo;
         private GuildTitle mGuildTitle;

@@ -140,7 +140,7 @@ namespace Quaterex.ProjectM.Tasks
         private void _OnCloseButtonClick()
         {
 			// Closing is ignored while UI input is blocked.
-			if (blockCount > 0)
+			if (boc)
 			{
 				return;
 			}
@@ -153,7 +153,7 @@ namespace Quaterex.ProjectM.Tasks
             Debug.Log("ItemInfoUITask::OnFindButtonClick");
             // Clicks are ignored while input is blocked or the task is not running, so repeated
             // clicks cannot start a second drop lookup.
-            if (blockCount > 0 || state != TaskState.Running)
+            if (boc || state != TaskState.Running)
 			{
 				return;
 			}

@@ -15,6 +15,7 @@ namespace Quaterex.ProjectM.Tasks
 	/// </summary>
 	internal class ItemListUITask : UITaskBaseWithLoading
 	{
+		bool busy { get { return boc; } }
 	
 		public ItemListUITask() : base(typeof (ItemListUITask).Name)
 		{

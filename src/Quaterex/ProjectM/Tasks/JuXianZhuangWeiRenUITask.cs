@@ -16,6 +16,7 @@ namespace Quaterex.ProjectM.Tasks
     /// </summary>
     public class JuXianZhuangWeiRenUITask : UITaskBaseWithLoading
     {
+        bool isPaused { get { return boc; } }
         protected JuXianZhuangWeiRenUIController _baseController
         {
             get { return _uiCtrl as JuXianZhuangWeiRenUIController; }

@@ -10,6 +10,7 @@ namespace Quaterex.ProjectM.Tasks
 {
     class KongfuListUITask : UITaskBaseWithLoading
     {
+        bool IsInputBlocked { get { return boc; } }
         protected KongfuListUIController _kongfuListUICtrl // 仅为方便访问而包装
         {
             get { return _uiCtrl as KongfuListUIController; }

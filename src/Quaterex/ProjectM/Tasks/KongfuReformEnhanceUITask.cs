@@ -14,6 +14,7 @@ namespace Quaterex.ProjectM.Tasks
     /// </summary>
     public class KongfuReformEnhanceUITask : UITaskBaseWithLoading
     {
+        bool _isBlocked { get { return boc; } }
         #region public method
 
         public KongfuReformEnhanceUITask() : base(typeof(KongfuReformEnhanceUITask).Name)

@@ -17,6 +17,7 @@ namespace Quaterex.ProjectM.Tasks
     /// </summary>
     public class KongfuRobBattleResultTask : UITaskBase
     {
+        bool blockUIInput { get { return boc; } }
         private ProPVPFightInfo _fightInfo = null;
         private ProPVPFightDropInfo _dropInfo = null;
         private ProDropItemInfo _fragmentInfo = null;

@@ -11,6 +11,7 @@ namespace Quaterex.ProjectM.Tasks
 {
     public class KongfuRobOpponentSelectTask : UITaskBaseWithLoading
     {
+        bool isBusyOrConfirming { get { return boc; } }
         private event System.Action eventOnUserGuideEnd;
 
         #region ctrl

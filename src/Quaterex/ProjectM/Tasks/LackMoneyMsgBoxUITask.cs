@@ -13,6 +13,7 @@ namespace Quaterex.ProjectM.Tasks
     /// </summary>
     public class LackMoneyMsgBoxUITask : UITaskBase
     {
+        bool IsUIControlLocked { get { return boc; } }
         public LackMoneyMsgBoxUITask() : base(typeof(LackMoneyMsgBoxUITask).Name)
         {
             

@@ -11,6 +11,7 @@ namespace Quaterex.ProjectM.Tasks
 {
     internal class LoginTask : UITaskBase
     {
+        bool blockingInput { get { return boc; } }
         private LoginUIController _loginUICtrl
         {
             get { return _uiCtrl as LoginUIController; }

@@ -17,6 +17,7 @@ namespace Quaterex.ProjectM.Tasks
 	/// </summary>
 	public class MallUITask : UITaskBaseWithLoading
 	{
+		bool IsUIInputBlocked { get { return boc; } }
 		SpriteInfo getOneNormalSpriteInfo;
 		SpriteInfo getOneCutInSpriteInfo;
 		List<ClientCardInfo> tenGetCardInfoList = new List<ClientCardInfo>();

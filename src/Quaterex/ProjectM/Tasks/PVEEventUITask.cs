@@ -11,6 +11,7 @@ namespace Quaterex.ProjectM.Tasks
 {
     internal class PVEEventUITask : UITaskBase
     {
+        bool IsUIInputBlocking { get { return boc; } }
         private JuxianzhuangActiveInfoAck _juXianZhuangMsg;
         private event Action eventOnUserGuideEnd;
 

@@ -16,6 +16,7 @@ namespace Quaterex.ProjectM.Tasks
     /// </summary>
     internal class PveInstanceLevelsBoxRewardUITask : UITaskBase
     {
+        bool IsInputBlock { get { return boc; } }
         private int _boxItemId;
 
         private int _pveInstanceId;

@@ -17,6 +17,7 @@ namespace Quaterex.ProjectM.Tasks
     /// </summary>
     public class PveInstanceLevelsTask : UITaskBaseWithLoading
     {
+        bool IsBlockUIInput { get { return boc; } }
         private int _instanceId = 0;//副本ID
         private string _currDifficult = InstanceDifficultType.InstanceDifficultType_Easy.ToString();//当前的难度类型
         private int? _currSelectedLevelId = null;//当前选中的关卡ID

@@ -10,6 +10,7 @@ namespace Quaterex.ProjectM.Tasks
 {
     class PvpBattleReplayResultUITask : UITaskBase
     {
+        bool isInputBlocked { get { return boc; } }
         protected ProPVPFightInfo _fightInfo;
         protected ProPVPFightDropInfo _dropInfo;
         protected int _selfTeamIndex;

@@ -17,6 +17,7 @@ namespace Quaterex.ProjectM.Tasks
     /// </summary>
     public class RechargeUITask : UITaskBaseWithLoading
     {
+        bool _isUIInputBlock { get { return boc; } }
         #region Property
         /// <summary>
         /// Typed view of the base _uiCtrl. It is null until OnLoadResComplete finds the controller,

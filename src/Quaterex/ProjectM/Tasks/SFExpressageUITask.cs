@@ -12,6 +12,7 @@ namespace Quaterex.ProjectM.Tasks
 {
     public class SFExpressageUITask : UITaskBaseWithLoading
     {
+        bool isBlockUI { get { return boc; } }
 
         /// <summary>
         /// Typed view of the base _uiCtrl. The getter returns null when _uiCtrl holds another

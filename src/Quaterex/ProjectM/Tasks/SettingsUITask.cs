@@ -15,6 +15,7 @@ namespace Quaterex.ProjectM.Tasks
     /// </summary>
     public class SettingsUITask : UITaskBase
     {
+        bool _blockInput { get { return boc; } }
         public SettingsUITask()
             : base(typeof(SettingsUITask).Name)
         {

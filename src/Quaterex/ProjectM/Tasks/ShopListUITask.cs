@@ -16,6 +16,7 @@ namespace Quaterex.ProjectM.Tasks
     //商店UITask
     internal class ShopListUITask : UITaskBaseWithLoading
     {
+        bool isUIInputBlocked { get { return boc; } }
         public string _mode;
         QuaterexScreenLayer _selectUseItemUILayer;
         SelectMultiItemFactoryController _selectUIFactoryCtrl;

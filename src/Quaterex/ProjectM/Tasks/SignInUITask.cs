@@ -16,6 +16,7 @@ namespace Quaterex.ProjectM.Tasks
     /// </summary>
     public class SignInUITask : UITaskBase
     {
+        bool blockButton { get { return boc; } }
         /// <summary>
         /// Set the first time a refresh finds an unclaimed day, so that only one day per refresh
         /// gets an active claim button. It is cleared in OnPause, and it is also set again on the

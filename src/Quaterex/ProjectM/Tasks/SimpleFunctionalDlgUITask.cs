@@ -11,6 +11,7 @@ namespace Quaterex.ProjectM.Tasks
     /// </summary>
     public class SimpleFunctionalDlgUITask : UITaskBase
     {
+        bool blockButton { get { return boc; } }
         public enum FunctionalDlgType
         {
             SweepCountSelectionDlg,

@@ -11,6 +11,7 @@ namespace Quaterex.ProjectM.Tasks
 {
 	internal class TreasureHuntUITask : UITaskBaseWithLoading
 	{
+		bool IsLoading { get { return boc; } }
 		public TreasureHuntUITask() : base(typeof(TreasureHuntUITask).Name) {}
 		
 		private DateTime _lastTreasureHuntStepCtxUpdateTime = DateTime.MinValue;

@@ -20,6 +20,7 @@ namespace Quaterex.ProjectM.Tasks
     /// </summary>
     class MallItemGiftListUITask : UITaskBaseWithLoading
     {
+        bool blockingState { get { return boc; } }
         public MallItemGiftUIController _mallItemGiftUIController
         {
             get { return _uiCtrl as MallItemGiftUIController; }
