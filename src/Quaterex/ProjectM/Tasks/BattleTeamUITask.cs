@@ -195,7 +195,7 @@ namespace Quaterex.ProjectM.Tasks
         /// This records an equipment or kongfu change on the accompany card for the next accompany
         /// panel redraw.
         /// </summary>
-        public void SetupAccompanyUIInfo(ClientEquipInfo equipUpdate, bool isSetEquip, ClientKongfuInfo kongfuUpdate, bool isSetKongfu)
+        public void SetupAccompanyUIInfo(ClientEquipInfo equipUpdate, bool isSetEquip, ClientKongfuInfo kongfuUpdate = null, bool isSetKongfu = false)
         {
             ViewUpdateCtx.ChangedEquipInfoForAccompanyCard = equipUpdate;
             ViewUpdateCtx.ChangedKongfuInfoForAccompanyCard = kongfuUpdate;

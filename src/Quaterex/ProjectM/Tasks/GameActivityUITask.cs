@@ -2749,7 +2749,7 @@ namespace Quaterex.ProjectM.Tasks
                 case ItemType.ItemType_Item:
                     {
                         ConfItem itemInfo = LogicDataHelper.ConfigDataLoader.GetItemInfo(itemId);
-                        UITaskManager.ShowConfItem(itemInfo);
+                        UITaskManager.ShowConfItem(itemInfo, 0);
                     }
                     break;
 

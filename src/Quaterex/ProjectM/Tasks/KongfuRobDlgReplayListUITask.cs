@@ -201,9 +201,7 @@ namespace Quaterex.ProjectM.Tasks
                     var name0 = pvpRecordSelfTeamIndex == 0 || pvpRecordSelfTeamIndex == 2 ? selfName : enemyName;
                     var name1 = pvpRecordSelfTeamIndex == 0 || pvpRecordSelfTeamIndex == 2 ? enemyName : selfName;
                     var selfTeamIndex = pvpRecordSelfTeamIndex == 0 || pvpRecordSelfTeamIndex == 2 ? 0 : 1;
-                    // The battle task is registered under PvpBattleTask's name while its type is
-                    // PvpBattleKongfuRobTask, so the name and the type differ.
-                    UITaskManager.Instance.StartUITask<PvpBattleKongfuRobTask>(typeof(PvpBattleTask).Name, (PvpBattleKongfuRobTask battleTask) =>
+                    UITaskManager.Instance.StartUITask<PvpBattleKongfuRobTask>(typeof(PvpBattleKongfuRobTask).Name, (PvpBattleKongfuRobTask battleTask) =>
                     {
                         battleTask.SetupForStart(fightInfo, null, null, name0, name1, selfTeamIndex, 0, true);
                     });

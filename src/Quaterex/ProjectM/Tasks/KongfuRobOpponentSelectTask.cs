@@ -12,6 +12,7 @@ namespace Quaterex.ProjectM.Tasks
     public class KongfuRobOpponentSelectTask : UITaskBaseWithLoading
     {
         bool isBusyOrConfirming { get { return boc; } }
+        public KongfuRobOpponentSelectTask() : base(typeof(KongfuRobOpponentSelectTask).Name) { }
         private event System.Action eventOnUserGuideEnd;
 
         #region ctrl

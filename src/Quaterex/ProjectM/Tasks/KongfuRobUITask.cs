@@ -203,7 +203,7 @@ namespace Quaterex.ProjectM.Tasks
                     null,
                     _team0Name,
                     _team1Name,
-                    _selfTeamIndex
+                    _selfTeamIndex, 0, true
                     );
             });
         }
@@ -642,7 +642,7 @@ namespace Quaterex.ProjectM.Tasks
 
             UITaskManager.Instance.StartUITask(typeof(EquipKongfuDetailUITask).Name, (EquipKongfuDetailUITask task) =>
             {
-                task.SetupForStart(fragmentInfo.ConfKongfuInfo);
+                task.SetupForStart(fragmentInfo.ConfKongfuInfo, string.Empty);
             });
         }
 

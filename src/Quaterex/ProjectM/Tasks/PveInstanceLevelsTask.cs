@@ -934,7 +934,7 @@ namespace Quaterex.ProjectM.Tasks
             }
 
             BlockUIInput();
-            StrengthEnergySupplementReqNetTask task1 = new StrengthEnergySupplementReqNetTask(true);
+            StrengthEnergySupplementReqNetTask task1 = new StrengthEnergySupplementReqNetTask(true, false);
             task1.onStop += task =>
             {
                 UnblockUIInput();

@@ -205,7 +205,7 @@ namespace Quaterex.ProjectM.Tasks {
             var confUG = UserGuideUITask.QueryUserGuide(UserGuideUITask.GetLocationByUITaskName(typeof(PvpBattleResultTask).Name));
 
             if (confUG != null && confUG.IsActivateByUILoading) {
-                UserGuideUITask.LaunchUserGuide(confUG);
+                UserGuideUITask.LaunchUserGuide(confUG, null, () => _blockUIInput = true, () => _blockUIInput = false);
                 _eventOnUserGuideEnd += () => UITaskManager.Instance.PauseUITask(typeof(UserGuideUITask).Name);
             }
 
@@ -277,7 +277,7 @@ namespace Quaterex.ProjectM.Tasks {
 
             var confUG = UserGuideUITask.QueryUserGuide(UserGuideUITask.GetLocationByUITaskName(typeof(PvpBattleResultTask).Name));
             if (confUG != null && confUG.IsActivateByUIClicked) {
-                UserGuideUITask.LaunchUserGuide(confUG);
+                UserGuideUITask.LaunchUserGuide(confUG, null, () => _blockUIInput = true, () => _blockUIInput = false);
                 _eventOnUserGuideEnd += () => UITaskManager.Instance.PauseUITask(typeof(UserGuideUITask).Name);
             }
         }

@@ -8,7 +8,7 @@ namespace Quaterex.ProjectM.Tasks
 {
     class GameMoneySupplementReqNetTask : NetworkTransactionTask
     {
-        public GameMoneySupplementReqNetTask() : base(typeof(PVPArenaInfoReqNetTask).Name, 0, 8f)
+        public GameMoneySupplementReqNetTask() : base(typeof(GameMoneySupplementReqNetTask).Name, 0, 8f)
 		{
 		}
         protected override void RegisterNetworkEvent()

@@ -405,7 +405,7 @@ namespace Quaterex.ProjectM.Tasks
 					Instance.StartUITask<EquipKongfuDetailUITask>(
 						typeof(EquipKongfuDetailUITask).Name,
 						delegate (EquipKongfuDetailUITask task) {
-							task.SetupForStart(kongIngfo);
+							task.SetupForStart(kongIngfo, string.Empty);
 						});
 					break;
 				case Quaterex.ProjectM.Config.ItemType.ItemType_Equip:
@@ -414,7 +414,7 @@ namespace Quaterex.ProjectM.Tasks
 					Instance.StartUITask<EquipKongfuDetailUITask>(
 						typeof(EquipKongfuDetailUITask).Name,
 						delegate (EquipKongfuDetailUITask task) {
-							task.SetupForStart(equipInfo);
+							task.SetupForStart(equipInfo, string.Empty);
 						});
 
 					break;
