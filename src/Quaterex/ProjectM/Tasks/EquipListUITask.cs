@@ -12,6 +12,7 @@ namespace Quaterex.ProjectM.Tasks
     //装备列表UI任务
     class EquipListUITask:UITaskBaseWithLoading
     {
+        bool blockUIInput { get { return boc; } }
         protected EquipListUIController _equipListUICtrl
         {
             get { return _uiCtrl as EquipListUIController;}
@@ -1768,7 +1769,7 @@ namespace Quaterex.ProjectM.Tasks
         private string _specialSrcTaskName;
 
 
-        private LavaScreenLayer _sortUILayer;
+        private QuaterexScreenLayer _sortUILayer;
         private CardSortUIController _sortUIController;
         private SortType _currSortType;
 

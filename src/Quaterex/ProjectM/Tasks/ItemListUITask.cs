@@ -15,6 +15,7 @@ namespace Quaterex.ProjectM.Tasks
 	/// </summary>
 	internal class ItemListUITask : UITaskBaseWithLoading
 	{
+		bool busy { get { return boc; } }
 	
 		public ItemListUITask() : base(typeof (ItemListUITask).Name)
 		{
@@ -672,13 +673,13 @@ namespace Quaterex.ProjectM.Tasks
 			}
 		}
 		
-		LavaScreenLayer _itemInfoUILayer;
+		QuaterexScreenLayer _itemInfoUILayer;
 		ItemInfoUIController _itemInfoUICtrl;
 
-		LavaScreenLayer _reNameTaskUILayer;
+		QuaterexScreenLayer _reNameTaskUILayer;
 		RenameUIController _reNameTaskUICtrl;
 
-		LavaScreenLayer _selectUseItemUILayer;
+		QuaterexScreenLayer _selectUseItemUILayer;
 		SelectMultiItemFactoryController _selectUIFactoryCtrl;
 		SelectMultiItemUIController _selectUseItemUICtrl;
 
