@@ -648,26 +648,6 @@ namespace Quaterex.ProjectM.Core
 
 
 
-        /// <summary>
-        /// This is the view model for one daily gift. IndexDay is 1-based in the lists built by
-        /// GetResidualVIPProfitGiftList.
-        /// </summary>
-        public class VIPProfitGiftInfo
-        {
-            public int IndexDay;
-            public GiftContent Gift;
-            public bool IsReceivable = false;
-            public bool IsVIPRequired;
-         
-            public VIPProfitGiftInfo(int indexDay, GiftContent gift, bool isReceivable, bool isVIPRequired)
-            {
-                IndexDay = indexDay;
-                Gift = gift;
-                IsReceivable = isReceivable;
-                IsVIPRequired = isVIPRequired;
-            }
-        }
-
         //剩余可领取的每日超值奖励
         public List<VIPProfitGiftInfo> GetResidualVIPProfitGiftList()
         {

@@ -152,7 +152,7 @@ namespace Quaterex.ProjectM.Core
         void IClientEventHandler.OnConnected()
         {
 			Debug.Log("PlayerContext OnConnected");
-            _fsm.SetStateCheck(PlayerContextStateMachine.EStateType.PSM_TYPE_CONNECTED);
+            _fsm.SetStateCheck(PlayerContextStateMachine.EventCode.OnConnected);
 
             // Each event is null-checked because it stays null until something subscribes; raising
             // it with no subscriber would throw.
@@ -170,7 +170,7 @@ namespace Quaterex.ProjectM.Core
         {
 			Debug.Log("PlayerContext OnDisconnected");
 			
-            _fsm.SetStateCheck(PlayerContextStateMachine.EStateType.PSM_TYPE_DISCONNECTED);
+            _fsm.SetStateCheck(PlayerContextStateMachine.EventCode.OnDisconnected);
             _serverConnection.Close();
 
             if (EventOnDisconnected != null) {
@@ -189,7 +189,7 @@ namespace Quaterex.ProjectM.Core
                 // A connect failure also forces the disconnected state before EventOnConnectFail
                 // fires, so listeners see the state machine already out of the connected path.
                 case 90003:
-					_fsm.SetStateCheck(PlayerContextStateMachine.EStateType.PSM_TYPE_DISCONNECTED);
+					_fsm.SetStateCheck(PlayerContextStateMachine.EventCode.OnDisconnected);
 
                     if (EventOnConnectFail != null) {
                         EventOnConnectFail();
@@ -221,11 +221,11 @@ namespace Quaterex.ProjectM.Core
             Debug.Log(string.Format("PlayerContext OnLoginByAuthTokenAck result={0}", result));
             if (result != 0)
             {
-                _fsm.SetStateCheck(PlayerContextStateMachine.EStateType.PSM_TYPE_CONNECT_FAIL);
+                _fsm.SetStateCheck(PlayerContextStateMachine.EventCode.OnConnectFail);
             }
             else
             {
-                _fsm.SetStateCheck(PlayerContextStateMachine.EStateType.PSM_TYPE_CONNECT_SUCCESS);
+                _fsm.SetStateCheck(PlayerContextStateMachine.EventCode.OnConnectSuccess);
 
                 // The session token is stored only on a zero result; a failed reply leaves any
                 // earlier token in place for a later session-token login.
@@ -247,11 +247,11 @@ namespace Quaterex.ProjectM.Core
             Debug.Log(string.Format("PlayerContext OnLoginBySessionTokenAck result={0}", result));
             if (result != 0)
             {
-                _fsm.SetStateCheck(PlayerContextStateMachine.EStateType.PSM_TYPE_LOGIN_FAIL);
+                _fsm.SetStateCheck(PlayerContextStateMachine.EventCode.OnLoginFail);
             }
             else
             {
-                _fsm.SetStateCheck(PlayerContextStateMachine.EStateType.PSM_TYPE_LOGIN_SUCCESS);
+                _fsm.SetStateCheck(PlayerContextStateMachine.EventCode.OnLoginSuccess);
             }
             
 			if (EventOnLoginBySessionTokenAck != null)

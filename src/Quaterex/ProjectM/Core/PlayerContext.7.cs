@@ -8,7 +8,6 @@ using Quaterex.ProjectM.Protocol;
 using Quaterex.ProjectM.ClientLogicData;
 using Quaterex.ProjectM.LogicData;
 using ProtoBuf;
-using Debug = UnityEngine.Debug;
 
 namespace Quaterex.ProjectM.Core
 {

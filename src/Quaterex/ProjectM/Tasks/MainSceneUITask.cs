@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Diagnostics.Contracts;
 using System.Linq;
 using UnityEngine;
-using Debug = UnityEngine.Debug;
 
 using Quaterex.ProjectM;
 using Quaterex.ProjectM.Protocol;
@@ -35,6 +34,9 @@ namespace Quaterex.ProjectM.Tasks
     /// Storyboard id played after the guided rename is confirmed.
     /// </summary>
     private const int _storyBoardIdAfterCreateName = 501;
+
+    // Inside Quaterex.ProjectM a bare ConfigDataLoader names the namespace; this names the loader.
+    private static Quaterex.ProjectM.ConfigDataLoader.IConfigDataLoader ConfigDataLoader { get { return LogicDataHelper.ConfigDataLoader; } }
 
     /// <summary>
     /// Set outside this class. It is checked at start and when first-visit stories end.
@@ -410,7 +412,7 @@ namespace Quaterex.ProjectM.Tasks
       }
       else
       {
-        Lava.Core.Mono.Debug.LogError("MainSceneUITask::CollectAllSpriteForLoadDynamicRes GetDetailNormalPicFromCardID fail BattleTeamCardId = " + GameClient.instance.playerContext.GetCardInfoByBattleTeamIndex(0).CardId);
+        Debug.LogError("MainSceneUITask::CollectAllSpriteForLoadDynamicRes GetDetailNormalPicFromCardID fail BattleTeamCardId = " + GameClient.instance.playerContext.GetCardInfoByBattleTeamIndex(0).CardId);
       }
 
     }
@@ -446,7 +448,7 @@ namespace Quaterex.ProjectM.Tasks
         UnityEngine.Object shadowPrefabResObj = null;
         bool getSuccess = loadTask.loadedAssets.TryGetValue(shadowPrefabResPath, out shadowPrefabResObj);
         if (!getSuccess)
-            Lava.Core.Mono.Debug.LogError("loadedAssets.TryGetValue fail", shadowPrefabResPath);
+            Debug.LogError("loadedAssets.TryGetValue fail", shadowPrefabResPath);
 
         mCharacterShadowPrefab = shadowPrefabResObj as GameObject;
         #endregion
@@ -986,7 +988,7 @@ namespace Quaterex.ProjectM.Tasks
       }
       else
       {
-        Lava.Core.Mono.Debug.LogError("MainSceneUITask::SetGuildMemberDetailInfo SetGuildMemberDetailInfo fail BattleTeamCardId = " + iBattleCharacterId);
+        Debug.LogError("MainSceneUITask::SetGuildMemberDetailInfo SetGuildMemberDetailInfo fail BattleTeamCardId = " + iBattleCharacterId);
       }
 
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.Protocol;
-using Debug = UnityEngine.Debug;
 
 namespace Quaterex.ProjectM.Tasks
 {
