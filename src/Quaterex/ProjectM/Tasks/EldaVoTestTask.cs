@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using Quaterex.ProjectM.ClientLogicData;
 using Quaterex.ProjectM.Protocol;
 using Quaterex.ProjectM.Core;
 
@@ -16,6 +18,18 @@ namespace Quaterex.ProjectM.Tasks
 
         protected override bool OnStart()
         {
+            // The player context is made by InitlizeForGameStart, which only LoginTask runs otherwise.
+            Quaterex_CoroutineManager.instance.StartCoroutine(GameClient.instance.InitlizeForGameStart(OnInitlizeForGameStartEnd));
+            return true;
+        }
+
+        private void OnInitlizeForGameStartEnd(bool ret)
+        {
+            if (!ret)
+            {
+                Debug.LogError("EldaVoTestTask InitlizeForGameStart fail");
+                return;
+            }
             Debug.Log("StartGameAuthLogin in EldaVoTestTask.");
             GameClient.instance.playerContext.StartFakeGameAuthLogin(@"192.168.10.1", 1234, @"haha");
 
@@ -23,12 +37,15 @@ namespace Quaterex.ProjectM.Tasks
             // later, not during the call.
             GameClient.instance.playerContext.EventOnPlayerInitEndNtf += OnPlayerInitEnd;
             GameClient.instance.playerContext.EventOnLoginByAuthTokenAck += OnLoginByAuthToenAck;
-            return true;
         }
         private void OnPlayerInitEnd()
         {
             Debug.Log(@"OnPlayerInitEnd");
+            var instanceList = new List<ClientPveInstanceInfo>();
+            GameClient.instance.playerContext.GetSortedClientInstanceList(instanceList);
+            var difficult = instanceList[0].DifficultEasyInfo;
             PveBattleTask battleTask = new PveBattleTask();
+            battleTask.SetupForStart(instanceList[0], difficult, difficult.LevelList[0]);
             battleTask.Start();
         }
 
