@@ -1,0 +1,122 @@
+// The host's part: builds the first scene as Unity would, runs frames, and reads the player's input.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using UnityEngine;
+
+namespace ProjectM.Example
+{
+    public static class Program
+    {
+        private const int FrameMilliseconds = 1000 / 30;
+
+        /// <summary>
+        /// ProjectM.Example [task ...]: starts TaskLauncher with the given tasks (LoginTask by default)
+        /// from the folder holding src/Assets; then reads commands from standard input.
+        /// </summary>
+        public static int Main(string[] args)
+        {
+            var persistent = Path.Combine(Path.GetTempPath(), "ProjectM", "persistent");
+            StandInPlayer.SetPaths("src/Assets", persistent, Path.Combine(Path.GetTempPath(), "ProjectM", "cache"));
+            var launcher = new GameObject("TaskLauncher").AddComponent<TaskLauncher>();
+            launcher.taskList = args.Length > 0 ? args.ToList() : new List<string> { "LoginTask" };
+
+            var input = new Queue<string>();
+            var reader = new Thread(() =>
+            {
+                string line;
+                while ((line = Console.ReadLine()) != null)
+                {
+                    lock (input) input.Enqueue(line);
+                }
+                lock (input) input.Enqueue("quit");
+            });
+            reader.IsBackground = true;
+            reader.Start();
+
+            int waitFrames = 0;
+            while (!StandInPlayer.QuitRequested)
+            {
+                var frameStart = DateTime.Now;
+                StandInPlayer.RunFrame();
+                string command = null;
+                if (waitFrames > 0)
+                {
+                    waitFrames--;
+                }
+                else
+                {
+                    lock (input) command = input.Count > 0 ? input.Dequeue() : null;
+                }
+                if (command != null)
+                {
+                    if (command.Trim() == "quit")
+                        break;
+                    waitFrames = Run(command.Trim());
+                }
+                var rest = FrameMilliseconds - (int)(DateTime.Now - frameStart).TotalMilliseconds;
+                if (rest > 0)
+                    Thread.Sleep(rest);
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// Runs one command; returns the frames to run before the next one.
+        /// </summary>
+        private static int Run(string command)
+        {
+            var words = command.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0)
+                return 0;
+            GameObject target = words.Length > 1 ? GameObject.Find(words[1]) : null;
+            switch (words[0])
+            {
+                case "wait":
+                    return words.Length > 1 ? int.Parse(words[1]) : 30;
+                case "show":
+                    Show();
+                    return 0;
+                case "tap":
+                    if (target == null) break;
+                    target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+                    return 1;
+                case "type":
+                    var uiInput = target != null ? target.GetComponent<UIInput>() : null;
+                    if (uiInput == null) break;
+                    uiInput.value = words.Length > 2 ? words[2] : string.Empty;
+                    return 1;
+                case "drag":
+                    if (target == null || words.Length < 3) break;
+                    var delta = words[2].Split(' ');
+                    target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+                    target.SendMessage("OnDrag", new Vector2(float.Parse(delta[0]), float.Parse(delta[1])), SendMessageOptions.DontRequireReceiver);
+                    target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+                    return 1;
+                default:
+                    Console.WriteLine("commands: tap NAME | type NAME TEXT | drag NAME DX DY | show | wait N | quit");
+                    return 0;
+            }
+            Console.WriteLine("no active {0} for: {1}", words[0] == "type" ? "input" : "object", command);
+            return 0;
+        }
+
+        /// <summary>
+        /// Prints the labels and buttons of what is active on screen.
+        /// </summary>
+        private static void Show()
+        {
+            foreach (var label in UnityEngine.Object.FindObjectsOfType<UILabel>())
+            {
+                if (!string.IsNullOrEmpty(label.text))
+                    Console.WriteLine("label  {0}: {1}", label.gameObject.name, label.text);
+            }
+            foreach (var button in UnityEngine.Object.FindObjectsOfType<UIButton>())
+            {
+                Console.WriteLine("button {0}{1}", button.gameObject.name, button.isEnabled ? "" : " (disabled)");
+            }
+        }
+    }
+}
