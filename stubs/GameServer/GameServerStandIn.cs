@@ -71,6 +71,13 @@ namespace GameServer
             {
                 foreach (var client in _clients)
                 {
+                    try
+                    {
+                        client.Shutdown(SocketShutdown.Both);
+                    }
+                    catch (Exception)
+                    {
+                    }
                     client.Close();
                 }
                 _clients.Clear();
