@@ -163,7 +163,7 @@ public class MailDetailInfoUIController : UIControllerBase
                     ShowAwardContent();
                 }
                 // Goto function: navigation mail.
-                else if (_mailDetailInfo.GotoFunction != PMGotoFunction.PMGotoFunction_0)
+                else if (_mailDetailInfo.GotoFunction != (int)Quaterex.ProjectM.Tasks.eMailGOTOType.NO_GOTO)
                 {
                     NGUITools.SetActive(awardMailGroup, false);
                     NGUITools.SetActive(navMailGroup, true);

@@ -763,13 +763,13 @@ namespace Quaterex.ProjectM.Core
 
             //dropitem
             var proDropItemInfo = new ProDropItemInfo();
-            proDropItemInfo.Type = (UInt32)DropItemType.DropItemType_Equip;
+            proDropItemInfo.Type = (UInt32)ItemType.ItemType_Equip;
             proDropItemInfo.Id = 1;
             proDropItemInfo.Num = (UInt32)1;
             pveCommonFightResultVerifyAck.DropInfo.ItemDrop.Add(proDropItemInfo);
 
             var proDropItemInfo1 = new ProDropItemInfo();
-            proDropItemInfo1.Type = (UInt32)DropItemType.DropItemType_GameMoney;
+            proDropItemInfo1.Type = (UInt32)ItemType.ItemType_GameMoney;
             proDropItemInfo1.Id = 1;
             proDropItemInfo1.Num = (UInt32)200;
             pveCommonFightResultVerifyAck.DropInfo.ItemDrop.Add(proDropItemInfo1);
@@ -793,7 +793,7 @@ namespace Quaterex.ProjectM.Core
             verifyNtf.DropInfo.GameMoney = 100;
             verifyNtf.DropInfo.LegacyPoint = 200;
             verifyNtf.DropInfo.PlayerExp = 150;
-            verifyNtf.DropInfo.RandomDrop.Add(new ProDropItemInfo{Type = (UInt32)DropItemType.DropItemType_GameMoney, Id = 1, Num = 100});
+            verifyNtf.DropInfo.RandomDrop.Add(new ProDropItemInfo{Type = (UInt32)ItemType.ItemType_GameMoney, Id = 1, Num = 100});
 
             eventHandler.OnMessage(verifyNtf,_protoProvider.GetIdByType(verifyNtf.GetType()));
         }
@@ -802,7 +802,7 @@ namespace Quaterex.ProjectM.Core
         {
             var eventHandler = playerContext as IClientEventHandler;
             var ack = new CardEmbattleAck();
-            ack.Result = (int)ResultCode.ResultCode_Success;
+            ack.Result = (int)ResultCode.RESULT_OK;
             eventHandler.OnMessage(ack, _protoProvider.GetIdByType(ack.GetType()));
         }
 
@@ -811,7 +811,7 @@ namespace Quaterex.ProjectM.Core
         {
             var eventHandler = playerContext as IClientEventHandler;
             var ack = new BattleTeamChangeAck();
-            ack.Result = (int)ResultCode.ResultCode_Success;
+            ack.Result = (int)ResultCode.RESULT_OK;
             eventHandler.OnMessage(ack, _protoProvider.GetIdByType(ack.GetType()));
         }
         //卡牌出售
@@ -835,7 +835,7 @@ namespace Quaterex.ProjectM.Core
         {
             var eventHandler = playerContext as IClientEventHandler;
             var ack = new EquipSetAck();
-            ack.Result = (int)ResultCode.ResultCode_Success;
+            ack.Result = (int)ResultCode.RESULT_OK;
             eventHandler.OnMessage(ack, _protoProvider.GetIdByType(ack.GetType()));
         }
         //装备取消设置战斗队伍阵容
@@ -843,7 +843,7 @@ namespace Quaterex.ProjectM.Core
         {
             var eventHandler = playerContext as IClientEventHandler;
             var ack = new EquipUnSetAck();
-            ack.Result = (int)ResultCode.ResultCode_Success;
+            ack.Result = (int)ResultCode.RESULT_OK;
             eventHandler.OnMessage(ack, _protoProvider.GetIdByType(ack.GetType()));
         }
         //装备强化
@@ -858,7 +858,7 @@ namespace Quaterex.ProjectM.Core
             // rises by 1 or 2. The equipment must be found by GetClientEquipInfoById, because info
             // is read directly.
             ack.EnhanceLevel = info.EnhanceLevel + (UInt32)UnityEngine.Random.Range(1,3);
-            ack.Result = (int)ResultCode.ResultCode_Success;
+            ack.Result = (int)ResultCode.RESULT_OK;
             eventHandler.OnMessage(ack, _protoProvider.GetIdByType(ack.GetType()));
         }
         //装备洗练
@@ -872,7 +872,7 @@ namespace Quaterex.ProjectM.Core
             ack.ReformProperty.DamageAdd = 0;
             ack.ReformProperty.DamageRecvAdd = -2;
             ack.ReformProperty.HP = 5;
-            ack.Result = (int)ResultCode.ResultCode_Success;
+            ack.Result = (int)ResultCode.RESULT_OK;
             eventHandler.OnMessage(ack, _protoProvider.GetIdByType(ack.GetType()));
         }
         //装备洗练效果保存
@@ -887,7 +887,7 @@ namespace Quaterex.ProjectM.Core
         {
             var eventHandler = playerContext as IClientEventHandler;
             var ack = new KongfuSetAck();
-            ack.Result = (int)ResultCode.ResultCode_Success;
+            ack.Result = (int)ResultCode.RESULT_OK;
             eventHandler.OnMessage(ack, _protoProvider.GetIdByType(ack.GetType()));
         }
         //内功取消设置战斗队伍阵容
@@ -895,7 +895,7 @@ namespace Quaterex.ProjectM.Core
         {
             var eventHandler = playerContext as IClientEventHandler;
             var ack = new KongfuUnSetAck();
-            ack.Result = (int)ResultCode.ResultCode_Success;
+            ack.Result = (int)ResultCode.RESULT_OK;
             eventHandler.OnMessage(ack, _protoProvider.GetIdByType(ack.GetType()));
         }
         //内功强化洗髓升级
@@ -903,7 +903,7 @@ namespace Quaterex.ProjectM.Core
         {
             var eventHandler = playerContext as IClientEventHandler;
             var ack = new KongfuEnhanceAck();
-            ack.Result = (int)ResultCode.ResultCode_Success;
+            ack.Result = (int)ResultCode.RESULT_OK;
             eventHandler.OnMessage(ack, _protoProvider.GetIdByType(ack.GetType()));
         }
         //内功洗髓
@@ -1312,7 +1312,7 @@ namespace Quaterex.ProjectM.Core
 			proPVPFightInfo.FightTime = DateTime.Now.Ticks;
 			proPVPFightInfo.InstanceId = 1;
 			proPVPFightInfo.RandomSeed = 1000;
-			proPVPFightInfo.Result = (int)ResultCode.ResultCode_Success;
+			proPVPFightInfo.Result = (int)ResultCode.RESULT_OK;
 			proPVPFightInfo.Team0.AddRange(team1);
 			proPVPFightInfo.Team1.AddRange(team2);
 
@@ -1367,7 +1367,7 @@ namespace Quaterex.ProjectM.Core
                 info.Exp = 0;
                 info.LegacyPoint = playerContext.legacyPoint - needLegacy;
                 info.Level = (uint)hasAddLevel;
-                info.Result = (int)ResultCode.ResultCode_Success;
+                info.Result = (int)ResultCode.RESULT_OK;
             }
             else
             {
@@ -1376,7 +1376,7 @@ namespace Quaterex.ProjectM.Core
                 info.Exp = 0;
                 info.LegacyPoint = playerContext.legacyPoint - cardinfo.GetCurrentLevelUpNeedLegacy();
                 info.Level = cardinfo.Level + 1;
-                info.Result = (int)ResultCode.ResultCode_Success;
+                info.Result = (int)ResultCode.RESULT_OK;
             }            
             eventHandler.OnMessage(info, _protoProvider.GetIdByType(info.GetType()));
         }
@@ -1389,7 +1389,7 @@ namespace Quaterex.ProjectM.Core
             var cardinfo = playerContext.GetClientCardInfoById(cardEvolutionReq.CardInstanceId);
             info.CardInstanceId = cardinfo.CardInstanceId;
             info.EvolutionLevel = cardinfo.EvolutionLevel + 1;
-            info.Result = (int)ResultCode.ResultCode_Success;
+            info.Result = (int)ResultCode.RESULT_OK;
             eventHandler.OnMessage(info, _protoProvider.GetIdByType(info.GetType()));
         }
 
@@ -1399,9 +1399,9 @@ namespace Quaterex.ProjectM.Core
            var info = new ShopListAck();
            IClientEventHandler eventHandler = playerContext;
            // Only the normal and mystery shop types get a reply. Any other type sends nothing.
-           if((int)ShopType.ShopType_Normal == msg.ShopType)
+           if((int)ShopInfo.ShopType.ShopType_Normal == msg.ShopType)
            {
-               info.ShopType = (int)ShopType.ShopType_Normal;
+               info.ShopType = (int)ShopInfo.ShopType.ShopType_Normal;
                info.NeedCurrency = new ProCurrencyInfo();
                info.NeedCurrency.Type = (UInt32)CurrencyType.CurrencyType_Legacy;
                info.NeedCurrency.Value = 99999;
@@ -1412,9 +1412,9 @@ namespace Quaterex.ProjectM.Core
                    info.Item.Add(item);
                }
                eventHandler.OnMessage(info, _protoProvider.GetIdByType(info.GetType()));
-           } else if ((int)ShopType.ShopType_Mystery == msg.ShopType)
+           } else if ((int)ShopInfo.ShopType.ShopType_Mystery == msg.ShopType)
            {
-               info.ShopType = (int)ShopType.ShopType_Mystery;
+               info.ShopType = (int)ShopInfo.ShopType.ShopType_Mystery;
                info.NeedCurrency = new ProCurrencyInfo();
                info.NeedCurrency.Type = (UInt32)CurrencyType.CurrencyType_GameMoney;
                info.NeedCurrency.Value = 99999;
@@ -1436,7 +1436,7 @@ namespace Quaterex.ProjectM.Core
         {
             IClientEventHandler eventHandler = playerContext;
             var ack = new ShopExchangeAck();
-            ack.Result = (int)ResultCode.ResultCode_Success;
+            ack.Result = (int)ResultCode.RESULT_OK;
             ack.ShopType = req.ShopType;
             ack.ShopItemId = req.ShopItemId;
             ack.TodayExchangeNum = 1;
@@ -1451,7 +1451,7 @@ namespace Quaterex.ProjectM.Core
         {
             var eventHandler = playerContext as IClientEventHandler;
             var ack = new ShopListAck();
-            ack.ShopType = (int)ShopType.ShopType_Mystery;
+            ack.ShopType = (int)ShopInfo.ShopType.ShopType_Mystery;
             ack.NeedCurrency = new ProCurrencyInfo();
             ack.NeedCurrency.Type = (UInt32)CurrencyType.CurrencyType_GameMoney;
             ack.NeedCurrency.Value = 10000;
@@ -1502,11 +1502,11 @@ namespace Quaterex.ProjectM.Core
         {
             IClientEventHandler eventHandler = playerContext;
             var ack = new CardSacrificeAck();
-            ack.Result = (int)ResultCode.ResultCode_Success;
+            ack.Result = (int)ResultCode.RESULT_OK;
             // The same reward is added twice, so the reply lists two separate 100 game-money drops
             // rather than one merged entry.
-            ack.ItemGet.Add(new ProDropItemInfo{Type = (UInt32)DropItemType.DropItemType_GameMoney, Id = 1, Num = 100 });
-            ack.ItemGet.Add(new ProDropItemInfo{Type = (UInt32)DropItemType.DropItemType_GameMoney, Id = 1, Num = 100 });
+            ack.ItemGet.Add(new ProDropItemInfo{Type = (UInt32)ItemType.ItemType_GameMoney, Id = 1, Num = 100 });
+            ack.ItemGet.Add(new ProDropItemInfo{Type = (UInt32)ItemType.ItemType_GameMoney, Id = 1, Num = 100 });
             eventHandler.OnMessage(ack, _protoProvider.GetIdByType(ack.GetType()));
         }
 
@@ -1514,9 +1514,9 @@ namespace Quaterex.ProjectM.Core
         {
             IClientEventHandler eventHandler = playerContext;
             var ack = new EquipDecomposeAck();
-            ack.Result = (int)ResultCode.ResultCode_Success;
-            ack.ItemGet.Add(new ProDropItemInfo{Type = (UInt32)DropItemType.DropItemType_GameMoney, Id = 1, Num = 100 });
-            ack.ItemGet.Add(new ProDropItemInfo{Type = (UInt32)DropItemType.DropItemType_GameMoney, Id = 1, Num = 100 });
+            ack.Result = (int)ResultCode.RESULT_OK;
+            ack.ItemGet.Add(new ProDropItemInfo{Type = (UInt32)ItemType.ItemType_GameMoney, Id = 1, Num = 100 });
+            ack.ItemGet.Add(new ProDropItemInfo{Type = (UInt32)ItemType.ItemType_GameMoney, Id = 1, Num = 100 });
             eventHandler.OnMessage(ack, _protoProvider.GetIdByType(ack.GetType()));
         }
 
@@ -1524,9 +1524,9 @@ namespace Quaterex.ProjectM.Core
         {
             IClientEventHandler eventHandler = playerContext;
             var ack = new KongfuDecomposeAck();
-            ack.Result = (int)ResultCode.ResultCode_Success;
-            ack.ItemGet.Add(new ProDropItemInfo{Type = (UInt32)DropItemType.DropItemType_GameMoney, Id = 1, Num = 100 });
-            ack.ItemGet.Add(new ProDropItemInfo{Type = (UInt32)DropItemType.DropItemType_GameMoney, Id = 1, Num = 100 });
+            ack.Result = (int)ResultCode.RESULT_OK;
+            ack.ItemGet.Add(new ProDropItemInfo{Type = (UInt32)ItemType.ItemType_GameMoney, Id = 1, Num = 100 });
+            ack.ItemGet.Add(new ProDropItemInfo{Type = (UInt32)ItemType.ItemType_GameMoney, Id = 1, Num = 100 });
             eventHandler.OnMessage(ack, _protoProvider.GetIdByType(ack.GetType()));
         }
 
@@ -1534,9 +1534,9 @@ namespace Quaterex.ProjectM.Core
         {
             IClientEventHandler eventHandler = playerContext;
             var ack = new CardRebornAck();
-            ack.Result = (int)ResultCode.ResultCode_Success;
-            ack.ItemGet.Add(new ProDropItemInfo{Type = (UInt32)DropItemType.DropItemType_GameMoney, Id = 1, Num = 100 });
-            ack.ItemGet.Add(new ProDropItemInfo{Type = (UInt32)DropItemType.DropItemType_GameMoney, Id = 1, Num = 100 });
+            ack.Result = (int)ResultCode.RESULT_OK;
+            ack.ItemGet.Add(new ProDropItemInfo{Type = (UInt32)ItemType.ItemType_GameMoney, Id = 1, Num = 100 });
+            ack.ItemGet.Add(new ProDropItemInfo{Type = (UInt32)ItemType.ItemType_GameMoney, Id = 1, Num = 100 });
             eventHandler.OnMessage(ack, _protoProvider.GetIdByType(ack.GetType()));
         }
         /// <summary>

@@ -101,7 +101,7 @@ namespace Quaterex.ProjectM.Core
         {
             // The leave time is only updated on success. Subscribers are notified even when the
             // request fails, so they must check Result.
-            if (msg.Result == (int)ErrorCodes.OK) {
+            if (msg.Result == (int)ResultCode.RESULT_OK) {
                 // The server sends the leave time as DateTime ticks.
                 mysteryBussinessmanCtx.LeaveTime = new DateTime(msg.MysteryBussinessmanLeaveTime);
             }
@@ -170,7 +170,7 @@ namespace Quaterex.ProjectM.Core
         private void OnPlayerNameChangeAck(PlayerNameChangeAck ack)
 		{
 			// The name is saved only on success. Subscribers still get failed replies too.
-			if (ack.Result == (int)ErrorCodes.OK)
+			if (ack.Result == (int)ResultCode.RESULT_OK)
 			{
 				//这是对现在玩家的,crossserver的不保存
 				GameClient.instance.playerContext.SetBjName(ack.NewName);	
@@ -575,7 +575,7 @@ namespace Quaterex.ProjectM.Core
         /// </summary>
         public void OnSFExpressTaskSlotStartAck(SFExpressTaskSlotStartAck ack)
         {
-            if (ack.Result == (int)ErrorCodes.OK)
+            if (ack.Result == (int)ResultCode.RESULT_OK)
             {
                 int i = ack.Info.Index;
                 SFExpressCtx.SFExpressTaskSlotInfoList[i] = ack.Info;
@@ -606,7 +606,7 @@ namespace Quaterex.ProjectM.Core
         /// </summary>
         public void OnSFExpressTaskSlotEndAck(SFExpressTaskSlotEndAck ack)
         {
-            if (ack.Result == (int)ErrorCodes.OK)
+            if (ack.Result == (int)ResultCode.RESULT_OK)
             {
                 int i = ack.Index;
                 SFExpressCtx.SFExpressTaskSlotInfoList[i].State = 1;

@@ -566,7 +566,7 @@ namespace Quaterex.ProjectM.Core
 
         private void OnVIPProfitGiftGetAck(VIPProfitGiftGetAck ack)
         {
-            if (ack.Result == (int)VIPProfitResult.VIPProfit_Success)
+            if (ack.Result == (int)ResultCode.RESULT_OK)
             {
                 HasTakeTodayVIPProfitReward = true;
                 // GiftTakenDay is 1-based. Day 1 marks element 0, which assumes the info ack has
@@ -582,7 +582,7 @@ namespace Quaterex.ProjectM.Core
 
         private void OnVIPProfitQualificateBuyAck(VIPProfitQualificateBuyAck ack)
         {
-            if (ack.Result == (int)VIPProfitResult.VIPProfit_Success)
+            if (ack.Result == (int)ResultCode.RESULT_OK)
             {
                 // On success the flags are taken from the purchase ack. The gift list is left as
                 // it is until the next info request.

@@ -16,7 +16,7 @@ namespace Quaterex.ProjectM.Core
         #region 秘境
         void OnTreasureHuntStepMoveAck(TreasureHuntStepMoveAck treasureHuntStepMoveAck)
         {
-            if (treasureHuntStepMoveAck.Result == (int)ErrorCodeEnum.OK)
+            if (treasureHuntStepMoveAck.Result == (int)ResultCode.RESULT_OK)
             {
                 _treasureHuntCtx.CurrentFood = treasureHuntStepMoveAck.CurrentFood;
                 // LastStep must be copied before CurrentStep is overwritten, otherwise both would
@@ -56,7 +56,7 @@ namespace Quaterex.ProjectM.Core
         }
         void OnTreasureHuntItemListAck(TreasureHuntRefreshAck treasureHuntRefreshAck)
         {
-            if (treasureHuntRefreshAck.Result == (int)ErrorCodeEnum.OK)
+            if (treasureHuntRefreshAck.Result == (int)ResultCode.RESULT_OK)
             {
                 _treasureHuntCtx.RewardItemId = treasureHuntRefreshAck.RewardItemId;
                 _treasureHuntCtx.RewardItemType = (ItemType)treasureHuntRefreshAck.RewardItemType;
@@ -231,7 +231,7 @@ namespace Quaterex.ProjectM.Core
         }
         public void OnAdventureRoadListAck(AdventureRoadListAck ack)
         {
-            if (ack.Result == (int)ErrorCodeEnum.OK)
+            if (ack.Result == (int)ResultCode.RESULT_OK)
             {
                 clientAdventrueInfo.RoadEventList.Clear();
                 // Same index pairing of road and event lists as in the full info ack.
@@ -311,7 +311,7 @@ namespace Quaterex.ProjectM.Core
         }
         public void OnAdventureHonourExchangeAck(AdventureHonourExchangeAck ack)
         {
-            if (ack.Result == (int)ErrorCodeEnum.OK)
+            if (ack.Result == (int)ResultCode.RESULT_OK)
             {
                 clientAdventrueInfo.State = (AdventrueState)ack.State;
                 clientAdventrueInfo.Honour = ack.Honour;
@@ -329,7 +329,7 @@ namespace Quaterex.ProjectM.Core
         }
         public void OnAdventureRefreshAck(AdventureRefreshAck ack)
         {
-            if (ack.Result == (int)ErrorCodeEnum.OK)
+            if (ack.Result == (int)ResultCode.RESULT_OK)
             {
                 // RefreshData resets the context first, and the remaining refresh count is written
                 // afterward so the reset cannot overwrite it.
@@ -344,7 +344,7 @@ namespace Quaterex.ProjectM.Core
         }
         protected void OnAdventureBonusBoxAck(AdventureBonusBoxAck ack)
         {
-            if (ack.Result == (int)ErrorCodeEnum.OK)
+            if (ack.Result == (int)ResultCode.RESULT_OK)
             {
                 clientAdventrueInfo.BonusTaken = ack.BonusTaken;
             }
@@ -468,7 +468,7 @@ namespace Quaterex.ProjectM.Core
 
         public void OnArenaChallengeNumRefreshAck(ArenaChallengeNumRefreshAck msg)
         {
-            if (msg.Result == (int)ErrorCodeEnum.OK)
+            if (msg.Result == (int)ResultCode.RESULT_OK)
             {
                 arenaRefreshChallengeCount = msg.ChallengeNumSupply;
                 // A successful refresh restores the full configured challenge count rather than

@@ -1625,8 +1625,8 @@ namespace Quaterex.ProjectM.Tasks
                         //显示领取界面
                         List<ProDropItemInfo> dropItemInfoList = new List<ProDropItemInfo>();
                         // The reward is built on the client and not taken from the response:
-                        // quantity 1 of this config ID, with type DropEquipSoul.
-                        ProDropItemInfo item = new ProDropItemInfo() { Id = equipId, Num = 1, Type = (uint)DropType.DropEquipSoul };
+                        // quantity 1 of this config ID, as equipment.
+                        ProDropItemInfo item = new ProDropItemInfo() { Id = equipId, Num = 1, Type = (uint)ItemType.ItemType_Equip };
                         dropItemInfoList.Add(item);
 
                         UITaskManager.Instance.StartUITask<GetItemUITask>(typeof(GetItemUITask).Name, (getItemTask) =>

@@ -744,7 +744,7 @@ namespace Quaterex.ProjectM.Tasks
                     ProDropItemInfo itemInfo = new ProDropItemInfo();
                     itemInfo.Id = fragmentInfo.KongfuId;
                     itemInfo.Num = 1;
-                    itemInfo.Type = (int)PPropType.PPropType_Kongfu;
+                    itemInfo.Type = (int)ItemType.ItemType_Kongfu;
                     itemList.Add(itemInfo);
 
                     //碎片性武功保留的情况下，只刷新当前选中的碎片部件；否则这个item会从列表中删除

@@ -37,7 +37,7 @@ namespace Quaterex.ProjectM.Tasks
         {
             // Shop-list replies for other shop types may come in while this task is waiting. Those
             // are ignored, and the task keeps running until the mini-activity list arrives.
-            if (_msg.ShopType == (Int32)ShopType.MINIACTIVITY)
+            if (_msg.ShopType == (Int32)ShopInfo.ShopType.ShopType_MysteryBussinessman)
             {
                 isSuccess = true;
                 Stop();

@@ -532,7 +532,7 @@ namespace Quaterex.ProjectM.Tasks
 
         void OnPlayerSignInRewardAck(PlayerSignInRewardAck ack)
         {
-            isSuccess = ack.Result == (int)ErrorCodeType.OK;
+            isSuccess = ack.Result == (int)ResultCode.RESULT_OK;
             if (isSuccess)
             {
                 // The today flag is set locally on success, before Stop raises onStop, so the

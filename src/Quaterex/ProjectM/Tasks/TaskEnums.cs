@@ -1,0 +1,58 @@
+namespace Quaterex.ProjectM.Tasks
+{
+    /// <summary>
+    /// State of an SF express slot, as the slot's State from the server: a locked slot, a
+    /// running task and a task waiting for its reward (an idle slot is 1).
+    /// </summary>
+    public enum SFExpressState
+    {
+        SFExpressState_NeedUnLock = 0,
+        SFExpressState_InTask = 2,
+        SFExpressState_TaskComplete = 3,
+    }
+
+    /// <summary>
+    /// Where the go-to button of a mail leads, as the mail's GotoFunction.
+    /// </summary>
+    public enum eMailGOTOType
+    {
+        NO_GOTO = 0,
+        PVC_MAP = 1,
+        MALL_RECRUIT = 2,
+        MALL_SCORE = 3,
+    }
+
+    /// <summary>
+    /// A reward box as the box controllers show it: 0 closed, 1 open and glowing, 2 empty.
+    /// </summary>
+    public enum PlayerBoxState
+    {
+        RewardUnreached = 0,
+        RewardCanGet = 1,
+        RewardAlreadyGot = 2,
+    }
+
+    /// <summary>
+    /// A kongfu rob reward box once its reward is taken.
+    /// </summary>
+    public enum EKongfuBoxState
+    {
+        OPEN = 2,
+    }
+
+    /// <summary>
+    /// A time-limited gacha score box once its reward is taken.
+    /// </summary>
+    public enum DropState
+    {
+        DropState_Taken = 2,
+    }
+
+    /// <summary>
+    /// Failure Result of an auto-equip request: no free equipment to put on.
+    /// </summary>
+    public enum ResultType
+    {
+        ResultType_NoneOfFreeEquip = -1,
+    }
+}
