@@ -47,6 +47,7 @@ namespace ProjectM.Tests
             {
                 foreach (int listId in instance.InstanceDifficultList)
                 {
+                    Assert.NotEmpty(loader.GetPveLevelListInfo(listId).SortLevelList);
                     Assert.All(loader.GetPveLevelListInfo(listId).SortLevelList, levelId => Assert.NotNull(loader.GetPveLevelInfo(levelId)));
                 }
             }
@@ -57,6 +58,7 @@ namespace ProjectM.Tests
         {
             var loader = LoadShipped();
             ConfBattleInfo battle = loader.GetBattleInfo(loader.GetPveLevelInfo(1).BattleId);
+            Assert.NotEmpty(battle.WaveIdList);
             foreach (int waveId in battle.WaveIdList)
             {
                 foreach (int waveMonsterId in loader.GetBattleWaveInfo(waveId).WaveMonsterIdList)
