@@ -566,7 +566,7 @@ namespace Quaterex.ProjectM.Core
 
         private void OnVIPProfitGiftGetAck(VIPProfitGiftGetAck ack)
         {
-            if (ack.Result == (int)VIPProfitResult.VIPProfit_Success)
+            if (ack.Result == (int)ResultCode.RESULT_OK)
             {
                 HasTakeTodayVIPProfitReward = true;
                 // GiftTakenDay is 1-based. Day 1 marks element 0, which assumes the info ack has
@@ -582,7 +582,7 @@ namespace Quaterex.ProjectM.Core
 
         private void OnVIPProfitQualificateBuyAck(VIPProfitQualificateBuyAck ack)
         {
-            if (ack.Result == (int)VIPProfitResult.VIPProfit_Success)
+            if (ack.Result == (int)ResultCode.RESULT_OK)
             {
                 // On success the flags are taken from the purchase ack. The gift list is left as
                 // it is until the next info request.
@@ -647,26 +647,6 @@ namespace Quaterex.ProjectM.Core
         }
 
 
-
-        /// <summary>
-        /// This is the view model for one daily gift. IndexDay is 1-based in the lists built by
-        /// GetResidualVIPProfitGiftList.
-        /// </summary>
-        public class VIPProfitGiftInfo
-        {
-            public int IndexDay;
-            public GiftContent Gift;
-            public bool IsReceivable = false;
-            public bool IsVIPRequired;
-         
-            public VIPProfitGiftInfo(int indexDay, GiftContent gift, bool isReceivable, bool isVIPRequired)
-            {
-                IndexDay = indexDay;
-                Gift = gift;
-                IsReceivable = isReceivable;
-                IsVIPRequired = isVIPRequired;
-            }
-        }
 
         //剩余可领取的每日超值奖励
         public List<VIPProfitGiftInfo> GetResidualVIPProfitGiftList()

@@ -16,14 +16,15 @@ namespace Quaterex.ProjectM.Tasks
     /// </summary>
     public class JuXianZhuangWeiRenUITask : UITaskBaseWithLoading
     {
+        bool isPaused { get { return boc; } }
         protected JuXianZhuangWeiRenUIController _baseController
         {
             get { return _uiCtrl as JuXianZhuangWeiRenUIController; }
             set { _uiCtrl = value; }
         }
 
-        protected LavaScreenLayer _difficultSelectLayer;
-        protected LavaScreenLayer _levelActionLayer;
+        protected QuaterexScreenLayer _difficultSelectLayer;
+        protected QuaterexScreenLayer _levelActionLayer;
 
         protected JuXianZhuangDifficultSelectUIController _difficultSelectController;
         protected JuXianZhuangLevelActionUIController _levelActionController;

@@ -326,7 +326,7 @@ namespace Quaterex.ProjectM.Tasks
 
         private bool LaunchTask<TaskType>(TaskType task, Action<TaskType> setupForLaunch) where TaskType : Task
         {
-            if (task.state == TaskState.NotStarted)
+            if (task.state == TaskState.Init)
             {
                 UnityEngine.Debug.Log("UITaskManager::LaunchTask start " + task.name);
                 if (setupForLaunch != null)
@@ -405,7 +405,7 @@ namespace Quaterex.ProjectM.Tasks
 					Instance.StartUITask<EquipKongfuDetailUITask>(
 						typeof(EquipKongfuDetailUITask).Name,
 						delegate (EquipKongfuDetailUITask task) {
-							task.SetupForStart(kongIngfo);
+							task.SetupForStart(kongIngfo, string.Empty);
 						});
 					break;
 				case Quaterex.ProjectM.Config.ItemType.ItemType_Equip:
@@ -414,7 +414,7 @@ namespace Quaterex.ProjectM.Tasks
 					Instance.StartUITask<EquipKongfuDetailUITask>(
 						typeof(EquipKongfuDetailUITask).Name,
 						delegate (EquipKongfuDetailUITask task) {
-							task.SetupForStart(equipInfo);
+							task.SetupForStart(equipInfo, string.Empty);
 						});
 
 					break;
