@@ -84,7 +84,8 @@ namespace Quaterex.ProjectM.BattleSimulater
         }
 
         /// <summary>
-        /// src moved toward dest by speed * detalTime / 1000, never past dest.
+        /// src moved toward dest by speed * detalTime / 1000, never past dest. Each axis is
+        /// rounded to the nearest unit, so a step of one unit still moves along a slant.
         /// </summary>
         public static Vector2D Interpolate(Vector2D src, Vector2D dest, int speed, int detalTime)
         {
@@ -94,7 +95,12 @@ namespace Quaterex.ProjectM.BattleSimulater
             {
                 return dest;
             }
-            return new Vector2D(src.X + (dest.X - src.X) * step / distance, src.Y + (dest.Y - src.Y) * step / distance);
+            return new Vector2D(src.X + RoundDiv((dest.X - src.X) * step, distance), src.Y + RoundDiv((dest.Y - src.Y) * step, distance));
+        }
+
+        private static int RoundDiv(int value, int divisor)
+        {
+            return value >= 0 ? (value * 2 + divisor) / (divisor * 2) : -((-value * 2 + divisor) / (divisor * 2));
         }
 
         /// <summary>
