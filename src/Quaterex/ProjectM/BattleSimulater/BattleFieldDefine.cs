@@ -15,9 +15,9 @@ namespace Quaterex.ProjectM.BattleSimulater
 
         public static int MaxGridLocationY = 150;
         public static int GridSize = 100;
-        public static int AiGridMaxCountX = 2;
-        public static int AiGridMaxCountY = 3;
-        public static int AiGridSize = 100;
+        public static int AiGridMaxCountX = 18;
+        public static int AiGridMaxCountY = 9;
+        public static int AiGridSize = 33;
 
         private static int GetGridIndexByLocationTolerance = 5;
         /// <summary>
