@@ -26,9 +26,9 @@ namespace Quaterex.ProjectM.BattleSimulater
         /// </summary>
         private static int GetGridIndexByLocationTolerancePow = GetGridIndexByLocationTolerance * GetGridIndexByLocationTolerance;
         /// <summary>
-        /// Indexed by team id: team 0 faces +X and team 1 faces -X.
+        /// Indexed by team id: team 0, on the positive half, faces -X and team 1 faces +X.
         /// </summary>
-        public static int[] TeamDirections = new int[] { 1, -1 };
+        public static int[] TeamDirections = new int[] { -1, 1 };
         public static int PlayerLostZoneX = 405;
         public static int LocationXMax = 300;
         public static int LocationYMax = 150;

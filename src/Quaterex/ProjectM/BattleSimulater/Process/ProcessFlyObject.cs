@@ -59,9 +59,9 @@ namespace Quaterex.ProjectM.BattleSimulater.Process
             {
                 return false;
             }
-            // Validity is checked before moving, so the tick that carries the object off the field
-            // still runs one collision test.
-            if (BattleFieldDefine.IsLocationValid(m_flyObject.CurrLocation) == false)
+            // Validity is checked before moving, so the tick that carries the object to the edge
+            // of the field still runs one collision test.
+            if (BattleFieldDefine.IsLocationValid(m_flyObject.CurrLocation, true) == false)
             {
                 OnEnd();
                 return false;
