@@ -11,7 +11,8 @@ using Xunit;
 
 namespace ProjectM.Tests
 {
-    // Battles over the shipped config data: level 1's waves against the player's five cards.
+    // Battles over the shipped config data: level 1's waves against five cards. The healer card 4
+    // is left out: its row has no MeleeActiveSkillId4Shooter, which a healer in battle needs.
     public class BattleTests
     {
         const int LevelId = 1;
@@ -24,10 +25,11 @@ namespace ProjectM.Tests
             {
                 dir = Path.GetDirectoryName(dir);
             }
-            string streamingAssets = Path.Combine(dir, "src/Assets/StreamingAssets");
-            UnityEngine.StandInPlayer.SetPaths(Path.Combine(dir, "src/Assets"), streamingAssets, Path.Combine(Path.GetTempPath(), "ProjectM.Tests.cache"));
-            LogicDataHelper.ConfigDataLoader = new ClientConfigDataLoader("DataRoot/ConfigData/");
-            BattleSimulaterManager.ProcessDataLoader = new ProcessDataLoader(Path.Combine(streamingAssets, "DataRoot/ConfigData"));
+            // The loader reads below the persistent folder; here it reads the shipped tables in place.
+            string configData = Path.Combine(dir, "src/Assets/StreamingAssets/DataRoot/ConfigData");
+            Directory.CreateDirectory(UnityEngine.Application.persistentDataPath);
+            LogicDataHelper.ConfigDataLoader = new ClientConfigDataLoader(Path.GetRelativePath(UnityEngine.Application.persistentDataPath, configData));
+            BattleSimulaterManager.ProcessDataLoader = new ProcessDataLoader(configData);
         }
 
         static PlayerBattleTeamInfo PlayerTeam()
