@@ -19,6 +19,7 @@ namespace UnityEngine
             if (source == null)
             {
                 var copy = (Object)_memberwiseClone.Invoke(original, null);
+                copy.NewId();
                 copy.name = original.name + "(Clone)";
                 return copy;
             }

@@ -13,6 +13,12 @@ namespace UnityEngine
 
         public virtual string name { get; set; }
 
+        internal void NewId()
+        {
+            _id = ++_nextId;
+            _destroyed = false;
+        }
+
         public int GetInstanceID()
         {
             return _id;
