@@ -58,12 +58,18 @@ namespace UnityEngine
         public AndroidJavaObject(string className, params object[] args) { }
 
         public void Call(string methodName, params object[] args) { }
-        public T Call<T>(string methodName, params object[] args) { return default(T); }
+        public T Call<T>(string methodName, params object[] args) { return Default<T>(); }
         public void CallStatic(string methodName, params object[] args) { }
-        public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
-        public T Get<T>(string fieldName) { return default(T); }
-        public T GetStatic<T>(string fieldName) { return default(T); }
+        public T CallStatic<T>(string methodName, params object[] args) { return Default<T>(); }
+        public T Get<T>(string fieldName) { return Default<T>(); }
+        public T GetStatic<T>(string fieldName) { return Default<T>(); }
         public void Dispose() { }
+
+        // A Java object asked for is another no-op object, so that calls on it go nowhere.
+        private static T Default<T>()
+        {
+            return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject("") : default(T);
+        }
     }
 
     public class AndroidJavaClass : AndroidJavaObject
