@@ -63,9 +63,25 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
+        // The camera tagged MainCamera, else any camera; with none (the scene art is missing) a placeholder one.
         public static Camera main
         {
-            get { return FindObjectOfType<Camera>(); }
+            get
+            {
+                Camera any = null;
+                foreach (Object o in FindObjectsOfType(typeof(Camera)))
+                {
+                    var cam = (Camera)o;
+                    if (cam.gameObject.tag == "MainCamera")
+                        return cam;
+                    any = any ?? cam;
+                }
+                if (any != null)
+                    return any;
+                GameObject go = Placeholders.NewObject("Main Camera", false);
+                go.tag = "MainCamera";
+                return go.AddComponent<Camera>();
+            }
         }
 
         public float orthographicSize { get; set; } = 5f;

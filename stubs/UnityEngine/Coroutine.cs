@@ -50,6 +50,7 @@ namespace UnityEngine
         internal readonly IEnumerator _root;
         internal readonly string _method;
         internal readonly Stack<IEnumerator> _stack = new Stack<IEnumerator>();
+        private readonly List<Coroutine> _waiters = new List<Coroutine>();
         private object _wait;
         private int _waitFrame;
         private float _resumeAt;
@@ -125,11 +126,17 @@ namespace UnityEngine
                 }
                 _wait = current;
                 _waitFrame = Time.frameCount;
+                if (current is Coroutine inner && !inner._done)
+                    inner._waiters.Add(this);
                 if (current is WaitForSeconds w)
                     _resumeAt = Time.time + w._seconds;
                 return;
             }
             Stop();
+            // Who waits on this one goes on in the same frame, as in Unity.
+            foreach (Coroutine waiter in _waiters)
+                if (waiter._wait == this && !waiter._done)
+                    waiter.Step();
         }
     }
 }
