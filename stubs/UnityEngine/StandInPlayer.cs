@@ -165,7 +165,7 @@ namespace UnityEngine
                 m = FindMethod(mb.GetType(), name, 0);
             if (m == null && arg == null)
                 m = FindMethod(mb.GetType(), name, 1);
-            if (m == null)
+            if (m == null || mb._destroyed)
                 return null;
             try
             {
@@ -175,6 +175,11 @@ namespace UnityEngine
             catch (TargetInvocationException e)
             {
                 Debug.LogException(e.InnerException);
+                return null;
+            }
+            catch (ArgumentException e)
+            {
+                Debug.LogError(mb.GetType().Name + "." + name + " can't take " + arg + ": " + e.Message);
                 return null;
             }
         }
