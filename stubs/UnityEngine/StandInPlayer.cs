@@ -7,7 +7,7 @@
 //     Runs one frame: Start of new behaviours, FixedUpdate, Update, coroutines, LateUpdate,
 //     end-of-frame coroutines, then the Destroy calls that are due. Time follows the real clock.
 // StandInPlayer.QuitRequested
-//     True once the game has called Application.Quit.
+//     True once the game has called Application.Quit; that frame ends with OnApplicationQuit.
 //
 // Host example:
 //     StandInPlayer.SetPaths("src/Assets", "run/persistent", "run/cache");
@@ -72,7 +72,17 @@ namespace UnityEngine
                 _pendingDestroy.Remove(due);
                 DestroyNow(due.Key);
             }
+            if (QuitRequested && !_quitSent)
+            {
+                _quitSent = true;
+                foreach (GameObject go in _scene.ToArray())
+                    foreach (Component c in go._components.ToArray())
+                        if (c is MonoBehaviour mb && mb._awoken)
+                            Call(mb, "OnApplicationQuit", null);
+            }
         }
+
+        private static bool _quitSent;
 
         private static void Each(List<MonoBehaviour> behaviours, string message)
         {
