@@ -182,7 +182,7 @@ namespace UnityEngine
         {
             var found = new List<Component>();
             Collect(this, type, includeInactive, found);
-            if (found.Count == 0 && Placeholders.Grow(this, type) is Component grown)
+            if (found.Count == 0 && Placeholders.GrowUnder(this, type) is Component grown)
                 found.Add(grown);
             return found.ToArray();
         }

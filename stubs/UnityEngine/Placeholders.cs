@@ -38,6 +38,17 @@ namespace UnityEngine
             return go.AddComponent(type);
         }
 
+        // Asked of an object the code built, it goes to the first placeholder under it (an instantiated prefab).
+        internal static Component GrowUnder(GameObject go, Type type)
+        {
+            if (go._placeholder)
+                return Grow(go, type);
+            foreach (Transform child in go.transform._children)
+                if (GrowUnder(child.gameObject, type) is Component grown)
+                    return grown;
+            return null;
+        }
+
         internal static GameObject NewObject(string name, bool asset)
         {
             return new GameObject(name, asset) { _placeholder = true };
