@@ -58,12 +58,14 @@ public class UIToggle : UIWidgetContainer
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
     private bool mIsActive;
+    private bool mValueSet;
 
     public bool value
     {
         get { return mIsActive; }
         set
         {
+            mValueSet = true;
             if (mIsActive == value) return;
             mIsActive = value;
             if (value && group != 0)
@@ -85,10 +87,10 @@ public class UIToggle : UIWidgetContainer
         mList.Add(this);
     }
 
-    // The toggle starts in its startsActive state.
+    // The toggle starts in its startsActive state unless a value was set before.
     void Start()
     {
-        value = startsActive;
+        if (!mValueSet) value = startsActive;
     }
 
     void OnDestroy()
