@@ -1,22 +1,14 @@
 using Quaterex.ProjectM.ClientLogicData;
 using Quaterex.ProjectM.Config;
-using Quaterex.ProjectM.Config.Define;
-using Quaterex.ProjectM.Core.SceneLogic;
-using Quaterex.ProjectM.Core.SceneLogic.Component;
-using Quaterex.ProjectM.Core.SceneLogic.Component.ActorComponent;
 using Quaterex.ProjectM.LibClient;
 using Quaterex.ProjectM.LogicData;
-using Quaterex.ProjectM.Mono;
 using Quaterex.ProjectM.Protocol;
 using Quaterex.ProjectM.SDK;
 using Quaterex.ProjectM.Tasks;
-using Quaterex.ProjectM.Utility;
-using Quaterex.SharpUtils;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using UnityEngine;
-using Debug = UnityEngine.Debug;
 
 namespace Quaterex.ProjectM.Core
 {
@@ -568,9 +560,9 @@ namespace Quaterex.ProjectM.Core
                 // The comparison ignores case, so an upper-case hex digest from the server matches
                 // a lower-case local one. The loop keeps going after a mismatch so that every bad
                 // file is logged. An empty file list reports a match.
-                if (string.Compare(serverMd5, QuaterexDownloadManager.Instance.GetConfigFileMD5(filePath), true) != 0)
+                if (string.Compare(serverMd5, LavaDownloadManager.Instance.GetConfigFileMD5(filePath), true) != 0)
                 {
-                    Debug.LogError(string.Format("MD5 check fail for {0} S[{1}] C[{2}]", filePath, serverMd5, QuaterexDownloadManager.Instance.GetConfigFileMD5(filePath)));
+                    Debug.LogError(string.Format("MD5 check fail for {0} S[{1}] C[{2}]", filePath, serverMd5, LavaDownloadManager.Instance.GetConfigFileMD5(filePath)));
                     md5Match = false;
                 }
             }

@@ -10,6 +10,7 @@ namespace Quaterex.ProjectM.Tasks
 
     public class AdventureUITask : UITaskBaseWithLoading
     {
+        bool IsNopasue { get { return boc; } }
         public AdventureUITask():base(typeof(AdventureUITask).Name)
         {
         }
@@ -848,7 +849,7 @@ namespace Quaterex.ProjectM.Tasks
             }
         }
 
-        private LavaScreenLayer _adventureUILayer
+        private QuaterexScreenLayer _adventureUILayer
         {
             get
             {

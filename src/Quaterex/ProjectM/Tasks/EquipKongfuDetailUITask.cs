@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Lava;
 using Quaterex.ProjectM;
 using Quaterex.ProjectM.ClientLogicData;
 using Quaterex.ProjectM.Config;
@@ -373,7 +372,7 @@ namespace Quaterex.ProjectM.Tasks
 			// Every button handler ignores clicks while back is blocked or the task is not
 			// Running. This keeps double taps and taps during transitions from sending a second
 			// request or opening a second screen.
-			if (base.blockBack)
+			if (base.boc)
 			{
 				return;
 			}
@@ -391,7 +390,7 @@ namespace Quaterex.ProjectM.Tasks
 		private void OnUIEquipButtonClick()
 		{
 			Debug.Log("EquipKongfuDetailUITask::OnUIAcceptButtonClick");
-			if (base.blockBack)
+			if (base.boc)
 			{
 				return;
 			}
@@ -727,7 +726,7 @@ namespace Quaterex.ProjectM.Tasks
 		private void OnUIEquipEnhanceButtonClick()
 		{
 			Debug.Log("EquipKongfuDetailUITask::OnUIEquipEnhanceButtonClick");
-			if (base.blockBack)
+			if (base.boc)
 			{
 				return;
 			}
@@ -757,7 +756,7 @@ namespace Quaterex.ProjectM.Tasks
 		private void OnUIExchangeButtonClick()
 		{
 			Debug.Log("EquipKongfuDetailUITask::OnUIExchangeButtonClick");
-			if (base.blockBack)
+			if (base.boc)
 			{
 				return;
 			}
@@ -886,7 +885,7 @@ namespace Quaterex.ProjectM.Tasks
 		private void OnUIFindButtonClick()
 		{
 			Debug.Log("EquipKongfuDetailUITask::OnUIKongfuEnhanceButtonClick");
-			if (base.blockBack)
+			if (base.boc)
 			{
 				return;
 			}
@@ -937,7 +936,7 @@ namespace Quaterex.ProjectM.Tasks
 		private void OnUIKongfuEnhanceButtonClick()
 		{
 			Debug.Log("EquipKongfuDetailUITask::OnUIKongfuEnhanceButtonClick");
-			if (base.blockBack)
+			if (base.boc)
 			{
 				return;
 			}
@@ -964,7 +963,7 @@ namespace Quaterex.ProjectM.Tasks
 		private void OnUIRemoveButtonClick()
 		{
 			Debug.Log("EquipKongfuDetailUITask::OnUIRemoveButtonClick");
-			if (base.blockBack)
+			if (base.boc)
 			{
 				return;
 			}

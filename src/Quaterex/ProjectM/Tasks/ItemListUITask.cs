@@ -1,14 +1,10 @@
-using Lava;
 using Quaterex.ProjectM.Tasks;
 using Quaterex.ProjectM.Config;
 using System;
 using System.Collections.Generic;
 using Quaterex.ProjectM.Core;
-using Quaterex.ProjectM.CommonUILib;
-using Quaterex.ProjectM.Net.Protocol;
 using Quaterex.ProjectM.LogicData;
 using Quaterex.ProjectM.ClientLogicData;
-using Quaterex.ProjectM.Utils;
 using PMCommonUtility = Quaterex.ProjectM.CommonUtility.PMCommonUtility;
 
 namespace Quaterex.ProjectM.Tasks
@@ -19,6 +15,7 @@ namespace Quaterex.ProjectM.Tasks
 	/// </summary>
 	internal class ItemListUITask : UITaskBaseWithLoading
 	{
+		bool busy { get { return boc; } }
 	
 		public ItemListUITask() : base(typeof (ItemListUITask).Name)
 		{
@@ -676,13 +673,13 @@ namespace Quaterex.ProjectM.Tasks
 			}
 		}
 		
-		LavaScreenLayer _itemInfoUILayer;
+		QuaterexScreenLayer _itemInfoUILayer;
 		ItemInfoUIController _itemInfoUICtrl;
 
-		LavaScreenLayer _reNameTaskUILayer;
+		QuaterexScreenLayer _reNameTaskUILayer;
 		RenameUIController _reNameTaskUICtrl;
 
-		LavaScreenLayer _selectUseItemUILayer;
+		QuaterexScreenLayer _selectUseItemUILayer;
 		SelectMultiItemFactoryController _selectUIFactoryCtrl;
 		SelectMultiItemUIController _selectUseItemUICtrl;
 

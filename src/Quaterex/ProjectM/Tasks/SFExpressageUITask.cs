@@ -5,15 +5,14 @@ using Quaterex.ProjectM.CommonUtility;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.LogicData;
-using Quaterex.ProjectM.NetTask;
 using Quaterex.ProjectM.Protocol;
-using Quaterex.Slate;
 using UnityEngine;
 
 namespace Quaterex.ProjectM.Tasks
 {
     public class SFExpressageUITask : UITaskBaseWithLoading
     {
+        bool isBlockUI { get { return boc; } }
 
         /// <summary>
         /// Typed view of the base _uiCtrl. The getter returns null when _uiCtrl holds another

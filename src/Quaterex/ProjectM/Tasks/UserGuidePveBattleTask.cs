@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Lava;
 using Quaterex.ProjectM.ClientLogicData;
 using Quaterex.ProjectM.CommonUtility;
 using Quaterex.ProjectM.Core;
@@ -184,7 +183,7 @@ namespace Quaterex.ProjectM.Tasks
 			get { return currBattle as UserGuidePveBattle; }
 			set { currBattle = value; }
 		}
-		protected LavaScreenLayer _guideUILayer;
+		protected QuaterexScreenLayer _guideUILayer;
 		protected UserGuideBattleUIController _guideUICtrl;
 		protected List<UserGuidePveBattleScriptItem> _guideBattleScript;
 
