@@ -3,5 +3,5 @@ using UnityEngine;
 
 public class Spin : MonoBehaviour
 {
-    public Vector3 rotationsPerSecond = new Vector3(0f, 0.1f, 0f);
+    public Vector3 rotationsPerSecond;
 }
