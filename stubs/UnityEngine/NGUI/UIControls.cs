@@ -12,8 +12,6 @@ public class UIButtonColor : UIWidgetContainer
 
 public class UIButton : UIButtonColor
 {
-    public static UIButton current;
-
     public List<EventDelegate> onClick = new List<EventDelegate>();
 
     private bool mIsEnabled = true;
@@ -40,17 +38,13 @@ public class UIButton : UIButtonColor
     void OnClick()
     {
         if (!isEnabled) return;
-        current = this;
         EventDelegate.Execute(onClick);
-        current = null;
     }
 }
 
 public class UIToggle : UIWidgetContainer
 {
     private static List<UIToggle> mList = new List<UIToggle>();
-
-    public static UIToggle current;
 
     // Toggles of one group other than 0 are exclusive: turning one on turns the others off.
     public int group;
@@ -75,10 +69,7 @@ public class UIToggle : UIWidgetContainer
                     if (other != this && other.group == group && other.value) other.value = false;
                 }
             }
-            UIToggle last = current;
-            current = this;
             EventDelegate.Execute(onChange);
-            current = last;
         }
     }
 
@@ -109,8 +100,6 @@ public class UIToggle : UIWidgetContainer
 
 public class UIInput : MonoBehaviour
 {
-    public static UIInput current;
-
     public List<EventDelegate> onChange = new List<EventDelegate>();
     public List<EventDelegate> onSubmit = new List<EventDelegate>();
 
@@ -124,41 +113,26 @@ public class UIInput : MonoBehaviour
             if (value == null) value = "";
             if (mValue == value) return;
             mValue = value;
-            current = this;
             EventDelegate.Execute(onChange);
-            current = null;
         }
     }
 
     public void Submit()
     {
-        current = this;
         EventDelegate.Execute(onSubmit);
-        current = null;
     }
 }
 
 public class UIProgressBar : UIWidgetContainer
 {
-    public static UIProgressBar current;
-
     public UIWidget foregroundWidget;
-    public List<EventDelegate> onChange = new List<EventDelegate>();
 
     private float mValue = 1f;
 
     public float value
     {
         get { return mValue; }
-        set
-        {
-            float val = value < 0f ? 0f : (value > 1f ? 1f : value);
-            if (mValue == val) return;
-            mValue = val;
-            current = this;
-            EventDelegate.Execute(onChange);
-            current = null;
-        }
+        set { mValue = value < 0f ? 0f : (value > 1f ? 1f : value); }
     }
 
     // Only the drawing would follow the value.

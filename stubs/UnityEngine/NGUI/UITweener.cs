@@ -5,8 +5,6 @@ using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-    public static UITweener current;
-
     public float delay = 0f;
     public float duration = 1f;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
@@ -16,8 +14,6 @@ public abstract class UITweener : MonoBehaviour
     private float mLastTime = 0f;
     private float mFactor = 0f;
     private bool mForward = true;
-
-    public float tweenFactor { get { return mFactor; } }
 
     void Update()
     {
@@ -41,10 +37,7 @@ public abstract class UITweener : MonoBehaviour
         {
             // Disabled first, so a callback may play it again.
             enabled = false;
-            UITweener last = current;
-            current = this;
             EventDelegate.Execute(onFinished);
-            current = last;
         }
     }
 
