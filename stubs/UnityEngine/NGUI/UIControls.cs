@@ -12,8 +12,6 @@ public class UIButtonColor : UIWidgetContainer
 
 public class UIButton : UIButtonColor
 {
-    public static UIButton current;
-
     public List<EventDelegate> onClick = new List<EventDelegate>();
 
     private bool mIsEnabled = true;
@@ -40,9 +38,7 @@ public class UIButton : UIButtonColor
     void OnClick()
     {
         if (!isEnabled) return;
-        current = this;
         EventDelegate.Execute(onClick);
-        current = null;
     }
 }
 
@@ -50,20 +46,20 @@ public class UIToggle : UIWidgetContainer
 {
     private static List<UIToggle> mList = new List<UIToggle>();
 
-    public static UIToggle current;
-
     // Toggles of one group other than 0 are exclusive: turning one on turns the others off.
     public int group;
     public bool startsActive;
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
     private bool mIsActive;
+    private bool mValueSet;
 
     public bool value
     {
         get { return mIsActive; }
         set
         {
+            mValueSet = true;
             if (mIsActive == value) return;
             mIsActive = value;
             if (value && group != 0)
@@ -73,10 +69,7 @@ public class UIToggle : UIWidgetContainer
                     if (other != this && other.group == group && other.value) other.value = false;
                 }
             }
-            UIToggle last = current;
-            current = this;
             EventDelegate.Execute(onChange);
-            current = last;
         }
     }
 
@@ -85,10 +78,10 @@ public class UIToggle : UIWidgetContainer
         mList.Add(this);
     }
 
-    // The toggle starts in its startsActive state.
+    // The toggle starts in its startsActive state unless a value was set before.
     void Start()
     {
-        value = startsActive;
+        if (!mValueSet) value = startsActive;
     }
 
     void OnDestroy()
@@ -107,8 +100,6 @@ public class UIToggle : UIWidgetContainer
 
 public class UIInput : MonoBehaviour
 {
-    public static UIInput current;
-
     public List<EventDelegate> onChange = new List<EventDelegate>();
     public List<EventDelegate> onSubmit = new List<EventDelegate>();
 
@@ -122,41 +113,26 @@ public class UIInput : MonoBehaviour
             if (value == null) value = "";
             if (mValue == value) return;
             mValue = value;
-            current = this;
             EventDelegate.Execute(onChange);
-            current = null;
         }
     }
 
     public void Submit()
     {
-        current = this;
         EventDelegate.Execute(onSubmit);
-        current = null;
     }
 }
 
 public class UIProgressBar : UIWidgetContainer
 {
-    public static UIProgressBar current;
-
     public UIWidget foregroundWidget;
-    public List<EventDelegate> onChange = new List<EventDelegate>();
 
     private float mValue = 1f;
 
     public float value
     {
         get { return mValue; }
-        set
-        {
-            float val = value < 0f ? 0f : (value > 1f ? 1f : value);
-            if (mValue == val) return;
-            mValue = val;
-            current = this;
-            EventDelegate.Execute(onChange);
-            current = null;
-        }
+        set { mValue = value < 0f ? 0f : (value > 1f ? 1f : value); }
     }
 
     // Only the drawing would follow the value.
