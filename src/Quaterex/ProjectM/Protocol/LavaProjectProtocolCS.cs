@@ -137,6 +137,8 @@ namespace Quaterex.ProjectM.Protocol {
         
     }
   
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
   
   /// <summary>
