@@ -6,10 +6,9 @@ using Quaterex.ProjectM.BattleSimulater;
 using Quaterex.ProjectM.BattleSimulater.FightActorNs;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM;
-using Lava;
 using Quaterex.ProjectM.Core;
 
-public class BattleSceneController : Lava_Behaviour
+public class BattleSceneController : Quaterex_Behaviour
 {
     /// <summary>
     /// Length of one coin burst round in seconds.

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using MobileGameLib.Library;
 using Quaterex.ProjectM.Core;
 
 public class LoginUIController : UIControllerBase
@@ -84,7 +83,7 @@ public class LoginUIController : UIControllerBase
     public GameObject RecentServerRoot;
 
     [UnbindDependence]
-    [AutoBind("Assets/ArtistAssets/Prefabs/UI/ServerListItemUIPrefab.prefab", AutoBindAttribute.InitState.NotInit, AutoBindAttribute.BindRange.InProject)]
+    [AutoBind("Assets/ArtistAssets/Prefabs/UI/ServerListItemUIPrefab.prefab", AutoBindAttribute.InitState.NotInit, BindRange.InProject)]
     public GameObject ServerListItemUIPrefab;
 
     [AutoBind]

@@ -1,17 +1,10 @@
 using Quaterex.ProjectM.LibClient;
 using Quaterex.ProjectM.BattleSimulater;
 using Quaterex.ProjectM.Config;
-using Quaterex.ProjectM.Domain;
 using Quaterex.ProjectM.LogicData;
 using Quaterex.ProjectM.ClientLogicData;
 using Quaterex.ProjectM.Protocol;
-using Quaterex.ProjectM.Utils;
-using Quaterex.ProjectM.Network;
-using Quaterex.ProjectM.EventSystem;
-using Quaterex.ProjectM.UI;
 using Quaterex.ProjectM.Tasks;
-using Quaterex.ProjectM.Task;
-using Quaterex.ProjectM.MicroChain;
 
 namespace Quaterex.ProjectM.Core
 {
@@ -197,7 +190,7 @@ namespace Quaterex.ProjectM.Core
             // not.
             foreach (var confItem in BiaoJuProfitInfoList)
             {
-                if (confItem.State == (uint)TaskState.TaskState_Completed)
+                if (confItem.State == 2)
                     return true;
             }
 
@@ -236,12 +229,12 @@ namespace Quaterex.ProjectM.Core
                 // been reached is promoted to Completed here, so calling the marker check updates
                 // the gift list. It returns on the first such gift, so later gifts are promoted
                 // only on later calls.
-                if (fightPower >= item.ConfPlayerFightPowerGift.FightPower && item.State == (uint)TaskState.TaskState_Processing)
+                if (fightPower >= item.ConfPlayerFightPowerGift.FightPower && item.State == 0)
                 {
-                    item.State = (uint)TaskState.TaskState_Completed;
+                    item.State = 2;
                     return true;
                 }
-                if (item.State == (uint)TaskState.TaskState_Completed)
+                if (item.State == 2)
                     return true;
             }
 

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Quaterex.ProjectM.UI;
 using Quaterex.ProjectM.Core;
-using Lava.TableauVi;
 using Quaterex.ProjectM.ClientLogicData;
 using Quaterex.ProjectM.CommonUtility;
 using Quaterex.ProjectM.Config;
@@ -20,7 +18,7 @@ namespace Quaterex.ProjectM.Tasks
         private Action _returnAction;
         private string _specialSrcTaskName;
 
-        private LavaScreenLayer _sortUILayer;
+        private QuaterexScreenLayer _sortUILayer;
         private CardSortUIController _sortUIController;
 
         private DateTime _lastBattleTeamInfoUpdateTime = DateTime.MinValue;

@@ -1,4 +1,3 @@
-using Lava;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.LogicData;
 using Quaterex.ProjectM.Protocol;
@@ -12,6 +11,7 @@ namespace Quaterex.ProjectM.Tasks
 {
     internal class LoginTask : UITaskBase
     {
+        bool blockingInput { get { return boc; } }
         private LoginUIController _loginUICtrl
         {
             get { return _uiCtrl as LoginUIController; }

@@ -4,7 +4,6 @@ using System.Linq;
 using UnityEngine;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.Config;
-using Quaterex.ProjectM.CommonData;
 using Quaterex.ProjectM.ClientLogicData;
 using Quaterex.ProjectM.LogicData;
 using Quaterex.ProjectM.CommonUtility;
@@ -18,6 +17,7 @@ namespace Quaterex.ProjectM.Tasks
 	/// </summary>
 	public class MallUITask : UITaskBaseWithLoading
 	{
+		bool IsUIInputBlocked { get { return boc; } }
 		SpriteInfo getOneNormalSpriteInfo;
 		SpriteInfo getOneCutInSpriteInfo;
 		List<ClientCardInfo> tenGetCardInfoList = new List<ClientCardInfo>();

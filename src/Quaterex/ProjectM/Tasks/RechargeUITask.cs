@@ -1,13 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Lava;
 using System;
-using Lava.Core;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.LogicData;
 using Quaterex.ProjectM.Core;
-using Quaterex.ProjectM.Service;
-using Quaterex.ProjectM.Domain;
 using Quaterex.ProjectM.Protocol;
 using Quaterex.ProjectM.CommonUtility;
 using Quaterex.ProjectM.SDK;
@@ -21,6 +17,7 @@ namespace Quaterex.ProjectM.Tasks
     /// </summary>
     public class RechargeUITask : UITaskBaseWithLoading
     {
+        bool _isUIInputBlock { get { return boc; } }
         #region Property
         /// <summary>
         /// Typed view of the base _uiCtrl. It is null until OnLoadResComplete finds the controller,

@@ -1,20 +1,14 @@
 using System.Collections.Generic;
-using Lava;
-using Lava.Net;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.Config;
-using Quaterex.ProjectM.Core.Managers;
-using Quaterex.ProjectM.Model;
 using Quaterex.ProjectM.Protocol;
-using PMSDK;
 using UnityEngine;
-using Lava.Sound;
 
 namespace Quaterex.ProjectM.Tasks
 {
     class GameMoneySupplementReqNetTask : NetworkTransactionTask
     {
-        public GameMoneySupplementReqNetTask() : base(typeof(PVPArenaInfoReqNetTask).Name, 0, 8f)
+        public GameMoneySupplementReqNetTask() : base(typeof(GameMoneySupplementReqNetTask).Name, 0, 8f)
 		{
 		}
         protected override void RegisterNetworkEvent()
