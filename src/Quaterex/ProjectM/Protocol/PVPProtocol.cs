@@ -554,6 +554,15 @@ namespace Quaterex.ProjectM.Protocol
     [global::System.Serializable]
     public class KognfuRobPVPFightAck : global::ProtoBuf.IExtensible
     {
+        /// <summary>
+        /// Failure values of Result that the opponent list handles itself.
+        /// </summary>
+        public enum ErrorCode
+        {
+            KongfuRobOpponentAvoidBattle = 1,
+            InvalidOpponentPlayer = 2,
+        }
+
         private int _Result;
         [global::ProtoBuf.ProtoMemberAttribute(1, IsRequired = true, Name="Result", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public int Result
