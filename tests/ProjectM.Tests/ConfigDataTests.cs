@@ -41,6 +41,9 @@ namespace ProjectM.Tests
             Assert.All(Enum.GetValues(typeof(UIFunctionType)).Cast<UIFunctionType>(), f => Assert.NotNull(loader.GetMainSceneUIFunctionLevelRequirement(f)));
             Assert.Equal("Connecting...", loader.GetStringTableInfo("LoginUI_Connecting").Value);
             Assert.True(loader.GetCardInfoMap().Values.GroupBy(c => c.ProfessionType).All(g => g.Count() > 1));
+            // A new player's stories (demo battle, card pick, naming) and the demo battle's cards.
+            Assert.All(new[] { 101, 201, 301, 401, 501 }, id => Assert.NotEmpty(loader.GetStoryBoardListWithStartId(id)));
+            Assert.All(new[] { 1001, 1002, 1003, 1011, 1012, 1013, 1014, 1015 }, id => Assert.NotNull(loader.GetCardInfo(id)));
             // PlayerContext.InitlizeForGameStart follows every chapter down to its levels' drops.
             Assert.Equal(2, loader.GetPveInstanceInfoMap().Count);
             foreach (ConfPveInstanceInfo instance in loader.GetPveInstanceInfoMap().Values)
