@@ -11,12 +11,11 @@ using Xunit;
 
 namespace ProjectM.Tests
 {
-    // Battles over the shipped config data: level 1's waves against five cards. The healer card 4
-    // is left out: its row has no MeleeActiveSkillId4Shooter, which a healer in battle needs.
+    // Battles over the shipped config data: level 1's waves against the player's five cards.
     public class BattleTests
     {
         const int LevelId = 1;
-        static readonly int[] TeamCardIds = { 1, 2, 3, 5, 6 };
+        static readonly int[] TeamCardIds = { 1, 2, 3, 4, 5 };
 
         static BattleTests()
         {
