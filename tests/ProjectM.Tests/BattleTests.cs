@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Quaterex.ProjectM.BattleSimulater;
@@ -15,6 +14,7 @@ namespace ProjectM.Tests
     public class BattleTests
     {
         const int LevelId = 1;
+        const int BufId = 1;
         static readonly int[] TeamCardIds = { 1, 2, 3, 4, 5 };
 
         static BattleTests()
@@ -66,7 +66,7 @@ namespace ProjectM.Tests
         static string EndState(BattleBase battle)
         {
             return battle.CurrTime + " win " + battle.SimCtx.WinTeam + ": " + string.Join(" ",
-                battle.GetTeamActorList(0).Concat(battle.GetTeamActorList(1)).Select(a => a.ActorId + "=" + a.CurrHP + "@" + a.CurrLocation));
+                battle.GetTeamActorList(0).Concat(battle.GetTeamActorList(1)).Select(a => a.ActorId + "=" + a.CurrHP + "@" + a.CurrLocation.X + "," + a.CurrLocation.Y));
         }
 
         [Fact]
@@ -142,7 +142,5 @@ namespace ProjectM.Tests
                     buffed.GetTeamActorList(0)[i].GetPropertiesById(buf.PropertiesId1));
             }
         }
-
-        const int BufId = 1;
     }
 }

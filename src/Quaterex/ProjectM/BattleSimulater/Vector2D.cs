@@ -52,11 +52,6 @@ namespace Quaterex.ProjectM.BattleSimulater
             return X * 397 ^ Y;
         }
 
-        public override string ToString()
-        {
-            return string.Format("({0},{1})", X, Y);
-        }
-
         /// <summary>
         /// (x1-x2)^2 + (y1-y2)^2, no square root.
         /// </summary>
