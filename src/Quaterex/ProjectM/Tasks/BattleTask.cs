@@ -992,7 +992,7 @@ namespace Quaterex.ProjectM.Tasks
 
             // Only add selection object for friend army
             // Add selection object based on character profession
-            if (_isEnemy == false && _proType != ProfessionType.ProfType_Invalid)
+            if (_isEnemy == false && _proType != ProfessionType.ProfessionType_Invalid)
             {
                 string cardPlate = ClientDefine.GetSelectionPrefabName(_proType);
                 GameObject selObject = GameObject.Instantiate(mCharSelectionPrefabs[cardPlate]) as GameObject;

@@ -2045,7 +2045,7 @@ namespace Quaterex.ProjectM.Tasks
             }
             else
             {
-                mBattleUICtrl.ShowDamage(dstObj, (isCritical ? EDamageType.eCritical : EDamageType.eOrdinary), damage);
+                mBattleUICtrl.ShowDamage(dstObj, (isCritical ? EDamageType.eCriticalStrike : EDamageType.eOrdinary), damage);
             }
         }
 
