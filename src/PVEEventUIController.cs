@@ -153,7 +153,7 @@ public class PVEEventUIController : UIControllerBase
         subControllerList.Add(jieBiaoController);
     }
 
-    public void AddJuXianZhuangItem(bool isLocked, string remainTime)
+    public void AddJuXianZhuangItem(bool isLocked, string remainTime = null)
     {
         normalJuXianZhuangController.gameObject.SetActive(true);
         normalJuXianZhuangController.PVEEventType = UIFunctionType.UIFunctionType_JuxianzhuangTask;

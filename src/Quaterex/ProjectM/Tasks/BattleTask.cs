@@ -646,6 +646,12 @@ namespace Quaterex.ProjectM.Tasks
             mBattleSceneCtrl.OnCutInAnimFinishedEvent += OnCutSceneAnimationFinished;
         }
 
+        // Each battle kind builds its own battle; true when it started.
+        protected virtual bool StartBattle()
+        {
+            return false;
+        }
+
         public void ClearBattleScene()
         {
             // 初始化战斗或释放战斗过程中使用的数据缓存区
