@@ -28,10 +28,18 @@ namespace Quaterex.ProjectM.Core
         private List<QuaterexScreenLayer> _stack = new List<QuaterexScreenLayer>();
         private List<QuaterexScreenLayer> _reloadList = new List<QuaterexScreenLayer>();
 
+        /// <summary>
+        /// Parent of the pooled, inactive list items.
+        /// </summary>
+        public GameObject UIObjectPoolDummy { get; private set; }
+
         protected SceneManager()
         {
             _root = new GameObject("SceneManager");
             GameObject.DontDestroyOnLoad(_root);
+            UIObjectPoolDummy = new GameObject("UIObjectPoolDummy");
+            UIObjectPoolDummy.transform.parent = _root.transform;
+            UIObjectPoolDummy.SetActive(false);
         }
 
         /// <summary>
@@ -101,6 +109,26 @@ namespace Quaterex.ProjectM.Core
             layer.cameraDepth = -1;
             layer.NotifyPopScreenStack();
             UpdateStack();
+        }
+
+        public void PopStack()
+        {
+            RemoveFromStack(GetStackTop());
+        }
+
+        /// <summary>
+        /// The highest layer below the always-on-top ones, or null.
+        /// </summary>
+        public QuaterexScreenLayer GetStackTop()
+        {
+            for (int i = _stack.Count - 1; i >= 0; i--)
+            {
+                if (!_stack[i].isAlwaysOnTopOfStack)
+                {
+                    return _stack[i];
+                }
+            }
+            return null;
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace Quaterex.ProjectM.Core
 {
@@ -13,6 +14,10 @@ namespace Quaterex.ProjectM.Core
         public TaskState state { get; private set; }
 
         public event Action<Task> onStop;
+
+        protected Quaterex_CoroutineManager coroutineManager { get { return GameClient.instance.coroutineManager; } }
+
+        private List<KeyValuePair<int, Action>> _delayedActions = new List<KeyValuePair<int, Action>>();
 
         public Task(string name_, int priority_ = (int)TaskPriority.UI)
         {
@@ -80,8 +85,36 @@ namespace Quaterex.ProjectM.Core
             onStop = null;
         }
 
+        /// <summary>
+        /// Runs the action on the ticks-th tick from now that finds the task running.
+        /// </summary>
+        protected void ExecAfterTicks(Action action, int ticks)
+        {
+            _delayedActions.Add(new KeyValuePair<int, Action>(ticks, action));
+        }
+
         internal void Tick()
         {
+            if (state != TaskState.Running)
+            {
+                return;
+            }
+            if (_delayedActions.Count > 0)
+            {
+                var actions = _delayedActions.ToArray();
+                _delayedActions.Clear();
+                foreach (var kvp in actions)
+                {
+                    if (kvp.Key > 1)
+                    {
+                        _delayedActions.Add(new KeyValuePair<int, Action>(kvp.Key - 1, kvp.Value));
+                    }
+                    else
+                    {
+                        kvp.Value();
+                    }
+                }
+            }
             if (state == TaskState.Running && !OnTick())
             {
                 Stop();

@@ -68,7 +68,7 @@ namespace Quaterex.ProjectM.Tasks
 
             SceneManager mm = SceneManager.instance;
             mm.RemoveFromStack(_uiLayer);
-            SceneManager.instance.DestroyLayer(_uiLayer.name);
+            SceneManager.instance.DestroyLayer(_uiLayer);
 
             SDKManager.instance.EventOnSDKLoginEnd -= OnSDKLoginEnd;
             SDKManager.instance.EventOnLoginAgentLoginEnd -= OnLoginAgentLoginEnd;

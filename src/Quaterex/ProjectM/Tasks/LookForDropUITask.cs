@@ -16,6 +16,7 @@ namespace Quaterex.ProjectM.Tasks
     /// </summary>
     public class LookForDropUITask : UITaskBase
     {
+        bool IsWaitingForPVCTaskFinish { get { return boc; } set { boc = value; } }
         private ClientCardFragmentInfo _cardFragmentInfo;
         private ClientEquipFragmentInfo _equipFragmentInfo;
         private ClientKongfuFragmentInfo _kongfuFragmentInfo;

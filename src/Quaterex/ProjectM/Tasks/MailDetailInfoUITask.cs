@@ -18,6 +18,7 @@ namespace Quaterex.ProjectM.Tasks
     /// </summary>
     class MailDetailInfoUITask : UITaskBase
     {
+        bool IsWaitingForPVCTaskFinish { get { return boc; } }
         protected MailDetailInfoUIController _mailDetailUiCtrl
         {
             get { return _uiCtrl as MailDetailInfoUIController; }

@@ -16,6 +16,7 @@ namespace Quaterex.ProjectM.Tasks
     /// </summary>
     class MailListUITask : UITaskBase
     {
+        bool IsWaitingForPVCTaskFinish { get { return boc; } }
         protected MailListUIController _mailListUiCtrl
         {
             get { return _uiCtrl as MailListUIController; }

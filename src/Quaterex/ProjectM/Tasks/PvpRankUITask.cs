@@ -14,6 +14,7 @@ namespace Quaterex.ProjectM.Tasks
     /// </summary>
     public class PvpRankUITask : UITaskBaseWithLoading
     {
+        bool Flag { get { return boc; } }
         private int _rankValue;
         private List<ProArenaPlayerRankInfo> _rankPlayerList;
         /// <summary>

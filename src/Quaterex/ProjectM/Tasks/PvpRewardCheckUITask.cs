@@ -14,6 +14,7 @@ namespace Quaterex.ProjectM.Tasks
     /// </summary>
     public class PvpRewardCheckUITask : UITaskBase
     {
+        bool Flag { get { return boc; } }
         private List<KeyValuePair<int, ConfArenaReward>> _topRewardInfo = new List<KeyValuePair<int, ConfArenaReward>>();
         private PvpRewardCheckUIController baseController
         {

@@ -16,6 +16,7 @@ namespace Quaterex.ProjectM.Tasks
     /// </summary>
     public class SweepMsgBoxUITask : UITaskBase
     {
+        bool bIsInvokeKongfuRobOverController { get { return boc; } }
         private QuaterexScreenLayer _levelUpDlgLayer = null;
         private ExpressLevelUpUIController _levelUpDlgController = null;
 

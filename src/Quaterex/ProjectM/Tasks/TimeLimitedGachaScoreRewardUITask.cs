@@ -14,6 +14,7 @@ namespace Quaterex.ProjectM.Tasks
     /// </summary>
     class TimeLimitedGachaScoreRewardUITask : UITaskBase
     {
+        bool bIsInvokeKongfuRobOverController { get { return boc; } }
         public TimeLimitedGachaScoreRewardUITask() : base(typeof(TimeLimitedGachaScoreRewardUITask).Name)
         {
             

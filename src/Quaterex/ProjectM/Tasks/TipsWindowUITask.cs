@@ -14,6 +14,7 @@ namespace Quaterex.ProjectM.Tasks
     /// </summary>
     public class TipsWindowUITask : UITaskBase
     {
+        bool IsFlushMode() { return boc; }
         /// <summary>
         /// The setter stores into the base _uiCtrl field, and the getter returns null when _uiCtrl
         /// is not a TipsWindowsUIController, which is what OnLoadResComplete tests to decide
