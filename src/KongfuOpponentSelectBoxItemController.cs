@@ -121,7 +121,7 @@ public class KongfuOpponentSelectBoxItemController : UIControllerBase
 			emptyBoxSprite.gameObject.SetActive(false);
 			ExcuteNextUpdate( ()=>{
 				StopOpenedEffect();
-			}, 1, true);
+			}, 1);
 			break;
 		case 1:
 			unOpenedBoxSprite.gameObject.SetActive(false);
@@ -129,7 +129,7 @@ public class KongfuOpponentSelectBoxItemController : UIControllerBase
 			emptyBoxSprite.gameObject.SetActive(false);		
 			ExcuteNextUpdate(()=>{
 				StartOpenedEffect();
-			}, 1, true);
+			}, 1);
 			break;
 		case 2:
 			unOpenedBoxSprite.gameObject.SetActive(false);
@@ -137,7 +137,7 @@ public class KongfuOpponentSelectBoxItemController : UIControllerBase
 			emptyBoxSprite.gameObject.SetActive(true);
 			ExcuteNextUpdate( ()=>{
 				StopOpenedEffect();
-			}, 1, true);
+			}, 1);
 			break;
 		default:
 			break;
