@@ -1,6 +1,9 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using Core = Quaterex.ProjectM.Core;
+using Config = Quaterex.ProjectM.Config;
+using ClientLogicData = Quaterex.ProjectM.ClientLogicData;
 
 /// <summary>
 /// Shop list entry for one ClientShopItemInfo. It shows the icon, type title, a price in a single

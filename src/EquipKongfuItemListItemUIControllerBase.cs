@@ -2,6 +2,7 @@ using UnityEngine;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.ClientLogicData;
 using Quaterex.ProjectM.LogicData;
+using Config = Quaterex.ProjectM.Config;
 
 /// <summary>
 /// Shared visuals for equipment, kongfu and shop entries: rarity board, icon, fragment marker, type

@@ -2,6 +2,8 @@ using UnityEngine;
 using Quaterex.ProjectM.ClientLogicData;
 using System.Collections.Generic;
 using System;
+using Core = Quaterex.ProjectM.Core;
+using Config = Quaterex.ProjectM.Config;
 
 /// <summary>
 /// Entry for an owned equipment or kongfu item. It shows stats, level, sub-star, the owning card

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Quaterex.ProjectM.Config;
+using Quaterex.ProjectM.Core;
 
 public class JuXianZhuangWeiRenInstanceItemController : UIControllerBase 
 {

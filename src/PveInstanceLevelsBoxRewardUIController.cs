@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Quaterex.ProjectM.LogicData;
 using Quaterex.ProjectM.Core;
+using UnityEngine;
 /// <summary>
 /// Pve副本界面-宝箱界面
 /// </summary>
