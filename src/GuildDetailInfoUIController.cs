@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using Quaterex.ProjectM.Protocol;
 using Quaterex.ProjectM.Core;
+using Quaterex.ProjectM.LogicData;
 
 public class GuildDetailInfoUIController : UIControllerBase 
 {

@@ -2,6 +2,7 @@ using UnityEngine;
 using Quaterex.ProjectM.Protocol;
 using System;
 using Quaterex.ProjectM.LogicData;
+using Quaterex.ProjectM.Config;
 
 namespace Quaterex.ProjectM.ClientLogicData {
     /// <summary>
