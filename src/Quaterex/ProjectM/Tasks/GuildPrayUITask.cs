@@ -52,7 +52,7 @@ namespace Quaterex.ProjectM.Tasks
 			}
 		}
 
-		private LavaScreenLayer _guildListUILayer
+		private QuaterexScreenLayer _guildListUILayer
 		{
 			get
 			{
