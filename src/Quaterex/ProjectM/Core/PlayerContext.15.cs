@@ -10,7 +10,6 @@ using Quaterex.ProjectM.LogicData;
 using Quaterex.ProjectM.LibClient;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.ClientLogicData;
-using Attribute = Quaterex.ProjectM.Protocol.Attribute;
 
 namespace Quaterex.ProjectM.Core
 {
