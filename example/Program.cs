@@ -82,6 +82,7 @@ namespace ProjectM.Example
                 case "tap":
                     if (target == null) break;
                     target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+                    FingerGestures.Tap(target, target.transform.position);
                     return 1;
                 case "type":
                     var uiInput = target != null ? target.GetComponent<UIInput>() : null;
@@ -89,14 +90,12 @@ namespace ProjectM.Example
                     uiInput.value = words.Length > 2 ? words[2] : string.Empty;
                     return 1;
                 case "drag":
-                    if (target == null || words.Length < 3) break;
-                    var delta = words[2].Split(' ');
-                    target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-                    target.SendMessage("OnDrag", new Vector2(float.Parse(delta[0]), float.Parse(delta[1])), SendMessageOptions.DontRequireReceiver);
-                    target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+                    var to = words.Length > 2 ? GameObject.Find(words[2]) : null;
+                    if (target == null || to == null) break;
+                    FingerGestures.Drag(target, target.transform.position, to, to.transform.position);
                     return 1;
                 default:
-                    Console.WriteLine("commands: tap NAME | type NAME TEXT | drag NAME DX DY | show | wait N | quit");
+                    Console.WriteLine("commands: tap NAME | type NAME TEXT | drag FROM TO | show | wait N | quit");
                     return 0;
             }
             Console.WriteLine("no active {0} for: {1}", words[0] == "type" ? "input" : "object", command);
