@@ -195,7 +195,7 @@ namespace Quaterex.ProjectM.Tasks
         /// This records an equipment or kongfu change on the accompany card for the next accompany
         /// panel redraw.
         /// </summary>
-        public void SetupAccompanyUIInfo(ClientEquipInfo equipUpdate, bool isSetEquip, ClientKongfuInfo kongfuUpdate, bool isSetKongfu)
+        public void SetupAccompanyUIInfo(ClientEquipInfo equipUpdate, bool isSetEquip, ClientKongfuInfo kongfuUpdate = null, bool isSetKongfu = false)
         {
             ViewUpdateCtx.ChangedEquipInfoForAccompanyCard = equipUpdate;
             ViewUpdateCtx.ChangedKongfuInfoForAccompanyCard = kongfuUpdate;
@@ -2435,8 +2435,8 @@ namespace Quaterex.ProjectM.Tasks
         }
 
         private AccompanyMessageUIController _accompanyUICtrl;
-        private LavaScreenLayer _formationUILayer;
-        private LavaScreenLayer _accompanyUILayer;
+        private QuaterexScreenLayer _formationUILayer;
+        private QuaterexScreenLayer _accompanyUILayer;
 
         private BattleTeamFormationUIController _formationUICtrl;
 

@@ -22,6 +22,7 @@ namespace Quaterex.ProjectM.Tasks
     /// </summary>
     public class GameActivityUITask : UITaskBaseWithLoading
     {
+        bool _toplayerBlock { get { return boc; } set { boc = value; } }
         #region beg UI icon path
         /// <summary>
         /// Prefab paths double as keys into LoadAssetsTask.loadedAssets, so the string added in
@@ -339,7 +340,7 @@ namespace Quaterex.ProjectM.Tasks
         {
             SceneManager sceneManager = SceneManager.instance;
             // Both the local and the field receive the layer.
-            ScreenLayer layer = _uiLayer = sceneManager.FindOrCreateLayer("GameActivityUI", ScreenLayerType.UI, new string[] { ResourcePathHelper.GetResPath("GameActivityUI") });
+            QuaterexScreenLayer layer = _uiLayer = sceneManager.FindOrCreateLayer("GameActivityUI", ScreenLayerType.UI, new string[] { ResourcePathHelper.GetResPath("GameActivityUI") });
 
             layer.events += OnLayerLoadFinished;
         }
@@ -2748,7 +2749,7 @@ namespace Quaterex.ProjectM.Tasks
                 case ItemType.ItemType_Item:
                     {
                         ConfItem itemInfo = LogicDataHelper.ConfigDataLoader.GetItemInfo(itemId);
-                        UITaskManager.ShowConfItem(itemInfo);
+                        UITaskManager.ShowConfItem(itemInfo, 0);
                     }
                     break;
 

@@ -16,6 +16,7 @@ namespace Quaterex.ProjectM.Tasks
     /// </summary>
     public class SignInUITask : UITaskBase
     {
+        bool blockButton { get { return boc; } }
         /// <summary>
         /// Set the first time a refresh finds an unclaimed day, so that only one day per refresh
         /// gets an active claim button. It is cleared in OnPause, and it is also set again on the
@@ -532,7 +533,7 @@ namespace Quaterex.ProjectM.Tasks
 
         void OnPlayerSignInRewardAck(PlayerSignInRewardAck ack)
         {
-            isSuccess = ack.Result == (int)ErrorCodeType.OK;
+            isSuccess = ack.Result == (int)ResultCode.RESULT_OK;
             if (isSuccess)
             {
                 // The today flag is set locally on success, before Stop raises onStop, so the
