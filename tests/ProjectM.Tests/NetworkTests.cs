@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using GameServer;
+using Quaterex.ProjectM.LibClient;
+using Quaterex.ProjectM.Protocol;
+using Xunit;
+
+namespace ProjectM.Tests
+{
+    public class NetworkTests
+    {
+        class Handler : IClientEventHandler
+        {
+            public List<object> Messages = new List<object>();
+            public int LoginResult = -1;
+            public bool Disconnected;
+
+            public void OnConnected() { }
+            public void OnDisconnected() { Disconnected = true; }
+            public void OnError(int err) { }
+            public void OnLoginByAuthTokenAck(int result, bool needRedirect, string sessionToken) { LoginResult = result; }
+            public void OnLoginBySessionTokenAck(int result) { }
+            public void OnMessage(object msg, int msgId) { Messages.Add(msg); }
+        }
+
+        static string RepoRoot()
+        {
+            var dir = AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(dir, "ProjectM.sln")))
+            {
+                dir = Path.GetDirectoryName(dir);
+            }
+            return dir;
+        }
+
+        /// <summary>
+        /// The server stand-in on a free loopback port, and a client logged in to it by auth token.
+        /// </summary>
+        static GameServerStandIn StartAndLogin(Handler handler, out IClient client)
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var root = RepoRoot();
+            var server = new GameServerStandIn(port, port + 1, Path.Combine(root, "src", "Assets"),
+                Path.Combine(root, "stubs", "GameServer", "Player.json"));
+            server.Start();
+            client = ClientFactory.CreateClient(handler);
+            Assert.True(client.LoginByAuthToken("127.0.0.1", port, "1|test|test|pwd|Self|0|0", "1.0.0", "longininwithoutsdk"));
+            var c = client;
+            TickUntil(c, () => handler.LoginResult == 0);
+            return server;
+        }
+
+        static void TickUntil(IClient client, Func<bool> done)
+        {
+            var end = DateTime.Now.AddSeconds(10);
+            while (!done() && DateTime.Now < end)
+            {
+                client.Tick();
+                Thread.Sleep(10);
+            }
+            Assert.True(done());
+        }
+
+        [Fact]
+        public void AuthLoginGetsPlayerInfoThenInitEnd()
+        {
+            var handler = new Handler();
+            IClient client;
+            var server = StartAndLogin(handler, out client);
+            Assert.True(client.SendMessage(new PlayerInfoReq()));
+            TickUntil(client, () => handler.Messages.LastOrDefault() is PlayerInitEndNtf);
+            var info = handler.Messages.OfType<PlayerInfoAck>().Single();
+            Assert.Equal("Tester", info.Name);
+            Assert.Equal(12, (int)info.Level);
+            Assert.True(handler.Messages.OfType<CardsListAck>().Single().Cards.Count > 1);
+            client.Close();
+            server.Stop();
+        }
+
+        [Fact]
+        public void DroppedConnectionReachesHandler()
+        {
+            var handler = new Handler();
+            IClient client;
+            var server = StartAndLogin(handler, out client);
+            server.Stop();
+            TickUntil(client, () => handler.Disconnected);
+            client.Close();
+        }
+    }
+}
