@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using ProtoBuf;
 namespace Ice.ServerFramework.Protocol
 {
