@@ -1627,7 +1627,7 @@ namespace Quaterex.ProjectM.Tasks
                         List<ProDropItemInfo> dropItemInfoList = new List<ProDropItemInfo>();
                         // The reward is built on the client and not taken from the response:
                         // quantity 1 of this config ID, as equipment.
-                        ProDropItemInfo item = new ProDropItemInfo() { Id = equipId, Num = 1, Type = (uint)ItemType.ItemType_Equip };
+                        ProDropItemInfo item = new ProDropItemInfo() { Id = equipId, Num = 1, Type = (int)ItemType.ItemType_Equip };
                         dropItemInfoList.Add(item);
 
                         UITaskManager.Instance.StartUITask<GetItemUITask>(typeof(GetItemUITask).Name, (getItemTask) =>
