@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -25,18 +24,11 @@ namespace UnityEngine
             set { _gameObject.tag = value; }
         }
 
-        public bool CompareTag(string tag) { return _gameObject.tag == tag; }
-
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Camera camera { get { return GetComponent<Camera>(); } }
-        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-        public Animation animation { get { return GetComponent<Animation>(); } }
-        public Collider collider { get { return GetComponent<Collider>(); } }
-        public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
         public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
-        public Component GetComponent(string type) { return _gameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return _gameObject.GetComponents<T>(); }
         public Component[] GetComponents(Type type) { return _gameObject.GetComponents(type); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return _gameObject.GetComponentInChildren<T>(includeInactive); }
@@ -45,7 +37,6 @@ namespace UnityEngine
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return _gameObject.GetComponentsInChildren(type, includeInactive); }
         public T GetComponentInParent<T>() { return _gameObject.GetComponentInParent<T>(); }
         public Component GetComponentInParent(Type type) { return _gameObject.GetComponentInParent(type); }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) { return _gameObject.GetComponentsInParent<T>(includeInactive); }
 
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
@@ -57,10 +48,6 @@ namespace UnityEngine
             _gameObject.BroadcastMessage(methodName, parameter, options);
         }
 
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            _gameObject.SendMessageUpwards(methodName, value, options);
-        }
     }
 
     public class Behaviour : Component
@@ -79,11 +66,6 @@ namespace UnityEngine
                     StandInPlayer.Refresh(mb);
             }
         }
-
-        public bool isActiveAndEnabled
-        {
-            get { return _enabled && _gameObject != null && _gameObject.activeInHierarchy; }
-        }
     }
 
     public class MonoBehaviour : Behaviour
@@ -92,32 +74,9 @@ namespace UnityEngine
         [NonSerialized] internal readonly List<Coroutine> _coroutines = new List<Coroutine>();
         [NonSerialized] internal readonly List<Coroutine> _invokes = new List<Coroutine>();
 
-        public bool useGUILayout = true;
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             return StandInPlayer.Start(this, routine, null);
-        }
-
-        public Coroutine StartCoroutine(string methodName, object value = null)
-        {
-            MethodInfo m = StandInPlayer.FindMethod(GetType(), methodName, value == null ? 0 : 1);
-            if (m == null)
-                return null;
-            var routine = (IEnumerator)m.Invoke(this, value == null ? null : new[] { value });
-            return StandInPlayer.Start(this, routine, methodName);
-        }
-
-        public Coroutine StartCoroutine_Auto(IEnumerator routine)
-        {
-            return StartCoroutine(routine);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in _coroutines.ToArray())
-                if (c._stack.Count > 0 && c._root == routine)
-                    c.Stop();
         }
 
         public void StopCoroutine(Coroutine routine)
@@ -126,6 +85,7 @@ namespace UnityEngine
                 routine.Stop();
         }
 
+        // Stops only what was started by that name, as in Unity.
         public void StopCoroutine(string methodName)
         {
             foreach (Coroutine c in _coroutines.ToArray())
@@ -141,45 +101,22 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time)
         {
-            InvokeRepeating(methodName, time, -1f);
-        }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            var c = new Coroutine(this, InvokeRoutine(methodName, time, repeatRate), methodName);
+            var c = new Coroutine(this, InvokeRoutine(methodName, time), methodName);
             _invokes.Add(c);
             StandInPlayer.Track(c);
             c.Step();
         }
 
-        private IEnumerator InvokeRoutine(string methodName, float time, float repeatRate)
+        private IEnumerator InvokeRoutine(string methodName, float time)
         {
             yield return time > 0f ? new WaitForSeconds(time) : null;
-            do
-            {
-                StandInPlayer.Call(this, methodName, null);
-                if (repeatRate < 0f)
-                    yield break;
-                yield return repeatRate > 0f ? new WaitForSeconds(repeatRate) : null;
-            } while (true);
+            StandInPlayer.Call(this, methodName, null);
         }
 
-        public void CancelInvoke()
+        internal void CancelInvokes()
         {
             foreach (Coroutine c in _invokes.ToArray())
                 c.Stop();
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            foreach (Coroutine c in _invokes.ToArray())
-                if (c._method == methodName)
-                    c.Stop();
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return _invokes.Exists(c => c._method == methodName);
         }
 
         public static void print(object message)

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: the built-in components the game touches, holding what it sets; nothing is drawn or played.
 using System;
-using System.Collections;
 
 namespace UnityEngine
 {
@@ -12,10 +11,6 @@ namespace UnityEngine
         public Material material { get { return _materials[0]; } set { _materials[0] = value; } }
         public Material sharedMaterial { get { return _materials[0]; } set { _materials[0] = value; } }
         public Material[] materials { get { return _materials; } set { _materials = value; } }
-        public Material[] sharedMaterials { get { return _materials; } set { _materials = value; } }
-        public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; }
-        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
     }
 
     public class MeshRenderer : Renderer { }
@@ -51,14 +46,12 @@ namespace UnityEngine
     {
         public Vector3 center { get; set; }
         public float height { get; set; } = 2f;
-        public float radius { get; set; } = 0.5f;
     }
 
     public struct RaycastHit
     {
         public Vector3 point { get; set; }
         public Collider collider { get; set; }
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 
     public class Camera : Behaviour
@@ -85,12 +78,9 @@ namespace UnityEngine
         }
 
         public float orthographicSize { get; set; } = 5f;
-        public bool orthographic { get; set; }
         public float depth { get; set; }
-        public float fieldOfView { get; set; } = 60f;
         public Color backgroundColor { get; set; }
         public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
-        public int cullingMask { get; set; } = -1;
         public Matrix4x4 projectionMatrix { get; set; }
 
         public void ResetProjectionMatrix() { }
@@ -101,12 +91,6 @@ namespace UnityEngine
             Vector3 local = transform.InverseTransformPoint(position);
             float unit = Screen.height / (2f * orthographicSize);
             return new Vector3(Screen.width / 2f + local.x * unit, Screen.height / 2f + local.y * unit, local.z);
-        }
-
-        public Vector3 ScreenToWorldPoint(Vector3 position)
-        {
-            float unit = Screen.height / (2f * orthographicSize);
-            return transform.TransformPoint(new Vector3((position.x - Screen.width / 2f) / unit, (position.y - Screen.height / 2f) / unit, position.z));
         }
     }
 
@@ -121,13 +105,9 @@ namespace UnityEngine
     public class Light : Behaviour
     {
         public Color color { get; set; } = Color.white;
-        public float intensity { get; set; } = 1f;
     }
 
-    public class AudioListener : Behaviour
-    {
-        public static float volume { get; set; } = 1f;
-    }
+    public class AudioListener : Behaviour { }
 
     public class AudioSource : Behaviour
     {
@@ -135,33 +115,11 @@ namespace UnityEngine
         public bool loop { get; set; }
         public bool playOnAwake { get; set; } = true;
         public float volume { get; set; } = 1f;
-        public bool mute { get; set; }
         public bool isPlaying { get; private set; }
 
         public void Play() { isPlaying = clip != null; }
-        public void Play(ulong delay) { Play(); }
         public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
-        public void PlayOneShot(AudioClip clip) { }
         public void PlayOneShot(AudioClip clip, float volumeScale) { }
-    }
-
-    public class Animation : Behaviour, IEnumerable
-    {
-        public AnimationClip clip { get; set; }
-        public bool playAutomatically { get; set; } = true;
-        public bool isPlaying { get { return false; } }
-
-        public bool Play() { return true; }
-        public bool Play(string animation) { return true; }
-        public void Stop() { }
-        public void Stop(string name) { }
-        public bool IsPlaying(string name) { return false; }
-        public void Rewind() { }
-        public void Sample() { }
-        public void CrossFade(string animation) { }
-        public void CrossFade(string animation, float fadeLength) { }
-        public IEnumerator GetEnumerator() { return new object[0].GetEnumerator(); }
     }
 
     public class Animator : Behaviour
@@ -172,14 +130,7 @@ namespace UnityEngine
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
         public void SetBool(string name, bool value) { }
-        public bool GetBool(string name) { return false; }
-        public void SetInteger(string name, int value) { }
-        public void SetFloat(string name, float value) { }
-        public void SetTrigger(string name) { }
         public void SetLayerWeight(int layerIndex, float weight) { }
-        public void Play(string stateName) { }
-        public void Play(string stateName, int layer) { }
-        public void Play(string stateName, int layer, float normalizedTime) { }
     }
 
     public class ParticleSystem : Component
@@ -188,19 +139,14 @@ namespace UnityEngine
 
         public bool playOnAwake { get; set; } = true;
         public float playbackSpeed { get; set; } = 1f;
-        public float duration { get; set; } = 1f;
-        public bool loop { get; set; }
         public bool isPlaying { get { return _playing; } }
         public bool isStopped { get { return !_playing; } }
-        public bool isPaused { get { return false; } }
 
         public void Play() { Play(true); }
         public void Play(bool withChildren) { _playing = true; }
         public void Stop() { Stop(true); }
         public void Stop(bool withChildren) { _playing = false; }
-        public void Pause() { _playing = false; }
         public void Clear() { }
         public void Clear(bool withChildren) { }
-        public void Simulate(float t) { }
     }
 }

@@ -27,16 +27,9 @@ namespace UnityEngine
     {
     }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; } = true;
-        public float progress { get { return isDone ? 1f : 0f; } }
-        public int priority { get; set; }
-        public bool allowSceneActivation { get; set; } = true;
 
         internal override bool KeepWaiting
         {
@@ -47,7 +40,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour _owner;
-        internal readonly IEnumerator _root;
         internal readonly string _method;
         internal readonly Stack<IEnumerator> _stack = new Stack<IEnumerator>();
         private readonly List<Coroutine> _waiters = new List<Coroutine>();
@@ -59,7 +51,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine, string method)
         {
             _owner = owner;
-            _root = routine;
             _method = method;
             _stack.Push(routine);
         }
@@ -88,7 +79,7 @@ namespace UnityEngine
             if (_done || _wait is WaitForEndOfFrame)
                 return false;
             if (_waitFrame >= Time.frameCount)
-                return _wait is YieldInstruction y && !(y is WaitForSeconds) && !(y is WaitForFixedUpdate) && !y.KeepWaiting;
+                return _wait is YieldInstruction y && !(y is WaitForSeconds) && !y.KeepWaiting;
             if (_wait is WaitForSeconds)
                 return Time.time >= _resumeAt;
             return !(_wait is YieldInstruction i) || !i.KeepWaiting;

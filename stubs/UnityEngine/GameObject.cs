@@ -73,32 +73,9 @@ namespace UnityEngine
             StandInPlayer.Refresh(this);
         }
 
-        public bool active
-        {
-            get { return activeSelf; }
-            set { SetActive(value); }
-        }
-
-        public void SetActiveRecursively(bool state)
-        {
-            foreach (Transform t in transform.GetComponentsInChildren<Transform>(true))
-                t.gameObject._activeSelf = state;
-            StandInPlayer.Refresh(this);
-        }
-
-        public bool CompareTag(string tag)
-        {
-            return this.tag == tag;
-        }
-
         public Renderer renderer
         {
             get { return GetComponent<Renderer>(); }
-        }
-
-        public Camera camera
-        {
-            get { return GetComponent<Camera>(); }
         }
 
         // Components
@@ -111,9 +88,8 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type need in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (need != null && GetComponent(need) == null)
-                        AddComponent(need);
+                if (GetComponent(req.m_Type0) == null)
+                    AddComponent(req.m_Type0);
             if (typeof(Transform).IsAssignableFrom(type))
                 return transform;
             var c = (Component)Activator.CreateInstance(Placeholders.Concrete(type), true);
@@ -124,12 +100,6 @@ namespace UnityEngine
             if (c is MonoBehaviour mb)
                 StandInPlayer.Refresh(mb);
             return c;
-        }
-
-        public Component AddComponent(string className)
-        {
-            Type type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(className)).FirstOrDefault(t => t != null);
-            return type == null ? null : AddComponent(type);
         }
 
         public T GetComponent<T>()
@@ -143,11 +113,6 @@ namespace UnityEngine
                 if (type.IsInstanceOfType(c))
                     return c;
             return Placeholders.Grow(this, type);
-        }
-
-        public Component GetComponent(string type)
-        {
-            return _components.FirstOrDefault(c => c.GetType().Name == type);
         }
 
         public T[] GetComponents<T>()
@@ -210,14 +175,6 @@ namespace UnityEngine
             return Placeholders.Grow(this, type);
         }
 
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            var found = new List<T>();
-            for (Transform t = transform; t != null; t = t._parent)
-                found.AddRange(t.gameObject._components.OfType<T>());
-            return found.ToArray();
-        }
-
         // Messages
 
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
@@ -227,11 +184,6 @@ namespace UnityEngine
                     StandInPlayer.Call(mb, methodName, value);
         }
 
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            SendMessage(methodName, null, options);
-        }
-
         public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             if (!_activeSelf)
@@ -239,17 +191,6 @@ namespace UnityEngine
             SendMessage(methodName, parameter, options);
             foreach (Transform child in transform._children.ToArray())
                 child.gameObject.BroadcastMessage(methodName, parameter, options);
-        }
-
-        public void BroadcastMessage(string methodName, SendMessageOptions options)
-        {
-            BroadcastMessage(methodName, null, options);
-        }
-
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            for (Transform t = transform; t != null; t = t._parent)
-                t.gameObject.SendMessage(methodName, value, options);
         }
 
         // Lookup
@@ -270,20 +211,6 @@ namespace UnityEngine
             return StandInPlayer.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
 
-        public static GameObject FindWithTag(string tag)
-        {
-            return StandInPlayer.SceneObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return FindWithTag(tag);
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return StandInPlayer.SceneObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
-        }
     }
 
     public enum SendMessageOptions

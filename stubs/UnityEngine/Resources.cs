@@ -20,11 +20,6 @@ namespace UnityEngine
             return Load(path, typeof(Object));
         }
 
-        public static T Load<T>(string path) where T : Object
-        {
-            return Load(path, typeof(T)) as T;
-        }
-
         // A ScriptableObject comes from <dataPath>/Resources/<path>.json, a TextAsset from .txt/.json/.bytes
         // (null when missing, as Unity gives); any other asset not on disk is a blank placeholder of the asked type.
         public static Object Load(string path, Type type)
@@ -61,19 +56,11 @@ namespace UnityEngine
             return new AsyncOperation();
         }
 
-        public static void UnloadAsset(Object assetToUnload)
-        {
-        }
     }
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject
-        {
-            return (T)CreateInstance(typeof(T));
-        }
-
-        public static ScriptableObject CreateInstance(Type type)
+        internal static ScriptableObject CreateInstance(Type type)
         {
             var so = (ScriptableObject)Activator.CreateInstance(type, true);
             so.name = "";
@@ -114,11 +101,6 @@ namespace UnityEngine
     {
         private readonly byte[] _bytes;
 
-        public TextAsset()
-        {
-            _bytes = new byte[0];
-        }
-
         internal TextAsset(byte[] bytes)
         {
             _bytes = bytes;
@@ -126,12 +108,10 @@ namespace UnityEngine
 
         public byte[] bytes { get { return _bytes; } }
         public string text { get { return Encoding.UTF8.GetString(_bytes); } }
-
-        public override string ToString() { return text; }
     }
 
     // Reads file:// at once and http:// in the background; isDone once it has finished either way.
-    public class WWW : YieldInstruction, IDisposable
+    public class WWW : YieldInstruction
     {
         private static readonly HttpClient _http = new HttpClient();
         private readonly Task<byte[]> _task;
@@ -140,7 +120,6 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            this.url = url;
             if (url.StartsWith("file://"))
             {
                 try
@@ -157,8 +136,6 @@ namespace UnityEngine
                 _task = _http.GetByteArrayAsync(url);
             }
         }
-
-        public string url { get; private set; }
 
         public bool isDone
         {
@@ -199,9 +176,6 @@ namespace UnityEngine
             get { return !isDone; }
         }
 
-        public void Dispose()
-        {
-        }
     }
 
     // Bundles hold no real assets here: a bundle made from bytes gives a blank placeholder as its main asset.
@@ -219,16 +193,6 @@ namespace UnityEngine
         public static AssetBundle LoadFromFile(string path)
         {
             return File.Exists(path) ? CreateFromMemoryImmediate(File.ReadAllBytes(path)) : null;
-        }
-
-        public static AssetBundle CreateFromFile(string path)
-        {
-            return LoadFromFile(path);
-        }
-
-        public Object Load(string name, Type type)
-        {
-            return Placeholders.Asset(type, name);
         }
 
         public void Unload(bool unloadAllLoadedObjects)

@@ -257,7 +257,7 @@ namespace UnityEngine
             if (mb._awoken)
                 Call(mb, "OnDestroy", null);
             mb.StopAllCoroutines();
-            mb.CancelInvoke();
+            mb.CancelInvokes();
             mb._destroyed = true;
         }
     }
@@ -269,23 +269,19 @@ namespace UnityEngine
 
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float smoothDeltaTime { get { return deltaTime; } }
-        public static float timeSinceLevelLoad { get { return time; } }
         public static float realtimeSinceStartup { get { return (float)_clock.Elapsed.TotalSeconds; } }
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float maximumDeltaTime { get; set; } = 1f / 3f;
+        private const float MaximumDeltaTime = 1f / 3f;
 
         internal static void Advance()
         {
             double now = _clock.Elapsed.TotalSeconds;
-            float real = frameCount == 0 ? 0.02f : Math.Min((float)(now - _lastFrame), maximumDeltaTime);
+            float real = frameCount == 0 ? 0.02f : Math.Min((float)(now - _lastFrame), MaximumDeltaTime);
             _lastFrame = now;
             unscaledDeltaTime = real;
-            unscaledTime += real;
             deltaTime = real * timeScale;
             time += deltaTime;
             frameCount++;
@@ -300,13 +296,7 @@ namespace UnityEngine
         public static string temporaryCachePath { get; internal set; } = Path.Combine(Path.GetTempPath(), "ProjectM", "cache").Replace('\\', '/');
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
         public static bool isPlaying { get { return true; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return false; } }
-        public static bool runInBackground { get; set; }
         public static int targetFrameRate { get; set; } = -1;
-        public static string version { get { return "1.0"; } }
-        public static SystemLanguage systemLanguage { get { return SystemLanguage.ChineseSimplified; } }
-        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 
         public static void OpenURL(string url)
         {
@@ -321,29 +311,8 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
-        WindowsEditor = 7,
         IPhonePlayer = 8,
         Android = 11,
-        LinuxPlayer = 13,
-        LinuxEditor = 16
-    }
-
-    public enum SystemLanguage
-    {
-        Chinese = 6,
-        English = 10,
-        ChineseSimplified = 40,
-        ChineseTraditional = 41,
-        Unknown = 42
-    }
-
-    public enum NetworkReachability
-    {
-        NotReachable,
-        ReachableViaCarrierDataNetwork,
-        ReachableViaLocalAreaNetwork
+        LinuxPlayer = 13
     }
 }
