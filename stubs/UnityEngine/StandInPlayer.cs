@@ -67,11 +67,6 @@ namespace UnityEngine
             foreach (Coroutine c in _routines.ToArray())
                 if (c.WaitsForEndOfFrame)
                     c.Step();
-            foreach (KeyValuePair<Object, float> due in _pendingDestroy.Where(p => p.Value <= Time.time).ToArray())
-            {
-                _pendingDestroy.Remove(due);
-                DestroyNow(due.Key);
-            }
             if (QuitRequested && !_quitSent)
             {
                 _quitSent = true;
@@ -79,6 +74,11 @@ namespace UnityEngine
                     foreach (Component c in go._components.ToArray())
                         if (c is MonoBehaviour mb && mb._awoken)
                             Call(mb, "OnApplicationQuit", null);
+            }
+            foreach (KeyValuePair<Object, float> due in _pendingDestroy.Where(p => p.Value <= Time.time).ToArray())
+            {
+                _pendingDestroy.Remove(due);
+                DestroyNow(due.Key);
             }
         }
 
