@@ -24,23 +24,26 @@ namespace UnityEngine
         // (null when missing, as Unity gives); any other asset not on disk is a blank placeholder of the asked type.
         public static Object Load(string path, Type type)
         {
-            string key = type.FullName + ":" + path;
+            // A prefab is one placeholder whatever it is loaded as: a component asked for grows on it.
+            bool prefab = type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type);
+            string key = (prefab ? "prefab" : type.FullName) + ":" + path;
             if (_loaded.TryGetValue(key, out Object cached) && cached)
-                return cached;
+                return cached is GameObject go && typeof(Component).IsAssignableFrom(type) ? go.GetComponent(type) : cached;
             string file = Application.dataPath + "/Resources/" + path;
             Object asset;
             if (typeof(ScriptableObject).IsAssignableFrom(type))
                 asset = File.Exists(file + ".json") ? ScriptableObject.FromJson(type, File.ReadAllText(file + ".json")) : null;
             else if (type == typeof(TextAsset) || type == typeof(Object) && TextFile(file) != null)
                 asset = TextFile(file) is string found ? new TextAsset(File.ReadAllBytes(found)) : null;
+            else if (prefab)
+                asset = Placeholders.NewObject(Path.GetFileName(path), true);
             else
                 asset = Placeholders.Asset(type, Path.GetFileName(path));
-            if (asset != null)
-            {
-                asset.name = Path.GetFileName(path);
-                _loaded[key] = asset;
-            }
-            return asset;
+            if (asset == null)
+                return null;
+            asset.name = Path.GetFileName(path);
+            _loaded[key] = asset;
+            return prefab ? Load(path, type) : asset;
         }
 
         private static string TextFile(string file)
@@ -55,7 +58,6 @@ namespace UnityEngine
         {
             return new AsyncOperation();
         }
-
     }
 
     public class ScriptableObject : Object
