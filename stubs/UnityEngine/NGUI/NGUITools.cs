@@ -47,7 +47,7 @@ public static class NGUITools
     }
 }
 
-public class RealTime : MonoBehaviour
+public static class RealTime
 {
     public static float time { get { return Time.realtimeSinceStartup; } }
 
