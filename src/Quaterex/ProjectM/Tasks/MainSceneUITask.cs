@@ -815,7 +815,7 @@ namespace Quaterex.ProjectM.Tasks
             }
         }
 
-        UserGuideTaskLocation location = UserGuideUITask.GetLocationByUITaskName(typeof(MainSceneUITask).Name);
+        string location = UserGuideUITask.GetLocationByUITaskName(typeof(MainSceneUITask).Name);
         var userGuide = UserGuideUITask.QueryUserGuide(location);
         // A guide that starts with this screen's loading blocks input while it shows. The queued
         // callback pauses the guide on the next button press.
@@ -2275,7 +2275,7 @@ namespace Quaterex.ProjectM.Tasks
       _dailyTaskUICtrl.ShowDailyTaskListUI(true);
 
       // The daily list has its own guide location, separate from the main screen.
-      UserGuideTaskLocation location = UserGuideUITask.GetLocationByUITaskName("DailyTaskUI");
+      string location = UserGuideUITask.GetLocationByUITaskName("DailyTaskUI");
       var userGuide = UserGuideUITask.QueryUserGuide(location);
       if (userGuide != null && userGuide.IsActivateByUILoading)
       {
@@ -2517,7 +2517,7 @@ namespace Quaterex.ProjectM.Tasks
             // The rename-finished trigger fires only after the story ends, so the guide overlay
             // does not cover the story.
             UserGuideUITask.TriggerUserGuide(UserGuideUITask.CreateTriggerCondByChangeNameFinished());
-            UserGuideTaskLocation location = UserGuideUITask.GetLocationByUITaskName(typeof(MainSceneUITask).Name);
+            string location = UserGuideUITask.GetLocationByUITaskName(typeof(MainSceneUITask).Name);
               var userGuide = UserGuideUITask.QueryUserGuide(location);
               if (userGuide != null && userGuide.IsActivateByUILoading)
               {
@@ -3129,7 +3129,7 @@ namespace Quaterex.ProjectM.Tasks
             eventOnUserGuideEnd = null;
         }
 
-      UserGuideTaskLocation location = UserGuideUITask.GetLocationByUITaskName(typeof(MainSceneUITask).Name);
+      string location = UserGuideUITask.GetLocationByUITaskName(typeof(MainSceneUITask).Name);
       var userGuide = UserGuideUITask.QueryUserGuide(location);
       if (userGuide != null && userGuide.IsActivateByUIClicked)
       {
