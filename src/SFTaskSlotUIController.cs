@@ -100,7 +100,7 @@ public class SFTaskSlotUIController : UIControllerBase
         bool isComplete = false;
         switch (taskSlotInfo.State)
         {
-            case (int)ProSFExpressTaskState.eProSFExpressTaskState_Locked:
+            case (int)SFExpressTaskState.SFExpressTaskState_Unlock:
                 isOpen = false;
                 SetSlotCardIcons(null, null);
                 string unlockLevelName = string.Empty;
@@ -119,15 +119,15 @@ public class SFTaskSlotUIController : UIControllerBase
                 }
 
                 break;
-            case (int)ProSFExpressTaskState.eProSFExpressTaskState_Empty:
+            case (int)SFExpressTaskState.SFExpressTaskState_Clean:
                 isMove = false;
                 SetSlotCardIcons(null, null);
                 break;
-            case (int)ProSFExpressTaskState.eProSFExpressTaskState_InProcess:
+            case (int)SFExpressTaskState.SFExpressTaskState_Progress:
                 isMove = true;
                 SetSlotCardIcons(taskSlotInfo, spriteDict);
                 break;
-            case (int)ProSFExpressTaskState.eProSFExpressTaskState_Finished:
+            case (int)SFExpressTaskState.SFExpressTaskState_Complete:
                 isComplete = true;
                 SetSlotCardIcons(taskSlotInfo, spriteDict);
                 break;
@@ -139,7 +139,7 @@ public class SFTaskSlotUIController : UIControllerBase
         SetLock(isOpen, "tips");
         SetCartMoveState(isMove);
         SetButtonState(isComplete);
-        if (taskSlotInfo.State == (int)ProSFExpressTaskState.eProSFExpressTaskState_InProcess)
+        if (taskSlotInfo.State == (int)SFExpressTaskState.SFExpressTaskState_Progress)
         {
             TimeLabel.gameObject.SetActive(true);
             // CompleteTime is read as DateTime ticks; "hh" is 12-hour, so the label does not

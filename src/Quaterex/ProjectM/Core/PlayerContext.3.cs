@@ -713,17 +713,17 @@ public partial class PlayerContext : IClientEventHandler
             for (int i = 0; i < SFExpressCtx.SFExpressTaskSlotInfoList.Count; i++)
             {
                 var slotInfo = SFExpressCtx.SFExpressTaskSlotInfoList[i];
-                if (slotInfo.State == (int)Config.SFTaskSlotState.SFTaskSlotState_Started)
+                if (slotInfo.State == (int)Config.SFExpressTaskState.SFExpressTaskState_Progress)
                 {
                     // CompleteTime is read as raw DateTime ticks and compared with the derived
                     // server time, not with the local clock.
                     DateTime staskTaskEndTime = new DateTime(slotInfo.CompleteTime);
                     if (staskTaskEndTime <= CurrentServerTime)
                     {
-                        // The slot is moved to ToReward on the client alone, once its completion
-                        // time is reached. Only slots in the Started state are checked, so slots
+                        // The slot is moved to Complete on the client alone, once its completion
+                        // time is reached. Only slots in the Progress state are checked, so slots
                         // in any other state keep their state.
-                        slotInfo.State = (int)Config.SFTaskSlotState.SFTaskSlotState_ToReward;
+                        slotInfo.State = (int)Config.SFExpressTaskState.SFExpressTaskState_Complete;
                     }
                 }
             }

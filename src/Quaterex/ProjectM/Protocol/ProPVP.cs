@@ -881,14 +881,14 @@ namespace Quaterex.ProjectM.Protocol {
         private IExtension extensionObject;
 
         /// <summary>
-        /// The values of State beyond ProSFExpressTaskState: a finished slot is Completed, and
+        /// The values of State beyond SFExpressTaskState: a finished slot is Completed, and
         /// TakenReward follows once its items are taken.
         /// </summary>
         public static class Types
         {
             public enum StateType
             {
-                StateType_Completed = (int)ProSFExpressTaskState.eProSFExpressTaskState_Finished,
+                StateType_Completed = (int)Quaterex.ProjectM.Config.SFExpressTaskState.SFExpressTaskState_Complete,
                 StateType_TakenReward = 4,
             }
         }

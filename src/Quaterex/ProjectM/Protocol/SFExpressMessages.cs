@@ -3,19 +3,6 @@ using System.Collections.Generic;
 using ProtoBuf;
 namespace Quaterex.ProjectM.Protocol
 {
-    [ProtoContract(Name = @"ProSFExpressTaskState")]
-    public enum ProSFExpressTaskState
-    {
-        [ProtoEnum(Name = @"eProSFExpressTaskState_Locked", Value = 0)]
-        eProSFExpressTaskState_Locked = 0,
-        [ProtoEnum(Name = @"eProSFExpressTaskState_Empty", Value = 1)]
-        eProSFExpressTaskState_Empty = 1,
-        [ProtoEnum(Name = @"eProSFExpressTaskState_InProcess", Value = 2)]
-        eProSFExpressTaskState_InProcess = 2,
-        [ProtoEnum(Name = @"eProSFExpressTaskState_Finished", Value = 3)]
-        eProSFExpressTaskState_Finished = 3,
-    }
-
     [Serializable, ProtoContract(Name = @"SFExpressInfoReq")]
     public class SFExpressInfoReq : IExtensible
     {

@@ -367,7 +367,7 @@ namespace Quaterex.ProjectM.Tasks
                 {
                     ProSFExpressTaskSlotInfo slotInfo = player.SFExpressCtx.SFExpressTaskSlotInfoList[i];
                     SFTaskSlotUIController slotUIController = _sFTaskStartRootUIController.TaskSlotCtrlList[i];
-                    if (slotInfo.State == (Int32)SFExpressState.SFExpressState_InTask)
+                    if (slotInfo.State == (Int32)SFExpressTaskState.SFExpressTaskState_Progress)
                     {
                         // CompleteTime is read as DateTime ticks (100 ns units) and compared with
                         // the server clock, not the local clock. For example, a completion 90
@@ -385,7 +385,7 @@ namespace Quaterex.ProjectM.Tasks
                             slotUIController.SetToComplete();
                         }
                     }
-                    else if (slotInfo.State == (Int32) SFExpressState.SFExpressState_TaskComplete)
+                    else if (slotInfo.State == (Int32) SFExpressTaskState.SFExpressTaskState_Complete)
                     {
                         slotUIController.SetToComplete();
                     }
@@ -438,12 +438,12 @@ namespace Quaterex.ProjectM.Tasks
             PMCommonUtility.PlaySoundWithID("CommonButton");
             OnUserGuideEnd();
             
-            if (ctrl.SfExpressTaskSlotInfo.State == (Int32)SFExpressState.SFExpressState_NeedUnLock)
+            if (ctrl.SfExpressTaskSlotInfo.State == (Int32)SFExpressTaskState.SFExpressTaskState_Unlock)
             {
                 TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("SFExpressageLocked", "SFExpressageLocked").Value);
                 return;
             }
-            if (ctrl.SfExpressTaskSlotInfo.State == (Int32)SFExpressState.SFExpressState_InTask)
+            if (ctrl.SfExpressTaskSlotInfo.State == (Int32)SFExpressTaskState.SFExpressTaskState_Progress)
             {
                 TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("SFExpressageTasking", "SFExpressageTasking").Value);
                 return;

@@ -1,17 +1,6 @@
 namespace Quaterex.ProjectM.Tasks
 {
     /// <summary>
-    /// State of an SF express slot, as the slot's State from the server: a locked slot, a
-    /// running task and a task waiting for its reward (an idle slot is 1).
-    /// </summary>
-    public enum SFExpressState
-    {
-        SFExpressState_NeedUnLock = 0,
-        SFExpressState_InTask = 2,
-        SFExpressState_TaskComplete = 3,
-    }
-
-    /// <summary>
     /// Where the go-to button of a mail leads, as the mail's GotoFunction.
     /// </summary>
     public enum eMailGOTOType
