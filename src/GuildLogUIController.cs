@@ -64,7 +64,7 @@ public class GuildLogUIController : UIControllerBase {
 					SIKey = Group + "KickMember";
 					// A kick done by a VP uses its own key ("GuildLogKickMemberForVP"), so its
 					// wording can differ from a CEO's kick.
-					if(item.OperatorTitle==(int)Quaterex.ProjectM.Config.GuildPosition.GuildPosition_VP)
+					if(item.OperatorTitle==(int)Quaterex.ProjectM.Config.GuildTitle.GuildTitle_VP)
 					{
 						SIKey += "ForVP";
 					}
@@ -90,7 +90,7 @@ public class GuildLogUIController : UIControllerBase {
 					SIKey = Group + "SetToStaff";
 					// The suffix here is added for the CEO instead: "GuildLogSetToStaff_CEO" for a
 					// CEO, the plain key for anyone else.
-					if (item.OperatorTitle == (int)Quaterex.ProjectM.Config.GuildPosition.GuildPosition_CEO)
+					if (item.OperatorTitle == (int)Quaterex.ProjectM.Config.GuildTitle.GuildTitle_CEO)
 					{
 						SIKey += "_CEO";
 					}

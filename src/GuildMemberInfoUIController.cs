@@ -147,12 +147,12 @@ public class GuildMemberInfoUIController : UIControllerBase {
         TitleBG_VP.SetActive(false);
         TitleBG_Staff.SetActive(false);
 
-        switch ((Quaterex.ProjectM.Config.GuildPosition)titleId)
+        switch ((Quaterex.ProjectM.Config.GuildTitle)titleId)
         {
-            case Quaterex.ProjectM.Config.GuildPosition.GuildPosition_CEO:
+            case Quaterex.ProjectM.Config.GuildTitle.GuildTitle_CEO:
                 TitleBG_CEO.SetActive(true);
                 break;
-            case Quaterex.ProjectM.Config.GuildPosition.GuildPosition_VP:
+            case Quaterex.ProjectM.Config.GuildTitle.GuildTitle_VP:
                 TitleBG_VP.SetActive(true);
                 break;
             default:
