@@ -184,6 +184,11 @@ namespace UnityEngine
                     StandInPlayer.Call(mb, methodName, value);
         }
 
+        public void SendMessage(string methodName, SendMessageOptions options)
+        {
+            SendMessage(methodName, null, options);
+        }
+
         public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             if (!_activeSelf)
