@@ -122,20 +122,16 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            if (url.StartsWith("file://"))
+            try
             {
-                try
-                {
+                if (url.StartsWith("file://"))
                     _bytes = File.ReadAllBytes(new Uri(url).LocalPath);
-                }
-                catch (Exception e)
-                {
-                    _error = e.Message;
-                }
+                else
+                    _task = _http.GetByteArrayAsync(url);
             }
-            else
+            catch (Exception e)
             {
-                _task = _http.GetByteArrayAsync(url);
+                _error = e.Message;
             }
         }
 
@@ -152,8 +148,10 @@ namespace UnityEngine
         {
             get
             {
-                if (_error == null && _task != null && _task.IsCompleted && _task.IsFaulted)
+                if (_error == null && _task != null && _task.IsFaulted)
                     _error = _task.Exception.GetBaseException().Message;
+                else if (_error == null && _task != null && _task.IsCanceled)
+                    _error = "Request timeout";
                 return _error;
             }
         }
@@ -162,7 +160,7 @@ namespace UnityEngine
         {
             get
             {
-                if (_bytes == null && _task != null && _task.IsCompleted && !_task.IsFaulted && !_task.IsCanceled)
+                if (_bytes == null && _task != null && _task.IsCompletedSuccessfully)
                     _bytes = _task.Result;
                 return isDone && error == null ? _bytes ?? new byte[0] : new byte[0];
             }
@@ -177,7 +175,6 @@ namespace UnityEngine
         {
             get { return !isDone; }
         }
-
     }
 
     // Bundles hold no real assets here: a bundle made from bytes gives a blank placeholder as its main asset.
