@@ -827,7 +827,7 @@ public class BattleSceneController : Quaterex_Behaviour
         ctrl.CharacterController = _charCtrl;
         // Radius values are in thousandths, so a radius of 1500 gives a scale of 1.5.
         ctrl.scale = _radius * 1.0f / 1000.0f;
-        ctrl.colorType = _tgtFriend ? SkillRangeObjectController.ColorType.FRIEND : SkillRangeObjectController.ColorType.ENEMY;
+        ctrl.colorType = _tgtFriend ? SkillRangeObjectController.ColorType.eGreen : SkillRangeObjectController.ColorType.eRed;
         return ctrl;
     }
 
@@ -846,7 +846,7 @@ public class BattleSceneController : Quaterex_Behaviour
         ctrl.centerPosition = BattleFieldDefine.GetLocationByGlobalGridIndex(_pos.X,_pos.Y);
         // Same conversion as above: 1500 gives 1.5.
         ctrl.scale = _radius * 1.0f / 1000.0f;
-        ctrl.colorType = _tgtFriend ? SkillRangeObjectController.ColorType.FRIEND : SkillRangeObjectController.ColorType.ENEMY;
+        ctrl.colorType = _tgtFriend ? SkillRangeObjectController.ColorType.eGreen : SkillRangeObjectController.ColorType.eRed;
         return ctrl;
     }
     
@@ -861,7 +861,7 @@ public class BattleSceneController : Quaterex_Behaviour
         ctrl.transform.parent = skillRangeAreaGroup.transform;
         ctrl.transform.localPosition = Vector3.zero;
         ctrl.InitRangeParams(ActiveSkillTargetType.ActiveSkillTargetType_All,0,0,0);
-        ctrl.colorType = _tgtFriend ? SkillRangeObjectController.ColorType.FRIEND : SkillRangeObjectController.ColorType.ENEMY;
+        ctrl.colorType = _tgtFriend ? SkillRangeObjectController.ColorType.eGreen : SkillRangeObjectController.ColorType.eRed;
         return ctrl;
     }
     
@@ -891,7 +891,7 @@ public class BattleSceneController : Quaterex_Behaviour
             
         }
         ctrl.InitRangeParams(_targetType,_p1,_p2,_p3);
-        ctrl.colorType = _tgtFriend ? SkillRangeObjectController.ColorType.FRIEND : SkillRangeObjectController.ColorType.ENEMY;
+        ctrl.colorType = _tgtFriend ? SkillRangeObjectController.ColorType.eGreen : SkillRangeObjectController.ColorType.eRed;
         return ctrl;
     }
     
@@ -912,7 +912,7 @@ public class BattleSceneController : Quaterex_Behaviour
         ctrl.transform.localPosition = Vector3.zero;
         ctrl.recPosition = BattleFieldDefine.GetLocationByGlobalGridIndex(_pos.X,_pos.Y);
         ctrl.InitRangeParams(_targetType,_p1,_p2,_p3);
-        ctrl.colorType = _tgtFriend ? SkillRangeObjectController.ColorType.FRIEND : SkillRangeObjectController.ColorType.ENEMY;
+        ctrl.colorType = _tgtFriend ? SkillRangeObjectController.ColorType.eGreen : SkillRangeObjectController.ColorType.eRed;
         return ctrl;
     }
     

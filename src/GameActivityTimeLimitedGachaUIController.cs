@@ -311,15 +311,15 @@ public class GameActivityTimeLimitedGachaUIController : UIControllerBase
             // score reaches its threshold, and stays locked until then.
             if (scoreReward.IsTaken)
             {
-                bonusBoxCtrl[index1].SetBoxState((int)PveInstanceLevelsBoxItemController.BoxState.STATE_TAKEN);
+                bonusBoxCtrl[index1].SetBoxState((int)Quaterex.ProjectM.Tasks.PlayerBoxState.RewardAlreadyGot);
             }
             else if (playerCon.TimeLimitedPlayerScore >= scoreReward.Score)
             {
-                bonusBoxCtrl[index1].SetBoxState((int)PveInstanceLevelsBoxItemController.BoxState.STATE_UNTAKEN);
+                bonusBoxCtrl[index1].SetBoxState((int)Quaterex.ProjectM.Tasks.PlayerBoxState.RewardCanGet);
             }
             else
             {
-                bonusBoxCtrl[index1].SetBoxState((int)PveInstanceLevelsBoxItemController.BoxState.STATE_NOT_TIME);
+                bonusBoxCtrl[index1].SetBoxState((int)Quaterex.ProjectM.Tasks.PlayerBoxState.RewardUnreached);
             }
             index1++;
         }
@@ -411,7 +411,7 @@ public class GameActivityTimeLimitedGachaUIController : UIControllerBase
         NGUITools.SetActive(TLGSRGachaPriceRoot, playerCon.TimeLimitedGachaCountLeft == 0);
         if (playerCon.TimeLimitedGachaCountLeft == 0)
         {
-            labelTLGSRGachaPrice.text = LogicDataHelper.ConfigDataLoader.GetGachaInfo((int)ClientLogicData.GachaPoolData.GACHA_TYPE.GACHA_TYPE_TIMELIMITED).NeedGold.ToString();
+            labelTLGSRGachaPrice.text = LogicDataHelper.ConfigDataLoader.GetGachaInfo((int)GachaType.GachaType_TimeLimitedGacha).NeedGold.ToString();
             DateTime timeLimitedGachaNextFreeCountAddTime = new DateTime(playerCon.TimeLimitedGachaNextFreeCountAddTime);
             // DateTime.MaxValue means no further free draw is scheduled, so the countdown is
             // hidden.
@@ -459,7 +459,7 @@ public class GameActivityTimeLimitedGachaUIController : UIControllerBase
             NGUITools.SetActive(labelSuperRareGachaOneGetCost.gameObject, true);
             NGUITools.SetActive(iconSuperRareGachaCostIconGold.gameObject, true);
             NGUITools.SetActive(iconSuperRareGachaCostIconNeedItem.gameObject, false);
-            ConfGachaInfo gachaInfo = GameClient.instance.configLoader.GetGachaInfo((int)ClientLogicData.GachaPoolData.GACHA_TYPE.GACHA_TYPE_TIMELIMITED);
+            ConfGachaInfo gachaInfo = GameClient.instance.configLoader.GetGachaInfo((int)GachaType.GachaType_TimeLimitedGacha);
             labelSuperRareGachaOneGetCost.text = gachaInfo.NeedGold.ToString();
         }
 
@@ -593,7 +593,7 @@ public class GameActivityTimeLimitedGachaUIController : UIControllerBase
     /// </summary>
     public void ShowOneGet(ClientCardInfo cardInfo, SpriteInfo normalSpriteInfo, SpriteInfo cardSpriteInfo)
     {
-        CutSceneCtrl.InitGachaCutScene(MallUICutSceneController.GachaType.GACHA_CHIP, cardInfo, normalSpriteInfo, cardSpriteInfo);
+        CutSceneCtrl.InitGachaCutScene(MallUICutSceneController.GachaType.SuperRare, cardInfo, normalSpriteInfo, cardSpriteInfo);
     }
     /// <summary>
     /// 一键获得时，直接播放GachaGetCutScene
@@ -604,7 +604,7 @@ public class GameActivityTimeLimitedGachaUIController : UIControllerBase
     public void ShowOneGetQuick(ClientCardInfo cardInfo, SpriteInfo normalSpriteInfo, SpriteInfo cardSpriteInfo)
     {
         // Initialise first, then skip straight to the result view.
-        CutSceneCtrl.InitGachaCutScene(MallUICutSceneController.GachaType.GACHA_CHIP, cardInfo, normalSpriteInfo, cardSpriteInfo);
+        CutSceneCtrl.InitGachaCutScene(MallUICutSceneController.GachaType.SuperRare, cardInfo, normalSpriteInfo, cardSpriteInfo);
         CutSceneCtrl.ShowOneGachaGetQuick(cardInfo, normalSpriteInfo);
     }
     public void ShowTenGet(List<ClientCardInfo> CardInfoList, Dictionary<string, SpriteInfo> spriteInfoDic)

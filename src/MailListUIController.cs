@@ -99,13 +99,8 @@ public class MailListUIController : UIControllerBase
         {
             ProMailBriefInfo tmpInfo = UnreadMailBriefList[i];
             ConfMailInfo MailInfo = LogicDataHelper.ConfigDataLoader.GetMailInfo(tmpInfo.ConfigId);
-            // Recommend mails, and any type outside the four the detail view handles, never get a
-            // row. The same filter is applied to read mails below.
-            if (MailInfo.Type == MailType.MailType_PMRecommendTemplate1)
-            {
-                continue;
-            }
-            else if (MailInfo.Type != MailType.MailType_Operating &&
+            // A type outside the four the detail view handles never gets a row. The same filter is applied to read mails below.
+            if (MailInfo.Type != MailType.MailType_Operating &&
                 MailInfo.Type != MailType.MailType_Reward &&
                 MailInfo.Type != MailType.MailType_SystemNotice &&
                 MailInfo.Type != MailType.MailType_ActiveTips)
@@ -122,11 +117,7 @@ public class MailListUIController : UIControllerBase
         {
             ProMailBriefInfo tmpInfo = ReadMailBriefList[i];
             ConfMailInfo MailInfo = LogicDataHelper.ConfigDataLoader.GetMailInfo(tmpInfo.ConfigId);
-            if (MailInfo.Type == MailType.MailType_PMRecommendTemplate1)
-            {
-                continue;
-            }
-            else if (MailInfo.Type != MailType.MailType_Operating &&
+            if (MailInfo.Type != MailType.MailType_Operating &&
                 MailInfo.Type != MailType.MailType_Reward &&
                 MailInfo.Type != MailType.MailType_SystemNotice &&
                 MailInfo.Type != MailType.MailType_ActiveTips)

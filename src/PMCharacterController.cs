@@ -430,8 +430,8 @@ public class PMCharacterController : Quaterex_Behaviour
             mAnimator.SetLayerWeight(2, 1);
         }
 
-        // Shoot-back has no showcase animation and leaves the current state as it is.
-        if (_processType != FightProcessType.FightProcessType_ShootBack)
+        // Shoot-to-sky has no showcase animation and leaves the current state as it is.
+        if (_processType != FightProcessType.FightProcessType_ShootToSky)
         {
             SetAnimatorState(GetCharacterStateTypeWithFightProcessType(_processType));
         }

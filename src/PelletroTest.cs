@@ -39,7 +39,7 @@ public class PelletroTest : MonoBehaviour
             }
         }
 
-	    if (LavaDownloadManager.Instance.ErrCode != LavaDownloadManager.ErrCodeId.None)
+	    if (LavaDownloadManager.Instance.ErrCode != LavaDownloadManager.ErrorCode.None)
 	    {
             
 	    }

@@ -171,7 +171,7 @@ public class PveBattleCharacterSkillUIController : UIControllerBase
     public void UpdateSkillButtonState(List<int> _skillBallList)
     {
         // A button never initialised for a profession ignores ball updates.
-        if (professionType == ProfessionType.INVALID)
+        if (professionType == ProfessionType.ProfessionType_Invalid)
         {
             return;
         }

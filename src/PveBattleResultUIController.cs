@@ -164,7 +164,7 @@ public class PveBattleResultUIController : UIControllerBase
                     if (PlayerContext.GetDetailFromDropItemInfo(dropItemInfo,
                         out spriteName,
                         out levelText,
-                        out bShowLevelGem))
+                        ref bShowLevelGem))
                     {
                         PveBattleResultBonusItem _item = NGUITools.AddChild(gridDropItems.gameObject, battleResultBonusItemPrefab).GetComponent<PveBattleResultBonusItem>();
                         // Throws KeyNotFoundException if dropItemsSpriteInfo has no entry for the

@@ -375,7 +375,7 @@ namespace Quaterex.ProjectM.ClientLogicData
 
         internal Quaterex.ProjectM.Config.FightProcessType GetActiveSkillProcessType()
         {
-            if (ConfActiveSkillInfo.CastingProcessType == FightProcessType.FightProcessType_None)
+            if (ConfActiveSkillInfo.CastingProcessType == FightProcessType.FightProcessType_Invalid)
             {
                 return FightProcessType.FightProcessType_Slash;
             }

@@ -95,8 +95,8 @@ namespace Quaterex.ProjectM.ClientLogicData {
         /// </summary>
         /// <returns>排名变化</returns>
         public int GetPVPRecordRankChange () {
-            // Only champion battles carry a rank change, and every other type reports 0.
-            if (_info.PVPFightType == (int)PVPFightType.PVPFightType_Champion) {
+            // Only arena battles carry a rank change, and every other type reports 0.
+            if (_info.PVPFightType == (int)PVPFightType.PVPFightType_Arena) {
                 return _info.RecordParam;
             }
             return 0;

@@ -151,7 +151,7 @@ namespace Quaterex.ProjectM.ClientLogicData
         public List<ClientPveLevelInfo> LevelList;  //关卡列表
         /// <summary>
         /// Starts with three slots, so configs with more than three rewards would index past the
-        /// end in UpdateByProtocolData. Values are cast BoxState members.
+        /// end in UpdateByProtocolData. Values are cast PlayerBoxState members.
         /// </summary>
         public List<byte> boxState;
         public ConfPveLevelListInfo ConfPveLevelListInfo { get; private set; }
@@ -212,11 +212,11 @@ namespace Quaterex.ProjectM.ClientLogicData
             {
                 var n = starBonusTakenBitSet & 1;
                 if (n == 1)
-                    boxState[i] = (byte)BoxState.Hadget;
+                    boxState[i] = (byte)Tasks.PlayerBoxState.RewardAlreadyGot;
                 else if (StarNumCurr >= ConfPveLevelListInfo.Reward[i].StarNum)
-                    boxState[i] = (byte)BoxState.UnGet;
+                    boxState[i] = (byte)Tasks.PlayerBoxState.RewardCanGet;
                 else
-                    boxState[i] = (byte)BoxState.cantGet;
+                    boxState[i] = (byte)Tasks.PlayerBoxState.RewardUnreached;
                 starBonusTakenBitSet = starBonusTakenBitSet >> 1;
             }
 

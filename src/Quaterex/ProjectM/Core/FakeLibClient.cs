@@ -763,13 +763,13 @@ namespace Quaterex.ProjectM.Core
 
             //dropitem
             var proDropItemInfo = new ProDropItemInfo();
-            proDropItemInfo.Type = (UInt32)ItemType.ItemType_Equip;
+            proDropItemInfo.Type = (int)ItemType.ItemType_Equip;
             proDropItemInfo.Id = 1;
             proDropItemInfo.Num = (UInt32)1;
             pveCommonFightResultVerifyAck.DropInfo.ItemDrop.Add(proDropItemInfo);
 
             var proDropItemInfo1 = new ProDropItemInfo();
-            proDropItemInfo1.Type = (UInt32)ItemType.ItemType_GameMoney;
+            proDropItemInfo1.Type = (int)ItemType.ItemType_GameMoney;
             proDropItemInfo1.Id = 1;
             proDropItemInfo1.Num = (UInt32)200;
             pveCommonFightResultVerifyAck.DropInfo.ItemDrop.Add(proDropItemInfo1);
@@ -793,7 +793,7 @@ namespace Quaterex.ProjectM.Core
             verifyNtf.DropInfo.GameMoney = 100;
             verifyNtf.DropInfo.LegacyPoint = 200;
             verifyNtf.DropInfo.PlayerExp = 150;
-            verifyNtf.DropInfo.RandomDrop.Add(new ProDropItemInfo{Type = (UInt32)ItemType.ItemType_GameMoney, Id = 1, Num = 100});
+            verifyNtf.DropInfo.RandomDrop.Add(new ProDropItemInfo{Type = (int)ItemType.ItemType_GameMoney, Id = 1, Num = 100});
 
             eventHandler.OnMessage(verifyNtf,_protoProvider.GetIdByType(verifyNtf.GetType()));
         }
@@ -1375,7 +1375,7 @@ namespace Quaterex.ProjectM.Core
                 info.CardInstanceId = cardEnhanceReq.CardInstanceId;
                 info.Exp = 0;
                 info.LegacyPoint = playerContext.legacyPoint - cardinfo.GetCurrentLevelUpNeedLegacy();
-                info.Level = cardinfo.Level + 1;
+                info.Level = (uint)(cardinfo.Level + 1);
                 info.Result = (int)ResultCode.RESULT_OK;
             }            
             eventHandler.OnMessage(info, _protoProvider.GetIdByType(info.GetType()));
@@ -1388,7 +1388,7 @@ namespace Quaterex.ProjectM.Core
             IClientEventHandler eventHandler = playerContext;
             var cardinfo = playerContext.GetClientCardInfoById(cardEvolutionReq.CardInstanceId);
             info.CardInstanceId = cardinfo.CardInstanceId;
-            info.EvolutionLevel = cardinfo.EvolutionLevel + 1;
+            info.EvolutionLevel = (uint)(cardinfo.EvolutionLevel + 1);
             info.Result = (int)ResultCode.RESULT_OK;
             eventHandler.OnMessage(info, _protoProvider.GetIdByType(info.GetType()));
         }
@@ -1403,7 +1403,7 @@ namespace Quaterex.ProjectM.Core
            {
                info.ShopType = (int)ShopInfo.ShopType.ShopType_Normal;
                info.NeedCurrency = new ProCurrencyInfo();
-               info.NeedCurrency.Type = (UInt32)CurrencyType.CurrencyType_Legacy;
+               info.NeedCurrency.Type = (int)CurrencyType.CurrencyType_ArenaCredit;
                info.NeedCurrency.Value = 99999;
                for(var i = 1; i <= 14; i++ )
                {
@@ -1416,7 +1416,7 @@ namespace Quaterex.ProjectM.Core
            {
                info.ShopType = (int)ShopInfo.ShopType.ShopType_Mystery;
                info.NeedCurrency = new ProCurrencyInfo();
-               info.NeedCurrency.Type = (UInt32)CurrencyType.CurrencyType_GameMoney;
+               info.NeedCurrency.Type = (int)CurrencyType.CurrencyType_CardSoul;
                info.NeedCurrency.Value = 99999;
                info.FreeRefreshNum = 1;
                info.GoldRefreshNum = 2;
@@ -1453,7 +1453,7 @@ namespace Quaterex.ProjectM.Core
             var ack = new ShopListAck();
             ack.ShopType = (int)ShopInfo.ShopType.ShopType_Mystery;
             ack.NeedCurrency = new ProCurrencyInfo();
-            ack.NeedCurrency.Type = (UInt32)CurrencyType.CurrencyType_GameMoney;
+            ack.NeedCurrency.Type = (int)CurrencyType.CurrencyType_CardSoul;
             ack.NeedCurrency.Value = 10000;
             ack.FreeRefreshNum = 0;
             ack.GoldRefreshNum = 2;
@@ -1505,8 +1505,8 @@ namespace Quaterex.ProjectM.Core
             ack.Result = (int)ResultCode.RESULT_OK;
             // The same reward is added twice, so the reply lists two separate 100 game-money drops
             // rather than one merged entry.
-            ack.ItemGet.Add(new ProDropItemInfo{Type = (UInt32)ItemType.ItemType_GameMoney, Id = 1, Num = 100 });
-            ack.ItemGet.Add(new ProDropItemInfo{Type = (UInt32)ItemType.ItemType_GameMoney, Id = 1, Num = 100 });
+            ack.ItemGet.Add(new ProDropItemInfo{Type = (int)ItemType.ItemType_GameMoney, Id = 1, Num = 100 });
+            ack.ItemGet.Add(new ProDropItemInfo{Type = (int)ItemType.ItemType_GameMoney, Id = 1, Num = 100 });
             eventHandler.OnMessage(ack, _protoProvider.GetIdByType(ack.GetType()));
         }
 
@@ -1515,8 +1515,8 @@ namespace Quaterex.ProjectM.Core
             IClientEventHandler eventHandler = playerContext;
             var ack = new EquipDecomposeAck();
             ack.Result = (int)ResultCode.RESULT_OK;
-            ack.ItemGet.Add(new ProDropItemInfo{Type = (UInt32)ItemType.ItemType_GameMoney, Id = 1, Num = 100 });
-            ack.ItemGet.Add(new ProDropItemInfo{Type = (UInt32)ItemType.ItemType_GameMoney, Id = 1, Num = 100 });
+            ack.ItemGet.Add(new ProDropItemInfo{Type = (int)ItemType.ItemType_GameMoney, Id = 1, Num = 100 });
+            ack.ItemGet.Add(new ProDropItemInfo{Type = (int)ItemType.ItemType_GameMoney, Id = 1, Num = 100 });
             eventHandler.OnMessage(ack, _protoProvider.GetIdByType(ack.GetType()));
         }
 
@@ -1525,8 +1525,8 @@ namespace Quaterex.ProjectM.Core
             IClientEventHandler eventHandler = playerContext;
             var ack = new KongfuDecomposeAck();
             ack.Result = (int)ResultCode.RESULT_OK;
-            ack.ItemGet.Add(new ProDropItemInfo{Type = (UInt32)ItemType.ItemType_GameMoney, Id = 1, Num = 100 });
-            ack.ItemGet.Add(new ProDropItemInfo{Type = (UInt32)ItemType.ItemType_GameMoney, Id = 1, Num = 100 });
+            ack.ItemGet.Add(new ProDropItemInfo{Type = (int)ItemType.ItemType_GameMoney, Id = 1, Num = 100 });
+            ack.ItemGet.Add(new ProDropItemInfo{Type = (int)ItemType.ItemType_GameMoney, Id = 1, Num = 100 });
             eventHandler.OnMessage(ack, _protoProvider.GetIdByType(ack.GetType()));
         }
 
@@ -1535,8 +1535,8 @@ namespace Quaterex.ProjectM.Core
             IClientEventHandler eventHandler = playerContext;
             var ack = new CardRebornAck();
             ack.Result = (int)ResultCode.RESULT_OK;
-            ack.ItemGet.Add(new ProDropItemInfo{Type = (UInt32)ItemType.ItemType_GameMoney, Id = 1, Num = 100 });
-            ack.ItemGet.Add(new ProDropItemInfo{Type = (UInt32)ItemType.ItemType_GameMoney, Id = 1, Num = 100 });
+            ack.ItemGet.Add(new ProDropItemInfo{Type = (int)ItemType.ItemType_GameMoney, Id = 1, Num = 100 });
+            ack.ItemGet.Add(new ProDropItemInfo{Type = (int)ItemType.ItemType_GameMoney, Id = 1, Num = 100 });
             eventHandler.OnMessage(ack, _protoProvider.GetIdByType(ack.GetType()));
         }
         /// <summary>

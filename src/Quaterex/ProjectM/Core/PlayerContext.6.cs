@@ -240,7 +240,7 @@ namespace Quaterex.ProjectM.Core
 			get
 			{ 
 				// A currency the server has not sent yet reads as 0.
-				return currencyDict.ContainsKey((int)CurrencyType.CurrencyType_ArenaCurrecy) ? currencyDict[(int)CurrencyType.CurrencyType_ArenaCurrecy]:0;
+				return currencyDict.ContainsKey((int)CurrencyType.CurrencyType_ArenaCredit) ? currencyDict[(int)CurrencyType.CurrencyType_ArenaCredit]:0;
 		    }
 		}
 		
@@ -251,7 +251,7 @@ namespace Quaterex.ProjectM.Core
 		{
 			get
 			{
-			    return currencyDict.ContainsKey((int)CurrencyType.CurrencyType_CardCurrecy) ? currencyDict[(int)CurrencyType.CurrencyType_CardCurrecy]:0;
+			    return currencyDict.ContainsKey((int)CurrencyType.CurrencyType_CardSoul) ? currencyDict[(int)CurrencyType.CurrencyType_CardSoul]:0;
 		    }
 		}
 
@@ -262,7 +262,7 @@ namespace Quaterex.ProjectM.Core
 		{
 			get
 			{
-			    return currencyDict.ContainsKey((int)CurrencyType.CurrencyType_GuildCurrecy) ? currencyDict[(int)CurrencyType.CurrencyType_GuildCurrecy]:0;
+			    return currencyDict.ContainsKey((int)CurrencyType.CurrencyType_GuildContribute) ? currencyDict[(int)CurrencyType.CurrencyType_GuildContribute]:0;
 			}
 		}
 		#endregion

@@ -813,7 +813,7 @@ namespace Quaterex.ProjectM.Core
 					beforeHP = clientEquipInfo.HPAdd;
 					beforeAttack = clientEquipInfo.AttackAdd;
 					
-					clientEquipInfo.EnhanceLevel = (int)equipEnhanceAck.EnhanceLevel;
+					clientEquipInfo.EnhanceLevel = equipEnhanceAck.EnhanceLevel;
 					clientEquipInfo.EnhanceGameMoney = equipEnhanceAck.EnhanceGameMoney;
 					LastEquipListUpdateTime = DateTime.Now;
 					

@@ -198,7 +198,7 @@ namespace Quaterex.ProjectM.Tasks
 
                     // 如果回到Idle状态时，人物方向地面不一致，则要回到原来的方向。
                     //      默认左右方向是固定不变的，左边向右看齐，右边向左看齐
-                    PMCharacterController.ECharacterDirection baseDir = BattleFieldDefine.TeamDirections[actor.TeamId];
+                    int baseDir = BattleFieldDefine.TeamDirections[actor.TeamId];
 
                     if (charCtrl.CurrDirection != baseDir)
                         charCtrl.RotateCharacterToDirection(baseDir);
@@ -320,7 +320,7 @@ namespace Quaterex.ProjectM.Tasks
                             if (goObj != null)
                             {
                                 PMCommonUtility.EffectAttachType effectType = PMCommonUtility.GetEffectAttachTypeFromAssetPath(activeSkill.ConfActiveSkillInfo.CastingEffect);
-                                if (effectType == PMCommonUtility.EffectAttachType.SCENE)
+                                if (effectType == PMCommonUtility.EffectAttachType.Global)
                                 {
                                     mBattleSceneCtrl.AddSkillEffectToScene(goObj, charCtrl.IsArmy());
                                 }
@@ -820,7 +820,7 @@ namespace Quaterex.ProjectM.Tasks
                 if (goObj != null)
                 {
                     PMCommonUtility.EffectAttachType effectType = PMCommonUtility.GetEffectAttachTypeFromAssetPath(charCtrl.fightActor.ActiveSkill.ConfActiveSkillInfo.CastingStartEffect);
-                    if (effectType == PMCommonUtility.EffectAttachType.SCENE)
+                    if (effectType == PMCommonUtility.EffectAttachType.Global)
                     {
                         mBattleSceneCtrl.AddSkillEffectToScene(goObj, charCtrl.IsArmy());
                     }
@@ -855,7 +855,7 @@ namespace Quaterex.ProjectM.Tasks
             if (effectObj != null)
             {
                 PMCommonUtility.EffectAttachType effectType = PMCommonUtility.GetEffectAttachTypeFromAssetPath(_effectPath);
-                if (effectType == PMCommonUtility.EffectAttachType.SCENE)
+                if (effectType == PMCommonUtility.EffectAttachType.Global)
                 {
                     mBattleSceneCtrl.AddSkillEffectToScene(effectObj, _charCtrl.IsArmy());
                 }
@@ -998,7 +998,7 @@ namespace Quaterex.ProjectM.Tasks
 
             // Only add selection object for friend army
             // Add selection object based on character profession
-            if (_isEnemy == false && _proType != ProfessionType.ProfType_Invalid)
+            if (_isEnemy == false && _proType != ProfessionType.ProfessionType_Invalid)
             {
                 string cardPlate = ClientDefine.GetSelectionPrefabName(_proType);
                 GameObject selObject = GameObject.Instantiate(mCharSelectionPrefabs[cardPlate]) as GameObject;

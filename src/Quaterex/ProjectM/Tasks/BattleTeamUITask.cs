@@ -1593,6 +1593,26 @@ namespace Quaterex.ProjectM.Tasks
             UpdateSelectedCardInfo(index);
         }
 
+        private void OnBattleTeamUIFormationButtonClick()
+        {
+            if (boc || state != TaskState.Running) return;
+
+            PMCommonUtility.PlaySoundWithID("CommonButton");
+
+            OnUserGuideEnd();
+
+            if (_formationUICtrl == null)
+            {
+                _formationUICtrl = _formationUILayer.GetComponentsInChildren<BattleTeamFormationUIController>(true)[0];
+                _formationUICtrl.EventOnCloseButtonClick += OnBattleTeamUIFormationUICloseButtonClick;
+            }
+
+            SceneManager.instance.PushStack(_formationUILayer);
+
+            var playerContext = GameClient.instance.playerContext;
+            _formationUICtrl.InitBattleTeam(playerContext.battleTeamCardList, playerContext.battleTeamGridList, _spriteDict, null);
+        }
+
         private void OnBattleTeamUIFormationUICloseButtonClick()
         {
             if (boc || state != TaskState.Running) return;

@@ -643,7 +643,7 @@ namespace Quaterex.ProjectM.Tasks
                         // SetupForStartForDecomposeSelect.
                         foreach (ClientCardInfo selCard in _selectedList)
                         {
-                            _cardListUICtrl.anyItemListPrefabUIController.SetSelected(selCard.CardInstanceId, true);
+                            _cardListUICtrl.anyItemListPrefabUIController.SetSelected<ClientCardInfo>(selCard.CardInstanceId, true);
                         }
                     }
                     _cardListUICtrl.SetDecomposeSelectCount(_selectedList.Count);
@@ -677,7 +677,7 @@ namespace Quaterex.ProjectM.Tasks
                         _cardListUICtrl.anyItemListPrefabUIController.InitWithList(_cachedCardList, _spriteDict, "SelectButton", false, _sfCardListFilter, "NoInBattleTeamMark,NoAccompanyMasterInfo");
                         foreach (ClientCardInfo selCard in _selectedList)
                         {
-                            _cardListUICtrl.anyItemListPrefabUIController.SetSelected(selCard.CardInstanceId, true);
+                            _cardListUICtrl.anyItemListPrefabUIController.SetSelected<ClientCardInfo>(selCard.CardInstanceId, true);
                         }
                     }
                     _cardListUICtrl.SetSFSelectCount(_selectedList.Count);
@@ -929,7 +929,7 @@ namespace Quaterex.ProjectM.Tasks
                     if (!_selectedList.Contains(card))
                     {
                         _selectedList.Add(card);
-                        _cardListUICtrl.anyItemListPrefabUIController.SetSelected(card.CardInstanceId, true);
+                        _cardListUICtrl.anyItemListPrefabUIController.SetSelected<ClientCardInfo>(card.CardInstanceId, true);
                     }
                 }
             }
@@ -938,7 +938,7 @@ namespace Quaterex.ProjectM.Tasks
                 foreach (object listItemData in _cardListUICtrl.anyItemListPrefabUIController.DataItemList)
                 {
                     ClientCardInfo card = listItemData as ClientCardInfo;
-                    _cardListUICtrl.anyItemListPrefabUIController.SetSelected(card.CardInstanceId, false);
+                    _cardListUICtrl.anyItemListPrefabUIController.SetSelected<ClientCardInfo>(card.CardInstanceId, false);
                 }
                 _selectedList.Clear();
             }
@@ -1528,7 +1528,7 @@ namespace Quaterex.ProjectM.Tasks
             if (_selectedList.Contains(clientCardInfo))
             {
                 _selectedList.Remove(clientCardInfo);
-                _cardListUICtrl.anyItemListPrefabUIController.SetSelected(clientCardInfo.CardInstanceId, false);
+                _cardListUICtrl.anyItemListPrefabUIController.SetSelected<ClientCardInfo>(clientCardInfo.CardInstanceId, false);
             }
             else
             {
@@ -1546,7 +1546,7 @@ namespace Quaterex.ProjectM.Tasks
                 }
 
                 _selectedList.Add(clientCardInfo);
-                _cardListUICtrl.anyItemListPrefabUIController.SetSelected(clientCardInfo.CardInstanceId, true);
+                _cardListUICtrl.anyItemListPrefabUIController.SetSelected<ClientCardInfo>(clientCardInfo.CardInstanceId, true);
             }
             // A light refresh updates only the counters and predictions and keeps the list as
             // built.

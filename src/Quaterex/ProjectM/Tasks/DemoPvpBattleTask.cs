@@ -613,7 +613,7 @@ namespace Quaterex.ProjectM.Tasks
             else
             {
                 _demoBattleUICtrl.ShowDamage(destCharCtrl, isCritical ?
-                    EDamageType.eCriticalHit : EDamageType.eOrdinary, damage);
+                    EDamageType.eCriticalStrike : EDamageType.eOrdinary, damage);
             }
         }
 

@@ -1397,7 +1397,7 @@ namespace Quaterex.ProjectM.Tasks
                     sender.SetRewardGetState(1);
                     _gameActivityUiCtrl.BiaoJuProfitTabItem.ShowNewEventTag(GameClient.instance.playerContext.HasNewTag_BiaoJuProfit());
                     ProDropItemInfo itemInfo = new ProDropItemInfo();
-                    itemInfo.Type = (int)Quaterex.ProjectM.Config.ItemType.ItemType_Resources_GoldMoney;
+                    itemInfo.Type = (int)Quaterex.ProjectM.Config.ItemType.ItemType_GoldMoney;
                     itemInfo.Num = sender.ProfitData.GoldMoneyNum;
                     UITaskManager.Instance.StartUITask<GetItemUITask>(typeof(GetItemUITask).Name, delegate(GetItemUITask getItemTask)
                     {

@@ -323,7 +323,7 @@ namespace Quaterex.ProjectM.Tasks
                             // would lose them.
                             foreach (ClientKongfuInfo kongfu in _selectedList)
                             {
-                                _kongfuListUICtrl.anyItemListPrefabUIController.SetSelected(kongfu.InstanceId, true);
+                                _kongfuListUICtrl.anyItemListPrefabUIController.SetSelected<ClientKongfuInfo>(kongfu.InstanceId, true);
                             }
                         }
 
@@ -695,7 +695,7 @@ namespace Quaterex.ProjectM.Tasks
             if (_selectedList.Contains(data))
             {
                 _selectedList.Remove(data);
-                _kongfuListUICtrl.anyItemListPrefabUIController.SetSelected(data.InstanceId, false);
+                _kongfuListUICtrl.anyItemListPrefabUIController.SetSelected<ClientKongfuInfo>(data.InstanceId, false);
             }
             else
             {
@@ -711,7 +711,7 @@ namespace Quaterex.ProjectM.Tasks
                 }
 
                 _selectedList.Add(data);
-                _kongfuListUICtrl.anyItemListPrefabUIController.SetSelected(data.InstanceId, true);
+                _kongfuListUICtrl.anyItemListPrefabUIController.SetSelected<ClientKongfuInfo>(data.InstanceId, true);
             }
 
             // NoInitList keeps the scroll position and only refreshes the count. The checks in

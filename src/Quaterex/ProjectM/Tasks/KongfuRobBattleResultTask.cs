@@ -508,7 +508,7 @@ namespace Quaterex.ProjectM.Tasks
                 return;
             }
 
-            uint energyCost = LogicDataHelper.ConfigDataLoader.GetConfigableConst(ConfigableConstId.ConfigableConstId_KongfuRobEnergyCost).Value;
+            int energyCost = LogicDataHelper.ConfigDataLoader.GetConfigableConst(ConfigableConstId.ConfigableConstId_KongfuRobEnergyCost).Value;
             // Energy is only checked on the client against the configured raid cost. If it is
             // short, a refill window opens instead, and the fight request is not sent.
             if (GameClient.instance.playerContext.energy < energyCost)

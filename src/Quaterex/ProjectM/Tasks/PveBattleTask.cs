@@ -1077,7 +1077,7 @@ namespace Quaterex.ProjectM.Tasks
             foreach (var pair in mActorIdToCharCtrlMap)
             {
                 pair.Value.IsBattleEnded = true;
-                pair.Value.OnStateEnter(pair.Value.IsArmy() ? PMCharacterController.ECharacterStateType.eKhao : PMCharacterController.ECharacterStateType.eAngry );
+                pair.Value.OnStateEnter(pair.Value.IsArmy() ? PMCharacterController.ECharacterStateType.eWeakIdle : PMCharacterController.ECharacterStateType.eIdle );
             }
 
             yield return new WaitForSeconds(_pauseDuration);
@@ -2045,7 +2045,7 @@ namespace Quaterex.ProjectM.Tasks
             }
             else
             {
-                mBattleUICtrl.ShowDamage(dstObj, (isCritical ? EDamageType.eCritical : EDamageType.eOrdinary), damage);
+                mBattleUICtrl.ShowDamage(dstObj, (isCritical ? EDamageType.eCriticalStrike : EDamageType.eOrdinary), damage);
             }
         }
 

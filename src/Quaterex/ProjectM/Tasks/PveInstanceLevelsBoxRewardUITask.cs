@@ -362,8 +362,8 @@ namespace Quaterex.ProjectM.Tasks
                         ClientPveInstanceDifficultInfo cDifficult = cInstance.GetDifficultInfo(_difficulty);
                         // The cached state and the box button are both updated so the levels
                         // screen shows the chest as claimed without a reload.
-                        cDifficult.boxState[_boxIndex] = (byte)BoxState.Received;
-                        _boxController.SetBoxState((int)BoxState.Received);
+                        cDifficult.boxState[_boxIndex] = (byte)PlayerBoxState.RewardAlreadyGot;
+                        _boxController.SetBoxState((int)PlayerBoxState.RewardAlreadyGot);
 
                         UITaskManager.Instance.StartUITask<GetItemUITask>(typeof(GetItemUITask).Name,
                             getItemTask =>

@@ -772,7 +772,7 @@ namespace Quaterex.ProjectM.Tasks
             }
             else
             {
-                mBattleUICtrl.ShowDamage(dstCC, isCritical ? EDamageType.eHurtByCritical : EDamageType.eOrdinary, damage);
+                mBattleUICtrl.ShowDamage(dstCC, isCritical ? EDamageType.eCriticalStrike : EDamageType.eOrdinary, damage);
             }
         }
 

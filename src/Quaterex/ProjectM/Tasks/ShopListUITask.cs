@@ -1243,7 +1243,7 @@ namespace Quaterex.ProjectM.Tasks
             ClientShopItemInfo.ExchangeableCondType condType = shopItemInfo.IsExchangeable();
             // When the client-side check fails, a tip appears for some currency types only, and no
             // request is sent.
-            if (condType != ClientShopItemInfo.ExchangeableCondType.Success)
+            if (condType != ClientShopItemInfo.ExchangeableCondType.ExchangeEnabled)
         {
                 switch (condType)
                 {

@@ -755,7 +755,7 @@ namespace Quaterex.ProjectM.Tasks
 		/// </summary>
 		public void OnUserGuideDialogEnd()
 		{
-			if(_guideUICtrl.currentGuideType == UserGuideBattleUIController.GuideType.XiaomanGuide)
+			if(_guideUICtrl.currentGuideType == UserGuideBattleUIController.GuideType.Xiaoman)
 			{
 				Time.timeScale = 2;
 				_isInUserGuideMode = false;
