@@ -20,32 +20,30 @@ namespace UnityEngine
             return Load(path, typeof(Object));
         }
 
-        public static T Load<T>(string path) where T : Object
-        {
-            return Load(path, typeof(T)) as T;
-        }
-
         // A ScriptableObject comes from <dataPath>/Resources/<path>.json, a TextAsset from .txt/.json/.bytes
         // (null when missing, as Unity gives); any other asset not on disk is a blank placeholder of the asked type.
         public static Object Load(string path, Type type)
         {
-            string key = type.FullName + ":" + path;
+            // A prefab is one placeholder whatever it is loaded as: a component asked for grows on it.
+            bool prefab = type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type);
+            string key = (prefab ? "prefab" : type.FullName) + ":" + path;
             if (_loaded.TryGetValue(key, out Object cached) && cached)
-                return cached;
+                return cached is GameObject go && typeof(Component).IsAssignableFrom(type) ? go.GetComponent(type) : cached;
             string file = Application.dataPath + "/Resources/" + path;
             Object asset;
             if (typeof(ScriptableObject).IsAssignableFrom(type))
                 asset = File.Exists(file + ".json") ? ScriptableObject.FromJson(type, File.ReadAllText(file + ".json")) : null;
             else if (type == typeof(TextAsset) || type == typeof(Object) && TextFile(file) != null)
                 asset = TextFile(file) is string found ? new TextAsset(File.ReadAllBytes(found)) : null;
+            else if (prefab)
+                asset = Placeholders.NewObject(Path.GetFileName(path), true);
             else
                 asset = Placeholders.Asset(type, Path.GetFileName(path));
-            if (asset != null)
-            {
-                asset.name = Path.GetFileName(path);
-                _loaded[key] = asset;
-            }
-            return asset;
+            if (asset == null)
+                return null;
+            asset.name = Path.GetFileName(path);
+            _loaded[key] = asset;
+            return prefab ? Load(path, type) : asset;
         }
 
         private static string TextFile(string file)
@@ -60,20 +58,11 @@ namespace UnityEngine
         {
             return new AsyncOperation();
         }
-
-        public static void UnloadAsset(Object assetToUnload)
-        {
-        }
     }
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject
-        {
-            return (T)CreateInstance(typeof(T));
-        }
-
-        public static ScriptableObject CreateInstance(Type type)
+        internal static ScriptableObject CreateInstance(Type type)
         {
             var so = (ScriptableObject)Activator.CreateInstance(type, true);
             so.name = "";
@@ -114,11 +103,6 @@ namespace UnityEngine
     {
         private readonly byte[] _bytes;
 
-        public TextAsset()
-        {
-            _bytes = new byte[0];
-        }
-
         internal TextAsset(byte[] bytes)
         {
             _bytes = bytes;
@@ -126,12 +110,10 @@ namespace UnityEngine
 
         public byte[] bytes { get { return _bytes; } }
         public string text { get { return Encoding.UTF8.GetString(_bytes); } }
-
-        public override string ToString() { return text; }
     }
 
     // Reads file:// at once and http:// in the background; isDone once it has finished either way.
-    public class WWW : YieldInstruction, IDisposable
+    public class WWW : YieldInstruction
     {
         private static readonly HttpClient _http = new HttpClient();
         private readonly Task<byte[]> _task;
@@ -140,7 +122,6 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            this.url = url;
             if (url.StartsWith("file://"))
             {
                 try
@@ -157,8 +138,6 @@ namespace UnityEngine
                 _task = _http.GetByteArrayAsync(url);
             }
         }
-
-        public string url { get; private set; }
 
         public bool isDone
         {
@@ -199,9 +178,6 @@ namespace UnityEngine
             get { return !isDone; }
         }
 
-        public void Dispose()
-        {
-        }
     }
 
     // Bundles hold no real assets here: a bundle made from bytes gives a blank placeholder as its main asset.
@@ -219,16 +195,6 @@ namespace UnityEngine
         public static AssetBundle LoadFromFile(string path)
         {
             return File.Exists(path) ? CreateFromMemoryImmediate(File.ReadAllBytes(path)) : null;
-        }
-
-        public static AssetBundle CreateFromFile(string path)
-        {
-            return LoadFromFile(path);
-        }
-
-        public Object Load(string name, Type type)
-        {
-            return Placeholders.Asset(type, name);
         }
 
         public void Unload(bool unloadAllLoadedObjects)

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Quaterex.ProjectM.BattleSimulater;
@@ -15,7 +14,8 @@ namespace ProjectM.Tests
     public class BattleTests
     {
         const int LevelId = 1;
-        static readonly int[] TeamCardIds = { 1, 2, 3, 5, 6 };
+        const int BufId = 1;
+        static readonly int[] TeamCardIds = { 1, 2, 3, 4, 5 };
 
         static BattleTests()
         {
@@ -24,10 +24,11 @@ namespace ProjectM.Tests
             {
                 dir = Path.GetDirectoryName(dir);
             }
-            string streamingAssets = Path.Combine(dir, "src/Assets/StreamingAssets");
-            UnityEngine.StandInPlayer.SetPaths(Path.Combine(dir, "src/Assets"), streamingAssets, Path.Combine(Path.GetTempPath(), "ProjectM.Tests.cache"));
-            LogicDataHelper.ConfigDataLoader = new ClientConfigDataLoader("DataRoot/ConfigData/");
-            BattleSimulaterManager.ProcessDataLoader = new ProcessDataLoader(Path.Combine(streamingAssets, "DataRoot/ConfigData"));
+            // The loader reads below the persistent folder; here it reads the shipped tables in place.
+            string configData = Path.Combine(dir, "src/Assets/StreamingAssets/DataRoot/ConfigData");
+            Directory.CreateDirectory(UnityEngine.Application.persistentDataPath);
+            LogicDataHelper.ConfigDataLoader = new ClientConfigDataLoader(Path.GetRelativePath(UnityEngine.Application.persistentDataPath, configData));
+            BattleSimulaterManager.ProcessDataLoader = new ProcessDataLoader(configData);
         }
 
         static PlayerBattleTeamInfo PlayerTeam()
@@ -65,7 +66,7 @@ namespace ProjectM.Tests
         static string EndState(BattleBase battle)
         {
             return battle.CurrTime + " win " + battle.SimCtx.WinTeam + ": " + string.Join(" ",
-                battle.GetTeamActorList(0).Concat(battle.GetTeamActorList(1)).Select(a => a.ActorId + "=" + a.CurrHP + "@" + a.CurrLocation));
+                battle.GetTeamActorList(0).Concat(battle.GetTeamActorList(1)).Select(a => a.ActorId + "=" + a.CurrHP + "@" + a.CurrLocation.X + "," + a.CurrLocation.Y));
         }
 
         [Fact]
@@ -141,7 +142,5 @@ namespace ProjectM.Tests
                     buffed.GetTeamActorList(0)[i].GetPropertiesById(buf.PropertiesId1));
             }
         }
-
-        const int BufId = 1;
     }
 }
