@@ -20,8 +20,9 @@ namespace GameServer
 {
     /// <summary>
     /// Answers the client's frames: login with success and a session token, PlayerInfoReq with the
-    /// player file's messages then PlayerInitEndNtf, any other request with its Ack (Result 0 and
-    /// the request's same-named fields). Over HTTP it serves the patch files and the server list.
+    /// player file's messages then PlayerInitEndNtf, any other request with its Ack (Result 0, the
+    /// fields Answers.json gives it and the request's same-named fields). Over HTTP it serves the
+    /// patch files and the server list.
     /// </summary>
     public class GameServerStandIn
     {
@@ -163,7 +164,7 @@ namespace GameServer
             var ackType = name.EndsWith("Req") ? FindType(name.Substring(0, name.Length - 3) + "Ack") : null;
             if (ackType != null)
             {
-                var reply = Activator.CreateInstance(ackType);
+                var reply = ReadAnswer(ackType);
                 CopyFields(msg, reply);
                 if (msg is MallRechargeReq && !RechargePaid)
                 {
@@ -196,6 +197,21 @@ namespace GameServer
                 }
             }
             return replies;
+        }
+
+        /// <summary>
+        /// Answers.json beside the player file holds the player's world that requests read (mails,
+        /// guilds, ranks ...), as {"AckTypeName": {fields}}; an ack not in it starts empty.
+        /// </summary>
+        private object ReadAnswer(Type ackType)
+        {
+            var answersFile = Path.Combine(Path.GetDirectoryName(_playerFile), "Answers.json");
+            JToken answer = null;
+            if (File.Exists(answersFile) && JObject.Parse(File.ReadAllText(answersFile)).TryGetValue(ackType.Name, out answer))
+            {
+                return answer.ToObject(ackType);
+            }
+            return Activator.CreateInstance(ackType);
         }
 
         private Type FindType(string name)
