@@ -830,15 +830,10 @@ namespace Quaterex.ProjectM.Tasks
                 UITaskManager.Instance.PauseUITask(typeof(UserGuideUITask).Name);
             };
         }
-        else if (!isFirstEntryMainUI && GameClient.instance.playerContext.canShowAnnouncement)
+        else if (!isFirstEntryMainUI && GameClient.instance.playerContext.canShowAnnouncement &&
+                 GameClient.instance.playerContext.proLoginAnnouncementInfo.Count > 0)
         {
-            // Input is blocked before the announcement check. With no announcement entries, the
-            // method ends here, and the first-recharge mail step and the base call below are not
-            // reached.
             this._blockUIInput = true;
-            if(GameClient.instance.playerContext.proLoginAnnouncementInfo.Count <= 0)
-                return;
-            
             UITaskManager.Instance.StartUITask<AnnouncementUITask>(typeof(AnnouncementUITask).Name, 
             (task) =>{
                 // The announcement runs once per session. Its close clears the flag and unblocks
