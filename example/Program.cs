@@ -24,7 +24,6 @@ namespace ProjectM.Example
             launcher.taskList = args.Length > 0 ? args.ToList() : new List<string> { "LoginTask" };
             launcher.gameObject.AddComponent<DataEyeManger>();
             launcher.gameObject.AddComponent<NotificationManager>();
-            new GameObject("UI Root").AddComponent<UIRoot>();
 
             var input = new Queue<string>();
             var reader = new Thread(() =>
