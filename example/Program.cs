@@ -22,8 +22,6 @@ namespace ProjectM.Example
             StandInPlayer.SetPaths("src/Assets", persistent, Path.Combine(Path.GetTempPath(), "ProjectM", "cache"));
             var launcher = new GameObject("TaskLauncher").AddComponent<TaskLauncher>();
             launcher.taskList = args.Length > 0 ? args.ToList() : new List<string> { "LoginTask" };
-            launcher.gameObject.AddComponent<DataEyeManger>();
-            launcher.gameObject.AddComponent<NotificationManager>();
 
             var input = new Queue<string>();
             var reader = new Thread(() =>
