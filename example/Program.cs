@@ -20,6 +20,8 @@ namespace ProjectM.Example
         {
             var persistent = Path.Combine(Path.GetTempPath(), "ProjectM", "persistent");
             StandInPlayer.SetPaths("src/Assets", persistent, Path.Combine(Path.GetTempPath(), "ProjectM", "cache"));
+            // The first scene's objects: the analytics object the game finds there, and the launcher.
+            new GameObject("DataEyeManger").AddComponent<DataEyeManger>();
             var launcher = new GameObject("TaskLauncher").AddComponent<TaskLauncher>();
             launcher.taskList = args.Length > 0 ? args.ToList() : new List<string> { "LoginTask" };
 
@@ -103,7 +105,7 @@ namespace ProjectM.Example
         }
 
         /// <summary>
-        /// Prints the labels and buttons of what is active on screen.
+        /// Prints the labels, inputs and buttons of what is active on screen.
         /// </summary>
         private static void Show()
         {
@@ -111,6 +113,10 @@ namespace ProjectM.Example
             {
                 if (!string.IsNullOrEmpty(label.text))
                     Console.WriteLine("label  {0}: {1}", label.gameObject.name, label.text);
+            }
+            foreach (var input in UnityEngine.Object.FindObjectsOfType<UIInput>())
+            {
+                Console.WriteLine("input  {0}: {1}", input.gameObject.name, input.value);
             }
             foreach (var button in UnityEngine.Object.FindObjectsOfType<UIButton>())
             {
