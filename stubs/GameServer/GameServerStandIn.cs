@@ -232,7 +232,9 @@ namespace GameServer
         {
             foreach (var prop in to.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
             {
-                var fromProp = from.GetType().GetProperty(prop.Name);
+                // An ack's NewX answers the request's X (PlayerNameChangeAck.NewName for Name).
+                var fromProp = from.GetType().GetProperty(prop.Name)
+                    ?? (prop.Name.StartsWith("New") ? from.GetType().GetProperty(prop.Name.Substring(3)) : null);
                 if (fromProp == null || fromProp.GetIndexParameters().Length > 0)
                     continue;
                 var value = fromProp.GetValue(from);
