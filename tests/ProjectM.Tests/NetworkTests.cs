@@ -2,10 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using GameServer;
+using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.LibClient;
 using Quaterex.ProjectM.Protocol;
 using Xunit;
@@ -28,33 +27,19 @@ namespace ProjectM.Tests
             public void OnMessage(object msg, int msgId) { Messages.Add(msg); }
         }
 
-        static string RepoRoot()
-        {
-            var dir = AppContext.BaseDirectory;
-            while (!File.Exists(Path.Combine(dir, "ProjectM.sln")))
-            {
-                dir = Path.GetDirectoryName(dir);
-            }
-            return dir;
-        }
-
         /// <summary>
         /// The server stand-in on a free loopback port, and a client logged in to it by auth token.
         /// </summary>
         static GameServerStandIn StartAndLogin(Handler handler, out IClient client)
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            var root = RepoRoot();
+            int port = GameHost.FreePort();
+            var root = GameHost.RepoRoot();
             var server = new GameServerStandIn(port, port + 1, Path.Combine(root, "src", "Assets"),
                 Path.Combine(root, "stubs", "GameServer", "Player.json"));
             server.Start();
             client = ClientFactory.CreateClient(handler);
             Assert.True(client.LoginByAuthToken("127.0.0.1", port, "1|test|test|pwd|Self|0|0", "1.0.0", "longininwithoutsdk"));
-            var c = client;
-            TickUntil(c, () => handler.LoginResult == 0);
+            TickUntil(client, () => handler.LoginResult == 0);
             return server;
         }
 
@@ -94,6 +79,30 @@ namespace ProjectM.Tests
             server.Stop();
             TickUntil(client, () => handler.Disconnected);
             client.Close();
+        }
+    }
+
+    [Collection("Game")]
+    public class StartTests
+    {
+        [Fact]
+        public void StartReachesMainSceneWithThePlayerFromTheServer()
+        {
+            GameHost.StartToMainScene();
+            Assert.Equal("Tester", GameHost.Label("BJNameLable"));
+            Assert.Equal("12", GameHost.Label("LevelLable"));
+        }
+
+        [Fact]
+        public void DroppedConnectionEndsInARelogin()
+        {
+            GameHost.StartToMainScene();
+            int result = -1;
+            GameClient.instance.playerContext.EventOnLoginBySessionTokenAck += r => result = r;
+            GameHost.Server.Stop();
+            GameHost.Server.Start();
+            GameHost.Tap("MailButton");
+            GameHost.RunUntil(() => result == 0 && TaskManager.instance.FindTask("ReloginTask") == null);
         }
     }
 }

@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using GameServer;
+using Quaterex.ProjectM.Core;
+using UnityEngine;
+using Xunit;
+
+namespace ProjectM.Tests
+{
+    /// <summary>
+    /// Tests that run the game: it exists once in a process, so they run one after another.
+    /// </summary>
+    [CollectionDefinition("Game", DisableParallelization = true)]
+    public class GameCollection
+    {
+    }
+
+    /// <summary>
+    /// The game booted as example/ boots it, against the server stand-in on a free loopback port.
+    /// </summary>
+    public static class GameHost
+    {
+        public static GameServerStandIn Server;
+        public static int Port;
+
+        public static string RepoRoot()
+        {
+            var dir = AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(dir, "ProjectM.sln")))
+            {
+                dir = Path.GetDirectoryName(dir);
+            }
+            return dir;
+        }
+
+        public static int FreePort()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
+        /// <summary>
+        /// Boots once: the stand-in, the first scene with TaskLauncher and LoginTask, the login by
+        /// account and password, until the main scene shows.
+        /// </summary>
+        public static void StartToMainScene()
+        {
+            if (Server != null)
+                return;
+            var root = RepoRoot();
+            Port = FreePort();
+            Server = new GameServerStandIn(Port, FreePort(), Path.Combine(root, "src", "Assets"),
+                Path.Combine(root, "stubs", "GameServer", "Player.json"));
+            Server.Start();
+            var run = Path.Combine(Path.GetTempPath(), "ProjectM.Tests." + Port);
+            StandInPlayer.SetPaths(Path.Combine(root, "src", "Assets"), Path.Combine(run, "persistent"), Path.Combine(run, "cache"));
+            new GameObject("DataEyeManger").AddComponent<DataEyeManger>();
+            GameClient.instance.preferences.ServerPort = Port;
+            new GameObject("TaskLauncher").AddComponent<TaskLauncher>().taskList = new List<string> { "LoginTask" };
+            RunUntil(() => Find("EnterGameButton") != null);
+            Tap("EnterGameButton");
+            Find("AccountInput").GetComponent<UIInput>().value = "tester";
+            Find("PasswardInput").GetComponent<UIInput>().value = "pwd";
+            Tap("LoginInputLoginButton");
+            RunUntil(() => Find("BJNameLable") != null);
+        }
+
+        public static GameObject Find(string name)
+        {
+            return GameObject.Find(name);
+        }
+
+        public static void Tap(string name)
+        {
+            Find(name).SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+            StandInPlayer.RunFrame();
+        }
+
+        public static string Label(string name)
+        {
+            return Find(name).GetComponent<UILabel>().text;
+        }
+
+        public static void RunUntil(Func<bool> done, int seconds = 20)
+        {
+            var end = DateTime.Now.AddSeconds(seconds);
+            while (!done() && DateTime.Now < end)
+            {
+                StandInPlayer.RunFrame();
+                Thread.Sleep(5);
+            }
+            Assert.True(done());
+        }
+    }
+}
