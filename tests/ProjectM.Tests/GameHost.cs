@@ -26,6 +26,7 @@ namespace ProjectM.Tests
     {
         public static GameServerStandIn Server;
         public static int Port;
+        public static int HttpPort;
 
         public static string RepoRoot()
         {
@@ -56,7 +57,8 @@ namespace ProjectM.Tests
                 return;
             var root = RepoRoot();
             Port = FreePort();
-            Server = new GameServerStandIn(Port, FreePort(), Path.Combine(root, "src", "Assets"),
+            HttpPort = FreePort();
+            Server = new GameServerStandIn(Port, HttpPort, Path.Combine(root, "src", "Assets"),
                 Path.Combine(root, "stubs", "GameServer", "Player.json"));
             Server.Start();
             var run = Path.Combine(Path.GetTempPath(), "ProjectM.Tests." + Port);
@@ -65,6 +67,14 @@ namespace ProjectM.Tests
             GameClient.instance.preferences.ServerPort = Port;
             new GameObject("TaskLauncher").AddComponent<TaskLauncher>().taskList = new List<string> { "LoginTask" };
             RunUntil(() => Find("EnterGameButton") != null);
+            Login();
+        }
+
+        /// <summary>
+        /// Enter, account and password, login: until the main scene shows.
+        /// </summary>
+        public static void Login()
+        {
             Tap("EnterGameButton");
             Find("AccountInput").GetComponent<UIInput>().value = "tester";
             Find("PasswardInput").GetComponent<UIInput>().value = "pwd";

@@ -94,6 +94,26 @@ namespace ProjectM.Tests
         }
 
         [Fact]
+        public void DownloadPathGetsTheDataFilesAndTheServerList()
+        {
+            GameHost.StartToMainScene();
+            var prefs = GameClient.instance.preferences;
+            prefs.SkipUpdatePatchFiles = false;
+            prefs.UsePrefIPPort = false;
+            prefs.DownloadRootURL = "http://127.0.0.1:" + GameHost.HttpPort;
+            prefs.ServerListUrl = prefs.DownloadRootURL + "/serverlist";
+            GameHost.Tap("SetupButton");
+            GameHost.RunUntil(() => GameHost.Find("RLoginButton") != null);
+            GameHost.Tap("RLoginButton");
+            GameHost.RunUntil(() => LavaDownloadManager.Instance.State == LavaDownloadManager.StateId.WaitForStartDownLoadDataFiles);
+            GameHost.Tap("UpdateMsgConfirmButton");
+            GameHost.RunUntil(() => LavaDownloadManager.Instance.State == LavaDownloadManager.StateId.DownloadServerListOk);
+            Assert.Equal("1.0.0", File.ReadAllText(LavaDownloadManager.Instance.DataRootPath + "ClientVersion.txt"));
+            GameHost.RunUntil(() => GameHost.Label("ServerNameLabel").StartsWith("Stand-in"));
+            GameHost.Login();
+        }
+
+        [Fact]
         public void DroppedConnectionEndsInARelogin()
         {
             GameHost.StartToMainScene();
