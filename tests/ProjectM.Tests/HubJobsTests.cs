@@ -1,0 +1,110 @@
+using System.Linq;
+using System.Threading;
+using Quaterex.ProjectM.Core;
+using UnityEngine;
+using Xunit;
+
+namespace ProjectM.Tests
+{
+    /// <summary>
+    /// The main scene's own jobs, settings and the common dialogs, played from the main scene.
+    /// </summary>
+    [Collection("Game")]
+    public class HubJobsTests
+    {
+        static void Tap(Component widget)
+        {
+            widget.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+            StandInPlayer.RunFrame();
+        }
+
+        static T Shown<T>() where T : Object
+        {
+            T found = null;
+            GameHost.RunUntil(() => (found = Object.FindObjectOfType<T>()) != null);
+            return found;
+        }
+
+        [Fact]
+        public void RenameRefusesAnEmptyNameAndShowsTheNewOne()
+        {
+            GameHost.StartToMainScene();
+            GameHost.Tap("LevelInfoPanel");
+            GameHost.Tap("NameChangeButton");
+            var rename = Shown<RenameUIController>();
+            rename.RenameInput.value = "";
+            Tap(rename.ConfirmButton);
+            for (int i = 0; i < 30; i++)
+            {
+                StandInPlayer.RunFrame();
+                Thread.Sleep(5);
+            }
+            Assert.Equal("Tester", GameClient.instance.playerContext.bjName);
+
+            rename.RenameInput.value = "Hero2";
+            Tap(rename.ConfirmButton);
+            GameHost.RunUntil(() => GameHost.Label("BJNameLable") == "Hero2");
+            Assert.Equal("Hero2", GameHost.Label("NameValueLabel"));
+
+            // The next tests meet the player under the server's name again.
+            GameHost.Tap("NameChangeButton");
+            rename.RenameInput.value = "Tester";
+            Tap(rename.ConfirmButton);
+            GameHost.RunUntil(() => GameHost.Label("BJNameLable") == "Tester");
+            Tap(Object.FindObjectOfType<PlayerInfoUIController>().CloseButton);
+        }
+
+        [Fact]
+        public void DailyTaskListsTheTasksAndTakesAReward()
+        {
+            GameHost.StartToMainScene();
+            GameHost.Tap("DailyButton");
+            GameHost.RunUntil(() => Object.FindObjectsOfType<DailyTaskListItemController>().Length >= 4);
+            var awardable = Object.FindObjectsOfType<DailyTaskListItemController>()
+                .Select(item => item.buttonAward).First(button => button.gameObject.activeInHierarchy);
+            Tap(awardable);
+            var playerContext = GameClient.instance.playerContext;
+            GameHost.RunUntil(() => playerContext.DailyTaskInfoList.First(t => t.Type == 1).HasRewarded);
+            GameHost.Tap("buttonClose");
+        }
+
+        [Fact]
+        public void GameMoneySupplementCountsTheUse()
+        {
+            GameHost.StartToMainScene();
+            GameHost.Tap("GameMoneyButton");
+            GameHost.Tap("ButtonZhaoCaiJinBaoConfirm");
+            GameHost.RunUntil(() => GameClient.instance.playerContext.GameMoneySupplementCount == 1);
+            Assert.Equal("1000", GameHost.Label("LabelGetMoneyNoraml"));
+            GameHost.Tap("ButtonZhaoCaiJinBaoClose");
+        }
+
+        [Fact]
+        public void SettingsKeepTheMusicChoiceAndACouponShowsItsItems()
+        {
+            GameHost.StartToMainScene();
+            GameHost.Tap("SetupButton");
+            var settings = Shown<SettingsUIController>();
+            Tap(settings.MusicToggleON);
+            Assert.Equal(0, PlayerPrefs.GetInt("GameMusic", 1));
+            Tap(settings.MusicToggleON);
+            Assert.Equal(1, PlayerPrefs.GetInt("GameMusic", 0));
+
+            Tap(settings.CouponButton);
+            settings.CouponInput.value = "ab1";
+            Tap(settings.CouponCommitBotton);
+            GameHost.RunUntil(() => GameHost.Find("TipsLabel") != null);
+            Assert.Null(Object.FindObjectOfType<GetItemUIController>());
+
+            Tap(settings.CouponButton);
+            settings.CouponInput.value = "GIFT2026";
+            Tap(settings.CouponCommitBotton);
+            GameHost.RunUntil(() => Object.FindObjectsOfType<UILabel>().Count(l => l.name == "NameLabel"
+                && (l.text == "Money" || l.text == "Experience Pill")) == 2);
+            var getItem = Object.FindObjectOfType<GetItemUIController>();
+            Tap(new[] { getItem.G1ItemRoot.ConfirmButton, getItem.G4ItemRoot.ConfirmButton, getItem.G8ItemRoot.ConfirmButton }
+                .First(button => button.gameObject.activeInHierarchy));
+            Tap(settings.MainUIButton);
+        }
+    }
+}
