@@ -95,9 +95,16 @@ namespace UnityEngine
             return (T)FindObjectOfType(typeof(T));
         }
 
+        // With none in the scene, the missing art of an instantiated prefab is taken to hold it.
         public static Object FindObjectOfType(Type type)
         {
-            return FindObjectsOfType(type).FirstOrDefault();
+            Object found = FindObjectsOfType(type).FirstOrDefault();
+            if (found == null)
+                foreach (GameObject go in StandInPlayer.SceneObjects())
+                    if (go._placeholder && go.transform._parent?.gameObject._placeholder != true && go.activeInHierarchy
+                        && Placeholders.Grow(go, type) is Component grown)
+                        return grown;
+            return found;
         }
 
         public static Object[] FindObjectsOfType(Type type)
