@@ -130,7 +130,8 @@ public class iTween : MonoBehaviour
         if (mPaused || Time.realtimeSinceStartup < mEndTime) return;
         enabled = false;
         if (mApply != null) mApply();
-        string method = mArgs["oncomplete"] as string;
+        // One added without a tween (as a placeholder grows it) has nothing to call.
+        string method = mArgs != null ? mArgs["oncomplete"] as string : null;
         if (!string.IsNullOrEmpty(method))
         {
             GameObject receiver = mArgs["oncompletetarget"] as GameObject ?? gameObject;
