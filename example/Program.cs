@@ -21,6 +21,7 @@ namespace ProjectM.Example
             var persistent = Path.Combine(Path.GetTempPath(), "ProjectM", "persistent");
             StandInPlayer.SetPaths("src/Assets", persistent, Path.Combine(Path.GetTempPath(), "ProjectM", "cache"));
             var launcher = new GameObject("TaskLauncher").AddComponent<TaskLauncher>();
+            launcher.gameObject.AddComponent<DataEyeManger>();
             launcher.taskList = args.Length > 0 ? args.ToList() : new List<string> { "LoginTask" };
 
             var input = new Queue<string>();

@@ -46,6 +46,7 @@ namespace UnityEngine
             {
                 _activeSelf = source._activeSelf,
                 _placeholder = source._placeholder,
+                _effectArt = source._effectArt,
                 layer = source.layer,
                 tag = source.tag
             };

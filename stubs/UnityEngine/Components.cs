@@ -27,8 +27,10 @@ namespace UnityEngine
 
     public class MeshFilter : Component
     {
-        public Mesh mesh { get; set; }
-        public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
+        private Mesh _mesh;
+        // Unity makes the filter's own mesh when it has none.
+        public Mesh mesh { get { return _mesh ?? (_mesh = new Mesh()); } set { _mesh = value; } }
+        public Mesh sharedMesh { get { return _mesh; } set { _mesh = value; } }
     }
 
     public class Collider : Component

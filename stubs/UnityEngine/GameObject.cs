@@ -11,6 +11,7 @@ namespace UnityEngine
         [NonSerialized] internal bool _activeSelf = true;
         [NonSerialized] internal bool _asset;        // loaded, not in the scene: gets no messages
         [NonSerialized] internal bool _placeholder;  // stands for missing art: grows what is asked of it
+        [NonSerialized] internal bool _effectArt;    // a missing effect: grows the engine's parts, no game scripts
 
         public int layer;
         public string tag = "Untagged";

@@ -35,6 +35,9 @@ namespace UnityEngine
         {
             if (!go._placeholder || !typeof(Component).IsAssignableFrom(type) || Concrete(type).IsAbstract)
                 return null;
+            // An effect's art holds no game script (a test such as "is it a character?" finds none).
+            if (go._effectArt && type.Assembly != typeof(Object).Assembly)
+                return null;
             return go.AddComponent(type);
         }
 
@@ -49,9 +52,9 @@ namespace UnityEngine
             return null;
         }
 
-        internal static GameObject NewObject(string name, bool asset)
+        internal static GameObject NewObject(string name, bool asset, bool effectArt = false)
         {
-            return new GameObject(name, asset) { _placeholder = true };
+            return new GameObject(name, asset) { _placeholder = true, _effectArt = effectArt };
         }
 
         internal static Transform MakeChildPath(Transform t, string path)
@@ -67,7 +70,7 @@ namespace UnityEngine
 
         private static Transform MakeChild(Transform parent, string name)
         {
-            GameObject child = NewObject(name, parent.gameObject._asset);
+            GameObject child = NewObject(name, parent.gameObject._asset, parent.gameObject._effectArt);
             child.layer = parent.gameObject.layer;
             child.transform.SetParent(parent, false);
             return child.transform;

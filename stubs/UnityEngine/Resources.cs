@@ -36,7 +36,7 @@ namespace UnityEngine
             else if (type == typeof(TextAsset) || type == typeof(Object) && TextFile(file) != null)
                 asset = TextFile(file) is string found ? new TextAsset(File.ReadAllBytes(found)) : null;
             else if (prefab)
-                asset = Placeholders.NewObject(Path.GetFileName(path), true);
+                asset = Placeholders.NewObject(Path.GetFileName(path), true, path.Contains("/Effects/"));
             else
                 asset = Placeholders.Asset(type, Path.GetFileName(path));
             if (asset == null)

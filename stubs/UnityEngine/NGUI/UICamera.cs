@@ -9,6 +9,9 @@ public class UICamera : MonoBehaviour
     void Awake()
     {
         mList.Add(this);
+        // NGUI's UI cameras sit in a UIRoot's tree: on missing art one grows on the camera's object.
+        if (gameObject._placeholder)
+            GetComponentInParent<UIRoot>();
     }
 
     void OnDestroy()

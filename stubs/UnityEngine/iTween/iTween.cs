@@ -127,7 +127,8 @@ public class iTween : MonoBehaviour
 
     void Update()
     {
-        if (mPaused || Time.realtimeSinceStartup < mEndTime) return;
+        // A bare iTween (not launched by a tween call) has nothing to run.
+        if (mArgs == null || mPaused || Time.realtimeSinceStartup < mEndTime) return;
         enabled = false;
         if (mApply != null) mApply();
         string method = mArgs["oncomplete"] as string;
