@@ -315,6 +315,8 @@ public class PveBattleResultUIController : UIControllerBase
         UIEventListener.Get(buttonUpgradeSkill.gameObject).onClick += OnButtonTouched;
         UIEventListener.Get(buttonEnhanceEquip.gameObject).onClick += OnButtonTouched;
         UIEventListener.Get(buttonRecruit.gameObject).onClick += OnButtonTouched;
+        // The win pattern's scale tween ends in OnWinPatternTweenScaleFinished (the prefab's binding).
+        EventDelegate.Add(spriteWinPattern.GetComponent<TweenScale>().onFinished, OnWinPatternTweenScaleFinished);
     }
 
     public override void ClearContext()
