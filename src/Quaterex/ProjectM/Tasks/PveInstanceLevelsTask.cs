@@ -369,6 +369,11 @@ namespace Quaterex.ProjectM.Tasks
             }
         }
 
+        protected override bool CheckLoadResComplete()
+        {
+            return _pveInstanceUnlockTipsLayer.isLoaded && base.CheckLoadResComplete();
+        }
+
         protected override bool IsNeedReloadDynamicRes()
         {
             return true;
