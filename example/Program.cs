@@ -23,7 +23,6 @@ namespace ProjectM.Example
             // The first scene's objects: the analytics object the game finds there, and the launcher.
             new GameObject("DataEyeManger").AddComponent<DataEyeManger>();
             var launcher = new GameObject("TaskLauncher").AddComponent<TaskLauncher>();
-            launcher.gameObject.AddComponent<DataEyeManger>();
             launcher.taskList = args.Length > 0 ? args.ToList() : new List<string> { "LoginTask" };
 
             var input = new Queue<string>();
