@@ -59,6 +59,8 @@ public class DecomposeUIController : UIControllerBase
 	public DecomposeItemUIController DecomposeItem4;
 	[AutoBind("DecomposeItem5")]
 	public DecomposeItemUIController DecomposeItem5;
+	[AutoBind("DecomposeItem6")]
+	public DecomposeItemUIController DecomposeItem6;
 
 	[AutoBind("RebornItemSelect")]
 	public DecomposeItemUIController RebornItemSelect;
@@ -94,7 +96,7 @@ public class DecomposeUIController : UIControllerBase
 	}
 
 	/// <summary>
-	/// The decompose slots in order 1 to 5; each knows its index.
+	/// The decompose slots in order 1 to 6, as many as the pickers let the player choose; each knows its index.
 	/// </summary>
 	public List<DecomposeItemUIController> DecomposeItemList
 	{
@@ -108,6 +110,7 @@ public class DecomposeUIController : UIControllerBase
 				_decomposeItemList.Add(DecomposeItem3);
 				_decomposeItemList.Add(DecomposeItem4);
 				_decomposeItemList.Add(DecomposeItem5);
+				_decomposeItemList.Add(DecomposeItem6);
 				for (int i = 0; i < _decomposeItemList.Count; i++)
 				{
 					_decomposeItemList[i].SetIndex(i);
