@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -80,6 +81,16 @@ namespace ProjectM.Tests
             Find("PasswardInput").GetComponent<UIInput>().value = "pwd";
             Tap("LoginInputLoginButton");
             RunUntil(() => Find("BJNameLable") != null);
+            // The login announcements the server pushed show over the main scene until closed.
+            var playerContext = GameClient.instance.playerContext;
+            if (playerContext.canShowAnnouncement && playerContext.proLoginAnnouncementInfo.Count > 0)
+            {
+                AnnouncementUIController announcement = null;
+                RunUntil(() => (announcement = UnityEngine.Object.FindObjectsOfType<AnnouncementUIController>().FirstOrDefault()) != null
+                    && !string.IsNullOrEmpty(announcement.ContentLabel.text));
+                announcement.ConfirmButton.gameObject.SendMessage("OnClick");
+                RunUntil(() => !playerContext.canShowAnnouncement);
+            }
         }
 
         public static GameObject Find(string name)

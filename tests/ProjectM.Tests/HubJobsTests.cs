@@ -21,7 +21,7 @@ namespace ProjectM.Tests
         static T Shown<T>() where T : Object
         {
             T found = null;
-            GameHost.RunUntil(() => (found = Object.FindObjectOfType<T>()) != null);
+            GameHost.RunUntil(() => (found = Object.FindObjectsOfType<T>().FirstOrDefault()) != null);
             return found;
         }
 
@@ -51,7 +51,7 @@ namespace ProjectM.Tests
             rename.RenameInput.value = "Tester";
             Tap(rename.ConfirmButton);
             GameHost.RunUntil(() => GameHost.Label("BJNameLable") == "Tester");
-            Tap(Object.FindObjectOfType<PlayerInfoUIController>().CloseButton);
+            Tap(Object.FindObjectsOfType<PlayerInfoUIController>().First().CloseButton);
         }
 
         [Fact]
@@ -80,6 +80,25 @@ namespace ProjectM.Tests
         }
 
         [Fact]
+        public void AnnouncementsShowAtLoginAndFromSettingsWithTheChosenOneRead()
+        {
+            GameHost.StartToMainScene();
+            // GameHost.Login closed the one the main scene opened.
+            Assert.False(GameClient.instance.playerContext.canShowAnnouncement);
+            GameHost.Tap("SetupButton");
+            var settings = Shown<SettingsUIController>();
+            Tap(settings.AnnouncementButton);
+            var announcement = Shown<AnnouncementUIController>();
+            var items = Object.FindObjectsOfType<AnnouncementItemUIController>();
+            Assert.Equal(2, items.Length);
+            Assert.Equal("The stand-in server is open.", announcement.ContentLabel.text);
+            Tap(items.First(item => item.TitleLabel.text == "Double rewards").SelectButton);
+            Assert.Equal("Instances give double money this week.", announcement.ContentLabel.text);
+            Tap(announcement.ConfirmButton);
+            Tap(settings.MainUIButton);
+        }
+
+        [Fact]
         public void SettingsKeepTheMusicChoiceAndACouponShowsItsItems()
         {
             GameHost.StartToMainScene();
@@ -94,14 +113,14 @@ namespace ProjectM.Tests
             settings.CouponInput.value = "ab1";
             Tap(settings.CouponCommitBotton);
             GameHost.RunUntil(() => GameHost.Find("TipsLabel") != null);
-            Assert.Null(Object.FindObjectOfType<GetItemUIController>());
+            Assert.Empty(Object.FindObjectsOfType<GetItemUIController>());
 
             Tap(settings.CouponButton);
             settings.CouponInput.value = "GIFT2026";
             Tap(settings.CouponCommitBotton);
             GameHost.RunUntil(() => Object.FindObjectsOfType<UILabel>().Count(l => l.name == "NameLabel"
                 && (l.text == "Money" || l.text == "Experience Pill")) == 2);
-            var getItem = Object.FindObjectOfType<GetItemUIController>();
+            var getItem = Object.FindObjectsOfType<GetItemUIController>().First();
             Tap(new[] { getItem.G1ItemRoot.ConfirmButton, getItem.G4ItemRoot.ConfirmButton, getItem.G8ItemRoot.ConfirmButton }
                 .First(button => button.gameObject.activeInHierarchy));
             Tap(settings.MainUIButton);
