@@ -119,9 +119,10 @@ namespace UnityEngine
                 }
                 else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && typeof(Object).IsAssignableFrom(ft.GetGenericArguments()[0]))
                 {
-                    if (value == null || ((IList)value).Count == 0)
+                    // A list the class makes itself (a field initializer) is one its code fills.
+                    if (value == null)
                     {
-                        var list = (IList)(value ?? Activator.CreateInstance(ft));
+                        var list = (IList)Activator.CreateInstance(ft);
                         for (int i = 0; i < ArraySize; i++)
                             list.Add(Blank(ft.GetGenericArguments()[0], f.Name + i, c.transform));
                         f.SetValue(c, list);

@@ -25,6 +25,13 @@ namespace ProjectM.Tests
             return found;
         }
 
+        static void CloseGetItem()
+        {
+            var getItem = Shown<GetItemUIController>();
+            Tap(new[] { getItem.G1ItemRoot.ConfirmButton, getItem.G4ItemRoot.ConfirmButton, getItem.G8ItemRoot.ConfirmButton }
+                .First(button => button.gameObject.activeInHierarchy));
+        }
+
         [Fact]
         public void RenameRefusesAnEmptyNameAndShowsTheNewOne()
         {
@@ -65,6 +72,16 @@ namespace ProjectM.Tests
             Tap(awardable);
             var playerContext = GameClient.instance.playerContext;
             GameHost.RunUntil(() => playerContext.DailyTaskInfoList.First(t => t.Type == 1).HasRewarded);
+
+            // Two tasks done reach the first bonus box: its reward screen takes it.
+            var box = Object.FindObjectsOfType<DailyTaskListUIController>().First().bonusBox01;
+            Assert.Equal(DailyTaskBonusBoxController.BonusBoxState.Ready, box.BoxState);
+            Tap(box.readyBoxSprite);
+            GameHost.RunUntil(() => GameHost.Find("getButton") != null);
+            GameHost.Tap("getButton");
+            GameHost.RunUntil(() => box.BoxState == DailyTaskBonusBoxController.BonusBoxState.Opened);
+            Assert.Equal(1, playerContext.BonusTakenCount);
+            CloseGetItem();
             GameHost.Tap("buttonClose");
         }
 
@@ -120,9 +137,7 @@ namespace ProjectM.Tests
             Tap(settings.CouponCommitBotton);
             GameHost.RunUntil(() => Object.FindObjectsOfType<UILabel>().Count(l => l.name == "NameLabel"
                 && (l.text == "Money" || l.text == "Experience Pill")) == 2);
-            var getItem = Object.FindObjectsOfType<GetItemUIController>().First();
-            Tap(new[] { getItem.G1ItemRoot.ConfirmButton, getItem.G4ItemRoot.ConfirmButton, getItem.G8ItemRoot.ConfirmButton }
-                .First(button => button.gameObject.activeInHierarchy));
+            CloseGetItem();
             Tap(settings.MainUIButton);
         }
     }
