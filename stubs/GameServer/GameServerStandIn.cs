@@ -287,11 +287,11 @@ namespace GameServer
             {
                 var list = new
                 {
-                    CommonServerAnnouncement = "GameServer stand-in",
                     ServerItemList = new[]
                     {
                         new { ServerId = 1, ServerName = "Stand-in 1", State = 2, IP = "127.0.0.1", Port = _port, Announcement = "" },
                         new { ServerId = 2, ServerName = "Stand-in 2", State = 3, IP = "127.0.0.1", Port = _port, Announcement = "" },
+                        new { ServerId = 3, ServerName = "Stand-in 3", State = 0, IP = "127.0.0.1", Port = _port, Announcement = "" },
                     },
                 };
                 return Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(list));

@@ -7,6 +7,7 @@ using GameServer;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.LibClient;
 using Quaterex.ProjectM.Protocol;
+using UnityEngine;
 using Xunit;
 
 namespace ProjectM.Tests
@@ -110,7 +111,22 @@ namespace ProjectM.Tests
             GameHost.RunUntil(() => LavaDownloadManager.Instance.State == LavaDownloadManager.StateId.DownloadServerListOk);
             Assert.Equal("1.0.0", File.ReadAllText(LavaDownloadManager.Instance.DataRootPath + "ClientVersion.txt"));
             GameHost.RunUntil(() => GameHost.Label("ServerNameLabel").StartsWith("Stand-in"));
+            // A server that is not open yet is refused.
+            PickServer(3);
+            GameHost.Tap("EnterGameButton");
+            GameHost.RunUntil(() => GameHost.Find("TipsLabel") != null && GameHost.Label("TipsLabel").Contains("NotOpen"));
+            StandInPlayer.RunFrame();
+            Assert.NotEqual(prefs.StrInitlizeForGameStart, GameHost.Label("LoginMsgLabel"));
+            PickServer(1);
             GameHost.Login();
+        }
+
+        static void PickServer(int serverId)
+        {
+            GameHost.Tap("ServerButton");
+            var item = UnityEngine.Object.FindObjectsOfType<LoginServerListItemUIController>().First(c => c.mServerListItem.ServerId == serverId);
+            item.RecentServer.gameObject.SendMessage("OnClick");
+            Assert.Equal(item.mServerListItem.ServerName, GameHost.Label("ServerNameLabel"));
         }
 
         [Fact]
