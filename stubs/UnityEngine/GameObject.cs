@@ -181,7 +181,7 @@ namespace UnityEngine
         {
             foreach (Component c in _components.ToArray())
                 if (c is MonoBehaviour mb)
-                    StandInPlayer.Call(mb, methodName, value);
+                    StandInPlayer.Call(mb, methodName, value, true);
         }
 
         public void SendMessage(string methodName, SendMessageOptions options)

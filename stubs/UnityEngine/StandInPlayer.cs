@@ -166,14 +166,15 @@ namespace UnityEngine
         }
 
         // Calls a message method (public or not) by name; Unity logs what it throws and goes on.
-        internal static object Call(MonoBehaviour mb, string name, object arg)
+        // SendMessage may reach a method of one parameter with no value; the engine's own messages take none.
+        internal static object Call(MonoBehaviour mb, string name, object arg, bool sent = false)
         {
             MethodInfo m = null;
             if (arg != null)
                 m = FindMethod(mb.GetType(), name, 1);
             if (m == null)
                 m = FindMethod(mb.GetType(), name, 0);
-            if (m == null && arg == null)
+            if (m == null && sent)
                 m = FindMethod(mb.GetType(), name, 1);
             if (m == null || mb._destroyed)
                 return null;
