@@ -27,9 +27,12 @@ namespace ProjectM.Tests
 
         static void CloseGetItem()
         {
-            var getItem = Shown<GetItemUIController>();
-            Tap(new[] { getItem.G1ItemRoot.ConfirmButton, getItem.G4ItemRoot.ConfirmButton, getItem.G8ItemRoot.ConfirmButton }
-                .First(button => button.gameObject.activeInHierarchy));
+            UIButton confirm = null;
+            GameHost.RunUntil(() => (confirm = Object.FindObjectsOfType<GetItemUIController>()
+                .SelectMany(g => new[] { g.G1ItemRoot.ConfirmButton, g.G4ItemRoot.ConfirmButton, g.G8ItemRoot.ConfirmButton })
+                .FirstOrDefault(button => button.gameObject.activeInHierarchy)) != null);
+            Tap(confirm);
+            GameHost.RunUntil(() => Object.FindObjectsOfType<GetItemUIController>().Length == 0);
         }
 
         [Fact]
@@ -83,6 +86,19 @@ namespace ProjectM.Tests
             Assert.Equal(1, playerContext.BonusTakenCount);
             CloseGetItem();
             GameHost.Tap("buttonClose");
+        }
+
+        [Fact]
+        public void TimeRewardOverACharacterGivesItsItems()
+        {
+            GameHost.StartToMainScene();
+            var playerContext = GameClient.instance.playerContext;
+            int count = playerContext.TimeRewardCount;
+            Assert.True(count > 0);
+            // The rewards sit over characters picked at random.
+            GameHost.Tap(Enumerable.Range(1, 5).Select(i => "CharacterReward0" + i).First(name => GameHost.Find(name) != null));
+            GameHost.RunUntil(() => playerContext.TimeRewardCount == count - 1);
+            CloseGetItem();
         }
 
         [Fact]
