@@ -24,6 +24,9 @@ namespace UnityEngine
         // (null when missing, as Unity gives); any other asset not on disk is a blank placeholder of the asked type.
         public static Object Load(string path, Type type)
         {
+            // Untyped, a path in a Sounds folder is a clip, as its file would be.
+            if (type == typeof(Object) && path.Contains("/Sounds/"))
+                type = typeof(AudioClip);
             // A prefab is one placeholder whatever it is loaded as: a component asked for grows on it.
             bool prefab = type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type);
             string key = (prefab ? "prefab" : type.FullName) + ":" + path;

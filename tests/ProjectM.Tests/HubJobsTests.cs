@@ -137,10 +137,13 @@ namespace ProjectM.Tests
             GameHost.StartToMainScene();
             GameHost.Tap("SetupButton");
             var settings = Shown<SettingsUIController>();
+            var music = GameHost.Find("AudioRoot").GetComponent<AudioSource>();
             Tap(settings.MusicToggleON);
             Assert.Equal(0, PlayerPrefs.GetInt("GameMusic", 1));
+            Assert.False(music.isPlaying);
             Tap(settings.MusicToggleON);
             Assert.Equal(1, PlayerPrefs.GetInt("GameMusic", 0));
+            GameHost.RunUntil(() => music.isPlaying);
 
             Tap(settings.CouponButton);
             settings.CouponInput.value = "ab1";
