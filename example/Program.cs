@@ -20,8 +20,9 @@ namespace ProjectM.Example
         {
             var persistent = Path.Combine(Path.GetTempPath(), "ProjectM", "persistent");
             StandInPlayer.SetPaths("src/Assets", persistent, Path.Combine(Path.GetTempPath(), "ProjectM", "cache"));
-            // The first scene's objects: the analytics object the game finds there, and the launcher.
+            // The first scene's objects: the analytics and reminder objects the game finds there, and the launcher.
             new GameObject("DataEyeManger").AddComponent<DataEyeManger>();
+            new GameObject("NotificationManager").AddComponent<NotificationManager>();
             var launcher = new GameObject("TaskLauncher").AddComponent<TaskLauncher>();
             launcher.taskList = args.Length > 0 ? args.ToList() : new List<string> { "LoginTask" };
 
