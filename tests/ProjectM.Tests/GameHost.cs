@@ -80,6 +80,18 @@ namespace ProjectM.Tests
             Find("PasswardInput").GetComponent<UIInput>().value = "pwd";
             Tap("LoginInputLoginButton");
             RunUntil(() => Find("BJNameLable") != null);
+            // The login announcements, when the player has any, hold the main scene until closed.
+            var end = DateTime.Now.AddSeconds(2);
+            while (TaskManager.instance.FindTask("AnnouncementUITask") == null && DateTime.Now < end)
+            {
+                StandInPlayer.RunFrame();
+            }
+            if (TaskManager.instance.FindTask("AnnouncementUITask") != null)
+            {
+                RunUntil(() => Find("ConfirmButton") != null);
+                Tap("ConfirmButton");
+                RunUntil(() => TaskManager.instance.FindTask("AnnouncementUITask").state == TaskState.Paused);
+            }
         }
 
         public static GameObject Find(string name)
