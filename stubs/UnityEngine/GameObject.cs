@@ -182,7 +182,7 @@ namespace UnityEngine
         {
             foreach (Component c in _components.ToArray())
                 if (c is MonoBehaviour mb)
-                    StandInPlayer.Call(mb, methodName, value);
+                    StandInPlayer.Call(mb, methodName, value, true);
         }
 
         public void SendMessage(string methodName, SendMessageOptions options)
