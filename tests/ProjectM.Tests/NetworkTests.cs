@@ -141,4 +141,31 @@ namespace ProjectM.Tests
             GameHost.RunUntil(() => result == 0 && TaskManager.instance.FindTask("ReloginTask") == null);
         }
     }
+
+    public class OfflineStartTests
+    {
+        /// <summary>
+        /// The example as the host runs it, with taskList ["EldaVoTestTask"]: FakeLibClient logs in
+        /// (no server runs) and a PVE battle opens.
+        /// </summary>
+        [Fact]
+        public void EldaVoTestTaskOpensAPveBattleOffline()
+        {
+            var start = new System.Diagnostics.ProcessStartInfo("dotnet",
+                Path.Combine(AppContext.BaseDirectory, "ProjectM.Example.dll") + " EldaVoTestTask");
+            start.WorkingDirectory = GameHost.RepoRoot();
+            start.RedirectStandardInput = true;
+            start.RedirectStandardOutput = true;
+            using (var example = System.Diagnostics.Process.Start(start))
+            {
+                example.StandardInput.WriteLine("wait 200");
+                example.StandardInput.WriteLine("show");
+                example.StandardInput.WriteLine("quit");
+                var output = example.StandardOutput.ReadToEnd();
+                example.WaitForExit();
+                Assert.Contains("FakeLibClient:OnLoginByAuthToken", output);
+                Assert.Contains("label  lbMaxWaveCount:", output);
+            }
+        }
+    }
 }
