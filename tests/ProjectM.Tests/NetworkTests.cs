@@ -156,16 +156,28 @@ namespace ProjectM.Tests
             start.WorkingDirectory = GameHost.RepoRoot();
             start.RedirectStandardInput = true;
             start.RedirectStandardOutput = true;
+            var output = new System.Text.StringBuilder();
             using (var example = System.Diagnostics.Process.Start(start))
             {
-                example.StandardInput.WriteLine("wait 200");
-                example.StandardInput.WriteLine("show");
+                example.OutputDataReceived += (sender, e) => { lock (output) output.AppendLine(e.Data); };
+                example.BeginOutputReadLine();
+                var end = DateTime.Now.AddSeconds(60);
+                while (!Shown(output, "label  lbMaxWaveCount:") && DateTime.Now < end)
+                {
+                    example.StandardInput.WriteLine("wait 30");
+                    example.StandardInput.WriteLine("show");
+                    Thread.Sleep(1000);
+                }
                 example.StandardInput.WriteLine("quit");
-                var output = example.StandardOutput.ReadToEnd();
                 example.WaitForExit();
-                Assert.Contains("FakeLibClient:OnLoginByAuthToken", output);
-                Assert.Contains("label  lbMaxWaveCount:", output);
             }
+            Assert.True(Shown(output, "FakeLibClient:OnLoginByAuthToken"));
+            Assert.True(Shown(output, "label  lbMaxWaveCount:"));
+        }
+
+        static bool Shown(System.Text.StringBuilder output, string text)
+        {
+            lock (output) return output.ToString().Contains(text);
         }
     }
 }
