@@ -127,8 +127,7 @@ public class iTween : MonoBehaviour
 
     void Update()
     {
-        // A bare iTween (not launched by a tween call) has nothing to run.
-        if (mArgs == null || mPaused || Time.realtimeSinceStartup < mEndTime) return;
+        if (mPaused || Time.realtimeSinceStartup < mEndTime) return;
         enabled = false;
         if (mApply != null) mApply();
         // One added without a tween (as a placeholder grows it) has nothing to call.
