@@ -232,7 +232,9 @@ namespace GameServer
         {
             foreach (var prop in to.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
             {
-                var fromProp = from.GetType().GetProperty(prop.Name);
+                // An ack's NewX answers the request's X (PlayerNameChangeAck.NewName for Name).
+                var fromProp = from.GetType().GetProperty(prop.Name)
+                    ?? (prop.Name.StartsWith("New") ? from.GetType().GetProperty(prop.Name.Substring(3)) : null);
                 if (fromProp == null || fromProp.GetIndexParameters().Length > 0)
                     continue;
                 var value = fromProp.GetValue(from);
@@ -287,11 +289,11 @@ namespace GameServer
             {
                 var list = new
                 {
-                    CommonServerAnnouncement = "GameServer stand-in",
                     ServerItemList = new[]
                     {
                         new { ServerId = 1, ServerName = "Stand-in 1", State = 2, IP = "127.0.0.1", Port = _port, Announcement = "" },
                         new { ServerId = 2, ServerName = "Stand-in 2", State = 3, IP = "127.0.0.1", Port = _port, Announcement = "" },
+                        new { ServerId = 3, ServerName = "Stand-in 3", State = 0, IP = "127.0.0.1", Port = _port, Announcement = "" },
                     },
                 };
                 return Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(list));
