@@ -1,0 +1,137 @@
+using System.Linq;
+using Quaterex.ProjectM.Core;
+using Quaterex.ProjectM.Tasks;
+using UnityEngine;
+using Xunit;
+
+namespace ProjectM.Tests
+{
+    /// <summary>
+    /// The card jobs, each from the main scene as the player reaches it.
+    /// </summary>
+    [Collection("Game")]
+    public class CardsJobsTests
+    {
+        private static void ToMainScene()
+        {
+            GameHost.StartToMainScene();
+            if (GameHost.Find("CharacterButton") == null)
+            {
+                UITaskManager.Instance.StartUITask<MainSceneUITask>(typeof(MainSceneUITask).Name);
+            }
+            GameHost.RunUntil(() => GameHost.Find("CharacterButton") != null);
+        }
+
+        private static void OpenCardList()
+        {
+            ToMainScene();
+            GameHost.Tap("CharacterButton");
+            // The player holds three low-star cards off the team: the list offers to sell them.
+            GameHost.RunUntil(() => GameHost.Find("CancelButton") != null && GameHost.Find("SoldButton") != null);
+            GameHost.Tap("CancelButton");
+        }
+
+        private static void TapCard(ulong instanceId)
+        {
+            var item = Object.FindObjectsOfType<CardListItemUIController>().First(c => c.CardInstanceId == instanceId && c.gameObject.activeInHierarchy);
+            item.CardPictureSprite.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+            StandInPlayer.RunFrame();
+        }
+
+        [Fact]
+        public void CardListSellsTheChosenLowStarCard()
+        {
+            OpenCardList();
+            GameHost.Tap("SoldButton");
+            GameHost.RunUntil(() => GameHost.Find("ChoosedValueLabel") != null);
+            GameHost.Tap("SellCommitButton");
+            Assert.Null(TaskManager.instance.FindTask("CardSellNetTask"));
+
+            var card = Object.FindObjectsOfType<CardListItemUIController>().First(c => c.gameObject.activeInHierarchy && c.SelectButton.gameObject.activeInHierarchy);
+            card.SelectButton.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+            StandInPlayer.RunFrame();
+            Assert.Equal("1", GameHost.Label("ChoosedValueLabel"));
+            Assert.Equal(GameClient.instance.playerContext.GetClientCardInfoById(card.CardInstanceId).SellMoney.ToString(), GameHost.Label("TotalSellMoneyLabel"));
+
+            GameHost.Tap("SellCommitButton");
+            GameHost.RunUntil(() => GameHost.Find("NumberValueLabel") != null);
+            Assert.Equal("400", GameHost.Label("NumberValueLabel"));
+            Assert.Equal("0", GameHost.Label("ChoosedValueLabel"));
+            GameHost.Tap("ConfirmButton");
+            GameHost.Tap("MainUIButton");
+        }
+
+        [Fact]
+        public void CardInfoLocksAndEnhancesTheCard()
+        {
+            OpenCardList();
+            var pc = GameClient.instance.playerContext;
+            // Card 5 is at level 1: the player's 100 legacy points pay for its next level.
+            TapCard(5);
+            GameHost.RunUntil(() => GameHost.Find("startEnhanceButton") != null);
+            Assert.Equal("Gao Shan", GameHost.Label("cardNameLabel"));
+
+            GameHost.Tap("lockButton");
+            GameHost.RunUntil(() => pc.GetClientCardInfoById(5).IsLock);
+            Assert.NotNull(GameHost.Find("unlockButton"));
+
+            GameHost.Tap("unselectedEnhanceTab");
+            GameHost.Tap("startEnhanceButton");
+            GameHost.RunUntil(() => pc.GetClientCardInfoById(5).Level == 2);
+            Assert.Equal("2", GameHost.Label("levelLabel"));
+            Assert.Equal(0, pc.legacyPoint);
+
+            // No legacy points left: the next enhance is refused.
+            GameHost.Tap("startEnhanceButton");
+            Assert.Equal("Not enough legacy points to enhance", GameHost.Label("TipsLabel"));
+            Assert.Equal(2, pc.GetClientCardInfoById(5).Level);
+            GameHost.Tap("mainSceneButton");
+        }
+
+        [Fact]
+        public void DecomposeGivesCardSoulForTheFreeCards()
+        {
+            ToMainScene();
+            GameHost.Tap("ExplodeButton");
+            GameHost.RunUntil(() => GameHost.Find("AddCardButton") != null);
+            GameHost.Tap("DecomposeConfirmButton");
+            Assert.Equal("Choose something to decompose first", GameHost.Label("TipsLabel"));
+
+            GameHost.Tap("AddCardButton");
+            var slots = GameHost.Find("DecomposeItem1").transform.parent.GetComponent<DecomposeUIController>().DecomposeItemList;
+            GameHost.RunUntil(() => slots[0].cardInfo != null);
+            // Free cards of three stars or more: not in the team, not locked.
+            Assert.All(slots.Where(s => s.cardInfo != null), s => Assert.True(s.cardInfo.Star >= 3 && !s.cardInfo.IsLock && s.cardInfo.CardInstanceId > 3));
+
+            GameHost.Tap("DecomposeConfirmButton");
+            // A card of four stars or more asks first.
+            if (slots.Any(s => s.cardInfo != null && s.cardInfo.Star >= 4))
+            {
+                GameHost.RunUntil(() => GameHost.Find("ConfirmButton") != null);
+                GameHost.Tap("ConfirmButton");
+            }
+            GameHost.RunUntil(() => GameHost.Find("NumberValueLabel") != null);
+            Assert.Equal("45", GameHost.Label("NumberValueLabel"));
+            Assert.All(slots, s => Assert.Null(s.cardInfo));
+            GameHost.Tap("ConfirmButton");
+            GameHost.Tap("MainUIButton");
+        }
+
+        [Fact]
+        public void CardSelectOffersThreeCardsAndSendsThePick()
+        {
+            ToMainScene();
+            // The main scene opens it for a new player after the first story.
+            UITaskManager.Instance.StartUITask<CardSelectUITask>(typeof(CardSelectUITask).Name);
+            GameHost.RunUntil(() => GameHost.Find("buttonConfirm") != null);
+            var names = Object.FindObjectsOfType<CardSelectItemUIController>().Select(c => c.labelCharName.text).ToList();
+            Assert.Equal(new[] { "Lin Feng", "Shi Tou", "Yan Yu" }, names.OrderBy(n => n));
+
+            GameHost.Tap("cardSelectItem03");
+            Assert.Equal(2, Object.FindObjectOfType<CardSelectUIController>().selectedCardIndex);
+            GameHost.Tap("buttonConfirm");
+            GameHost.RunUntil(() => TaskManager.instance.FindTask("CardSelectUITask") == null);
+            GameHost.RunUntil(() => GameHost.Find("CharacterButton") != null);
+        }
+    }
+}
