@@ -7,6 +7,7 @@ using GameServer;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.LibClient;
 using Quaterex.ProjectM.Protocol;
+using UnityEngine;
 using Xunit;
 
 namespace ProjectM.Tests
@@ -91,6 +92,41 @@ namespace ProjectM.Tests
             GameHost.StartToMainScene();
             Assert.Equal("Tester", GameHost.Label("BJNameLable"));
             Assert.Equal("12", GameHost.Label("LevelLable"));
+        }
+
+        [Fact]
+        public void DownloadPathGetsTheDataFilesAndTheServerList()
+        {
+            GameHost.StartToMainScene();
+            var prefs = GameClient.instance.preferences;
+            prefs.SkipUpdatePatchFiles = false;
+            prefs.UsePrefIPPort = false;
+            prefs.DownloadRootURL = "http://127.0.0.1:" + GameHost.HttpPort;
+            prefs.ServerListUrl = prefs.DownloadRootURL + "/serverlist";
+            GameHost.Tap("SetupButton");
+            GameHost.RunUntil(() => GameHost.Find("RLoginButton") != null);
+            GameHost.Tap("RLoginButton");
+            GameHost.RunUntil(() => LavaDownloadManager.Instance.State == LavaDownloadManager.StateId.WaitForStartDownLoadDataFiles);
+            GameHost.Tap("UpdateMsgConfirmButton");
+            GameHost.RunUntil(() => LavaDownloadManager.Instance.State == LavaDownloadManager.StateId.DownloadServerListOk);
+            Assert.Equal("1.0.0", File.ReadAllText(LavaDownloadManager.Instance.DataRootPath + "ClientVersion.txt"));
+            GameHost.RunUntil(() => GameHost.Label("ServerNameLabel").StartsWith("Stand-in"));
+            // A server that is not open yet is refused.
+            PickServer(3);
+            GameHost.Tap("EnterGameButton");
+            GameHost.RunUntil(() => GameHost.Find("TipsLabel") != null && GameHost.Label("TipsLabel").Contains("NotOpen"));
+            StandInPlayer.RunFrame();
+            Assert.NotEqual(prefs.StrInitlizeForGameStart, GameHost.Label("LoginMsgLabel"));
+            PickServer(1);
+            GameHost.Login();
+        }
+
+        static void PickServer(int serverId)
+        {
+            GameHost.Tap("ServerButton");
+            var item = UnityEngine.Object.FindObjectsOfType<LoginServerListItemUIController>().First(c => c.mServerListItem.ServerId == serverId);
+            item.RecentServer.gameObject.SendMessage("OnClick");
+            Assert.Equal(item.mServerListItem.ServerName, GameHost.Label("ServerNameLabel"));
         }
 
         [Fact]
