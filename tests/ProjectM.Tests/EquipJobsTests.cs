@@ -1,0 +1,207 @@
+using System.Linq;
+using System.Threading;
+using Quaterex.ProjectM.Core;
+using UnityEngine;
+using Xunit;
+
+namespace ProjectM.Tests
+{
+    /// <summary>
+    /// Equipment, kongfu, battle team, backpack and gallery, played from the main scene.
+    /// </summary>
+    [Collection("Game")]
+    public class EquipJobsTests
+    {
+        static void Tap(Component widget)
+        {
+            widget.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+            StandInPlayer.RunFrame();
+        }
+
+        static T[] Shown<T>(int count = 1) where T : Component
+        {
+            T[] found = null;
+            GameHost.RunUntil(() => (found = Object.FindObjectsOfType<T>()).Length >= count);
+            return found;
+        }
+
+        static void Frames(int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                StandInPlayer.RunFrame();
+                Thread.Sleep(5);
+            }
+        }
+
+        static void BackToMainScene()
+        {
+            GameHost.Tap("MainUIButton");
+            GameHost.RunUntil(() => GameHost.Find("BJNameLable") != null);
+        }
+
+        static void CloseGetItem()
+        {
+            Tap(Shown<GetItemUIController>()[0].G1ItemRoot.ConfirmButton);
+            GameHost.RunUntil(() => Object.FindObjectOfType<GetItemUIController>() == null);
+        }
+
+        [Fact]
+        public void EquipListSellsTheSelectedLowStarPiecesAndCombinesFragments()
+        {
+            GameHost.StartToMainScene();
+            GameHost.Tap("EquipmentButton");
+            Shown<EquipKongfuListItemUIController>(5);
+            GameHost.Tap("SellButton");
+            GameHost.RunUntil(() => GameHost.Find("ChoosedValueLabel") != null);
+            GameHost.Tap("SellCommitButton");
+            Frames(30);
+            Assert.Null(Object.FindObjectOfType<GetItemUIController>());
+
+            GameHost.Tap("SelectAllButton");
+            Assert.Equal("2", GameHost.Label("ChoosedValueLabel"));
+            Assert.Equal("130", GameHost.Label("TotalSellMoneyLabel"));
+            GameHost.Tap("SellCommitButton");
+            CloseGetItem();
+            Assert.Equal("0", GameHost.Label("ChoosedValueLabel"));
+
+            GameHost.Tap("ReturnButton");
+            GameHost.RunUntil(() => GameHost.Find("FragmentLabelButton") != null);
+            GameHost.Tap("FragmentLabelButton");
+            var spear = Shown<EquipFragmentListItemUIController>(2).First(f => f.EquipId == 4);
+            Tap(spear.CombineButton);
+            GameHost.RunUntil(() => Object.FindObjectsOfType<UILabel>().Any(l => l.name == "NameLabel" && l.text == "Long Spear"
+                && l.GetComponentInParent<GetItemUIController>() != null));
+            CloseGetItem();
+            BackToMainScene();
+        }
+
+        [Fact]
+        public void EquipDetailFromTheTeamRemovesTheCardsEquipment()
+        {
+            GameHost.StartToMainScene();
+            var playerContext = GameClient.instance.playerContext;
+            GameHost.Tap("FormationButton");
+            var sword = Shown<BattleTeamUIEquipController>().First(e => e.EquipInfo != null && e.EquipInfo.InstanceId == 1);
+            Tap(sword.EquipmentSprite);
+            GameHost.RunUntil(() => GameHost.Find("EquipDiscribeLabel") != null);
+            Assert.Equal("A trusty iron sword.", GameHost.Label("EquipDiscribeLabel"));
+            GameHost.Tap("RemoveButton");
+            GameHost.RunUntil(() => !playerContext.clientEquipDict[1].IsEquiped());
+            GameHost.RunUntil(() => GameHost.Find("CardPictureNameLabel") != null);
+            BackToMainScene();
+        }
+
+        [Fact]
+        public void EquipEnhanceThenReformSaveShowTheNewValues()
+        {
+            GameHost.StartToMainScene();
+            var sword = GameClient.instance.playerContext.clientEquipDict[1];
+            GameHost.Tap("EquipmentButton");
+            Tap(Shown<EquipKongfuListItemUIController>(5).First(e => e.InstanceId == 1).EquipEnhanceButton);
+            GameHost.RunUntil(() => GameHost.Find("CurrentLVValueLabel") != null);
+            GameHost.Tap("EnhaceButton");
+            GameHost.RunUntil(() => GameHost.Label("CurrentLVValueLabel") == "2");
+            Assert.Equal(sword.AttackAdd.ToString(), GameHost.Label("CurrentAttackValueLabel"));
+
+            GameHost.Tap("ReformTab");
+            GameHost.Tap("Reform1Button");
+            GameHost.RunUntil(() => GameHost.Find("AcceptButton") != null);
+            GameHost.Tap("AcceptButton");
+            GameHost.RunUntil(() => sword.ReformInfo != null && sword.ReformInfo.Attack == 40);
+            GameHost.RunUntil(() => GameHost.Label("BasicAttackValueLabel") == (sword.AttackAdd + 40).ToString());
+            BackToMainScene();
+        }
+
+        [Fact]
+        public void KongfuListShowsEachKongfuAndOpensItsDetail()
+        {
+            GameHost.StartToMainScene();
+            GameHost.Tap("KongfuButton");
+            var items = Shown<EquipKongfuListItemUIController>(3);
+            Assert.Equal(new[] { "Still Water", "Swallow Step", "Tiger Fist" },
+                items.Select(i => i.NameLabel.text).OrderBy(n => n).ToArray());
+            Tap(items.First(i => i.InstanceId == 2).IconSprite);
+            GameHost.RunUntil(() => Object.FindObjectOfType<EquipKongfuDetailUIController>() != null);
+            Assert.Contains(Object.FindObjectsOfType<UILabel>(), l => l.GetComponentInParent<EquipKongfuDetailUIController>() != null && l.text == "Still Water");
+            GameHost.Tap("CloseButton");
+            BackToMainScene();
+        }
+
+        [Fact]
+        public void KongfuEnhanceRefusesNoMaterialThenEnhancesAndReforms()
+        {
+            GameHost.StartToMainScene();
+            var tiger = GameClient.instance.playerContext.clientKongfuDict[1];
+            GameHost.Tap("KongfuButton");
+            Tap(Shown<EquipKongfuListItemUIController>(3).First(e => e.InstanceId == 1).KongfuEnhanceButton);
+            var screen = Shown<KongfuReformEnhanceBaseUIController>()[0];
+            Tap(screen.enhanceButton);
+            Frames(30);
+            Assert.Equal(1u, tiger.EnhanceLevel);
+
+            Tap(screen.autoAddButton);
+            Tap(screen.enhanceButton);
+            GameHost.RunUntil(() => tiger.EnhanceLevel == 2);
+            GameHost.RunUntil(() => GameHost.Label("currentLevelValueLabel") == "2");
+            Tap(screen.unselectedReformTab);
+            Tap(screen.reformButton);
+            GameHost.RunUntil(() => tiger.ReformLevel == 1);
+            GameHost.Tap("mainUIButton");
+            GameHost.RunUntil(() => GameHost.Find("BJNameLable") != null);
+        }
+
+        [Fact]
+        public void BattleTeamSelectsACardAndTakesAnAccompanyCard()
+        {
+            GameHost.StartToMainScene();
+            GameHost.Tap("FormationButton");
+            GameHost.RunUntil(() => GameHost.Find("CardPictureNameLabel") != null);
+            Assert.Equal("Lin Feng", GameHost.Label("CardPictureNameLabel"));
+            Tap(Shown<BattleTeamUIController>()[0].CardItem1.CardSprite);
+            GameHost.RunUntil(() => GameHost.Label("CardPictureNameLabel") == "Shi Tou");
+
+            GameHost.Tap("EmptyCardSprite");
+            var candidate = Shown<CardListItemUIController>(2).First();
+            Tap(candidate.JoinBattleTeamButton);
+            GameHost.RunUntil(() => GameHost.Find("CardPictureNameLabel") != null);
+            Assert.Equal("Shi Tou", GameHost.Label("CardPictureNameLabel"));
+            BackToMainScene();
+        }
+
+        [Fact]
+        public void BackpackShowsItemInfoAndOpensAPickOneChest()
+        {
+            GameHost.StartToMainScene();
+            GameHost.Tap("PackageButton");
+            var items = Shown<ItemListItemUIController>(5);
+            Tap(items.First(i => i.ItemId == 2).IconSprite);
+            GameHost.RunUntil(() => GameHost.Find("ItemNameLabel") != null && GameHost.Label("ItemNameLabel") == "Whetstone");
+            Tap(Object.FindObjectOfType<ItemInfoUIController>().CloseButton);
+
+            Tap(items.First(i => i.ItemId == 12).ItemUseButton);
+            Tap(Shown<SelectMultiItemUIController>()[0].ConfirmButton);
+            var box = Shown<MultiSelectBoxController>()[0];
+            Assert.False(box.ConfirmButton.isEnabled);
+            Tap(Shown<MultiSelectBoxItemController>(3)[0].SelectItemButton);
+            Assert.True(box.ConfirmButton.isEnabled);
+            Tap(box.ConfirmButton);
+            CloseGetItem();
+            BackToMainScene();
+        }
+
+        [Fact]
+        public void GalleryCountsTheCollectedCardsThenEquipment()
+        {
+            GameHost.StartToMainScene();
+            GameHost.Tap("HandBookButton");
+            var book = Shown<BookUIController>()[0];
+            Assert.True(Object.FindObjectsOfType<BookItemUIController>().Length > 1);
+            Assert.Equal("3/" + GameClient.instance.playerContext.AllCardInfoList.Count, book.NumLabel.text);
+            Tap(book.TabEquipUnselected);
+            Assert.Equal("3/" + GameClient.instance.playerContext.AllEquipInfoList.Count, book.NumLabel.text);
+            Tap(book.MainUIButton);
+            GameHost.RunUntil(() => GameHost.Find("BJNameLable") != null);
+        }
+    }
+}
