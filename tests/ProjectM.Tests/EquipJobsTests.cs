@@ -40,10 +40,16 @@ namespace ProjectM.Tests
             GameHost.RunUntil(() => GameHost.Find("BJNameLable") != null);
         }
 
+        static GetItemUIController GetItemShown()
+        {
+            return Object.FindObjectsOfType<GetItemUIController>().FirstOrDefault(c => c.name.StartsWith("GetItemUIPrefab"));
+        }
+
         static void CloseGetItem()
         {
-            Tap(Shown<GetItemUIController>()[0].G1ItemRoot.ConfirmButton);
-            GameHost.RunUntil(() => Object.FindObjectOfType<GetItemUIController>() == null);
+            GameHost.RunUntil(() => GetItemShown() != null);
+            Tap(GetItemShown().G1ItemRoot.ConfirmButton);
+            GameHost.RunUntil(() => GetItemShown() == null);
         }
 
         [Fact]
@@ -56,7 +62,7 @@ namespace ProjectM.Tests
             GameHost.RunUntil(() => GameHost.Find("ChoosedValueLabel") != null);
             GameHost.Tap("SellCommitButton");
             Frames(30);
-            Assert.Null(Object.FindObjectOfType<GetItemUIController>());
+            Assert.Null(GetItemShown());
 
             GameHost.Tap("SelectAllButton");
             Assert.Equal("2", GameHost.Label("ChoosedValueLabel"));
@@ -70,8 +76,7 @@ namespace ProjectM.Tests
             GameHost.Tap("FragmentLabelButton");
             var spear = Shown<EquipFragmentListItemUIController>(2).First(f => f.EquipId == 4);
             Tap(spear.CombineButton);
-            GameHost.RunUntil(() => Object.FindObjectsOfType<UILabel>().Any(l => l.name == "NameLabel" && l.text == "Long Spear"
-                && l.GetComponentInParent<GetItemUIController>() != null));
+            GameHost.RunUntil(() => GetItemShown() != null && GetItemShown().GetComponentsInChildren<UILabel>().Any(l => l.text == "Long Spear"));
             CloseGetItem();
             BackToMainScene();
         }
@@ -102,14 +107,15 @@ namespace ProjectM.Tests
             GameHost.RunUntil(() => GameHost.Find("CurrentLVValueLabel") != null);
             GameHost.Tap("EnhaceButton");
             GameHost.RunUntil(() => GameHost.Label("CurrentLVValueLabel") == "2");
-            Assert.Equal(sword.AttackAdd.ToString(), GameHost.Label("CurrentAttackValueLabel"));
+            int enhancedAttack = sword.AttackAdd;
+            Assert.Equal(enhancedAttack.ToString(), GameHost.Label("CurrentAttackValueLabel"));
 
             GameHost.Tap("ReformTab");
             GameHost.Tap("Reform1Button");
             GameHost.RunUntil(() => GameHost.Find("AcceptButton") != null);
             GameHost.Tap("AcceptButton");
             GameHost.RunUntil(() => sword.ReformInfo != null && sword.ReformInfo.Attack == 40);
-            GameHost.RunUntil(() => GameHost.Label("BasicAttackValueLabel") == (sword.AttackAdd + 40).ToString());
+            GameHost.RunUntil(() => GameHost.Label("BasicAttackValueLabel") == (enhancedAttack + 40).ToString());
             BackToMainScene();
         }
 
