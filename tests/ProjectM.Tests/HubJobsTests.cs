@@ -21,8 +21,15 @@ namespace ProjectM.Tests
         static T Shown<T>() where T : Object
         {
             T found = null;
-            GameHost.RunUntil(() => (found = Object.FindObjectOfType<T>()) != null);
+            GameHost.RunUntil(() => (found = Object.FindObjectsOfType<T>().FirstOrDefault()) != null);
             return found;
+        }
+
+        static void CloseGetItem()
+        {
+            var getItem = Shown<GetItemUIController>();
+            Tap(new[] { getItem.G1ItemRoot.ConfirmButton, getItem.G4ItemRoot.ConfirmButton, getItem.G8ItemRoot.ConfirmButton }
+                .First(button => button.gameObject.activeInHierarchy));
         }
 
         [Fact]
@@ -51,7 +58,7 @@ namespace ProjectM.Tests
             rename.RenameInput.value = "Tester";
             Tap(rename.ConfirmButton);
             GameHost.RunUntil(() => GameHost.Label("BJNameLable") == "Tester");
-            Tap(Object.FindObjectOfType<PlayerInfoUIController>().CloseButton);
+            Tap(Object.FindObjectsOfType<PlayerInfoUIController>().First().CloseButton);
         }
 
         [Fact]
@@ -65,6 +72,16 @@ namespace ProjectM.Tests
             Tap(awardable);
             var playerContext = GameClient.instance.playerContext;
             GameHost.RunUntil(() => playerContext.DailyTaskInfoList.First(t => t.Type == 1).HasRewarded);
+
+            // Two tasks done reach the first bonus box: its reward screen takes it.
+            var box = Object.FindObjectsOfType<DailyTaskListUIController>().First().bonusBox01;
+            Assert.Equal(DailyTaskBonusBoxController.BonusBoxState.Ready, box.BoxState);
+            Tap(box.readyBoxSprite);
+            GameHost.RunUntil(() => GameHost.Find("getButton") != null);
+            GameHost.Tap("getButton");
+            GameHost.RunUntil(() => box.BoxState == DailyTaskBonusBoxController.BonusBoxState.Opened);
+            Assert.Equal(1, playerContext.BonusTakenCount);
+            CloseGetItem();
             GameHost.Tap("buttonClose");
         }
 
@@ -77,6 +94,25 @@ namespace ProjectM.Tests
             GameHost.RunUntil(() => GameClient.instance.playerContext.GameMoneySupplementCount == 1);
             Assert.Equal("1000", GameHost.Label("LabelGetMoneyNoraml"));
             GameHost.Tap("ButtonZhaoCaiJinBaoClose");
+        }
+
+        [Fact]
+        public void AnnouncementsShowAtLoginAndFromSettingsWithTheChosenOneRead()
+        {
+            GameHost.StartToMainScene();
+            // GameHost.Login closed the one the main scene opened.
+            Assert.False(GameClient.instance.playerContext.canShowAnnouncement);
+            GameHost.Tap("SetupButton");
+            var settings = Shown<SettingsUIController>();
+            Tap(settings.AnnouncementButton);
+            var announcement = Shown<AnnouncementUIController>();
+            var items = Object.FindObjectsOfType<AnnouncementItemUIController>();
+            Assert.Equal(2, items.Length);
+            Assert.Equal("The stand-in server is open.", announcement.ContentLabel.text);
+            Tap(items.First(item => item.TitleLabel.text == "Double rewards").SelectButton);
+            Assert.Equal("Instances give double money this week.", announcement.ContentLabel.text);
+            Tap(announcement.ConfirmButton);
+            Tap(settings.MainUIButton);
         }
 
         [Fact]
@@ -94,16 +130,14 @@ namespace ProjectM.Tests
             settings.CouponInput.value = "ab1";
             Tap(settings.CouponCommitBotton);
             GameHost.RunUntil(() => GameHost.Find("TipsLabel") != null);
-            Assert.Null(Object.FindObjectOfType<GetItemUIController>());
+            Assert.Empty(Object.FindObjectsOfType<GetItemUIController>());
 
             Tap(settings.CouponButton);
             settings.CouponInput.value = "GIFT2026";
             Tap(settings.CouponCommitBotton);
             GameHost.RunUntil(() => Object.FindObjectsOfType<UILabel>().Count(l => l.name == "NameLabel"
                 && (l.text == "Money" || l.text == "Experience Pill")) == 2);
-            var getItem = Object.FindObjectOfType<GetItemUIController>();
-            Tap(new[] { getItem.G1ItemRoot.ConfirmButton, getItem.G4ItemRoot.ConfirmButton, getItem.G8ItemRoot.ConfirmButton }
-                .First(button => button.gameObject.activeInHierarchy));
+            CloseGetItem();
             Tap(settings.MainUIButton);
         }
     }
