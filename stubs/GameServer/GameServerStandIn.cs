@@ -164,7 +164,7 @@ namespace GameServer
             var ackType = name.EndsWith("Req") ? FindType(name.Substring(0, name.Length - 3) + "Ack") : null;
             if (ackType != null)
             {
-                var reply = ReadAnswer(ackType);
+                var reply = ReadAnswer(ackType, msg);
                 CopyFields(msg, reply);
                 if (msg is MallRechargeReq && !RechargePaid)
                 {
@@ -201,17 +201,35 @@ namespace GameServer
 
         /// <summary>
         /// Answers.json beside the player file holds the player's world that requests read (mails,
-        /// guilds, ranks ...), as {"AckTypeName": {fields}}; an ack not in it starts empty.
+        /// guilds, ranks ...), as {"AckTypeName": {fields}}; an ack not in it starts empty. An array
+        /// of answers gives the first whose same-named fields (at any depth) hold the request's values.
         /// </summary>
-        private object ReadAnswer(Type ackType)
+        private object ReadAnswer(Type ackType, object request)
         {
             var answersFile = Path.Combine(Path.GetDirectoryName(_playerFile), "Answers.json");
             JToken answer = null;
             if (File.Exists(answersFile) && JObject.Parse(File.ReadAllText(answersFile)).TryGetValue(ackType.Name, out answer))
             {
+                if (answer is JArray)
+                {
+                    answer = answer.Children().FirstOrDefault(a => Matches(a, request)) ?? answer.First;
+                }
                 return answer.ToObject(ackType);
             }
             return Activator.CreateInstance(ackType);
+        }
+
+        private static bool Matches(JToken answer, object request)
+        {
+            foreach (var prop in request.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
+            {
+                var value = prop.GetIndexParameters().Length == 0 ? prop.GetValue(request) : null;
+                var found = ((JContainer)answer).Descendants().OfType<JProperty>().Where(p => p.Name == prop.Name).ToList();
+                if ((value is string || (value != null && value.GetType().IsPrimitive)) && found.Count > 0
+                    && !found.Any(p => p.Value.ToString() == Convert.ToString(value)))
+                    return false;
+            }
+            return true;
         }
 
         private Type FindType(string name)

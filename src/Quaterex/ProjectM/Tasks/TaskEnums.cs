@@ -1,14 +1,15 @@
 namespace Quaterex.ProjectM.Tasks
 {
     /// <summary>
-    /// Where the go-to button of a mail leads, as the mail's GotoFunction.
+    /// Where the go-to button of a mail leads, as the mail's GotoFunction: the server sends its
+    /// ConfMailInfo's MailGotoFunctionType, whose Mall (3) opens the mall's recruit page.
     /// </summary>
     public enum eMailGOTOType
     {
         NO_GOTO = 0,
         PVC_MAP = 1,
-        MALL_RECRUIT = 2,
-        MALL_SCORE = 3,
+        MALL_SCORE = 2,
+        MALL_RECRUIT = 3,
     }
 
     /// <summary>
