@@ -173,6 +173,13 @@ namespace GameServer
                 SetServerTime(reply);
                 answer.Add(reply);
             }
+            // A chat message comes back to its sender as the channel's notice.
+            if (msg is UserChatReq)
+            {
+                var notice = ReadAnswer(typeof(UserChatInfoNtf), msg);
+                CopyFields(msg, notice);
+                answer.Add(notice);
+            }
             // The relogin waits for the end of player init after its time request.
             if (name == "PlayerTimeRelatedInfoReq")
             {
