@@ -209,7 +209,8 @@ namespace GameServer
         /// <summary>
         /// Answers.json beside the player file holds the player's world that requests read (mails,
         /// guilds, ranks ...), as {"AckTypeName": {fields}}; an ack not in it starts empty. An array
-        /// of answers gives the first whose same-named fields (at any depth) hold the request's values.
+        /// of answers gives the first whose same-named fields (at any depth) hold the request's values,
+        /// or an empty ack when none does.
         /// </summary>
         private object ReadAnswer(Type ackType, object request)
         {
@@ -219,8 +220,11 @@ namespace GameServer
             {
                 if (answer is JArray)
                 {
-                    answer = answer.Children().FirstOrDefault(a => Matches(a, request)) ?? answer.First;
+                    answer = answer.Children().FirstOrDefault(a => Matches(a, request));
                 }
+            }
+            if (answer != null)
+            {
                 return answer.ToObject(ackType);
             }
             return Activator.CreateInstance(ackType);
