@@ -198,6 +198,11 @@ namespace Quaterex.ProjectM.Tasks
             }
         }
 
+        protected override bool CheckLoadResComplete()
+        {
+            return _historyHighestRewardUILayer.isLoaded && base.CheckLoadResComplete();
+        }
+
         protected override void OnLoadResComplete()
         {
             SceneManager.instance.PushStack(_mainPvpArenaUILayer);
