@@ -203,6 +203,17 @@ namespace Quaterex.ProjectM.Tasks
             return _historyHighestRewardUILayer.isLoaded && base.CheckLoadResComplete();
         }
 
+        protected override void OnLayerLoadFinished(string layerName, string eventName, string param)
+        {
+            // Like the base does for the main layer: the best-record layer's later events (its push
+            // onto the stack) must not complete the load again.
+            if (layerName == _historyHighestRewardUILayer.name && eventName == ScreenLayerEvent.LoadOk)
+            {
+                _historyHighestRewardUILayer.events -= OnLayerLoadFinished;
+            }
+            base.OnLayerLoadFinished(layerName, eventName, param);
+        }
+
         protected override void OnLoadResComplete()
         {
             SceneManager.instance.PushStack(_mainPvpArenaUILayer);

@@ -1,0 +1,67 @@
+using System.Linq;
+using Quaterex.ProjectM.Core;
+using UnityEngine;
+using Xunit;
+
+namespace ProjectM.Tests
+{
+    /// <summary>
+    /// The arena, kongfu rob and Dao Chang, played from the main scene.
+    /// </summary>
+    [Collection("Game")]
+    public class PvpJobsTests
+    {
+        static T Shown<T>() where T : Object
+        {
+            T found = null;
+            GameHost.RunUntil(() => (found = Object.FindObjectOfType<T>()) != null);
+            return found;
+        }
+
+        /// <summary>
+        /// The names that the shown list items carry, sorted.
+        /// </summary>
+        static string Names<T>(System.Func<T, UILabel> label) where T : Object
+        {
+            return string.Join(",", Object.FindObjectsOfType<T>().Select(item => label(item).text)
+                .Where(text => !string.IsNullOrEmpty(text)).OrderBy(text => text));
+        }
+
+        static void Frames(int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                StandInPlayer.RunFrame();
+                System.Threading.Thread.Sleep(5);
+            }
+        }
+
+        [Fact]
+        public void ArenaListsOpponentsAndRanksAndPlaysAFightToItsResult()
+        {
+            GameHost.StartToMainScene();
+            GameHost.Tap("PVPButton");
+            GameHost.RunUntil(() => Names<PvpArenaUIBottomGroupItemController>(item => item.challengerNameLabel) == "Bai Yun,Lin Feng,Qiu Shui");
+
+            GameHost.Tap("buttonUnselectedTabRank");
+            GameHost.RunUntil(() => Names<PvpRankItemUIController>(item => item.battleTeamNameLabel) == "Jian Xin,Tian Xia,Wu Shuang");
+            GameHost.Tap("competitionTabButton");
+            GameHost.RunUntil(() => GameHost.Find("buttonFight") != null);
+
+            GameHost.Tap("buttonFight");
+            GameHost.RunUntil(() => GameHost.Find("btnSkip") != null);
+            Frames(30);
+            GameHost.Tap("btnSkip");
+            var result = Shown<PvpBattleResultUIController>();
+            Assert.True(result.winUIGroup.activeSelf);
+            Assert.Equal(4, GameClient.instance.playerContext.arenaRemainChallengeCount);
+
+            // A won fight takes a drop card first: the card is picked for the player when time is up.
+            GameHost.RunUntil(() => result.buttonConfirm.isEnabled, 40);
+            result.buttonConfirm.SendMessage("OnClick");
+            GameHost.RunUntil(() => GameHost.Find("buttonHomeScene") != null);
+            GameHost.Tap("buttonHomeScene");
+            GameHost.RunUntil(() => GameHost.Find("BJNameLable") != null);
+        }
+    }
+}
