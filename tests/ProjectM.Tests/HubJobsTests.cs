@@ -102,6 +102,19 @@ namespace ProjectM.Tests
         }
 
         [Fact]
+        public void StrengthSupplyOffersTheItemsHeldAndUsesOne()
+        {
+            GameHost.StartToMainScene();
+            // The art's energy button is the strength one (MainSceneUIController.SetStrangth).
+            GameHost.Tap("ButtonAddEnergy");
+            var tips = Shown<TipsWindowsUIController>();
+            GameHost.RunUntil(() => GameHost.Find("numberLabel") != null && GameHost.Label("numberLabel") == "2");
+            Tap(tips.ConfirmButton);
+            GameHost.RunUntil(() => Object.FindObjectsOfType<TipsWindowsUIController>().Length == 0);
+            GameHost.RunUntil(() => TaskManager.instance.FindTask("ItemUseNetTask") == null);
+        }
+
+        [Fact]
         public void GameMoneySupplementCountsTheUse()
         {
             GameHost.StartToMainScene();
