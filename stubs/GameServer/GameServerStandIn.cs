@@ -162,6 +162,11 @@ namespace GameServer
             var answer = new List<object>();
             var name = msg.GetType().Name;
             var ackType = name.EndsWith("Req") ? FindType(name.Substring(0, name.Length - 3) + "Ack") : null;
+            // The protocol spells one ack apart from its request.
+            if (name == "InstanceSweepReq")
+            {
+                ackType = FindType("InstanceSeepAck");
+            }
             if (ackType != null)
             {
                 var reply = ReadAnswer(ackType);

@@ -273,6 +273,11 @@ namespace Quaterex.ProjectM.Tasks
             }
         }
 
+        protected override bool CheckLoadResComplete()
+        {
+            return _levelUpDlgLayer.isLoaded && base.CheckLoadResComplete();
+        }
+
         protected override void UpdateDynamicDataToViewImpl(string param = "")
         {
             _baseController.InitMsgForMultiSweep();
