@@ -73,7 +73,7 @@ namespace ProjectM.Example
             var words = command.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0)
                 return 0;
-            GameObject target = words.Length > 1 ? GameObject.Find(words[1]) : null;
+            GameObject target = words.Length > 1 ? Find(words[1]) : null;
             switch (words[0])
             {
                 case "wait":
@@ -92,7 +92,7 @@ namespace ProjectM.Example
                     uiInput.value = words.Length > 2 ? words[2] : string.Empty;
                     return 1;
                 case "drag":
-                    var to = words.Length > 2 ? GameObject.Find(words[2]) : null;
+                    var to = words.Length > 2 ? Find(words[2]) : null;
                     if (target == null || to == null) break;
                     FingerGestures.Drag(target, target.transform.position, to, to.transform.position);
                     return 1;
@@ -102,6 +102,20 @@ namespace ProjectM.Example
             }
             Console.WriteLine("no active {0} for: {1}", words[0] == "type" ? "input" : "object", command);
             return 0;
+        }
+
+        /// <summary>
+        /// An active object by name or path; a path may also start at any active object ("item/unlockObj").
+        /// </summary>
+        private static GameObject Find(string path)
+        {
+            GameObject found = GameObject.Find(path);
+            int slash = path.IndexOf('/');
+            if (found != null || slash <= 0)
+                return found;
+            GameObject parent = GameObject.Find(path.Substring(0, slash));
+            Transform child = parent != null ? parent.transform.Find(path.Substring(slash + 1)) : null;
+            return child != null && child.gameObject.activeInHierarchy ? child.gameObject : null;
         }
 
         /// <summary>
