@@ -12,9 +12,26 @@ namespace ProjectM.Tests
     [Collection("Game")]
     public class CardsJobsTests
     {
+        /// <summary>
+        /// What is on screen: FindObjectOfType would grow the component on a placeholder.
+        /// </summary>
+        private static T Active<T>() where T : Object
+        {
+            return Object.FindObjectsOfType<T>().FirstOrDefault();
+        }
+
         private static void ToMainScene()
         {
             GameHost.StartToMainScene();
+            // A reward or tips window left open holds back the next one.
+            if (Active<GetItemUIController>() != null)
+            {
+                CloseGetItem();
+            }
+            if (Active<TipsWindowsUIController>() != null)
+            {
+                Tap(Active<TipsWindowsUIController>().CancelButton);
+            }
             if (GameHost.Find("CharacterButton") == null)
             {
                 UITaskManager.Instance.StartUITask<MainSceneUITask>(typeof(MainSceneUITask).Name);
@@ -27,8 +44,26 @@ namespace ProjectM.Tests
             ToMainScene();
             GameHost.Tap("CharacterButton");
             // The player holds three low-star cards off the team: the list offers to sell them.
-            GameHost.RunUntil(() => GameHost.Find("CancelButton") != null && GameHost.Find("SoldButton") != null);
-            GameHost.Tap("CancelButton");
+            GameHost.RunUntil(() => Active<TipsWindowsUIController>() != null && GameHost.Find("SoldButton") != null);
+            Tap(Active<TipsWindowsUIController>().CancelButton);
+        }
+
+        private static void Tap(Component widget)
+        {
+            widget.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+            StandInPlayer.RunFrame();
+        }
+
+        private static bool Shows(string labelName, string text)
+        {
+            return Object.FindObjectsOfType<UILabel>().Any(l => l.name == labelName && l.text == text);
+        }
+
+        private static void CloseGetItem()
+        {
+            var getItem = Active<GetItemUIController>();
+            Tap(new[] { getItem.G1ItemRoot.ConfirmButton, getItem.G4ItemRoot.ConfirmButton, getItem.G8ItemRoot.ConfirmButton }
+                .First(button => button.gameObject.activeInHierarchy));
         }
 
         private static void TapCard(ulong instanceId)
@@ -48,16 +83,14 @@ namespace ProjectM.Tests
             Assert.Null(TaskManager.instance.FindTask("CardSellNetTask"));
 
             var card = Object.FindObjectsOfType<CardListItemUIController>().First(c => c.gameObject.activeInHierarchy && c.SelectButton.gameObject.activeInHierarchy);
-            card.SelectButton.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-            StandInPlayer.RunFrame();
+            Tap(card.SelectButton);
             Assert.Equal("1", GameHost.Label("ChoosedValueLabel"));
             Assert.Equal(GameClient.instance.playerContext.GetClientCardInfoById(card.CardInstanceId).SellMoney.ToString(), GameHost.Label("TotalSellMoneyLabel"));
 
             GameHost.Tap("SellCommitButton");
-            GameHost.RunUntil(() => GameHost.Find("NumberValueLabel") != null);
-            Assert.Equal("400", GameHost.Label("NumberValueLabel"));
+            GameHost.RunUntil(() => Shows("NumberValueLabel", "400"));
             Assert.Equal("0", GameHost.Label("ChoosedValueLabel"));
-            GameHost.Tap("ConfirmButton");
+            CloseGetItem();
             GameHost.Tap("MainUIButton");
         }
 
@@ -107,13 +140,12 @@ namespace ProjectM.Tests
             // A card of four stars or more asks first.
             if (slots.Any(s => s.cardInfo != null && s.cardInfo.Star >= 4))
             {
-                GameHost.RunUntil(() => GameHost.Find("ConfirmButton") != null);
-                GameHost.Tap("ConfirmButton");
+                GameHost.RunUntil(() => Active<TipsWindowsUIController>() != null);
+                Tap(Active<TipsWindowsUIController>().ConfirmButton);
             }
-            GameHost.RunUntil(() => GameHost.Find("NumberValueLabel") != null);
-            Assert.Equal("45", GameHost.Label("NumberValueLabel"));
+            GameHost.RunUntil(() => Shows("NumberValueLabel", "45"));
             Assert.All(slots, s => Assert.Null(s.cardInfo));
-            GameHost.Tap("ConfirmButton");
+            CloseGetItem();
             GameHost.Tap("MainUIButton");
         }
 
@@ -128,7 +160,7 @@ namespace ProjectM.Tests
             Assert.Equal(new[] { "Lin Feng", "Shi Tou", "Yan Yu" }, names.OrderBy(n => n));
 
             GameHost.Tap("cardSelectItem03");
-            Assert.Equal(2, Object.FindObjectOfType<CardSelectUIController>().selectedCardIndex);
+            Assert.Equal(2, Active<CardSelectUIController>().selectedCardIndex);
             GameHost.Tap("buttonConfirm");
             GameHost.RunUntil(() => TaskManager.instance.FindTask("CardSelectUITask") == null);
             GameHost.RunUntil(() => GameHost.Find("CharacterButton") != null);
