@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -80,17 +81,15 @@ namespace ProjectM.Tests
             Find("PasswardInput").GetComponent<UIInput>().value = "pwd";
             Tap("LoginInputLoginButton");
             RunUntil(() => Find("BJNameLable") != null);
-            // The login announcements, when the player has any, hold the main scene until closed.
-            var end = DateTime.Now.AddSeconds(2);
-            while (TaskManager.instance.FindTask("AnnouncementUITask") == null && DateTime.Now < end)
+            // The login announcements the server pushed show over the main scene until closed.
+            var playerContext = GameClient.instance.playerContext;
+            if (playerContext.canShowAnnouncement && playerContext.proLoginAnnouncementInfo.Count > 0)
             {
-                StandInPlayer.RunFrame();
-            }
-            if (TaskManager.instance.FindTask("AnnouncementUITask") != null)
-            {
-                RunUntil(() => Find("ConfirmButton") != null);
-                Tap("ConfirmButton");
-                RunUntil(() => TaskManager.instance.FindTask("AnnouncementUITask").state == TaskState.Paused);
+                AnnouncementUIController announcement = null;
+                RunUntil(() => (announcement = UnityEngine.Object.FindObjectsOfType<AnnouncementUIController>().FirstOrDefault()) != null
+                    && !string.IsNullOrEmpty(announcement.ContentLabel.text));
+                announcement.ConfirmButton.gameObject.SendMessage("OnClick");
+                RunUntil(() => !playerContext.canShowAnnouncement);
             }
         }
 

@@ -141,4 +141,43 @@ namespace ProjectM.Tests
             GameHost.RunUntil(() => result == 0 && TaskManager.instance.FindTask("ReloginTask") == null);
         }
     }
+
+    public class OfflineStartTests
+    {
+        /// <summary>
+        /// The example as the host runs it, with taskList ["EldaVoTestTask"]: FakeLibClient logs in
+        /// (no server runs) and a PVE battle opens.
+        /// </summary>
+        [Fact]
+        public void EldaVoTestTaskOpensAPveBattleOffline()
+        {
+            var start = new System.Diagnostics.ProcessStartInfo("dotnet",
+                Path.Combine(AppContext.BaseDirectory, "ProjectM.Example.dll") + " EldaVoTestTask");
+            start.WorkingDirectory = GameHost.RepoRoot();
+            start.RedirectStandardInput = true;
+            start.RedirectStandardOutput = true;
+            var output = new System.Text.StringBuilder();
+            using (var example = System.Diagnostics.Process.Start(start))
+            {
+                example.OutputDataReceived += (sender, e) => { lock (output) output.AppendLine(e.Data); };
+                example.BeginOutputReadLine();
+                var end = DateTime.Now.AddSeconds(60);
+                while (!Shown(output, "label  lbMaxWaveCount:") && DateTime.Now < end)
+                {
+                    example.StandardInput.WriteLine("wait 30");
+                    example.StandardInput.WriteLine("show");
+                    Thread.Sleep(1000);
+                }
+                example.StandardInput.WriteLine("quit");
+                example.WaitForExit();
+            }
+            Assert.True(Shown(output, "FakeLibClient:OnLoginByAuthToken"));
+            Assert.True(Shown(output, "label  lbMaxWaveCount:"));
+        }
+
+        static bool Shown(System.Text.StringBuilder output, string text)
+        {
+            lock (output) return output.ToString().Contains(text);
+        }
+    }
 }
