@@ -94,6 +94,15 @@ namespace ProjectM.Tests
             GameHost.Tap("RemoveButton");
             GameHost.RunUntil(() => !playerContext.clientEquipDict[1].IsEquiped());
             GameHost.RunUntil(() => GameHost.Find("CardPictureNameLabel") != null);
+
+            Tap(Shown<BattleTeamUIController>()[0].Accompany.CardSprite);
+            var accompany = Shown<AccompanyMessageUIController>()[0];
+            GameHost.RunUntil(() => accompany.Gongfu01.KongfuInfo != null);
+            Tap(accompany.Gongfu01.GongfuSprite);
+            GameHost.RunUntil(() => GameHost.Find("RemoveButton") != null);
+            GameHost.Tap("RemoveButton");
+            GameHost.RunUntil(() => !playerContext.clientKongfuDict[4].IsEquip);
+            Tap(accompany.CloseButton);
             BackToMainScene();
         }
 
@@ -124,8 +133,8 @@ namespace ProjectM.Tests
         {
             GameHost.StartToMainScene();
             GameHost.Tap("KongfuButton");
-            var items = Shown<EquipKongfuListItemUIController>(3);
-            Assert.Equal(new[] { "Still Water", "Swallow Step", "Tiger Fist" },
+            var items = Shown<EquipKongfuListItemUIController>(4);
+            Assert.Equal(new[] { "Still Water", "Swallow Step", "Thunder Palm", "Tiger Fist" },
                 items.Select(i => i.NameLabel.text).OrderBy(n => n).ToArray());
             Tap(items.First(i => i.InstanceId == 2).IconSprite);
             GameHost.RunUntil(() => Object.FindObjectOfType<EquipKongfuDetailUIController>() != null);
