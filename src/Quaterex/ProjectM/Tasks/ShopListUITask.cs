@@ -231,6 +231,11 @@ namespace Quaterex.ProjectM.Tasks
             base.OnLayerLoadFinished(layerName, eventName, param);
         }
 
+	protected override bool CheckLoadResComplete()
+	{
+		return _uiLayer.isLoaded && _selectUseItemUILayer.isLoaded && _isDynamicResLoaded;
+	}
+
 	//外部函数_UI动态资源载入需求检查
 	protected override bool IsNeedReloadDynamicRes()
 	{

@@ -174,6 +174,11 @@ namespace Quaterex.ProjectM.Tasks
             return true;
         }
 
+        protected override bool CheckLoadResComplete()
+        {
+            return this._uiLayer.isLoaded && this._selectMultiItemUILayer.isLoaded && this._isDynamicResLoaded;
+        }
+
         #endregion
 
         #region Override UITaskBase
