@@ -30,15 +30,15 @@ namespace Quaterex.ProjectM.Core
     {
         /// <summary>
         /// The ShopType of a shop list request and its ack. The mystery shop is the card soul
-        /// shop.
+        /// shop; the normal shop is the PVP credit shop (ShopListUITask exchanges in shops 1 to 4).
         /// </summary>
         public enum ShopType
         {
             ShopType_Normal = 1,
             ShopType_Mystery = 2,
-            ShopType_PvpCredit = 3,
-            ShopType_Guild = 4,
-            ShopType_MysteryBussinessman = 5,
+            ShopType_PvpCredit = 1,
+            ShopType_Guild = 3,
+            ShopType_MysteryBussinessman = 4,
         }
     }
 }
