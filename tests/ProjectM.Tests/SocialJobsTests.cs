@@ -1,0 +1,193 @@
+using System.Linq;
+using System.Threading;
+using Quaterex.ProjectM.Core;
+using UnityEngine;
+using Xunit;
+
+namespace ProjectM.Tests
+{
+    /// <summary>
+    /// Mail, chat and the guild, played from the main scene against the stand-in's world.
+    /// </summary>
+    [Collection("Game")]
+    public class SocialJobsTests
+    {
+        static void Tap(Component widget)
+        {
+            widget.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+            StandInPlayer.RunFrame();
+        }
+
+        static T Shown<T>() where T : Component
+        {
+            T found = null;
+            GameHost.RunUntil(() => (found = Object.FindObjectsOfType<T>().FirstOrDefault(c => c.gameObject.activeInHierarchy)) != null);
+            return found;
+        }
+
+        static void Frames(int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                StandInPlayer.RunFrame();
+                Thread.Sleep(5);
+            }
+        }
+
+        static GuildItemUIController[] GuildItems()
+        {
+            return Object.FindObjectsOfType<GuildItemUIController>().Where(i => i.gameObject.activeInHierarchy).ToArray();
+        }
+
+        static GuildListAndCreateUIController OpenGuildList()
+        {
+            GameHost.Tap("GuildButton");
+            var list = Shown<GuildListAndCreateUIController>();
+            GameHost.RunUntil(() => GuildItems().Length == 3);
+            return list;
+        }
+
+        [Fact]
+        public void MailClaimsAnAttachmentAndAGoToMailOpensTheMall()
+        {
+            GameHost.StartToMainScene();
+            GameHost.Tap("MailButton");
+            var list = Shown<MailListUIController>();
+            GameHost.RunUntil(() => list.itemList.Count == 3);
+
+            Tap(list.itemList.First(item => item.MailInstanceId == 2));
+            var detail = Shown<MailDetailInfoUIController>();
+            GameHost.RunUntil(() => detail.labelMailTitle.text == "Daily gift");
+            Assert.Equal(2, detail.MailDetailInfo.Attachment.Count);
+            Tap(detail.btnGetAward);
+            GameHost.RunUntil(() => !GameClient.instance.playerContext.MailBriefInfoDic.ContainsKey(2));
+            Assert.Equal(2, list.itemList.Count);
+            var getItem = Shown<GetItemUIController>();
+            Tap(new[] { getItem.G1ItemRoot.ConfirmButton, getItem.G4ItemRoot.ConfirmButton, getItem.G8ItemRoot.ConfirmButton }
+                .First(button => button.gameObject.activeInHierarchy));
+
+            Tap(list.itemList.First(item => item.MailInstanceId == 3));
+            detail = Shown<MailDetailInfoUIController>();
+            GameHost.RunUntil(() => detail.labelMailTitle.text == "New heroes");
+            Tap(detail.btnGo);
+            Tap(Shown<MallUIController>().MainUIButton);
+            GameHost.RunUntil(() => GameHost.Find("BJNameLable") != null);
+        }
+
+        [Fact]
+        public void ChatShowsTheLogRefusesAnEmptyMessageAndLogsTheSentOne()
+        {
+            GameHost.StartToMainScene();
+            GameHost.Tap("ChatButton");
+            var chat = Shown<ChatLogUIController>();
+            Tap(chat.WordTipsToggle);
+            var log = chat.ChatLogUITextList.textLabel;
+            GameHost.RunUntil(() => log.text.Contains("Swift Blade") && log.text.Contains("Iron Fan"));
+
+            chat.ChatInput.value = "";
+            Tap(chat.SendEnableButton);
+            Frames(30);
+            Assert.Equal(2, log.text.Split('\n').Length);
+
+            chat.ChatInput.value = "Hello riders";
+            Tap(chat.SendEnableButton);
+            GameHost.RunUntil(() => log.text.EndsWith("Tester[-]:Hello riders"));
+            Tap(chat.CloseButton);
+        }
+
+        [Fact]
+        public void GuildListSearchesAndCreatesAGuildWhoseLeaderPromotesFiresAndDismisses()
+        {
+            GameHost.StartToMainScene();
+            var list = OpenGuildList();
+            list.GuildListUIRoot.SearchUIInput.value = "Jade";
+            Tap(list.GuildListUIRoot.SearchButton);
+            GameHost.RunUntil(() => GuildItems().Length == 1 && GuildItems()[0].GuildName.text == "Jade Wheel");
+
+            Tap(list.GuildListUIRoot.CreateGuildButton);
+            var create = list.GuildCreatUIRoot;
+            create.GuildNameInput.value = "";
+            Tap(create.CreateButton);
+            Frames(30);
+            Assert.True(create.gameObject.activeInHierarchy);
+            create.GuildNameInput.value = "Tester's Cart";
+            Tap(create.CreateButton);
+            var detail = Shown<GuildDetailInfoUIController>();
+            GameHost.RunUntil(() => detail.GuildNameLabel.text == "Tester's Cart");
+            var guild = GameClient.instance.playerContext.GuildCtx;
+
+            var crane = Object.FindObjectsOfType<GuildMemberInfoUIController>()
+                .First(m => m.gameObject.activeInHierarchy && m.proGuildMemberInfo != null && m.proGuildMemberInfo.Name == "Old Crane");
+            Tap(crane.DetailInfoButton);
+            Tap(detail.GuildMemberDetailInfoRoot.GuildMemberManageUIRoot.PromotionButton);
+            Tap(detail.GuildMemberPromotionTipRoot.ConfirmButton);
+            GameHost.RunUntil(() => guild.proGuildDetailInfo.MemberList.Any(m => m.Name == "Old Crane" && m.TitleId == 2));
+
+            // The leader can't dismiss a guild others are still in.
+            Tap(detail.GuildDismissButton);
+            Tap(detail.GuildMemberPromotionTipRoot.ConfirmButton);
+            Frames(30);
+            Assert.True(detail.gameObject.activeInHierarchy);
+
+            crane = Object.FindObjectsOfType<GuildMemberInfoUIController>()
+                .First(m => m.gameObject.activeInHierarchy && m.proGuildMemberInfo != null && m.proGuildMemberInfo.Name == "Old Crane");
+            Tap(crane.DetailInfoButton);
+            Tap(detail.GuildMemberDetailInfoRoot.GuildMemberManageUIRoot.BFireButton02);
+            Tap(detail.GuildMemberPromotionTipRoot.ConfirmButton);
+            GameHost.RunUntil(() => guild.proGuildDetailInfo.MemberList.Count == 1);
+            Tap(detail.GuildDismissButton);
+            Tap(detail.GuildMemberPromotionTipRoot.ConfirmButton);
+            GameHost.RunUntil(() => GuildItems().Length == 3);
+            Tap(list.MainUIButton);
+            GameHost.RunUntil(() => GameHost.Find("BJNameLable") != null);
+        }
+
+        [Fact]
+        public void GuildJoinedShowsMembersAndLogSetsTheNoticeAndResigns()
+        {
+            GameHost.StartToMainScene();
+            var list = OpenGuildList();
+            Tap(GuildItems().First(i => i.GuildName.text == "Iron Riders").JoinButton);
+            var detail = Shown<GuildDetailInfoUIController>();
+            GameHost.RunUntil(() => detail.GuildNameLabel.text == "Iron Riders");
+            Assert.Equal(3, Object.FindObjectsOfType<GuildMemberInfoUIController>().Count(m => m.gameObject.activeInHierarchy && m.proGuildMemberInfo != null));
+
+            Tap(detail.GuildLogButton);
+            GameHost.RunUntil(() => detail.GuildLogRoot.gameObject.activeInHierarchy);
+            Assert.Contains("Level UP to 3", detail.GuildLogRoot.LogItemUIPrefab.transform.parent.GetComponent<UITextList>().textLabel.text);
+            Tap(detail.GuildLogRoot.CloseButton);
+
+            Tap(detail.GuildResignButton);
+            Tap(detail.GuildMemberPromotionTipRoot.ConfirmButton);
+            GameHost.RunUntil(() => GuildItems().Length == 3);
+            Tap(list.MainUIButton);
+            GameHost.RunUntil(() => GameHost.Find("BJNameLable") != null);
+        }
+
+        [Fact]
+        public void GuildPrayCountsThePrayAndListsBothRanks()
+        {
+            GameHost.StartToMainScene();
+            var list = OpenGuildList();
+            Tap(GuildItems().First(i => i.GuildName.text == "Iron Riders").JoinButton);
+            var detail = Shown<GuildDetailInfoUIController>();
+            Tap(detail.GuildTabItem);
+            GameHost.RunUntil(() => GameHost.Find("TodayParyNumberLabel") != null && GameHost.Label("TodayParyNumberLabel") == "3");
+
+            GameHost.Tap("RankingButton");
+            GameHost.RunUntil(() => GameHost.Find("MyRankingNumberLabel") != null && GameHost.Label("MyRankingNumberLabel") == "2");
+            Assert.Equal("5", GameHost.Label("MyGuildRankingNumberLabel"));
+
+            GameHost.Tap("PrayButton");
+            GameHost.RunUntil(() => GameHost.Find("PrayPointLabel") != null && GameHost.Label("PrayPointLabel") == "30", 30);
+            Assert.Equal("2", GameHost.Label("TodayParyNumberLabel"));
+            Assert.Equal(2, GameClient.instance.playerContext.GuildCtx.releasePrayBuyCount);
+            GameHost.Tap("OKButton");
+            var getItem = Shown<GetItemUIController>();
+            Tap(new[] { getItem.G1ItemRoot.ConfirmButton, getItem.G4ItemRoot.ConfirmButton, getItem.G8ItemRoot.ConfirmButton }
+                .First(button => button.gameObject.activeInHierarchy));
+            GameHost.Tap("MainSceneButton");
+            GameHost.RunUntil(() => GameHost.Find("BJNameLable") != null);
+        }
+    }
+}
