@@ -4,9 +4,11 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using GameServer;
 using Quaterex.ProjectM.Core;
+using Quaterex.ProjectM.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -55,7 +57,10 @@ namespace ProjectM.Tests
         public static void StartToMainScene()
         {
             if (Server != null)
+            {
+                BackToMainScene();
                 return;
+            }
             var root = RepoRoot();
             Port = FreePort();
             HttpPort = FreePort();
@@ -91,6 +96,25 @@ namespace ProjectM.Tests
                 announcement.ConfirmButton.gameObject.SendMessage("OnClick");
                 RunUntil(() => !playerContext.canShowAnnouncement);
             }
+        }
+
+        /// <summary>
+        /// A test may end on any screen: the screens still running are paused and the main scene
+        /// started again, as its main-scene buttons do.
+        /// </summary>
+        static void BackToMainScene()
+        {
+            var tasks = (Dictionary<string, Task>)typeof(UITaskManager)
+                .GetField("_UITaskDict", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(UITaskManager.Instance);
+            foreach (var task in tasks.Values.ToList())
+            {
+                if (task.state == TaskState.Running && !(task is MainSceneUITask) && task.name != "LoadingUITask")
+                {
+                    task.Pause();
+                }
+            }
+            UITaskManager.Instance.StartUITask<MainSceneUITask>(typeof(MainSceneUITask).Name);
+            RunUntil(() => Find("CharacterButton") != null);
         }
 
         public static GameObject Find(string name)
