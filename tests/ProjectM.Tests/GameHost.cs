@@ -99,8 +99,9 @@ namespace ProjectM.Tests
         }
 
         /// <summary>
-        /// A test may end on any screen: the screens still running are paused and the main scene
-        /// started again, as its main-scene buttons do.
+        /// A test may end on any screen and change the player: the screens still running are
+        /// paused, and the player returns to the login and logs in again, as from the settings, so
+        /// each test starts from the main scene with the player the server holds.
         /// </summary>
         static void BackToMainScene()
         {
@@ -108,13 +109,14 @@ namespace ProjectM.Tests
                 .GetField("_UITaskDict", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(UITaskManager.Instance);
             foreach (var task in tasks.Values.ToList())
             {
-                if (task.state == TaskState.Running && !(task is MainSceneUITask) && task.name != "LoadingUITask")
+                if (task.state == TaskState.Running && task.name != "LoadingUITask")
                 {
                     task.Pause();
                 }
             }
-            UITaskManager.Instance.StartUITask<MainSceneUITask>(typeof(MainSceneUITask).Name);
-            RunUntil(() => Find("CharacterButton") != null);
+            typeof(GameClient).Assembly.GetType("Quaterex.ProjectM.Tasks.LoginTask").GetMethod("ReturnToLogin").Invoke(null, null);
+            RunUntil(() => Find("EnterGameButton") != null);
+            Login();
         }
 
         public static GameObject Find(string name)
