@@ -28,13 +28,44 @@ namespace ProjectM.Tests
             GameHost.RunUntil(() => GameHost.Find("PVEButton") != null);
         }
 
-        static void ToLevelsScreen()
+        // Events hub -> the money vault (ChuangWangBaoZang): its stages are listed, the cleared one is
+        // swept, which shows the drops and the challenges left.
+        [Fact]
+        public void ActiveInstanceIsEnteredFromTheEventsHubAndSwept()
+        {
+            ToMainScene();
+            GameHost.Tap("PVEExButton");
+            GameHost.RunUntil(() => GameHost.Find("enterButton") != null);
+            GameHost.Find("chuangWangBaoZangController").transform.Find("unlockObj").gameObject.SendMessage("OnClick");
+            GameHost.RunUntil(() => GameHost.Label("describeLabel") == "Opens at level 5.");
+            GameHost.Tap("enterButton");
+            GameHost.RunUntil(() => GameHost.Find("challengeCountValueLabel") != null);
+            Assert.Equal("2", GameHost.Label("challengeCountValueLabel"));
+            Assert.Contains(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => l.text == "Broken Bridge");
+
+            GameHost.Tap("playButton");
+            GameHost.Tap("ButtonSweep");
+            GameHost.RunUntil(() => GameHost.Find("RewardGameMoneyLabel") != null);
+            Assert.Equal("500", GameHost.Label("RewardGameMoneyLabel"));
+            Assert.Equal("1", GameHost.Label("challengeCountValueLabel"));
+
+            GameHost.Tap("ConfirmButton");
+            GameHost.Tap("mainUIButton");
+            GameHost.RunUntil(() => GameHost.Find("PVEButton") != null);
+        }
+
+        static void ToMainScene()
         {
             GameHost.StartToMainScene();
             // The login announcement holds the main scene's buttons until it is closed.
             GameHost.RunUntil(() => GameHost.Find("ConfirmButton") != null || !GameClient.instance.playerContext.canShowAnnouncement);
             if (GameClient.instance.playerContext.canShowAnnouncement)
                 GameHost.Tap("ConfirmButton");
+        }
+
+        static void ToLevelsScreen()
+        {
+            ToMainScene();
             GameHost.Tap("PVEButton");
             GameHost.RunUntil(() => GameHost.Find("EnterChapterButton") != null);
             Assert.Contains(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => l.text == "Misty Pass");
