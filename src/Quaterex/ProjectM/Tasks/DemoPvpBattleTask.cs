@@ -39,6 +39,10 @@ namespace Quaterex.ProjectM.Tasks
         {
         }
 
+        void IPvpBattleListener.OnPvpFightActorTakeSkillBallPreNtf(FightActor actor)
+        {
+        }
+
         void IPvpBattleListener.OnPvpFightActorTakeSkillBall(bool taken, FightActor actor)
         {
         }
