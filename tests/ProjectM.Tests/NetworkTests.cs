@@ -7,6 +7,7 @@ using GameServer;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.LibClient;
 using Quaterex.ProjectM.Protocol;
+using UnityEngine;
 using Xunit;
 
 namespace ProjectM.Tests
@@ -110,7 +111,22 @@ namespace ProjectM.Tests
             GameHost.RunUntil(() => LavaDownloadManager.Instance.State == LavaDownloadManager.StateId.DownloadServerListOk);
             Assert.Equal("1.0.0", File.ReadAllText(LavaDownloadManager.Instance.DataRootPath + "ClientVersion.txt"));
             GameHost.RunUntil(() => GameHost.Label("ServerNameLabel").StartsWith("Stand-in"));
+            // A server that is not open yet is refused.
+            PickServer(3);
+            GameHost.Tap("EnterGameButton");
+            GameHost.RunUntil(() => GameHost.Find("TipsLabel") != null && GameHost.Label("TipsLabel").Contains("NotOpen"));
+            StandInPlayer.RunFrame();
+            Assert.NotEqual(prefs.StrInitlizeForGameStart, GameHost.Label("LoginMsgLabel"));
+            PickServer(1);
             GameHost.Login();
+        }
+
+        static void PickServer(int serverId)
+        {
+            GameHost.Tap("ServerButton");
+            var item = UnityEngine.Object.FindObjectsOfType<LoginServerListItemUIController>().First(c => c.mServerListItem.ServerId == serverId);
+            item.RecentServer.gameObject.SendMessage("OnClick");
+            Assert.Equal(item.mServerListItem.ServerName, GameHost.Label("ServerNameLabel"));
         }
 
         [Fact]
@@ -123,6 +139,45 @@ namespace ProjectM.Tests
             GameHost.Server.Start();
             GameHost.Tap("MailButton");
             GameHost.RunUntil(() => result == 0 && TaskManager.instance.FindTask("ReloginTask") == null);
+        }
+    }
+
+    public class OfflineStartTests
+    {
+        /// <summary>
+        /// The example as the host runs it, with taskList ["EldaVoTestTask"]: FakeLibClient logs in
+        /// (no server runs) and a PVE battle opens.
+        /// </summary>
+        [Fact]
+        public void EldaVoTestTaskOpensAPveBattleOffline()
+        {
+            var start = new System.Diagnostics.ProcessStartInfo("dotnet",
+                Path.Combine(AppContext.BaseDirectory, "ProjectM.Example.dll") + " EldaVoTestTask");
+            start.WorkingDirectory = GameHost.RepoRoot();
+            start.RedirectStandardInput = true;
+            start.RedirectStandardOutput = true;
+            var output = new System.Text.StringBuilder();
+            using (var example = System.Diagnostics.Process.Start(start))
+            {
+                example.OutputDataReceived += (sender, e) => { lock (output) output.AppendLine(e.Data); };
+                example.BeginOutputReadLine();
+                var end = DateTime.Now.AddSeconds(60);
+                while (!Shown(output, "label  lbMaxWaveCount:") && DateTime.Now < end)
+                {
+                    example.StandardInput.WriteLine("wait 30");
+                    example.StandardInput.WriteLine("show");
+                    Thread.Sleep(1000);
+                }
+                example.StandardInput.WriteLine("quit");
+                example.WaitForExit();
+            }
+            Assert.True(Shown(output, "FakeLibClient:OnLoginByAuthToken"));
+            Assert.True(Shown(output, "label  lbMaxWaveCount:"));
+        }
+
+        static bool Shown(System.Text.StringBuilder output, string text)
+        {
+            lock (output) return output.ToString().Contains(text);
         }
     }
 }
