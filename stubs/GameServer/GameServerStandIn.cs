@@ -161,7 +161,7 @@ namespace GameServer
             }
             var answer = new List<object>();
             var name = msg.GetType().Name;
-            var ackType = name.EndsWith("Req") ? FindType(name.Substring(0, name.Length - 3) + "Ack") : null;
+            var ackType = name.EndsWith("Req") ? FindType(name.Substring(0, name.Length - 3) + "Ack") ?? PrecedingAck(msg) : null;
             if (ackType != null)
             {
                 var reply = ReadAnswer(ackType, msg);
@@ -241,6 +241,17 @@ namespace GameServer
                     return false;
             }
             return true;
+        }
+
+        /// <summary>
+        /// An ack named otherwise than its request (BattleTeamChangeCardReq answered by
+        /// BattleTeamChangeAck) has the id just before the request's.
+        /// </summary>
+        private Type PrecedingAck(object msg)
+        {
+            Type ackType;
+            _protoProvider.IDTypeMap.TryGetValue(_protoProvider.TypeIDMap[msg.GetType()] - 1, out ackType);
+            return ackType != null && ackType.Name.EndsWith("Ack") ? ackType : null;
         }
 
         private Type FindType(string name)
