@@ -150,6 +150,33 @@ namespace ProjectM.Tests
         }
 
         [Fact]
+        public void RebornTakesTheChosenCardBackToItsStart()
+        {
+            ToMainScene();
+            GameHost.Tap("ExplodeButton");
+            GameHost.RunUntil(() => GameHost.Find("RebornTab") != null);
+            GameHost.Tap("RebornTab");
+            GameHost.Tap("RebornConfirmButton");
+            Assert.Equal("Choose a card to reborn first", GameHost.Label("TipsLabel"));
+
+            Tap(Active<DecomposeUIController>().RebornItemSelect.ItemSprite);
+            // Only evolved free cards of three stars or more are offered: cards 4 and 6 of the player's.
+            GameHost.RunUntil(() => Object.FindObjectsOfType<CardListItemUIController>().Any(c => c.SelectButton.gameObject.activeInHierarchy));
+            var offered = Object.FindObjectsOfType<CardListItemUIController>().Where(c => c.SelectButton.gameObject.activeInHierarchy).ToList();
+            Assert.Equal(new ulong[] { 4, 6 }, offered.Select(c => c.CardInstanceId).OrderBy(id => id));
+            Tap(offered.First(c => c.CardInstanceId == 4).SelectButton);
+            GameHost.RunUntil(() => Active<DecomposeUIController>() != null && Active<DecomposeUIController>().RebornItemSelect.cardInfo != null);
+
+            GameHost.Tap("RebornConfirmButton");
+            var card = GameClient.instance.playerContext.GetClientCardInfoById(4);
+            GameHost.RunUntil(() => Shows("NumberValueLabel", "1000"));
+            Assert.Equal(0, card.EvolutionLevel);
+            Assert.Equal(1, card.Level);
+            CloseGetItem();
+            GameHost.Tap("MainUIButton");
+        }
+
+        [Fact]
         public void CardSelectOffersThreeCardsAndSendsThePick()
         {
             ToMainScene();
