@@ -245,7 +245,8 @@ namespace GameServer
 
         /// <summary>
         /// An ack named otherwise than its request (BattleTeamChangeCardReq answered by
-        /// BattleTeamChangeAck) has the id just before the request's.
+        /// BattleTeamChangeAck, InstanceSweepReq by InstanceSeepAck) has the id just before the
+        /// request's.
         /// </summary>
         private Type PrecedingAck(object msg)
         {

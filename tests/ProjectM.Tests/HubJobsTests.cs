@@ -27,9 +27,12 @@ namespace ProjectM.Tests
 
         static void CloseGetItem()
         {
-            var getItem = Shown<GetItemUIController>();
-            Tap(new[] { getItem.G1ItemRoot.ConfirmButton, getItem.G4ItemRoot.ConfirmButton, getItem.G8ItemRoot.ConfirmButton }
-                .First(button => button.gameObject.activeInHierarchy));
+            UIButton confirm = null;
+            GameHost.RunUntil(() => (confirm = Object.FindObjectsOfType<GetItemUIController>()
+                .SelectMany(g => new[] { g.G1ItemRoot.ConfirmButton, g.G4ItemRoot.ConfirmButton, g.G8ItemRoot.ConfirmButton })
+                .FirstOrDefault(button => button.gameObject.activeInHierarchy)) != null);
+            Tap(confirm);
+            GameHost.RunUntil(() => Object.FindObjectsOfType<GetItemUIController>().Length == 0);
         }
 
         [Fact]
@@ -86,6 +89,32 @@ namespace ProjectM.Tests
         }
 
         [Fact]
+        public void TimeRewardOverACharacterGivesItsItems()
+        {
+            GameHost.StartToMainScene();
+            var playerContext = GameClient.instance.playerContext;
+            int count = playerContext.TimeRewardCount;
+            Assert.True(count > 0);
+            // The rewards sit over characters picked at random.
+            GameHost.Tap(Enumerable.Range(1, 5).Select(i => "CharacterReward0" + i).First(name => GameHost.Find(name) != null));
+            GameHost.RunUntil(() => playerContext.TimeRewardCount == count - 1);
+            CloseGetItem();
+        }
+
+        [Fact]
+        public void StrengthSupplyOffersTheItemsHeldAndUsesOne()
+        {
+            GameHost.StartToMainScene();
+            // The art's energy button is the strength one (MainSceneUIController.SetStrangth).
+            GameHost.Tap("ButtonAddEnergy");
+            var tips = Shown<TipsWindowsUIController>();
+            GameHost.RunUntil(() => GameHost.Find("numberLabel") != null && GameHost.Label("numberLabel") == "2");
+            Tap(tips.ConfirmButton);
+            GameHost.RunUntil(() => Object.FindObjectsOfType<TipsWindowsUIController>().Length == 0);
+            GameHost.RunUntil(() => TaskManager.instance.FindTask("ItemUseNetTask") == null);
+        }
+
+        [Fact]
         public void GameMoneySupplementCountsTheUse()
         {
             GameHost.StartToMainScene();
@@ -121,10 +150,13 @@ namespace ProjectM.Tests
             GameHost.StartToMainScene();
             GameHost.Tap("SetupButton");
             var settings = Shown<SettingsUIController>();
+            var music = GameHost.Find("AudioRoot").GetComponent<AudioSource>();
             Tap(settings.MusicToggleON);
             Assert.Equal(0, PlayerPrefs.GetInt("GameMusic", 1));
+            Assert.False(music.isPlaying);
             Tap(settings.MusicToggleON);
             Assert.Equal(1, PlayerPrefs.GetInt("GameMusic", 0));
+            GameHost.RunUntil(() => music.isPlaying);
 
             Tap(settings.CouponButton);
             settings.CouponInput.value = "ab1";
