@@ -1,0 +1,139 @@
+using System.Linq;
+using GameServer;
+using Quaterex.ProjectM.Core;
+using UnityEngine;
+using Xunit;
+
+namespace ProjectM.Tests
+{
+    /// <summary>
+    /// The mall, recharge, sign-in, shops and activities, played from the main scene.
+    /// </summary>
+    [Collection("Game")]
+    public class MallJobsTests
+    {
+        static void Tap(Component widget)
+        {
+            widget.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+            StandInPlayer.RunFrame();
+        }
+
+        static void TapShown(string name)
+        {
+            GameHost.RunUntil(() => GameHost.Find(name) != null);
+            GameHost.Tap(name);
+        }
+
+        static void BackToMainScene()
+        {
+            GameHost.RunUntil(() => GameHost.Find("MallButton") != null);
+        }
+
+        static T[] Shown<T>(int count) where T : Object
+        {
+            GameHost.RunUntil(() => Object.FindObjectsOfType<T>().Length >= count);
+            return Object.FindObjectsOfType<T>();
+        }
+
+        [Fact]
+        public void MallBuysAnItemAndPromptsWhenGoldIsShort()
+        {
+            GameHost.StartToMainScene();
+            TapShown("MallButton");
+            TapShown("ItemButton");
+            var items = Shown<MallListItemUIController>(5);
+            Tap(items.First(i => i.MallItemInfo.MallItemID == 1).MallBuyButton);
+            TapShown("ConfirmButton");
+            var playerContext = GameClient.instance.playerContext;
+            GameHost.RunUntil(() => playerContext.MallItemList.First(i => i.MallItemID == 1).TodayBuyCount == 1);
+
+            // The money pouch costs 2000 gold; the player has 800.
+            Tap(items.First(i => i.MallItemInfo.MallItemID == 4).MallBuyButton);
+            TapShown("ConfirmButton");
+            Shown<LackMoneyMsgBoxUIController>(1);
+            Assert.Equal(800, playerContext.goldMoney);
+            Tap(Object.FindObjectOfType<LackMoneyMsgBoxUIController>().cancelButton);
+            TapShown("MainUIButton");
+            BackToMainScene();
+        }
+
+        [Fact]
+        public void MallGachaStartsItsCutScene()
+        {
+            GameHost.StartToMainScene();
+            TapShown("MallButton");
+            var mall = Shown<MallUIController>(1)[0];
+            Tap(mall.CommonGachaRootCtrl.GachaButton);
+            GameHost.RunUntil(() => mall.CutSceneCtrl.ResumeA.activeInHierarchy);
+            Assert.Equal(4, GameClient.instance.playerContext.MallInfo.GachaCountLeft);
+            Tap(mall.CutSceneCtrl.OneGetConfirmButton);
+            Tap(mall.MainUIButton);
+            BackToMainScene();
+        }
+
+        [Fact]
+        public void RechargeIsAnsweredUnpaidAndVipPrivilegesAreListed()
+        {
+            GameHost.StartToMainScene();
+            TapShown("MallButton");
+            TapShown("GiftButton");
+            Shown<MallListItemUIController>(5);
+            TapShown("RechargeButton");
+            var slots = Shown<RechargeInfoUIController>(7);
+            Assert.False(GameServerStandIn.RechargePaid);
+            Tap(slots.First(s => s.ConfRechargeInfo.ID == 1).PriceButton);
+            var tips = Shown<TipsBoxUIController>(1)[0];
+            Assert.Equal("The recharge was not paid.", tips.TipsLabel.text);
+            var playerContext = GameClient.instance.playerContext;
+            Assert.Equal(800, playerContext.goldMoney);
+            Assert.Equal(1, playerContext.VIPLevel);
+            Assert.Equal("1", GameHost.Label("CurrentVipLabel"));
+
+            TapShown("CheckVIPWndButton");
+            Assert.True(Shown<VipPrivilegeUIController>(6).Length >= 6);
+            TapShown("MainUIButton");
+            BackToMainScene();
+        }
+
+        [Fact]
+        public void SignInTakesTodaysReward()
+        {
+            GameHost.StartToMainScene();
+            TapShown("SignInyButton");
+            var days = Shown<SignInItemUIController>(7);
+            var open = days.Select(d => d.GetButton).Where(b => b.gameObject.activeInHierarchy).ToList();
+            Assert.Single(open);
+            Tap(open[0]);
+            var playerContext = GameClient.instance.playerContext;
+            GameHost.RunUntil(() => playerContext.HasSignInToday);
+            GameHost.RunUntil(() => Object.FindObjectsOfType<UILabel>().Any(l => l.name == "NumberValueLabel" && l.text == "1500"));
+            Assert.True(playerContext.SigInInfoList[2].HasSignIn);
+            Assert.DoesNotContain(days, d => d.GetButton.gameObject.activeInHierarchy);
+            var getItem = Object.FindObjectOfType<GetItemUIController>();
+            Tap(new[] { getItem.G1ItemRoot.ConfirmButton, getItem.G4ItemRoot.ConfirmButton, getItem.G8ItemRoot.ConfirmButton }
+                .First(button => button.gameObject.activeInHierarchy));
+            Tap(Object.FindObjectOfType<SignInUIController>().CloseButton);
+            BackToMainScene();
+        }
+
+        [Fact]
+        public void CardSoulShopListsAndExchanges()
+        {
+            GameHost.StartToMainScene();
+            TapShown("ExplodeButton");
+            TapShown("ShopTab");
+            var rows = Shown<EquipKongfuItemExchangeListItemUIController>(4);
+            Assert.Equal("120", GameHost.Label("TotalCardSoulLabel"));
+            var pill = rows.First(r => r.ShopItemInfo.ShopItemId == 1);
+            Tap(pill.ExchangeButton);
+            GameHost.RunUntil(() => Object.FindObjectsOfType<UILabel>().Any(l => l.name == "NameLabel" && l.text == "Experience Pill"
+                && l.GetComponentInParent<GetItemUIController>() != null));
+            var getItem = Object.FindObjectOfType<GetItemUIController>();
+            Tap(new[] { getItem.G1ItemRoot.ConfirmButton, getItem.G4ItemRoot.ConfirmButton, getItem.G8ItemRoot.ConfirmButton }
+                .First(button => button.gameObject.activeInHierarchy));
+
+            TapShown("MainUIButton");
+            BackToMainScene();
+        }
+    }
+}
