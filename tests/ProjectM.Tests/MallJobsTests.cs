@@ -24,6 +24,18 @@ namespace ProjectM.Tests
             GameHost.Tap(name);
         }
 
+        static GetItemUIController GetItemShown()
+        {
+            return Object.FindObjectsOfType<GetItemUIController>().FirstOrDefault(c => c.name.StartsWith("GetItemUIPrefab"));
+        }
+
+        static void CloseGetItem()
+        {
+            GameHost.RunUntil(() => GetItemShown() != null);
+            Tap(GetItemShown().G1ItemRoot.ConfirmButton);
+            GameHost.RunUntil(() => GetItemShown() == null);
+        }
+
         static void BackToMainScene()
         {
             GameHost.RunUntil(() => GameHost.Find("MallButton") != null);
@@ -41,13 +53,14 @@ namespace ProjectM.Tests
             GameHost.StartToMainScene();
             TapShown("MallButton");
             TapShown("ItemButton");
-            var items = Shown<MallListItemUIController>(5);
+            var items = Shown<MallListItemUIController>(4);
             Tap(items.First(i => i.MallItemInfo.MallItemID == 1).MallBuyButton);
             TapShown("ConfirmButton");
             var playerContext = GameClient.instance.playerContext;
             GameHost.RunUntil(() => playerContext.MallItemList.First(i => i.MallItemID == 1).TodayBuyCount == 1);
 
             // The money pouch costs 2000 gold; the player has 800.
+            items = Shown<MallListItemUIController>(4);
             Tap(items.First(i => i.MallItemInfo.MallItemID == 4).MallBuyButton);
             TapShown("ConfirmButton");
             Shown<LackMoneyMsgBoxUIController>(1);
@@ -77,11 +90,13 @@ namespace ProjectM.Tests
             GameHost.StartToMainScene();
             TapShown("MallButton");
             TapShown("GiftButton");
-            Shown<MallListItemUIController>(5);
+            Shown<MallListItemUIController>(4);
             TapShown("RechargeButton");
-            var slots = Shown<RechargeInfoUIController>(7);
+            RechargeInfoUIController slot = null;
+            GameHost.RunUntil(() => (slot = Object.FindObjectsOfType<RechargeInfoUIController>()
+                .FirstOrDefault(s => s.ConfRechargeInfo != null && s.ConfRechargeInfo.ID == 1)) != null);
             Assert.False(GameServerStandIn.RechargePaid);
-            Tap(slots.First(s => s.ConfRechargeInfo.ID == 1).PriceButton);
+            Tap(slot.PriceButton);
             var tips = Shown<TipsBoxUIController>(1)[0];
             Assert.Equal("The recharge was not paid.", tips.TipsLabel.text);
             var playerContext = GameClient.instance.playerContext;
@@ -109,9 +124,7 @@ namespace ProjectM.Tests
             GameHost.RunUntil(() => Object.FindObjectsOfType<UILabel>().Any(l => l.name == "NumberValueLabel" && l.text == "1500"));
             Assert.True(playerContext.SigInInfoList[2].HasSignIn);
             Assert.DoesNotContain(days, d => d.GetButton.gameObject.activeInHierarchy);
-            var getItem = Object.FindObjectOfType<GetItemUIController>();
-            Tap(new[] { getItem.G1ItemRoot.ConfirmButton, getItem.G4ItemRoot.ConfirmButton, getItem.G8ItemRoot.ConfirmButton }
-                .First(button => button.gameObject.activeInHierarchy));
+            CloseGetItem();
             Tap(Object.FindObjectOfType<SignInUIController>().CloseButton);
             BackToMainScene();
         }
@@ -128,9 +141,7 @@ namespace ProjectM.Tests
             Tap(pill.ExchangeButton);
             GameHost.RunUntil(() => Object.FindObjectsOfType<UILabel>().Any(l => l.name == "NameLabel" && l.text == "Experience Pill"
                 && l.GetComponentInParent<GetItemUIController>() != null));
-            var getItem = Object.FindObjectOfType<GetItemUIController>();
-            Tap(new[] { getItem.G1ItemRoot.ConfirmButton, getItem.G4ItemRoot.ConfirmButton, getItem.G8ItemRoot.ConfirmButton }
-                .First(button => button.gameObject.activeInHierarchy));
+            CloseGetItem();
 
             TapShown("MainUIButton");
             BackToMainScene();
