@@ -34,6 +34,15 @@ namespace ProjectM.Tests
             }
         }
 
+        static void CloseGetItem()
+        {
+            UIButton confirm = null;
+            GameHost.RunUntil(() => (confirm = Object.FindObjectsOfType<GetItemUIController>().Where(g => g.gameObject.activeInHierarchy)
+                .SelectMany(g => new[] { g.G1ItemRoot.ConfirmButton, g.G4ItemRoot.ConfirmButton, g.G8ItemRoot.ConfirmButton })
+                .FirstOrDefault(button => button.gameObject.activeInHierarchy)) != null);
+            Tap(confirm);
+        }
+
         static GuildItemUIController[] GuildItems()
         {
             return Object.FindObjectsOfType<GuildItemUIController>().Where(i => i.gameObject.activeInHierarchy).ToArray();
@@ -62,9 +71,7 @@ namespace ProjectM.Tests
             Tap(detail.btnGetAward);
             GameHost.RunUntil(() => !GameClient.instance.playerContext.MailBriefInfoDic.ContainsKey(2));
             Assert.Equal(2, list.itemList.Count);
-            var getItem = Shown<GetItemUIController>();
-            Tap(new[] { getItem.G1ItemRoot.ConfirmButton, getItem.G4ItemRoot.ConfirmButton, getItem.G8ItemRoot.ConfirmButton }
-                .First(button => button.gameObject.activeInHierarchy));
+            CloseGetItem();
 
             Tap(list.itemList.First(item => item.MailInstanceId == 3));
             detail = Shown<MailDetailInfoUIController>();
@@ -183,9 +190,7 @@ namespace ProjectM.Tests
             Assert.Equal("2", GameHost.Label("TodayParyNumberLabel"));
             Assert.Equal(2, GameClient.instance.playerContext.GuildCtx.releasePrayBuyCount);
             GameHost.Tap("OKButton");
-            var getItem = Shown<GetItemUIController>();
-            Tap(new[] { getItem.G1ItemRoot.ConfirmButton, getItem.G4ItemRoot.ConfirmButton, getItem.G8ItemRoot.ConfirmButton }
-                .First(button => button.gameObject.activeInHierarchy));
+            CloseGetItem();
             GameHost.Tap("MainSceneButton");
             GameHost.RunUntil(() => GameHost.Find("BJNameLable") != null);
         }

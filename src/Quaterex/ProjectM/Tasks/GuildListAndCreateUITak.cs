@@ -174,9 +174,14 @@ namespace Quaterex.ProjectM.Tasks
             taskReq.Start();
         }
 
+        /// <summary>
+        /// The joined or created guild's members are new to a detail screen paused earlier, so it
+        /// loads their pictures again when it resumes.
+        /// </summary>
         private void OpenGuildDetailInfo()
         {
             Pause();
+            playerContext.GuildCtx.needLoadRes = true;
             UITaskManager.Instance.StartUITask<GuildDetailInfoUITak>(typeof(GuildDetailInfoUITak).Name, (GuildDetailInfoUITak guildTask) =>
             {
                 guildTask.SetupForStart("DetailInfo");
