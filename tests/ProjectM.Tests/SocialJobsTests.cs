@@ -133,8 +133,9 @@ namespace ProjectM.Tests
             // The leader can't dismiss a guild others are still in.
             Tap(detail.GuildDismissButton);
             Tap(detail.GuildMemberPromotionTipRoot.ConfirmButton);
-            Frames(30);
+            GameHost.RunUntil(() => GameHost.Find("TipsLabel") != null);
             Assert.True(detail.gameObject.activeInHierarchy);
+            GameHost.RunUntil(() => GameHost.Find("TipsLabel") == null);
 
             crane = Object.FindObjectsOfType<GuildMemberInfoUIController>()
                 .First(m => m.gameObject.activeInHierarchy && m.proGuildMemberInfo != null && m.proGuildMemberInfo.Name == "Old Crane");
