@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Threading;
 using Quaterex.ProjectM.Core;
+using Quaterex.ProjectM.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -103,7 +104,7 @@ namespace ProjectM.Tests
         }
 
         [Fact]
-        public void GuildListSearchesAndCreatesAGuildWhoseLeaderPromotesFiresAndDismisses()
+        public void GuildListSearchesAndCreatesAGuildWhoseLeaderSetsTheNoticePromotesFiresAndDismisses()
         {
             GameHost.StartToMainScene();
             var list = OpenGuildList();
@@ -122,6 +123,10 @@ namespace ProjectM.Tests
             var detail = Shown<GuildDetailInfoUIController>();
             GameHost.RunUntil(() => detail.GuildNameLabel.text == "Tester's Cart");
             var guild = GameClient.instance.playerContext.GuildCtx;
+            Tap(detail.GuildAnnouncementButton);
+            detail.GuildAnnouncementChangerUIRoot.AnnouncementChangeInput.value = "Carts leave at noon.";
+            Tap(detail.GuildAnnouncementChangerUIRoot.ConfirmButton);
+            GameHost.RunUntil(() => detail.GuildAnnouncementLabel.text == "Carts leave at noon.");
 
             var crane = Object.FindObjectsOfType<GuildMemberInfoUIController>()
                 .First(m => m.gameObject.activeInHierarchy && m.proGuildMemberInfo != null && m.proGuildMemberInfo.Name == "Old Crane");
@@ -151,7 +156,7 @@ namespace ProjectM.Tests
         }
 
         [Fact]
-        public void GuildJoinedShowsMembersAndLogSetsTheNoticeAndResigns()
+        public void GuildJoinedShowsMembersLogAndAMembersTeamThenResigns()
         {
             GameHost.StartToMainScene();
             var list = OpenGuildList();
@@ -164,6 +169,17 @@ namespace ProjectM.Tests
             GameHost.RunUntil(() => detail.GuildLogRoot.gameObject.activeInHierarchy);
             Assert.Contains("Level UP to 3", detail.GuildLogRoot.LogItemUIPrefab.transform.parent.GetComponent<UITextList>().textLabel.text);
             Tap(detail.GuildLogRoot.CloseButton);
+
+            Tap(Object.FindObjectsOfType<GuildMemberInfoUIController>()
+                .First(m => m.gameObject.activeInHierarchy && m.proGuildMemberInfo != null && m.proGuildMemberInfo.Name == "Iron Fan").DetailInfoButton);
+            var manage = detail.GuildMemberDetailInfoRoot.GuildMemberManageUIRoot;
+            Tap(new[] { manage.CheckButton01, manage.CheckButton02, manage.CheckButton03 }.First(b => b.gameObject.activeInHierarchy));
+            var team = Shown<BattleTeamUIController>();
+            Assert.Equal(2, GuildDetailInfoUITak.proBattleSlotInfoList.Count);
+            Tap(team.ReturnButton);
+            GameHost.RunUntil(() => detail.GuildMemberDetailInfoRoot.gameObject.activeInHierarchy);
+            Assert.Equal("Iron Fan", detail.GuildMemberDetailInfoRoot.MemberNameLabel.text);
+            Tap(detail.GuildMemberDetailInfoRoot.CloseButton);
 
             Tap(detail.GuildResignButton);
             Tap(detail.GuildMemberPromotionTipRoot.ConfirmButton);
