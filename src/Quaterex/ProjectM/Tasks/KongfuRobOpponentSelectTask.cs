@@ -60,15 +60,19 @@ namespace Quaterex.ProjectM.Tasks
             base.OnPause();
         }
 
-        /// <summary>
-        /// The list of box thresholds must already hold at least three entries, one per box in
-        /// order.
-        /// </summary>
         public void SetupForStart(List<ProKongfuRobPlayerInfo> playerList, uint boxStateBitSet,int winCount, System.Action returnAction)
         {
             _playerList = playerList;
             _returnAction = returnAction;
             _currWinCount = winCount;
+            // Box i is the item the configurable const names, reached at i + 1 wins in a row.
+            _boxState = new List<byte> { 0, 0, 0 };
+            _boxIdAndWinCountList = new List<KeyValuePair<int, int>>();
+            for (int i = 0; i < 3; i++)
+            {
+                ConfigableConstId boxConstId = ConfigableConstId.ConfigableConstId_KongfuRobWinningStreakBox1 + i;
+                _boxIdAndWinCountList.Add(new KeyValuePair<int, int>(LogicDataHelper.ConfigDataLoader.GetConfigableConst(boxConstId).Value, i + 1));
+            }
             for (int i = 0; i < 3; i++)
             {
                 // Bit i of boxStateBitSet marks box i as already claimed, read from the lowest bit
@@ -226,6 +230,11 @@ namespace Quaterex.ProjectM.Tasks
             {
                 OnLoadResComplete();
             }
+        }
+
+        protected override bool CheckLoadResComplete()
+        {
+            return _helpInfoLayer.isLoaded && base.CheckLoadResComplete();
         }
 
         protected override void UpdateDynamicDataToViewImpl(string param = "")
