@@ -52,6 +52,7 @@ namespace ProjectM.Tests
             GameHost.RunUntil(() => GameHost.Find("btnSkip") != null);
             Frames(30);
             GameHost.Tap("btnSkip");
+            GameHost.RunUntil(() => GameHost.Find("buttonCheckFormation") != null);
             var result = Shown<PvpBattleResultUIController>();
             Assert.True(result.winUIGroup.activeSelf);
             Assert.Equal(4, GameClient.instance.playerContext.arenaRemainChallengeCount);
@@ -61,6 +62,52 @@ namespace ProjectM.Tests
             result.buttonConfirm.SendMessage("OnClick");
             GameHost.RunUntil(() => GameHost.Find("buttonHomeScene") != null);
             GameHost.Tap("buttonHomeScene");
+            GameHost.RunUntil(() => GameHost.Find("BJNameLable") != null);
+        }
+    
+
+        [Fact]
+        public void KongfuRobRobsAMissingFragmentAndCombinesAWholeOne()
+        {
+            GameHost.StartToMainScene();
+            GameHost.Tap("KongfuButton");
+            GameHost.RunUntil(() => GameHost.Find("KongfuRobButton") != null);
+            GameHost.Tap("KongfuRobButton");
+            GameHost.RunUntil(() => GameHost.Find("combineButton") != null);
+            // Swallow Step's second part is missing: the player robs it.
+            GameHost.Tap("fragmentPart_5");
+            GameHost.RunUntil(() => Names<KongfuOpponentSelectEnemyItemController>(item => item.opponentNameLabel) == "Hei Feng,Mo Yan,Su Lan");
+
+            GameHost.Tap("robButton");
+            GameHost.RunUntil(() => GameHost.Find("RobCountSelectionDlg") != null);
+            // The dialog's buttons answer by their names in the prefab: the first robs once.
+            var robOnce = GameHost.Find("RobCountSelectionDlg").GetComponent<SimpleFunctionalDlgItemController>().buttonList[0];
+            robOnce.name = "ButtonSweepOnce";
+            GameHost.Tap("ButtonSweepOnce");
+            GameHost.RunUntil(() => GameHost.Find("btnSkip") != null);
+            Frames(30);
+            GameHost.Tap("btnSkip");
+            GameHost.RunUntil(() => GameHost.Find("robKongfuLabel") != null);
+            var result = Shown<KongfuRobBattleResultUIController>();
+            GameHost.RunUntil(() => result.robSuccessLabel.gameObject.activeInHierarchy);
+            Assert.StartsWith("Swallow Step", result.robKongfuLabel.text);
+
+            GameHost.RunUntil(() => result.buttonConfirm.isEnabled, 40);
+            result.buttonConfirm.SendMessage("OnClick");
+            GameHost.RunUntil(() => GameHost.Find("combineButton") != null);
+
+            // Swallow Step lacks a part: no combine. Still Water has all three: it combines.
+            GameHost.Tap("combineButton");
+            GameHost.RunUntil(() => GameHost.Find("TipsLabel") != null);
+            Assert.Equal("Not enough fragments to combine", GameHost.Label("TipsLabel"));
+            Object.FindObjectsOfType<KongfuRobFragmentItemUIController>()
+                .First(item => item.kongfuNameLabel.text == "Still Water").SendMessage("OnClick");
+            GameHost.Tap("combineButton");
+            GameHost.RunUntil(() => Object.FindObjectsOfType<GetItemUIItemController>().Any(item => item.NameLabel.text == "Still Water"));
+            var getItem = Object.FindObjectOfType<GetItemUIController>();
+            new[] { getItem.G1ItemRoot.ConfirmButton, getItem.G4ItemRoot.ConfirmButton, getItem.G8ItemRoot.ConfirmButton }
+                .First(button => button.gameObject.activeInHierarchy).SendMessage("OnClick");
+            GameHost.Tap("mainUIButton");
             GameHost.RunUntil(() => GameHost.Find("BJNameLable") != null);
         }
     }
