@@ -110,5 +110,22 @@ namespace ProjectM.Tests
             GameHost.Tap("mainUIButton");
             GameHost.RunUntil(() => GameHost.Find("BJNameLable") != null);
         }
+
+        [Fact]
+        public void DaoChangSignsUpInTheApplicationDays()
+        {
+            GameHost.StartToMainScene();
+            GameHost.Tap("DaoChangButton");
+            GameHost.RunUntil(() => GameHost.Find("ToSignUpButton") != null);
+            Assert.Equal("Any escorts may fight.", GameHost.Label("RequestCondLabel"));
+            GameHost.Tap("ToSignUpButton");
+            GameHost.RunUntil(() => GameHost.Find("ApplyDialogConfirmButton") != null);
+            GameHost.Tap("ApplyDialogConfirmButton");
+            GameHost.RunUntil(() => GameClient.instance.playerContext.clientDaoChangInfo.ApplicationFinished);
+            GameHost.RunUntil(() => GameHost.Find("HaveSignedUpButton") != null);
+            Assert.Equal("You have signed up for the tournament", GameHost.Label("TipsLabel"));
+            GameHost.Tap("MainUIButton");
+            GameHost.RunUntil(() => GameHost.Find("BJNameLable") != null);
+        }
     }
 }
