@@ -4,9 +4,11 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using GameServer;
 using Quaterex.ProjectM.Core;
+using Quaterex.ProjectM.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -55,7 +57,10 @@ namespace ProjectM.Tests
         public static void StartToMainScene()
         {
             if (Server != null)
+            {
+                BackToMainScene();
                 return;
+            }
             var root = RepoRoot();
             Port = FreePort();
             HttpPort = FreePort();
@@ -91,6 +96,27 @@ namespace ProjectM.Tests
                 announcement.ConfirmButton.gameObject.SendMessage("OnClick");
                 RunUntil(() => !playerContext.canShowAnnouncement);
             }
+        }
+
+        /// <summary>
+        /// A test may end on any screen and change the player: the screens still running are
+        /// paused, and the player returns to the login and logs in again, as from the settings, so
+        /// each test starts from the main scene with the player the server holds.
+        /// </summary>
+        static void BackToMainScene()
+        {
+            var tasks = (Dictionary<string, Task>)typeof(UITaskManager)
+                .GetField("_UITaskDict", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(UITaskManager.Instance);
+            foreach (var task in tasks.Values.ToList())
+            {
+                if (task.state == TaskState.Running && task.name != "LoadingUITask")
+                {
+                    task.Pause();
+                }
+            }
+            typeof(GameClient).Assembly.GetType("Quaterex.ProjectM.Tasks.LoginTask").GetMethod("ReturnToLogin").Invoke(null, null);
+            RunUntil(() => Find("EnterGameButton") != null);
+            Login();
         }
 
         public static GameObject Find(string name)
