@@ -50,5 +50,36 @@ namespace ProjectM.Tests
             Assert.Equal(50, info.Honour);
             Shown<GetItemUIController>();
         }
+
+        // PVE events hub -> SF Express: the slots show; a locked slot is refused; a free slot lists
+        // the tasks and refreshes them; a finished slot's reward is taken and the slot freed.
+        [Fact]
+        public void SFExpressListsTasksRefreshesAndTakesASlotReward()
+        {
+            GameHost.StartToMainScene();
+            GameHost.Tap("PVEExButton");
+            Enter(Shown<PVEEventUIController>().SFExpressageController);
+            var slots = Shown<SFTaskStartRootUIController>().TaskSlotCtrlList;
+            var context = GameClient.instance.playerContext.SFExpressCtx;
+            GameHost.RunUntil(() => slots[2].SfExpressTaskSlotInfo != null);
+
+            Tap(slots[2].StartButton);
+            GameHost.RunUntil(() => GameHost.Find("TipsLabel") != null);
+            Assert.DoesNotContain(Object.FindObjectsOfType<SFTaskSelectRootUIController>(), root => root.gameObject.activeInHierarchy);
+
+            Tap(slots[0].StartButton);
+            var select = Shown<SFTaskSelectRootUIController>();
+            GameHost.RunUntil(() => select.gameObject.activeInHierarchy && select.TaskItemList.Count(t => t.gameObject.activeInHierarchy) == 3);
+            Assert.Equal("Guard the Salt Cart", select.TaskItemList[0].TaskNameLabel.text);
+            Tap(select.RefreshButton);
+            GameHost.RunUntil(() => select.TaskItemList[0].TaskNameLabel.text == "Letters to the Border");
+            Assert.Equal("0", select.FreeRefreshCountLabel.text);
+            GameHost.Tap("ReturnButton");
+
+            Tap(slots[1].AwardButton);
+            Tap(Shown<SFTaskAwardRootUIController>().GetButton);
+            GameHost.RunUntil(() => context.SFExpressTaskSlotInfoList[1].State == 1);
+            Shown<GetItemUIController>();
+        }
     }
 }
