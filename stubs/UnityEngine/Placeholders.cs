@@ -98,7 +98,9 @@ namespace UnityEngine
                 return;
             foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
-                if (f.IsInitOnly || f.DeclaringType.Assembly == typeof(Object).Assembly && f.DeclaringType.Namespace == "UnityEngine")
+                // A game script kept out of the inspector is one the code attaches itself, not the art.
+                if (f.IsInitOnly || f.DeclaringType.Assembly == typeof(Object).Assembly && f.DeclaringType.Namespace == "UnityEngine"
+                    || f.IsDefined(typeof(HideInInspector), false) && f.FieldType.Assembly != typeof(Object).Assembly)
                     continue;
                 Type ft = f.FieldType;
                 object value = f.GetValue(c);

@@ -21,6 +21,14 @@ namespace ProjectM.Tests
             return found;
         }
 
+        static void CloseGetItem()
+        {
+            var getItem = Shown<GetItemUIController>();
+            var buttons = new[] { getItem.G1ItemRoot.ConfirmButton, getItem.G4ItemRoot.ConfirmButton, getItem.G8ItemRoot.ConfirmButton };
+            GameHost.RunUntil(() => buttons.Any(button => button.gameObject.activeInHierarchy));
+            Tap(buttons.First(button => button.gameObject.activeInHierarchy));
+        }
+
         static void Enter(PVEEventItemController item)
         {
             Tap(item.unlockObj.transform);
@@ -80,6 +88,37 @@ namespace ProjectM.Tests
             Tap(Shown<SFTaskAwardRootUIController>().GetButton);
             GameHost.RunUntil(() => context.SFExpressTaskSlotInfoList[1].State == 1);
             Shown<GetItemUIController>();
+        }
+
+        // Activities hub -> treasure hunt tab -> begin: the board shows the server's squares; a
+        // step eats a ration and moves on; the free refresh lays a new board; today's finds list.
+        [Fact]
+        public void TreasureHuntMovesRefreshesAndListsTheFinds()
+        {
+            GameHost.StartToMainScene();
+            GameHost.Tap("ActivityButton");
+            var hub = Shown<GameActivityUIController>();
+            Tap(hub.TreasureHuntTabItem);
+            GameHost.RunUntil(() => hub.TreasureHuntUICtrl != null && hub.TreasureHuntUICtrl.gameObject.activeInHierarchy);
+            Tap(hub.TreasureHuntUICtrl.BeginButton);
+            var board = Shown<TreasureHuntUIController>();
+            var hunt = GameClient.instance.playerContext.treasureHuntContext;
+            GameHost.RunUntil(() => board.StepCtrlList[1].StepConfInfo != null);
+            Assert.Equal("Silver", board.StepCtrlList[1].StepConfInfo.Name);
+            Assert.Equal("Lucky Star", board.StepCtrlList[3].StepConfInfo.Name);
+
+            Tap(board.AdvanceButton);
+            GameHost.RunUntil(() => hunt.CurrentStep == 1);
+            Assert.Equal(2, hunt.CurrentFood);
+
+            CloseGetItem();
+            Tap(board.RefreshButton);
+            Tap(Shown<TipsWindowsUIController>().ConfirmButton);
+            GameHost.RunUntil(() => board.StepCtrlList[1].StepConfInfo.Name == "Gold");
+            Assert.Equal(0, hunt.FreeRefreshNumLeft);
+
+            Tap(board.TodayCollectButton);
+            GameHost.RunUntil(() => Object.FindObjectsOfType<GiftPreviewUIController>().Length > 0);
         }
     }
 }
