@@ -56,7 +56,9 @@ namespace ProjectM.Tests
             var info = GameClient.instance.playerContext.clientAdventrueInfo;
             GameHost.RunUntil(() => info.CurrentLevel == 2);
             Assert.Equal(50, info.Honour);
-            Shown<GetItemUIController>();
+            CloseGetItem();
+            Tap(adventure.CommonRoot.MainUIButton);
+            GameHost.RunUntil(() => GameHost.Find("BJNameLable") != null);
         }
 
         // PVE events hub -> SF Express: the slots show; a locked slot is refused; a free slot lists
@@ -82,12 +84,15 @@ namespace ProjectM.Tests
             Tap(select.RefreshButton);
             GameHost.RunUntil(() => select.TaskItemList[0].TaskNameLabel.text == "Letters to the Border");
             Assert.Equal("0", select.FreeRefreshCountLabel.text);
-            GameHost.Tap("ReturnButton");
+            var screen = Shown<SFExpressageUIController>();
+            Tap(screen.ReturnButton);
 
             Tap(slots[1].AwardButton);
             Tap(Shown<SFTaskAwardRootUIController>().GetButton);
             GameHost.RunUntil(() => context.SFExpressTaskSlotInfoList[1].State == 1);
-            Shown<GetItemUIController>();
+            CloseGetItem();
+            Tap(screen.MainUIButton);
+            GameHost.RunUntil(() => GameHost.Find("BJNameLable") != null);
         }
 
         // Activities hub -> treasure hunt tab -> begin: the board shows the server's squares; a
@@ -118,7 +123,10 @@ namespace ProjectM.Tests
             Assert.Equal(0, hunt.FreeRefreshNumLeft);
 
             Tap(board.TodayCollectButton);
-            GameHost.RunUntil(() => Object.FindObjectsOfType<GiftPreviewUIController>().Length > 0);
+            GameHost.RunUntil(() => Object.FindObjectsOfType<GiftPreviewItemUIController>().Length == 3);
+            Tap(Shown<GiftPreviewUIController>().CloseButton);
+            Tap(board.MainUIButton);
+            GameHost.RunUntil(() => GameHost.Find("BJNameLable") != null);
         }
     }
 }
