@@ -57,6 +57,16 @@ namespace ProjectM.Tests
             GameHost.RunUntil(() => info.CurrentLevel == 2);
             Assert.Equal(50, info.Honour);
             CloseGetItem();
+
+            // The first mile's bonus box, reached, gives its items.
+            var point = adventure.WayRoot.WayPointList[0].GetComponent<AdventureUISpecialWayPointController>();
+            Assert.Equal(1, point.BoxState);
+            Tap(point.unOpenedBoxSprite);
+            GameHost.RunUntil(() => GameHost.Find("getButton") != null);
+            GameHost.Tap("getButton");
+            GameHost.RunUntil(() => info.BonusTaken == 2);
+            GameHost.RunUntil(() => Object.FindObjectsOfType<UILabel>().Count(l => l.name == "NameLabel" && (l.text == "Money" || l.text == "Experience Pill")) == 2);
+            CloseGetItem();
             Tap(adventure.CommonRoot.MainUIButton);
             GameHost.RunUntil(() => GameHost.Find("BJNameLable") != null);
         }
