@@ -97,8 +97,7 @@ namespace ProjectM.Tests
                 .FirstOrDefault(s => s.ConfRechargeInfo != null && s.ConfRechargeInfo.ID == 1)) != null);
             Assert.False(GameServerStandIn.RechargePaid);
             Tap(slot.PriceButton);
-            var tips = Shown<TipsBoxUIController>(1)[0];
-            Assert.Equal("The recharge was not paid.", tips.TipsLabel.text);
+            GameHost.RunUntil(() => Object.FindObjectsOfType<TipsBoxUIController>().Any(t => t.TipsLabel.text == "The recharge was not paid."));
             var playerContext = GameClient.instance.playerContext;
             Assert.Equal(800, playerContext.goldMoney);
             Assert.Equal(1, playerContext.VIPLevel);
@@ -107,6 +106,23 @@ namespace ProjectM.Tests
             TapShown("CheckVIPWndButton");
             Assert.True(Shown<VipPrivilegeUIController>(6).Length >= 6);
             TapShown("MainUIButton");
+            BackToMainScene();
+        }
+
+        [Fact]
+        public void ActivityHubTakesTheVipProfitGiftOfTheDay()
+        {
+            GameHost.StartToMainScene();
+            TapShown("ActivityButton");
+            var hub = Shown<GameActivityUIController>(1)[0];
+            TapShown("VIPProfitTabItem");
+            GameHost.RunUntil(() => hub.VIPProfitUICtrl.MoneyNumberLabel.text == "800");
+            var gifts = Shown<GameActivityVIPProfitUIItemController>(7);
+            Tap(gifts.Select(g => g.GetButton).First(b => b.gameObject.activeInHierarchy));
+            var playerContext = GameClient.instance.playerContext;
+            GameHost.RunUntil(() => playerContext.VIPProfitGiftList[0].IsTaken && playerContext.HasTakeTodayVIPProfitReward);
+            CloseGetItem();
+            TapShown("MainSceneButton");
             BackToMainScene();
         }
 
