@@ -11,8 +11,8 @@ namespace UnityEngine
     {
         // The editor would have bound arrays of UI items; the code loops over them or indexes them with data.
         private const int ArraySize = 10;
-        // How deep blank children get their own fields filled (a bound widget and its group are two levels).
-        private const int MaxDepth = 12;
+        // How deep blank children get their own fields filled.
+        private const int MaxDepth = 6;
 
         private static readonly Dictionary<Type, Type> _concrete = new Dictionary<Type, Type>();
 
@@ -135,13 +135,15 @@ namespace UnityEngine
 
         private static Object Blank(Type type, string name, Transform parent)
         {
+            if (type == typeof(GameObject) || type == typeof(Object))
+                return MakeChildPath(parent, name).gameObject;
             if (type == typeof(Transform))
                 return MakeChildPath(parent, name);
-            // A bound widget sits in a group of its own, as in the editor: the code shows or hides a widget's group by its parent.
-            if (type == typeof(GameObject) || type == typeof(Object))
-                return MakeChildPath(parent, name + "Group/" + name).gameObject;
-            if (typeof(Component).IsAssignableFrom(type))
+            // A bound label sits in a group of its own, as in the editor: the code shows or hides a label's group by its parent.
+            if (type == typeof(UILabel))
                 return MakeChildPath(parent, name + "Group/" + name).gameObject.GetComponent(type);
+            if (typeof(Component).IsAssignableFrom(type))
+                return MakeChildPath(parent, name).gameObject.GetComponent(type);
             return Asset(type, name);
         }
     }
