@@ -94,9 +94,22 @@ namespace ProjectM.Tests
             Tap(select.RefreshButton);
             GameHost.RunUntil(() => select.TaskItemList[0].TaskNameLabel.text == "Letters to the Border");
             Assert.Equal("0", select.FreeRefreshCountLabel.text);
-            var screen = Shown<SFExpressageUIController>();
-            Tap(screen.ReturnButton);
 
+            // A task's detail leads to the card pick: the escort sets off with the chosen card.
+            Tap(select.TaskItemList[0].DetailButton);
+            Tap(Shown<SFTaskDetailRootUIController>().AcceptButton);
+            CardListItemUIController card = null;
+            GameHost.RunUntil(() => (card = Object.FindObjectsOfType<CardListItemUIController>()
+                .FirstOrDefault(c => c.CardInstanceId == 4 && c.SelectButton.gameObject.activeInHierarchy)) != null);
+            Tap(card.SelectButton);
+            Tap(Shown<CardListUIController>().SFStartButton);
+            Tap(Shown<TipsWindowsUIController>().ConfirmButton);
+            GameHost.RunUntil(() => context.SFExpressTaskSlotInfoList[0].State == 2);
+            Assert.True(GameClient.instance.playerContext.GetClientCardInfoById(4).IsInSFExpress);
+
+            var screen = Shown<SFExpressageUIController>();
+            slots = Shown<SFTaskStartRootUIController>().TaskSlotCtrlList;
+            GameHost.RunUntil(() => slots[1].AwardButton.gameObject.activeInHierarchy);
             Tap(slots[1].AwardButton);
             Tap(Shown<SFTaskAwardRootUIController>().GetButton);
             GameHost.RunUntil(() => context.SFExpressTaskSlotInfoList[1].State == 1);
