@@ -71,6 +71,39 @@ namespace ProjectM.Tests
             GameHost.RunUntil(() => GameHost.Find("BJNameLable") != null);
         }
 
+        // A road into a fight: the battle is played to its result, the server's verify gives the
+        // stars and honour the win screen counts, and the reward is taken.
+        [Fact]
+        public void AdventureFightIsPlayedAndVerified()
+        {
+            GameHost.StartToMainScene();
+            GameHost.Tap("PVEExButton");
+            Enter(Shown<PVEEventUIController>().adventureController);
+            var incident = Shown<AdventureUIController>().IncidentRoot;
+            GameHost.RunUntil(() => incident.InitRoot.gameObject.activeInHierarchy);
+            Tap(incident.InitRoot.StartAdventureButton);
+            var roads = incident.SelectingPathRoot.PathButtonList;
+            GameHost.RunUntil(() => roads[1].gameObject.activeInHierarchy);
+            Tap(roads[1].PathButton);
+            GameHost.RunUntil(() => incident.PreparingFightRoot.gameObject.activeInHierarchy, 30);
+            Tap(incident.PreparingFightRoot.StartBattleButton);
+
+            GameHost.RunUntil(() => GameHost.Find("lblExpCount") != null && GameHost.Label("lblExpCount") == "20", 120);
+            GameHost.RunUntil(() => GameHost.Find("buttonConfirm").GetComponent<UIButton>().isEnabled);
+            GameHost.Tap("buttonConfirm");
+            var adventure = Shown<AdventureUIController>();
+            GameHost.RunUntil(() => adventure.IncidentRoot.BattleWinRoot.gameObject.activeInHierarchy);
+            var info = GameClient.instance.playerContext.clientAdventrueInfo;
+            Assert.Equal(3, info.FightStar);
+            Assert.Equal(20, info.FightHonour);
+
+            Tap(adventure.IncidentRoot.BattleWinRoot.ContinueAdventureButton);
+            GameHost.RunUntil(() => info.FightStar == 0 && info.CurrentLevel == 2);
+            CloseGetItem();
+            Tap(adventure.CommonRoot.MainUIButton);
+            GameHost.RunUntil(() => GameHost.Find("BJNameLable") != null);
+        }
+
         // PVE events hub -> SF Express: the slots show; a locked slot is refused; a free slot lists
         // the tasks and refreshes them; a finished slot's reward is taken and the slot freed.
         [Fact]
