@@ -1,4 +1,3 @@
-using Quaterex.ProjectM.Core;
 using Xunit;
 
 namespace ProjectM.Tests
@@ -33,10 +32,11 @@ namespace ProjectM.Tests
         [Fact]
         public void ActiveInstanceIsEnteredFromTheEventsHubAndSwept()
         {
-            ToMainScene();
+            GameHost.StartToMainScene();
             GameHost.Tap("PVEExButton");
-            GameHost.RunUntil(() => GameHost.Find("enterButton") != null);
-            GameHost.Find("chuangWangBaoZangController").transform.Find("unlockObj").gameObject.SendMessage("OnClick");
+            // The hub has loaded when it describes the item it selects first.
+            GameHost.RunUntil(() => GameHost.Find("describeLabel") != null && GameHost.Label("describeLabel") != "");
+            GameHost.Find("chuangWangBaoZangController").GetComponent<PVEEventItemController>().unlockObj.SendMessage("OnClick");
             GameHost.RunUntil(() => GameHost.Label("describeLabel") == "Opens at level 5.");
             GameHost.Tap("enterButton");
             GameHost.RunUntil(() => GameHost.Find("challengeCountValueLabel") != null);
@@ -54,18 +54,9 @@ namespace ProjectM.Tests
             GameHost.RunUntil(() => GameHost.Find("PVEButton") != null);
         }
 
-        static void ToMainScene()
-        {
-            GameHost.StartToMainScene();
-            // The login announcement holds the main scene's buttons until it is closed.
-            GameHost.RunUntil(() => GameHost.Find("ConfirmButton") != null || !GameClient.instance.playerContext.canShowAnnouncement);
-            if (GameClient.instance.playerContext.canShowAnnouncement)
-                GameHost.Tap("ConfirmButton");
-        }
-
         static void ToLevelsScreen()
         {
-            ToMainScene();
+            GameHost.StartToMainScene();
             GameHost.Tap("PVEButton");
             GameHost.RunUntil(() => GameHost.Find("EnterChapterButton") != null);
             Assert.Contains(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => l.text == "Misty Pass");
