@@ -131,7 +131,7 @@ namespace ProjectM.Tests
             Assert.Equal("Choose something to decompose first", GameHost.Label("TipsLabel"));
 
             GameHost.Tap("AddCardButton");
-            var slots = GameHost.Find("DecomposeItem1").transform.parent.GetComponent<DecomposeUIController>().DecomposeItemList;
+            var slots = Active<DecomposeUIController>().DecomposeItemList;
             GameHost.RunUntil(() => slots[0].cardInfo != null);
             // Free cards of three stars or more: not in the team, not locked.
             Assert.All(slots.Where(s => s.cardInfo != null), s => Assert.True(s.cardInfo.Star >= 3 && !s.cardInfo.IsLock && s.cardInfo.CardInstanceId > 3));
