@@ -21,6 +21,14 @@ namespace ProjectM.Tests
             return found;
         }
 
+        static void CloseGetItem()
+        {
+            var getItem = Shown<GetItemUIController>();
+            var buttons = new[] { getItem.G1ItemRoot.ConfirmButton, getItem.G4ItemRoot.ConfirmButton, getItem.G8ItemRoot.ConfirmButton };
+            GameHost.RunUntil(() => buttons.Any(button => button.gameObject.activeInHierarchy));
+            Tap(buttons.First(button => button.gameObject.activeInHierarchy));
+        }
+
         static void Enter(PVEEventItemController item)
         {
             Tap(item.unlockObj.transform);
@@ -48,7 +56,87 @@ namespace ProjectM.Tests
             var info = GameClient.instance.playerContext.clientAdventrueInfo;
             GameHost.RunUntil(() => info.CurrentLevel == 2);
             Assert.Equal(50, info.Honour);
-            Shown<GetItemUIController>();
+            CloseGetItem();
+
+            // The first mile's bonus box, reached, gives its items.
+            var point = adventure.WayRoot.WayPointList[0].GetComponent<AdventureUISpecialWayPointController>();
+            Assert.Equal(1, point.BoxState);
+            Tap(point.unOpenedBoxSprite);
+            GameHost.RunUntil(() => GameHost.Find("getButton") != null);
+            GameHost.Tap("getButton");
+            GameHost.RunUntil(() => info.BonusTaken == 2);
+            GameHost.RunUntil(() => Object.FindObjectsOfType<UILabel>().Count(l => l.name == "NameLabel" && (l.text == "Money" || l.text == "Experience Pill")) == 2);
+            CloseGetItem();
+            Tap(adventure.CommonRoot.MainUIButton);
+            GameHost.RunUntil(() => GameHost.Find("BJNameLable") != null);
+        }
+
+        // PVE events hub -> SF Express: the slots show; a locked slot is refused; a free slot lists
+        // the tasks and refreshes them; a finished slot's reward is taken and the slot freed.
+        [Fact]
+        public void SFExpressListsTasksRefreshesAndTakesASlotReward()
+        {
+            GameHost.StartToMainScene();
+            GameHost.Tap("PVEExButton");
+            Enter(Shown<PVEEventUIController>().SFExpressageController);
+            var slots = Shown<SFTaskStartRootUIController>().TaskSlotCtrlList;
+            var context = GameClient.instance.playerContext.SFExpressCtx;
+            GameHost.RunUntil(() => slots[2].SfExpressTaskSlotInfo != null);
+
+            Tap(slots[2].StartButton);
+            GameHost.RunUntil(() => GameHost.Find("TipsLabel") != null);
+            Assert.DoesNotContain(Object.FindObjectsOfType<SFTaskSelectRootUIController>(), root => root.gameObject.activeInHierarchy);
+
+            Tap(slots[0].StartButton);
+            var select = Shown<SFTaskSelectRootUIController>();
+            GameHost.RunUntil(() => select.gameObject.activeInHierarchy && select.TaskItemList.Count(t => t.gameObject.activeInHierarchy) == 3);
+            Assert.Equal("Guard the Salt Cart", select.TaskItemList[0].TaskNameLabel.text);
+            Tap(select.RefreshButton);
+            GameHost.RunUntil(() => select.TaskItemList[0].TaskNameLabel.text == "Letters to the Border");
+            Assert.Equal("0", select.FreeRefreshCountLabel.text);
+            var screen = Shown<SFExpressageUIController>();
+            Tap(screen.ReturnButton);
+
+            Tap(slots[1].AwardButton);
+            Tap(Shown<SFTaskAwardRootUIController>().GetButton);
+            GameHost.RunUntil(() => context.SFExpressTaskSlotInfoList[1].State == 1);
+            CloseGetItem();
+            Tap(screen.MainUIButton);
+            GameHost.RunUntil(() => GameHost.Find("BJNameLable") != null);
+        }
+
+        // Activities hub -> treasure hunt tab -> begin: the board shows the server's squares; a
+        // step eats a ration and moves on; the free refresh lays a new board; today's finds list.
+        [Fact]
+        public void TreasureHuntMovesRefreshesAndListsTheFinds()
+        {
+            GameHost.StartToMainScene();
+            GameHost.Tap("ActivityButton");
+            var hub = Shown<GameActivityUIController>();
+            Tap(hub.TreasureHuntTabItem);
+            GameHost.RunUntil(() => hub.TreasureHuntUICtrl != null && hub.TreasureHuntUICtrl.gameObject.activeInHierarchy);
+            Tap(hub.TreasureHuntUICtrl.BeginButton);
+            var board = Shown<TreasureHuntUIController>();
+            var hunt = GameClient.instance.playerContext.treasureHuntContext;
+            GameHost.RunUntil(() => board.StepCtrlList[1].StepConfInfo != null);
+            Assert.Equal("Silver", board.StepCtrlList[1].StepConfInfo.Name);
+            Assert.Equal("Lucky Star", board.StepCtrlList[3].StepConfInfo.Name);
+
+            Tap(board.AdvanceButton);
+            GameHost.RunUntil(() => hunt.CurrentStep == 1);
+            Assert.Equal(2, hunt.CurrentFood);
+
+            CloseGetItem();
+            Tap(board.RefreshButton);
+            Tap(Shown<TipsWindowsUIController>().ConfirmButton);
+            GameHost.RunUntil(() => board.StepCtrlList[1].StepConfInfo.Name == "Gold");
+            Assert.Equal(0, hunt.FreeRefreshNumLeft);
+
+            Tap(board.TodayCollectButton);
+            GameHost.RunUntil(() => Object.FindObjectsOfType<GiftPreviewItemUIController>().Length == 3);
+            Tap(Shown<GiftPreviewUIController>().CloseButton);
+            Tap(board.MainUIButton);
+            GameHost.RunUntil(() => GameHost.Find("BJNameLable") != null);
         }
     }
 }

@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Threading;
 using Quaterex.ProjectM.Core;
+using Quaterex.ProjectM.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -34,6 +35,15 @@ namespace ProjectM.Tests
             }
         }
 
+        static void CloseGetItem()
+        {
+            UIButton confirm = null;
+            GameHost.RunUntil(() => (confirm = Object.FindObjectsOfType<GetItemUIController>().Where(g => g.gameObject.activeInHierarchy)
+                .SelectMany(g => new[] { g.G1ItemRoot.ConfirmButton, g.G4ItemRoot.ConfirmButton, g.G8ItemRoot.ConfirmButton })
+                .FirstOrDefault(button => button.gameObject.activeInHierarchy)) != null);
+            Tap(confirm);
+        }
+
         static GuildItemUIController[] GuildItems()
         {
             return Object.FindObjectsOfType<GuildItemUIController>().Where(i => i.gameObject.activeInHierarchy).ToArray();
@@ -62,9 +72,7 @@ namespace ProjectM.Tests
             Tap(detail.btnGetAward);
             GameHost.RunUntil(() => !GameClient.instance.playerContext.MailBriefInfoDic.ContainsKey(2));
             Assert.Equal(2, list.itemList.Count);
-            var getItem = Shown<GetItemUIController>();
-            Tap(new[] { getItem.G1ItemRoot.ConfirmButton, getItem.G4ItemRoot.ConfirmButton, getItem.G8ItemRoot.ConfirmButton }
-                .First(button => button.gameObject.activeInHierarchy));
+            CloseGetItem();
 
             Tap(list.itemList.First(item => item.MailInstanceId == 3));
             detail = Shown<MailDetailInfoUIController>();
@@ -96,7 +104,7 @@ namespace ProjectM.Tests
         }
 
         [Fact]
-        public void GuildListSearchesAndCreatesAGuildWhoseLeaderPromotesFiresAndDismisses()
+        public void GuildListSearchesAndCreatesAGuildWhoseLeaderSetsTheNoticePromotesFiresAndDismisses()
         {
             GameHost.StartToMainScene();
             var list = OpenGuildList();
@@ -115,6 +123,10 @@ namespace ProjectM.Tests
             var detail = Shown<GuildDetailInfoUIController>();
             GameHost.RunUntil(() => detail.GuildNameLabel.text == "Tester's Cart");
             var guild = GameClient.instance.playerContext.GuildCtx;
+            Tap(detail.GuildAnnouncementButton);
+            detail.GuildAnnouncementChangerUIRoot.AnnouncementChangeInput.value = "Carts leave at noon.";
+            Tap(detail.GuildAnnouncementChangerUIRoot.ConfirmButton);
+            GameHost.RunUntil(() => detail.GuildAnnouncementLabel.text == "Carts leave at noon.");
 
             var crane = Object.FindObjectsOfType<GuildMemberInfoUIController>()
                 .First(m => m.gameObject.activeInHierarchy && m.proGuildMemberInfo != null && m.proGuildMemberInfo.Name == "Old Crane");
@@ -126,8 +138,9 @@ namespace ProjectM.Tests
             // The leader can't dismiss a guild others are still in.
             Tap(detail.GuildDismissButton);
             Tap(detail.GuildMemberPromotionTipRoot.ConfirmButton);
-            Frames(30);
+            GameHost.RunUntil(() => GameHost.Find("TipsLabel") != null);
             Assert.True(detail.gameObject.activeInHierarchy);
+            GameHost.RunUntil(() => GameHost.Find("TipsLabel") == null);
 
             crane = Object.FindObjectsOfType<GuildMemberInfoUIController>()
                 .First(m => m.gameObject.activeInHierarchy && m.proGuildMemberInfo != null && m.proGuildMemberInfo.Name == "Old Crane");
@@ -143,7 +156,7 @@ namespace ProjectM.Tests
         }
 
         [Fact]
-        public void GuildJoinedShowsMembersAndLogSetsTheNoticeAndResigns()
+        public void GuildJoinedShowsMembersLogAndAMembersTeamThenResigns()
         {
             GameHost.StartToMainScene();
             var list = OpenGuildList();
@@ -156,6 +169,17 @@ namespace ProjectM.Tests
             GameHost.RunUntil(() => detail.GuildLogRoot.gameObject.activeInHierarchy);
             Assert.Contains("Level UP to 3", detail.GuildLogRoot.LogItemUIPrefab.transform.parent.GetComponent<UITextList>().textLabel.text);
             Tap(detail.GuildLogRoot.CloseButton);
+
+            Tap(Object.FindObjectsOfType<GuildMemberInfoUIController>()
+                .First(m => m.gameObject.activeInHierarchy && m.proGuildMemberInfo != null && m.proGuildMemberInfo.Name == "Iron Fan").DetailInfoButton);
+            var manage = detail.GuildMemberDetailInfoRoot.GuildMemberManageUIRoot;
+            Tap(new[] { manage.CheckButton01, manage.CheckButton02, manage.CheckButton03 }.First(b => b.gameObject.activeInHierarchy));
+            var team = Shown<BattleTeamUIController>();
+            Assert.Equal(2, GuildDetailInfoUITak.proBattleSlotInfoList.Count);
+            Tap(team.ReturnButton);
+            GameHost.RunUntil(() => detail.GuildMemberDetailInfoRoot.gameObject.activeInHierarchy);
+            Assert.Equal("Iron Fan", detail.GuildMemberDetailInfoRoot.MemberNameLabel.text);
+            Tap(detail.GuildMemberDetailInfoRoot.CloseButton);
 
             Tap(detail.GuildResignButton);
             Tap(detail.GuildMemberPromotionTipRoot.ConfirmButton);
@@ -183,9 +207,7 @@ namespace ProjectM.Tests
             Assert.Equal("2", GameHost.Label("TodayParyNumberLabel"));
             Assert.Equal(2, GameClient.instance.playerContext.GuildCtx.releasePrayBuyCount);
             GameHost.Tap("OKButton");
-            var getItem = Shown<GetItemUIController>();
-            Tap(new[] { getItem.G1ItemRoot.ConfirmButton, getItem.G4ItemRoot.ConfirmButton, getItem.G8ItemRoot.ConfirmButton }
-                .First(button => button.gameObject.activeInHierarchy));
+            CloseGetItem();
             GameHost.Tap("MainSceneButton");
             GameHost.RunUntil(() => GameHost.Find("BJNameLable") != null);
         }
