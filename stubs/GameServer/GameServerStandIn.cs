@@ -31,6 +31,12 @@ namespace GameServer
         /// </summary>
         public static bool RechargePaid { get; set; }
 
+        /// <summary>
+        /// A file of answers that stand before Answers.json's, for a world a test sets (the Dao
+        /// Chang in its fight phase), as a real server answers by its clock.
+        /// </summary>
+        public string AnswersOverlay { get; set; }
+
         private int _port;
         private int _httpPort;
         private string _assetsPath;
@@ -216,7 +222,8 @@ namespace GameServer
         {
             var answersFile = Path.Combine(Path.GetDirectoryName(_playerFile), "Answers.json");
             JToken answer = null;
-            if (File.Exists(answersFile) && JObject.Parse(File.ReadAllText(answersFile)).TryGetValue(ackType.Name, out answer))
+            if ((AnswersOverlay != null && JObject.Parse(File.ReadAllText(AnswersOverlay)).TryGetValue(ackType.Name, out answer))
+                || (File.Exists(answersFile) && JObject.Parse(File.ReadAllText(answersFile)).TryGetValue(ackType.Name, out answer)))
             {
                 if (answer is JArray)
                 {

@@ -127,5 +127,48 @@ namespace ProjectM.Tests
             GameHost.Tap("MainUIButton");
             GameHost.RunUntil(() => GameHost.Find("BJNameLable") != null);
         }
+            [Fact]
+        public void DaoChangFightsWithTheChangedTeamRanksAndSettles()
+        {
+            GameHost.StartToMainScene();
+            var answers = System.IO.Path.Combine(GameHost.RepoRoot(), "stubs", "GameServer");
+            GameHost.Server.AnswersOverlay = System.IO.Path.Combine(answers, "DaoChangFight.json");
+            try
+            {
+                GameHost.Tap("DaoChangButton");
+                GameHost.RunUntil(() => GameHost.Find("BeginFightButton") != null);
+                var fight = Shown<DaoChangUIFightController>();
+                Assert.Equal("Lin Feng,Tester,Bai Yun,Qiu Shui", string.Join(",", fight.RankingPlayerList.Take(4)
+                    .Select(row => row.transform.FindChild("NameLabel").GetComponent<UILabel>().text)));
+
+                GameHost.Tap("BeginFightButton");
+                GameHost.RunUntil(() => GameHost.Find("FightDialogChangeBattleTeamButton") != null);
+                Assert.Equal("Lin Feng", GameHost.Label("FightDialogEnemyNameLabel"));
+                GameHost.Tap("FightDialogChangeBattleTeamButton");
+                Shown<DaoChangUIFightChangeBattleTeamDialogController>().ApplyDialogConfirmButton.SendMessage("OnClick");
+                GameHost.RunUntil(() => GameHost.Find("btnSkip") != null);
+                Frames(30);
+                GameHost.Tap("btnSkip");
+                GameHost.RunUntil(() => GameHost.Find("buttonCheckFormation") != null);
+                var result = Shown<PvpBattleResultUIController>();
+                Assert.True(result.winUIGroup.activeSelf);
+                Assert.Equal(1, GameClient.instance.playerContext.clientDaoChangInfo.ChallengeCount);
+                Assert.Equal(1, GameClient.instance.playerContext.clientDaoChangInfo.GetSelfTeamRank());
+
+                // The fight days end: back from the result, the tournament shows its final ranks.
+                GameHost.Server.AnswersOverlay = System.IO.Path.Combine(answers, "DaoChangSettlement.json");
+                GameHost.RunUntil(() => result.buttonConfirm.isEnabled, 40);
+                result.buttonConfirm.SendMessage("OnClick");
+                GameHost.RunUntil(() => GameHost.Find("NextActivityTimeInfoLabel") != null);
+                var settlement = Shown<DaoChangUISettlementController>();
+                Assert.Equal("Jian Xin,Tian Xia", string.Join(",", settlement.DiamondRankPlayers.Take(2).Select(row => row.GetComponent<UILabel>().text)));
+                Assert.False(settlement.DiamondRankPlayers[2].activeSelf);
+                Assert.Equal("60", settlement.GoldRankPlayers[0].transform.FindChild("Integral").GetComponent<UILabel>().text);
+            }
+            finally
+            {
+                GameHost.Server.AnswersOverlay = null;
+            }
+        }
     }
 }
