@@ -161,12 +161,12 @@ namespace ProjectM.Tests
 
             Tap(Active<DecomposeUIController>().RebornItemSelect.ItemSprite);
             // Only evolved free cards of three stars or more are offered: not the team's 1 to 3, the
-            // low-star 7 to 9 or the unevolved 10.
+            // low-star 7 to 9 or the unevolved 11.
             GameHost.RunUntil(() => Object.FindObjectsOfType<CardListItemUIController>().Any(c => c.SelectButton.gameObject.activeInHierarchy));
             var offered = Object.FindObjectsOfType<CardListItemUIController>().Where(c => c.SelectButton.gameObject.activeInHierarchy).ToList();
             var ids = offered.Select(c => c.CardInstanceId).ToList();
             Assert.Contains(4UL, ids);
-            Assert.Empty(ids.Intersect(new ulong[] { 1, 2, 3, 7, 8, 9, 10 }));
+            Assert.Empty(ids.Intersect(new ulong[] { 1, 2, 3, 7, 8, 9, 11 }));
             Tap(offered.First(c => c.CardInstanceId == 4).SelectButton);
             GameHost.RunUntil(() => Active<DecomposeUIController>() != null && Active<DecomposeUIController>().RebornItemSelect.cardInfo != null);
 
