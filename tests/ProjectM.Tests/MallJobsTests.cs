@@ -127,6 +127,46 @@ namespace ProjectM.Tests
         }
 
         [Fact]
+        public void ActivityTabsListTheirRowsAndClaimOnlyWhatIsReached()
+        {
+            GameHost.StartToMainScene();
+            // The mall's info tells that nothing was ever recharged: the first-recharge button shows.
+            TapShown("MallButton");
+            Shown<MallUIController>(1);
+            TapShown("MainUIButton");
+            TapShown("FirstRechargeButton");
+            var hub = Shown<GameActivityUIController>(1)[0];
+            var playerContext = GameClient.instance.playerContext;
+
+            // 300 gold spent reaches the 100 box, not the 500 one.
+            TapShown("CumulativeConsumeTabItem");
+            var consume = Shown<CumulativeConsumeRewardItemUIController>(2).Where(r => r.gameObject.activeInHierarchy).ToList();
+            Assert.Equal(2, consume.Count);
+            Assert.Single(consume, r => r.canGetButton.gameObject.activeInHierarchy);
+            Tap(consume.First(r => r.canGetButton.gameObject.activeInHierarchy).canGetButton);
+            GameHost.RunUntil(() => playerContext.ConsumeActivityCtx.ActivityGiftBoxStateList[0] == 1);
+            CloseGetItem();
+
+            // Nothing recharged: the recharge tabs list their boxes, none claimable.
+            TapShown("AccumulatedRechargeTabItem");
+            var boxes = Shown<AccumulatedRechargeRewardItemUIController>(2).Where(r => r.gameObject.activeInHierarchy).ToList();
+            Assert.Equal(2, boxes.Count);
+            Assert.All(boxes, r => Assert.True(r.notCanGetButton.activeInHierarchy));
+            TapShown("DailyRechargeTabItem");
+            var daily = Shown<DailyRechargeRewardItemUIController>(2).Where(r => r.gameObject.activeInHierarchy).ToList();
+            Assert.Equal(2, daily.Count);
+            Assert.All(daily, r => Assert.True(r.NotCanGetButton.activeInHierarchy));
+
+            // No month card bought: the daily bonus is refused with the purchase tip.
+            TapShown("MonthVIPTabItem");
+            Tap(hub.MonthVIPUICtrl.buttonMonthVIPGetBonus);
+            GameHost.RunUntil(() => Object.FindObjectsOfType<TipsBoxUIController>().Any(t => t.TipsLabel.text
+                == Quaterex.ProjectM.LogicData.LogicDataHelper.ConfigDataLoader.GetStringTableInfo("GameActivityUI_PurchaseMonthCard").Value));
+            TapShown("MainSceneButton");
+            BackToMainScene();
+        }
+
+        [Fact]
         public void SignInTakesTodaysReward()
         {
             GameHost.StartToMainScene();

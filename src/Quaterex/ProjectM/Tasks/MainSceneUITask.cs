@@ -2702,10 +2702,17 @@ namespace Quaterex.ProjectM.Tasks
       OnUserGuideEnd();
       //User Guide task end
 
-      Pause();
-      UITaskManager.Instance.StartUITask<GameActivityUITask>(typeof(GameActivityUITask).Name, (task)=>{
-        task.SetupForStartByCustomTabType(GameActivityUIController.ActivityType.FirstRecharge);
-      });
+      GameActivityInfoReqNetTask infoTask = new GameActivityInfoReqNetTask();
+      infoTask.onStop += (task_) =>
+      {
+        if (!(task_ as GameActivityInfoReqNetTask).isSuccess)
+          return;
+        Pause();
+        UITaskManager.Instance.StartUITask<GameActivityUITask>(typeof(GameActivityUITask).Name, (task)=>{
+          task.SetupForStartByCustomTabType(GameActivityUIController.ActivityType.FirstRecharge);
+        });
+      };
+      infoTask.Start();
     }
 
     private void OnDaoChangButtonClick()
