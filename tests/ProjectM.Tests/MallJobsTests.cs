@@ -157,6 +157,25 @@ namespace ProjectM.Tests
             Assert.Equal(2, daily.Count);
             Assert.All(daily, r => Assert.True(r.NotCanGetButton.activeInHierarchy));
 
+            // Level 12 takes the level-5 profit; the level-15 one is refused.
+            TapShown("BiaoJuProfitTabItem");
+            var profits = Shown<GameActivityBiaoJuProfitItemController>(3).Where(r => r.ProfitData != null).ToList();
+            Assert.Equal(3, profits.Count);
+            Tap(profits.First(r => r.ProfitData.NeedLevel == 15).GetButton);
+            GameHost.RunUntil(() => Object.FindObjectsOfType<TipsBoxUIController>().Any(t => t.TipsLabel.text
+                == Quaterex.ProjectM.LogicData.LogicDataHelper.ConfigDataLoader.GetStringTableInfo("BiaoJuProfitGetLevelNotEnough").Value));
+            Tap(profits.First(r => r.ProfitData.NeedLevel == 5).GetButton);
+            GameHost.RunUntil(() => profits.First(r => r.ProfitData.NeedLevel == 5).isGotReward);
+            CloseGetItem();
+
+            // The team's fight power reaches both gifts; the one taken is marked taken.
+            TapShown("FightPowerGiftTabItem");
+            var powerGifts = Shown<FightPowerGiftItemUIController>(2).Where(r => r.gameObject.activeInHierarchy).ToList();
+            Assert.Equal(2, powerGifts.Count);
+            Tap(powerGifts.First(r => r.CanGetButton.gameObject.activeInHierarchy).CanGetButton);
+            GameHost.RunUntil(() => playerContext.FightPowerGiftInfoList.Count(g => g.State == 1) == 1);
+            CloseGetItem();
+
             // No month card bought: the daily bonus is refused with the purchase tip.
             TapShown("MonthVIPTabItem");
             Tap(hub.MonthVIPUICtrl.buttonMonthVIPGetBonus);
