@@ -168,6 +168,7 @@ namespace GameServer
             var answer = new List<object>();
             var name = msg.GetType().Name;
             var ackType = name.EndsWith("Req") ? FindType(name.Substring(0, name.Length - 3) + "Ack") ?? PrecedingAck(msg) : null;
+            answer.AddRange(ReadPushes(msg));
             if (ackType != null)
             {
                 var reply = ReadAnswer(ackType, msg);
@@ -220,21 +221,42 @@ namespace GameServer
         /// </summary>
         private object ReadAnswer(Type ackType, object request)
         {
+            var answer = ReadAnswer(ackType.Name, request);
+            return answer != null ? answer.ToObject(ackType) : Activator.CreateInstance(ackType);
+        }
+
+        private JToken ReadAnswer(string name, object request)
+        {
             var answersFile = Path.Combine(Path.GetDirectoryName(_playerFile), "Answers.json");
             JToken answer = null;
-            if ((AnswersOverlay != null && JObject.Parse(File.ReadAllText(AnswersOverlay)).TryGetValue(ackType.Name, out answer))
-                || (File.Exists(answersFile) && JObject.Parse(File.ReadAllText(answersFile)).TryGetValue(ackType.Name, out answer)))
+            if ((AnswersOverlay != null && JObject.Parse(File.ReadAllText(AnswersOverlay)).TryGetValue(name, out answer))
+                || (File.Exists(answersFile) && JObject.Parse(File.ReadAllText(answersFile)).TryGetValue(name, out answer)))
             {
                 if (answer is JArray)
                 {
                     answer = answer.Children().FirstOrDefault(a => Matches(a, request));
                 }
             }
-            if (answer != null)
+            return answer;
+        }
+
+        /// <summary>
+        /// A request's own entry in Answers.json ({"XReq": {"Type": {fields}}}, or an array keyed
+        /// by the request's fields) holds what a server pushes before the ack (the changed team).
+        /// </summary>
+        private List<object> ReadPushes(object request)
+        {
+            var pushes = new List<object>();
+            var entry = ReadAnswer(request.GetType().Name, request) as JObject;
+            foreach (var pair in entry ?? new JObject())
             {
-                return answer.ToObject(ackType);
+                var type = FindType(pair.Key);
+                if (type != null)
+                {
+                    pushes.Add(pair.Value.ToObject(type));
+                }
             }
-            return Activator.CreateInstance(ackType);
+            return pushes;
         }
 
         private static bool Matches(JToken answer, object request)

@@ -185,6 +185,34 @@ namespace ProjectM.Tests
         }
 
         [Fact]
+        public void EquipSetOnAnEmptySlotShowsThePieceOnTheCard()
+        {
+            GameHost.StartToMainScene();
+            GameHost.Tap("FormationButton");
+            GameHost.RunUntil(() => GameHost.Find("CardPictureNameLabel") != null);
+            Tap(Shown<BattleTeamUIController>()[0].EquipArmor.BackGround);
+            Tap(Shown<EquipKongfuListItemUIController>(2).First(e => e.InstanceId == 2).EquipButton);
+            GameHost.RunUntil(() => Object.FindObjectsOfType<BattleTeamUIController>().Any(c => c.EquipArmor.EquipInfo != null && c.EquipArmor.EquipInfo.InstanceId == 2));
+            Assert.True(GameClient.instance.playerContext.clientEquipDict[2].IsEquiped());
+            BackToMainScene();
+        }
+
+        [Fact]
+        public void AutoEquipShowsTheSelectedCardEquipped()
+        {
+            GameHost.StartToMainScene();
+            GameHost.Tap("FormationButton");
+            var team = Shown<BattleTeamUIController>()[0];
+            Tap(team.CardItem1.CardSprite);
+            GameHost.RunUntil(() => GameHost.Label("CardPictureNameLabel") == "Shi Tou");
+            Assert.Null(team.EquipWeapon.EquipInfo);
+            Tap(team.EquipNowButton);
+            GameHost.RunUntil(() => team.EquipWeapon.EquipInfo != null && team.EquipWeapon.EquipInfo.InstanceId == 4);
+            Assert.Equal(5ul, team.EquipArmor.EquipInfo.InstanceId);
+            BackToMainScene();
+        }
+
+        [Fact]
         public void BackpackShowsItemInfoAndOpensAPickOneChest()
         {
             GameHost.StartToMainScene();
