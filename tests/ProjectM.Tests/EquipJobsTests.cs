@@ -198,6 +198,19 @@ namespace ProjectM.Tests
         }
 
         [Fact]
+        public void KongfuSetOnAnEmptySlotShowsItOnTheCard()
+        {
+            GameHost.StartToMainScene();
+            GameHost.Tap("FormationButton");
+            GameHost.RunUntil(() => GameHost.Find("CardPictureNameLabel") != null);
+            Tap(Shown<BattleTeamUIController>()[0].Gongfu02.BackGround);
+            Tap(Shown<EquipKongfuListItemUIController>().First(e => e.InstanceId == 2).EquipButton);
+            GameHost.RunUntil(() => Object.FindObjectsOfType<BattleTeamUIController>().Any(c => c.Gongfu02.KongfuInfo != null && c.Gongfu02.KongfuInfo.InstanceId == 2));
+            Assert.True(GameClient.instance.playerContext.clientKongfuDict[2].IsEquip);
+            BackToMainScene();
+        }
+
+        [Fact]
         public void AutoEquipShowsTheSelectedCardEquipped()
         {
             GameHost.StartToMainScene();
@@ -209,6 +222,23 @@ namespace ProjectM.Tests
             Tap(team.EquipNowButton);
             GameHost.RunUntil(() => team.EquipWeapon.EquipInfo != null && team.EquipWeapon.EquipInfo.InstanceId == 4);
             Assert.Equal(5ul, team.EquipArmor.EquipInfo.InstanceId);
+            BackToMainScene();
+        }
+
+        [Fact]
+        public void FormationDragMovesTheCardToTheSlot()
+        {
+            GameHost.StartToMainScene();
+            GameHost.Tap("FormationButton");
+            Tap(Shown<BattleTeamUIController>()[0].FormationButton);
+            var formation = Shown<BattleTeamFormationUIController>()[0];
+            var icon = formation.BattleSlot0_2.GetComponentInChildren<BattleTeamFormationIconController>();
+            Assert.Equal(1ul, icon.CardInstanceId);
+            FingerGestures.Drag(icon.gameObject, Vector3.zero, formation.BattleSlot1_2.gameObject, Vector3.zero);
+            Assert.Same(formation.BattleSlot1_2, icon.GetSlotCtrl());
+            Tap(formation.CloseButton);
+            var grid = GameClient.instance.playerContext.battleTeamGridList;
+            GameHost.RunUntil(() => grid[0].X == 1 && grid[0].Y == 2);
             BackToMainScene();
         }
 

@@ -4,7 +4,8 @@
 //   FingerGestures.Tap(GameObject selection, Vector3 point)
 //     a finger goes down and up on `selection` (the object under the finger, or null);
 //   FingerGestures.Drag(GameObject from, Vector3 fromPoint, GameObject to, Vector3 toPoint)
-//     a finger goes down on `from`, moves (Started, Updated, Ended) to `to` and goes up there.
+//     a finger goes down on `from`, moves (Started, Updated, Ended) to `to` and goes up there;
+//     an NGUI drag-and-drop item on `from` is dropped on `to`.
 // `point` is the world point the scene ray hits under the finger: ScreenRaycaster.Raycast
 // answers with it while the gesture is delivered. The events' Position is that point's x and y.
 using System;
@@ -113,6 +114,8 @@ public static class FingerGestures
         Move(FingerMotionPhase.Started, from, fromPoint);
         Move(FingerMotionPhase.Updated, to, toPoint);
         Move(FingerMotionPhase.Ended, to, toPoint);
+        // NGUI sees the same finger: a drag-and-drop item (UIDragDropItem) is released over `to`.
+        from.SendMessage("OnDragDropRelease", to, SendMessageOptions.DontRequireReceiver);
         Up(to, toPoint);
     }
 
