@@ -97,8 +97,9 @@ namespace ProjectM.Example
                     if (target == null || to == null) break;
                     FingerGestures.Drag(target, target.transform.position, to, to.transform.position);
                     return 1;
+                case "focus": StandInPlayer.SetFocus(words.Length > 1 && words[1] == "on"); return 1;
                 default:
-                    Console.WriteLine("commands: tap NAME | type NAME TEXT | drag FROM TO | show | wait N | quit");
+                    Console.WriteLine("commands: tap NAME | type NAME TEXT | drag FROM TO | focus on|off | show | wait N | quit");
                     return 0;
             }
             Console.WriteLine("no active {0} for: {1}", words[0] == "type" ? "input" : "object", command);

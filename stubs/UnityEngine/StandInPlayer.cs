@@ -8,6 +8,8 @@
 //     end-of-frame coroutines, then the Destroy calls that are due. Time follows the real clock.
 // StandInPlayer.QuitRequested
 //     True once the game has called Application.Quit; that frame ends with OnApplicationQuit.
+// StandInPlayer.SetFocus(focus)
+//     The player leaves (false) or returns to (true) the game: OnApplicationFocus(focus) to every awake behaviour.
 //
 // Host example:
 //     StandInPlayer.SetPaths("src/Assets", "run/persistent", "run/cache");
@@ -83,6 +85,14 @@ namespace UnityEngine
         }
 
         private static bool _quitSent;
+
+        public static void SetFocus(bool focus)
+        {
+            foreach (GameObject go in _scene.ToArray())
+                foreach (Component c in go._components.ToArray())
+                    if (c is MonoBehaviour mb && mb._awoken)
+                        Call(mb, "OnApplicationFocus", focus);
+        }
 
         private static void Each(List<MonoBehaviour> behaviours, string message)
         {

@@ -184,5 +184,71 @@ namespace ProjectM.Tests
             Tap(board.MainUIButton);
             GameHost.RunUntil(() => GameHost.Find("BJNameLable") != null);
         }
+            // A trip's honour is spent on a buff (one it can't afford is refused); the ended trip
+        // restarts with one of the day's refreshes.
+        [Fact]
+        public void AdventureExchangesHonourAndRestartsTheEndedTrip()
+        {
+            GameHost.StartToMainScene();
+            GameHost.Server.AnswersOverlay = System.IO.Path.Combine(GameHost.RepoRoot(), "stubs", "GameServer", "AdventureEnd.json");
+            try
+            {
+                GameHost.Tap("PVEExButton");
+                Enter(Shown<PVEEventUIController>().adventureController);
+                var incident = Shown<AdventureUIController>().IncidentRoot;
+                var bufs = incident.SelectingHonourBufRoot;
+                GameHost.RunUntil(() => bufs.gameObject.activeInHierarchy && bufs.HonourBufRoot2.gameObject.activeInHierarchy);
+                var info = GameClient.instance.playerContext.clientAdventrueInfo;
+
+                Tap(bufs.HonourBufRoot1.SelectingHonourBufButton);
+                GameHost.RunUntil(() => GameHost.Find("TipsLabel") != null && GameHost.Label("TipsLabel") == "Not enough honour");
+                Assert.Equal(15, info.Honour);
+
+                Tap(bufs.HonourBufRoot2.SelectingHonourBufButton);
+                GameHost.RunUntil(() => incident.ActivityWinRoot.gameObject.activeInHierarchy);
+                Assert.Equal(5, info.Honour);
+                Assert.Equal(new[] { 1 }, info.HonourBufList);
+
+                Tap(incident.ActivityWinRoot.RestartAdventureButton);
+                GameHost.RunUntil(() => incident.InitRoot.gameObject.activeInHierarchy);
+                Assert.Equal(0, info.RefreshCountLeftNum);
+                Assert.Equal(0, info.Honour);
+                Tap(Shown<AdventureUIController>().CommonRoot.MainUIButton);
+                GameHost.RunUntil(() => GameHost.Find("BJNameLable") != null);
+            }
+            finally
+            {
+                GameHost.Server.AnswersOverlay = null;
+            }
+        }
+
+        // Free refreshes used up, the next one costs gold: the VIP row's price and count show,
+        // and the confirmed refresh is the paid one.
+        [Fact]
+        public void TreasureHuntGoldRefreshShowsTheVipPriceAndPays()
+        {
+            GameHost.StartToMainScene();
+            GameHost.Tap("ActivityButton");
+            var hub = Shown<GameActivityUIController>();
+            Tap(hub.TreasureHuntTabItem);
+            GameHost.RunUntil(() => hub.TreasureHuntUICtrl != null && hub.TreasureHuntUICtrl.gameObject.activeInHierarchy);
+            Tap(hub.TreasureHuntUICtrl.BeginButton);
+            var board = Shown<TreasureHuntUIController>();
+            var hunt = GameClient.instance.playerContext.treasureHuntContext;
+            GameHost.RunUntil(() => board.StepCtrlList[1].StepConfInfo != null);
+            Tap(board.RefreshButton);
+            Tap(Shown<TipsWindowsUIController>().ConfirmButton);
+            GameHost.RunUntil(() => hunt.FreeRefreshNumLeft == 0);
+
+            Tap(board.RefreshButton);
+            var tips = Shown<TipsWindowsUIController>();
+            GameHost.RunUntil(() => tips.TreasureHuntGoldUIConfirm.activeInHierarchy);
+            Assert.Equal("[FFFF00]10", tips.TreasureHuntNeedGoldLabel.text);
+            Assert.Equal("[00FF00]0/4", tips.TreasureHuntGoldRefreshCountLabel.text);
+            Tap(tips.ConfirmButton);
+            GameHost.RunUntil(() => hunt.GoldRefreshNum == 1);
+            Tap(board.MainUIButton);
+            GameHost.RunUntil(() => GameHost.Find("BJNameLable") != null);
+        }
     }
 }
