@@ -176,6 +176,18 @@ namespace ProjectM.Tests
             GameHost.RunUntil(() => playerContext.FightPowerGiftInfoList.Count(g => g.State == 1) == 1);
             CloseGetItem();
 
+            // A score of 150 opens the first score box of the time-limited gacha.
+            TapShown("TimeLimitedGachaTabItem");
+            GameHost.RunUntil(() => hub.TimeLimitedGachaUICtrl != null);
+            var box = hub.TimeLimitedGachaUICtrl.TLGBonusBoxCtrl01;
+            Tap(new[] { box.emptyBoxSprite, box.openedBoxSprite, box.unOpenedBoxSprite }.First(b => b.gameObject.activeInHierarchy));
+            MonoBehaviour reward = null;
+            GameHost.RunUntil(() => (reward = Object.FindObjectsOfType<MonoBehaviour>()
+                .FirstOrDefault(c => c.GetType().Name == "PveInstanceLevelsBoxRewardUIController")) != null);
+            Tap((UIButton)reward.GetType().GetField("getButton").GetValue(reward));
+            CloseGetItem();
+            Assert.Equal(2, playerContext.TimeLimitedGachaRankList.Count(r => r.Score > 100));
+
             // No month card bought: the daily bonus is refused with the purchase tip.
             TapShown("MonthVIPTabItem");
             Tap(hub.MonthVIPUICtrl.buttonMonthVIPGetBonus);
