@@ -188,11 +188,23 @@ namespace ProjectM.Tests
             CloseGetItem();
             Assert.Equal(2, playerContext.TimeLimitedGachaRankList.Count(r => r.Score > 100));
 
+            TapShown("ShortTermRechargeTabItem");
+            GameHost.RunUntil(() => hub.ShortTermRechargeUICtrl != null && hub.ShortTermRechargeUICtrl.GetComponentsInChildren<AccumulatedRechargeRewardItemUIController>().Length == 2);
+            Assert.All(hub.ShortTermRechargeUICtrl.GetComponentsInChildren<AccumulatedRechargeRewardItemUIController>(), r => Assert.True(r.notCanGetButton.activeInHierarchy));
+
             // No month card bought: the daily bonus is refused with the purchase tip.
             TapShown("MonthVIPTabItem");
             Tap(hub.MonthVIPUICtrl.buttonMonthVIPGetBonus);
             GameHost.RunUntil(() => Object.FindObjectsOfType<TipsBoxUIController>().Any(t => t.TipsLabel.text
                 == Quaterex.ProjectM.LogicData.LogicDataHelper.ConfigDataLoader.GetStringTableInfo("GameActivityUI_PurchaseMonthCard").Value));
+
+            TapShown("MysteryBussinessmanTabItem");
+            GameHost.RunUntil(() => hub.MysteryBussinessmanUICtrl != null);
+            Tap(hub.MysteryBussinessmanUICtrl.EnterButton);
+            var shopList = Shown<ShopListUIController>(1)[0];
+            GameHost.RunUntil(() => shopList.MysterBussinessmanReturnButton.gameObject.activeInHierarchy);
+            Tap(shopList.MysterBussinessmanReturnButton);
+            GameHost.RunUntil(() => hub.MysteryBussinessmanUICtrl.gameObject.activeInHierarchy);
             TapShown("MainSceneButton");
             BackToMainScene();
         }
