@@ -137,6 +137,9 @@ namespace ProjectM.Tests
             TapShown("FirstRechargeButton");
             var hub = Shown<GameActivityUIController>(1)[0];
             var playerContext = GameClient.instance.playerContext;
+            // The first-recharge tab opens on its three gifts.
+            GameHost.RunUntil(() => hub.FirstRechargeUICtrl != null && hub.FirstRechargeUICtrl.giftItemController03.NumberValueLabel.text == "2");
+            Assert.Equal("100", hub.FirstRechargeUICtrl.giftItemController01.NumberValueLabel.text);
 
             // 300 gold spent reaches the 100 box, not the 500 one.
             TapShown("CumulativeConsumeTabItem");
