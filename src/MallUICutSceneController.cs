@@ -229,8 +229,7 @@ public class MallUICutSceneController : UIControllerBase
 
         NGUITools.SetActive(CurrActiveGameObject, true);
 
-        // The phase-one object must carry a TweenScale. Its finish is expected to call
-        // OnFirstResumeTweenFinished.
+        // The phase-one object must carry a TweenScale. Its finish calls OnFirstResumeTweenFinished.
         TweenScale ts_resumeActive = CurrActiveGameObject.GetComponent<TweenScale>();
         ts_resumeActive.ResetToBeginning();
         ts_resumeActive.enabled = true;
@@ -827,6 +826,9 @@ public class MallUICutSceneController : UIControllerBase
         UIEventListener.Get(TenGetConfirmButton.gameObject).onClick += OnTenGetConfirmButtonClick;
         UIEventListener.Get(OneGetConfirmButton.gameObject).onClick += OnOneGetConfirmButtonClick;
         UIEventListener.Get(OneGetAgainButton.gameObject).onClick += OnOneGetAgainButtonClick;
+        // Phase one's scale tweens end in OnFirstResumeTweenFinished (the prefab's binding).
+        EventDelegate.Add(ResumeA.GetComponent<TweenScale>().onFinished, OnFirstResumeTweenFinished);
+        EventDelegate.Add(AdvancedResumeA.GetComponent<TweenScale>().onFinished, OnFirstResumeTweenFinished);
 
         //输入顺序为从上向下排序的star对象
         levelStars.Add(levelStar04);

@@ -38,7 +38,11 @@ namespace UnityEngine
             // An effect's art holds no game script (a test such as "is it a character?" finds none).
             if (go._effectArt && type.Assembly != typeof(Object).Assembly)
                 return null;
-            return go.AddComponent(type);
+            Component grown = go.AddComponent(type);
+            // A tween rests, as on its prefab, until the code plays it.
+            if (grown is UITweener tween)
+                tween.enabled = false;
+            return grown;
         }
 
         // Asked of an object the code built, it goes to the first placeholder under it (an instantiated prefab).

@@ -71,7 +71,7 @@ namespace ProjectM.Tests
         }
 
         [Fact]
-        public void MallGachaStartsItsCutScene()
+        public void MallGachaRevealsTheDrawnCard()
         {
             GameHost.StartToMainScene();
             TapShown("MallButton");
@@ -79,7 +79,13 @@ namespace ProjectM.Tests
             Tap(mall.CommonGachaRootCtrl.GachaButton);
             GameHost.RunUntil(() => mall.CutSceneCtrl.ResumeA.activeInHierarchy);
             Assert.Equal(4, GameClient.instance.playerContext.MallInfo.GachaCountLeft);
-            Tap(mall.CutSceneCtrl.OneGetConfirmButton);
+            var cutScene = mall.CutSceneCtrl;
+            GameHost.RunUntil(() => !cutScene.ResumeA.activeInHierarchy);
+            cutScene.ResumeB.SendMessage("OnDrag", new Vector2(100f, 0f), SendMessageOptions.DontRequireReceiver);
+            GameHost.RunUntil(() => cutScene.characterName.text == "Bao Er");
+            Tap(cutScene.CardPanelCollider.transform);
+            GameHost.RunUntil(() => cutScene.OneGachaGetCtrl.gameObject.activeInHierarchy);
+            Tap(cutScene.OneGetConfirmButton);
             Tap(mall.MainUIButton);
             BackToMainScene();
         }
