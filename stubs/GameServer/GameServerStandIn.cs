@@ -37,6 +37,11 @@ namespace GameServer
         /// </summary>
         public string AnswersOverlay { get; set; }
 
+        /// <summary>
+        /// The player PlayerInfoReq answers with (a new player for a test); Answers.json stays beside it.
+        /// </summary>
+        public string PlayerFile { get { return _playerFile; } set { _playerFile = value; } }
+
         private int _port;
         private int _httpPort;
         private string _assetsPath;

@@ -105,6 +105,15 @@ namespace ProjectM.Tests
         /// </summary>
         static void BackToMainScene()
         {
+            BackToLogin();
+            Login();
+        }
+
+        /// <summary>
+        /// Pauses the running screens and returns to the login, until its enter button shows.
+        /// </summary>
+        public static void BackToLogin()
+        {
             var tasks = (Dictionary<string, Task>)typeof(UITaskManager)
                 .GetField("_UITaskDict", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(UITaskManager.Instance);
             foreach (var task in tasks.Values.ToList())
@@ -116,7 +125,6 @@ namespace ProjectM.Tests
             }
             typeof(GameClient).Assembly.GetType("Quaterex.ProjectM.Tasks.LoginTask").GetMethod("ReturnToLogin").Invoke(null, null);
             RunUntil(() => Find("EnterGameButton") != null);
-            Login();
         }
 
         public static GameObject Find(string name)
