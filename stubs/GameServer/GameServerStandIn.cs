@@ -191,6 +191,11 @@ namespace GameServer
                 CopyFields(msg, notice);
                 answer.Add(notice);
             }
+            // The picked card of the three comes to the player as a new card.
+            if (msg is PlayerSelectOneInThreeReq)
+            {
+                answer.Add(ReadAnswer(typeof(CardGetNtf), msg));
+            }
             // The relogin waits for the end of player init after its time request.
             if (name == "PlayerTimeRelatedInfoReq")
             {

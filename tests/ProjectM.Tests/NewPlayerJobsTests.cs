@@ -10,11 +10,6 @@ namespace ProjectM.Tests
     [Collection("Game")]
     public class NewPlayerJobsTests
     {
-        static void Step(string what)
-        {
-            System.Console.WriteLine("NewPlayer step: " + what);
-        }
-
         [Fact]
         public void NewPlayerPlaysTheOpeningAndDemoBattleThenPicksACardAndIsGuidedToRename()
         {
@@ -29,11 +24,9 @@ namespace ProjectM.Tests
                 GameHost.Find("PasswardInput").GetComponent<UIInput>().value = "pwd";
                 GameHost.Tap("LoginInputLoginButton");
 
-                Step("opening");
                 GameHost.RunUntil(() => Object.FindObjectsOfType<OpeningUIController>().Any(c => c.gameObject.activeInHierarchy));
                 GameHost.RunUntil(() => GameHost.Find("NextButton") != null);
                 GameHost.Tap("NextButton");
-                Step("demo battle");
                 GameHost.RunUntil(() => TaskManager.instance.FindTask("DemoPvpBattleTask") != null);
                 // The demo battle plays itself, stopping at its story boards until tapped on.
                 GameHost.RunUntil(() =>
@@ -42,7 +35,6 @@ namespace ProjectM.Tests
                         GameHost.Tap("backGround");
                     return TaskManager.instance.FindTask("DemoPvpBattleTask") == null;
                 }, 120);
-                Step("first story");
                 GameHost.RunUntil(() => TaskManager.instance.FindTask("StoryBoardTask") != null);
                 GameHost.RunUntil(() =>
                 {
@@ -50,30 +42,26 @@ namespace ProjectM.Tests
                         GameHost.Tap("backGround");
                     return GameHost.Find("buttonConfirm") != null;
                 });
-                Step("card select");
                 Assert.Equal(3, Object.FindObjectsOfType<CardSelectItemUIController>().Count());
-                GameHost.Tap("cardSelectItem02");
+                GameHost.Tap("cardSelectItem03");
                 GameHost.Tap("buttonConfirm");
                 GameHost.RunUntil(() => GameClient.instance.playerContext.CardSelectOneInThreeFlag);
-                Step("second story");
+                GameHost.RunUntil(() => GameClient.instance.playerContext.clientCardInfoList.Any(c => c.CardId == 3));
                 GameHost.RunUntil(() =>
                 {
                     if (GameHost.Find("backGround") != null)
                         GameHost.Tap("backGround");
                     return GameHost.Find("BeginButton") != null;
                 });
-                Step("rename");
                 GameHost.Find("UserGuideReName").GetComponent<UIInput>().value = "Wanderer";
                 GameHost.Tap("BeginButton");
                 GameHost.RunUntil(() => GameClient.instance.playerContext.bjName == "Wanderer");
-                Step("story after rename");
                 GameHost.RunUntil(() =>
                 {
                     if (GameHost.Find("backGround") != null)
                         GameHost.Tap("backGround");
                     return Object.FindObjectsOfType<UserGuideUIController>().Any();
                 });
-                Step("user guide");
                 // The guide points at the instance button; its tap ends the guide step.
                 GameHost.Tap("PVEButton");
                 GameHost.RunUntil(() => TaskManager.instance.FindTask("PveInstanceTask") != null);
