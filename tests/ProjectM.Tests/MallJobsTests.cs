@@ -137,6 +137,9 @@ namespace ProjectM.Tests
             TapShown("FirstRechargeButton");
             var hub = Shown<GameActivityUIController>(1)[0];
             var playerContext = GameClient.instance.playerContext;
+            // The first-recharge tab opens on its three gifts.
+            GameHost.RunUntil(() => hub.FirstRechargeUICtrl != null && hub.FirstRechargeUICtrl.giftItemController03.NumberValueLabel.text == "2");
+            Assert.Equal("100", hub.FirstRechargeUICtrl.giftItemController01.NumberValueLabel.text);
 
             // 300 gold spent reaches the 100 box, not the 500 one.
             TapShown("CumulativeConsumeTabItem");
@@ -176,11 +179,35 @@ namespace ProjectM.Tests
             GameHost.RunUntil(() => playerContext.FightPowerGiftInfoList.Count(g => g.State == 1) == 1);
             CloseGetItem();
 
+            // A score of 150 opens the first score box of the time-limited gacha.
+            TapShown("TimeLimitedGachaTabItem");
+            GameHost.RunUntil(() => hub.TimeLimitedGachaUICtrl != null);
+            var box = hub.TimeLimitedGachaUICtrl.TLGBonusBoxCtrl01;
+            Tap(new[] { box.emptyBoxSprite, box.openedBoxSprite, box.unOpenedBoxSprite }.First(b => b.gameObject.activeInHierarchy));
+            MonoBehaviour reward = null;
+            GameHost.RunUntil(() => (reward = Object.FindObjectsOfType<MonoBehaviour>()
+                .FirstOrDefault(c => c.GetType().Name == "PveInstanceLevelsBoxRewardUIController")) != null);
+            Tap((UIButton)reward.GetType().GetField("getButton").GetValue(reward));
+            CloseGetItem();
+            Assert.Equal(2, playerContext.TimeLimitedGachaRankList.Count(r => r.Score > 100));
+
+            TapShown("ShortTermRechargeTabItem");
+            GameHost.RunUntil(() => hub.ShortTermRechargeUICtrl != null && hub.ShortTermRechargeUICtrl.GetComponentsInChildren<AccumulatedRechargeRewardItemUIController>().Length == 2);
+            Assert.All(hub.ShortTermRechargeUICtrl.GetComponentsInChildren<AccumulatedRechargeRewardItemUIController>(), r => Assert.True(r.notCanGetButton.activeInHierarchy));
+
             // No month card bought: the daily bonus is refused with the purchase tip.
             TapShown("MonthVIPTabItem");
             Tap(hub.MonthVIPUICtrl.buttonMonthVIPGetBonus);
             GameHost.RunUntil(() => Object.FindObjectsOfType<TipsBoxUIController>().Any(t => t.TipsLabel.text
                 == Quaterex.ProjectM.LogicData.LogicDataHelper.ConfigDataLoader.GetStringTableInfo("GameActivityUI_PurchaseMonthCard").Value));
+
+            TapShown("MysteryBussinessmanTabItem");
+            GameHost.RunUntil(() => hub.MysteryBussinessmanUICtrl != null);
+            Tap(hub.MysteryBussinessmanUICtrl.EnterButton);
+            var shopList = Shown<ShopListUIController>(1)[0];
+            GameHost.RunUntil(() => shopList.MysterBussinessmanReturnButton.gameObject.activeInHierarchy);
+            Tap(shopList.MysterBussinessmanReturnButton);
+            GameHost.RunUntil(() => hub.MysteryBussinessmanUICtrl.gameObject.activeInHierarchy);
             TapShown("MainSceneButton");
             BackToMainScene();
         }
