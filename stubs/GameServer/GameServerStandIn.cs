@@ -37,6 +37,11 @@ namespace GameServer
         /// </summary>
         public string AnswersOverlay { get; set; }
 
+        /// <summary>
+        /// The player PlayerInfoReq answers with (a new player for a test); Answers.json stays beside it.
+        /// </summary>
+        public string PlayerFile { get { return _playerFile; } set { _playerFile = value; } }
+
         private int _port;
         private int _httpPort;
         private string _assetsPath;
@@ -186,6 +191,11 @@ namespace GameServer
                 var notice = ReadAnswer(typeof(UserChatInfoNtf), msg);
                 CopyFields(msg, notice);
                 answer.Add(notice);
+            }
+            // The picked card of the three comes to the player as a new card.
+            if (msg is PlayerSelectOneInThreeReq)
+            {
+                answer.Add(ReadAnswer(typeof(CardGetNtf), msg));
             }
             // The relogin waits for the end of player init after its time request.
             if (name == "PlayerTimeRelatedInfoReq")
