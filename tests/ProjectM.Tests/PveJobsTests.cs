@@ -1,3 +1,7 @@
+using System;
+using System.Linq;
+using Quaterex.ProjectM.Core;
+using Quaterex.ProjectM.Tasks;
 using Xunit;
 
 namespace ProjectM.Tests
@@ -52,6 +56,36 @@ namespace ProjectM.Tests
             GameHost.Tap("ConfirmButton");
             GameHost.Tap("mainUIButton");
             GameHost.RunUntil(() => GameHost.Find("PVEButton") != null);
+        }
+
+        // Levels screen: the chapter's first chest (3 stars, reached) is claimed and shows its items;
+        // the second (6 stars) offers no claim.
+        [Fact]
+        public void ReachedChestIsClaimedAndAnUnreachedOneOffersNoClaim()
+        {
+            ToLevelsScreen();
+            var dialog = OpenChest("ItemBox2", "UnOpenBox", "6");
+            Assert.False(dialog("getButton").gameObject.activeSelf);
+            dialog("confirmButton").gameObject.SendMessage("OnClick");
+
+            dialog = OpenChest("ItemBox1", "OpenedBox", "3");
+            dialog("getButton").gameObject.SendMessage("OnClick");
+            var chapter = GameClient.instance.playerContext.GetInstanceInfoById(1).GetDifficultInfo("InstanceDifficultType_Easy");
+            GameHost.RunUntil(() => chapter.boxState[0] == (byte)PlayerBoxState.RewardAlreadyGot);
+            GameHost.RunUntil(() => UITaskManager.Instance.GetUITask("GetItemUITask")?.state == TaskState.Running);
+        }
+
+        // The chest's dialog (its controller's named parts), once it shows the chest's stars.
+        static Func<string, UnityEngine.Component> OpenChest(string box, string sprite, string stars)
+        {
+            var chest = GameHost.Find(box).GetComponent<PveInstanceLevelsBoxItemController>();
+            (sprite == "UnOpenBox" ? chest.unOpenedBoxSprite : chest.openedBoxSprite).gameObject.SendMessage("OnClick");
+            UIControllerBase dialog = null;
+            Func<string, UnityEngine.Component> part = name => (UnityEngine.Component)dialog.GetType().GetField(name).GetValue(dialog);
+            GameHost.RunUntil(() => (dialog = UnityEngine.Object.FindObjectsOfType<UIControllerBase>()
+                .FirstOrDefault(c => c.GetType().Name == "PveInstanceLevelsBoxRewardUIController")) != null
+                && ((UILabel)part("starNumberLabel")).text == stars);
+            return part;
         }
 
         static void ToLevelsScreen()
