@@ -88,6 +88,30 @@ namespace ProjectM.Tests
             return part;
         }
 
+        // Bag -> an item's info -> where to find it: the levels that drop it are listed, and the
+        // chosen one opens on the levels screen.
+        [Fact]
+        public void ItemsDropLevelsAreListedAndOneOpens()
+        {
+            GameHost.StartToMainScene();
+            GameHost.Tap("PackageButton");
+            ItemListItemUIController item = null;
+            GameHost.RunUntil(() => (item = UnityEngine.Object.FindObjectsOfType<ItemListItemUIController>()
+                .FirstOrDefault(i => i.ItemId == 1 && i.gameObject.activeInHierarchy)) != null);
+            item.IconSprite.gameObject.SendMessage("OnClick");
+            GameHost.RunUntil(() => GameHost.Find("FindButton") != null);
+            GameHost.Tap("FindButton");
+
+            LookForDropItemUIController[] rows = null;
+            GameHost.RunUntil(() => (rows = UnityEngine.Object.FindObjectsOfType<LookForDropItemUIController>()
+                .Where(r => r.gameObject.activeInHierarchy && r.chapterName.text != "").ToArray()).Length > 1);
+            Assert.Contains(rows, r => r.chapterName.text == "Misty Pass");
+            var open = rows.First(r => !r.lockSprite.gameObject.activeSelf);
+            open.chapterSprite.gameObject.SendMessage("OnClick");
+            GameHost.RunUntil(() => UITaskManager.Instance.GetUITask("PveInstanceLevelsTask")?.state == TaskState.Running
+                && GameHost.Find("PlayButton") != null);
+        }
+
         static void ToLevelsScreen()
         {
             GameHost.StartToMainScene();
