@@ -112,6 +112,43 @@ namespace ProjectM.Tests
                 && GameHost.Find("PlayButton") != null);
         }
 
+        // Events hub -> Ju Xian Zhuang: its halls are listed; a hall's cleared difficulty is swept,
+        // and its uncleared one is fought to the result screen.
+        [Fact]
+        public void JuXianZhuangIsSweptAndFoughtToItsResult()
+        {
+            var levels = ToJuXianZhuangDifficulties();
+            levels.LevelSelect0.ChallengeButton.gameObject.SendMessage("OnClick");
+            GameHost.RunUntil(() => GameHost.Find("ButtonSweep") != null);
+            GameHost.Tap("ButtonSweep");
+            GameHost.RunUntil(() => GameHost.Find("RewardGameMoneyLabel") != null);
+            Assert.Equal("300", GameHost.Label("RewardGameMoneyLabel"));
+            GameHost.Tap("ConfirmButton");
+
+            levels = ToJuXianZhuangDifficulties();
+            levels.LevelSelect1.ChallengeButton.gameObject.SendMessage("OnClick");
+            GameHost.RunUntil(() => GameHost.Find("lblGoldCount") != null && GameHost.Label("lblGoldCount") == "400", 120);
+        }
+
+        static JuXianZhuangDifficultSelectUIController ToJuXianZhuangDifficulties()
+        {
+            GameHost.StartToMainScene();
+            GameHost.Tap("PVEExButton");
+            GameHost.RunUntil(() => GameHost.Find("describeLabel") != null && GameHost.Label("describeLabel") != "");
+            var hub = UnityEngine.Object.FindObjectsOfType<PVEEventJuXianZhuangItemController>().First(c => c.gameObject.activeInHierarchy);
+            hub.unlockObj.SendMessage("OnClick");
+            GameHost.RunUntil(() => GameHost.Find("enterButton") != null);
+            GameHost.Tap("enterButton");
+            JuXianZhuangWeiRenInstanceItemController[] halls = null;
+            GameHost.RunUntil(() => (halls = UnityEngine.Object.FindObjectsOfType<JuXianZhuangWeiRenInstanceItemController>()
+                .Where(h => h.gameObject.activeInHierarchy).ToArray()).Length == 2);
+            halls[0].ChallengeButton.gameObject.SendMessage("OnClick");
+            JuXianZhuangDifficultSelectUIController levels = null;
+            GameHost.RunUntil(() => (levels = UnityEngine.Object.FindObjectsOfType<JuXianZhuangDifficultSelectUIController>()
+                .FirstOrDefault(l => l.gameObject.activeInHierarchy && l.LevelSelect1.gameObject.activeInHierarchy)) != null);
+            return levels;
+        }
+
         static void ToLevelsScreen()
         {
             GameHost.StartToMainScene();
