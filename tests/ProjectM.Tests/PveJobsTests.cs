@@ -1,3 +1,7 @@
+using System;
+using System.Linq;
+using Quaterex.ProjectM.Core;
+using Quaterex.ProjectM.Tasks;
 using Xunit;
 
 namespace ProjectM.Tests
@@ -52,6 +56,97 @@ namespace ProjectM.Tests
             GameHost.Tap("ConfirmButton");
             GameHost.Tap("mainUIButton");
             GameHost.RunUntil(() => GameHost.Find("PVEButton") != null);
+        }
+
+        // Levels screen: the chapter's first chest (3 stars, reached) is claimed and shows its items;
+        // the second (6 stars) offers no claim.
+        [Fact]
+        public void ReachedChestIsClaimedAndAnUnreachedOneOffersNoClaim()
+        {
+            ToLevelsScreen();
+            var dialog = OpenChest("ItemBox2", "UnOpenBox", "6");
+            Assert.False(dialog("getButton").gameObject.activeSelf);
+            dialog("confirmButton").gameObject.SendMessage("OnClick");
+
+            dialog = OpenChest("ItemBox1", "OpenedBox", "3");
+            dialog("getButton").gameObject.SendMessage("OnClick");
+            var chapter = GameClient.instance.playerContext.GetInstanceInfoById(1).GetDifficultInfo("InstanceDifficultType_Easy");
+            GameHost.RunUntil(() => chapter.boxState[0] == (byte)PlayerBoxState.RewardAlreadyGot);
+            GameHost.RunUntil(() => UITaskManager.Instance.GetUITask("GetItemUITask")?.state == TaskState.Running);
+        }
+
+        // The chest's dialog (its controller's named parts), once it shows the chest's stars.
+        static Func<string, UnityEngine.Component> OpenChest(string box, string sprite, string stars)
+        {
+            var chest = GameHost.Find(box).GetComponent<PveInstanceLevelsBoxItemController>();
+            (sprite == "UnOpenBox" ? chest.unOpenedBoxSprite : chest.openedBoxSprite).gameObject.SendMessage("OnClick");
+            UIControllerBase dialog = null;
+            Func<string, UnityEngine.Component> part = name => (UnityEngine.Component)dialog.GetType().GetField(name).GetValue(dialog);
+            GameHost.RunUntil(() => (dialog = UnityEngine.Object.FindObjectsOfType<UIControllerBase>()
+                .FirstOrDefault(c => c.GetType().Name == "PveInstanceLevelsBoxRewardUIController")) != null
+                && ((UILabel)part("starNumberLabel")).text == stars);
+            return part;
+        }
+
+        // Bag -> an item's info -> where to find it: the levels that drop it are listed, and the
+        // chosen one opens on the levels screen.
+        [Fact]
+        public void ItemsDropLevelsAreListedAndOneOpens()
+        {
+            GameHost.StartToMainScene();
+            GameHost.Tap("PackageButton");
+            ItemListItemUIController item = null;
+            GameHost.RunUntil(() => (item = UnityEngine.Object.FindObjectsOfType<ItemListItemUIController>()
+                .FirstOrDefault(i => i.ItemId == 1 && i.gameObject.activeInHierarchy)) != null);
+            item.IconSprite.gameObject.SendMessage("OnClick");
+            GameHost.RunUntil(() => GameHost.Find("FindButton") != null);
+            GameHost.Tap("FindButton");
+
+            LookForDropItemUIController[] rows = null;
+            GameHost.RunUntil(() => (rows = UnityEngine.Object.FindObjectsOfType<LookForDropItemUIController>()
+                .Where(r => r.gameObject.activeInHierarchy && r.chapterName.text != "").ToArray()).Length > 1);
+            Assert.Contains(rows, r => r.chapterName.text == "Misty Pass");
+            var open = rows.First(r => !r.lockSprite.gameObject.activeSelf);
+            open.chapterSprite.gameObject.SendMessage("OnClick");
+            GameHost.RunUntil(() => UITaskManager.Instance.GetUITask("PveInstanceLevelsTask")?.state == TaskState.Running
+                && GameHost.Find("PlayButton") != null);
+        }
+
+        // Events hub -> Ju Xian Zhuang: its halls are listed; a hall's cleared difficulty is swept,
+        // and its uncleared one is fought to the result screen.
+        [Fact]
+        public void JuXianZhuangIsSweptAndFoughtToItsResult()
+        {
+            var levels = ToJuXianZhuangDifficulties();
+            levels.LevelSelect0.ChallengeButton.gameObject.SendMessage("OnClick");
+            GameHost.RunUntil(() => GameHost.Find("ButtonSweep") != null);
+            GameHost.Tap("ButtonSweep");
+            GameHost.RunUntil(() => GameHost.Find("RewardGameMoneyLabel") != null);
+            Assert.Equal("300", GameHost.Label("RewardGameMoneyLabel"));
+            GameHost.Tap("ConfirmButton");
+
+            levels = ToJuXianZhuangDifficulties();
+            levels.LevelSelect1.ChallengeButton.gameObject.SendMessage("OnClick");
+            GameHost.RunUntil(() => GameHost.Find("lblGoldCount") != null && GameHost.Label("lblGoldCount") == "400", 120);
+        }
+
+        static JuXianZhuangDifficultSelectUIController ToJuXianZhuangDifficulties()
+        {
+            GameHost.StartToMainScene();
+            GameHost.Tap("PVEExButton");
+            GameHost.RunUntil(() => GameHost.Find("describeLabel") != null && GameHost.Label("describeLabel") != "");
+            var hub = UnityEngine.Object.FindObjectsOfType<PVEEventJuXianZhuangItemController>().First(c => c.gameObject.activeInHierarchy);
+            hub.unlockObj.SendMessage("OnClick");
+            GameHost.RunUntil(() => GameHost.Find("enterButton") != null);
+            GameHost.Tap("enterButton");
+            JuXianZhuangWeiRenInstanceItemController[] halls = null;
+            GameHost.RunUntil(() => (halls = UnityEngine.Object.FindObjectsOfType<JuXianZhuangWeiRenInstanceItemController>()
+                .Where(h => h.gameObject.activeInHierarchy).ToArray()).Length == 2);
+            halls[0].ChallengeButton.gameObject.SendMessage("OnClick");
+            JuXianZhuangDifficultSelectUIController levels = null;
+            GameHost.RunUntil(() => (levels = UnityEngine.Object.FindObjectsOfType<JuXianZhuangDifficultSelectUIController>()
+                .FirstOrDefault(l => l.gameObject.activeInHierarchy && l.LevelSelect1.gameObject.activeInHierarchy)) != null);
+            return levels;
         }
 
         static void ToLevelsScreen()
