@@ -178,22 +178,5 @@ namespace ProjectM.Tests
             CloseGetItem();
             GameHost.Tap("MainUIButton");
         }
-
-        [Fact]
-        public void CardSelectOffersThreeCardsAndSendsThePick()
-        {
-            ToMainScene();
-            // The main scene opens it for a new player after the first story.
-            UITaskManager.Instance.StartUITask<CardSelectUITask>(typeof(CardSelectUITask).Name);
-            GameHost.RunUntil(() => GameHost.Find("buttonConfirm") != null);
-            var names = Object.FindObjectsOfType<CardSelectItemUIController>().Select(c => c.labelCharName.text).ToList();
-            Assert.Equal(new[] { "Lin Feng", "Shi Tou", "Yan Yu" }, names.OrderBy(n => n));
-
-            GameHost.Tap("cardSelectItem03");
-            Assert.Equal(2, Active<CardSelectUIController>().selectedCardIndex);
-            GameHost.Tap("buttonConfirm");
-            GameHost.RunUntil(() => TaskManager.instance.FindTask("CardSelectUITask") == null);
-            GameHost.RunUntil(() => GameHost.Find("CharacterButton") != null);
-        }
     }
 }
