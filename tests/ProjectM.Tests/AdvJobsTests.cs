@@ -2,17 +2,13 @@ using System.Linq;
 using Quaterex.ProjectM.Core;
 using UnityEngine;
 using Xunit;
+using static ProjectM.Tests.GameHost;
 
 namespace ProjectM.Tests
 {
     [Collection("Game")]
     public class AdvJobsTests
     {
-        static void Tap(Component widget)
-        {
-            widget.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-            StandInPlayer.RunFrame();
-        }
 
         static T Shown<T>() where T : Object
         {

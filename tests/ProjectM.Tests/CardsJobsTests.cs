@@ -3,6 +3,7 @@ using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.Tasks;
 using UnityEngine;
 using Xunit;
+using static ProjectM.Tests.GameHost;
 
 namespace ProjectM.Tests
 {
@@ -48,11 +49,6 @@ namespace ProjectM.Tests
             Tap(Active<TipsWindowsUIController>().CancelButton);
         }
 
-        private static void Tap(Component widget)
-        {
-            widget.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-            StandInPlayer.RunFrame();
-        }
 
         private static bool Shows(string labelName, string text)
         {

@@ -3,6 +3,7 @@ using System.Threading;
 using Quaterex.ProjectM.Core;
 using UnityEngine;
 using Xunit;
+using static ProjectM.Tests.GameHost;
 
 namespace ProjectM.Tests
 {
@@ -12,11 +13,6 @@ namespace ProjectM.Tests
     [Collection("Game")]
     public class EquipJobsTests
     {
-        static void Tap(Component widget)
-        {
-            widget.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-            StandInPlayer.RunFrame();
-        }
 
         static T[] Shown<T>(int count = 1) where T : Component
         {
@@ -25,14 +21,6 @@ namespace ProjectM.Tests
             return found;
         }
 
-        static void Frames(int count)
-        {
-            for (int i = 0; i < count; i++)
-            {
-                StandInPlayer.RunFrame();
-                Thread.Sleep(5);
-            }
-        }
 
         static void BackToMainScene()
         {

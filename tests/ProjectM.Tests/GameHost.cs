@@ -138,6 +138,21 @@ namespace ProjectM.Tests
             StandInPlayer.RunFrame();
         }
 
+        public static void Tap(Component widget)
+        {
+            widget.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+            StandInPlayer.RunFrame();
+        }
+
+        public static void Frames(int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                StandInPlayer.RunFrame();
+                Thread.Sleep(5);
+            }
+        }
+
         public static string Label(string name)
         {
             return Find(name).GetComponent<UILabel>().text;

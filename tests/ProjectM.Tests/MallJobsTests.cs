@@ -3,6 +3,7 @@ using GameServer;
 using Quaterex.ProjectM.Core;
 using UnityEngine;
 using Xunit;
+using static ProjectM.Tests.GameHost;
 
 namespace ProjectM.Tests
 {
@@ -12,11 +13,6 @@ namespace ProjectM.Tests
     [Collection("Game")]
     public class MallJobsTests
     {
-        static void Tap(Component widget)
-        {
-            widget.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-            StandInPlayer.RunFrame();
-        }
 
         static void TapShown(string name)
         {

@@ -2,6 +2,7 @@ using System.Linq;
 using Quaterex.ProjectM.Core;
 using UnityEngine;
 using Xunit;
+using static ProjectM.Tests.GameHost;
 
 namespace ProjectM.Tests
 {
@@ -27,14 +28,6 @@ namespace ProjectM.Tests
                 .Where(text => !string.IsNullOrEmpty(text)).OrderBy(text => text));
         }
 
-        static void Frames(int count)
-        {
-            for (int i = 0; i < count; i++)
-            {
-                StandInPlayer.RunFrame();
-                System.Threading.Thread.Sleep(5);
-            }
-        }
 
         [Fact]
         public void ArenaListsOpponentsAndRanksAndPlaysAFightToItsResult()

@@ -4,6 +4,7 @@ using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.Tasks;
 using UnityEngine;
 using Xunit;
+using static ProjectM.Tests.GameHost;
 
 namespace ProjectM.Tests
 {
@@ -13,11 +14,6 @@ namespace ProjectM.Tests
     [Collection("Game")]
     public class SocialJobsTests
     {
-        static void Tap(Component widget)
-        {
-            widget.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-            StandInPlayer.RunFrame();
-        }
 
         static T Shown<T>() where T : Component
         {
@@ -26,14 +22,6 @@ namespace ProjectM.Tests
             return found;
         }
 
-        static void Frames(int count)
-        {
-            for (int i = 0; i < count; i++)
-            {
-                StandInPlayer.RunFrame();
-                Thread.Sleep(5);
-            }
-        }
 
         static void CloseGetItem()
         {
