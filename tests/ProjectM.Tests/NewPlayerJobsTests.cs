@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.Tasks;
+using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -11,7 +12,7 @@ namespace ProjectM.Tests
     public class NewPlayerJobsTests
     {
         [Fact]
-        public void NewPlayerPlaysTheOpeningAndDemoBattleThenPicksACardAndIsGuidedToRename()
+        public void NewPlayerPlaysTheOpeningAndDemoBattlePicksACardAndIsGuidedThroughRenameToTheGuidedBattle()
         {
             GameHost.StartToMainScene();
             var oldPlayer = GameHost.Server.PlayerFile;
@@ -66,6 +67,32 @@ namespace ProjectM.Tests
                 GameHost.Tap("PVEButton");
                 GameHost.RunUntil(() => TaskManager.instance.FindTask("PveInstanceTask") != null);
                 GameHost.RunUntil(() => TaskManager.instance.FindTask("UserGuideUITask").state != TaskState.Running);
+                // The guide leads into the chapter and to its first level's fight: the guided battle.
+                GameHost.RunUntil(() => TaskManager.instance.FindTask("UserGuideUITask").state == TaskState.Running);
+                GameHost.Tap("EnterChapterButton");
+                GameHost.RunUntil(() => GameHost.Find("PlayButton") != null && TaskManager.instance.FindTask("UserGuideUITask").state == TaskState.Running);
+                GameHost.Tap("PlayButton");
+                GameHost.RunUntil(() => UITaskManager.Instance.GetUITask("UserGuidePveBattleTask")?.state == TaskState.Running);
+
+                // The battle stops at its guide: read, then the auto-fight button it points at plays it to its end.
+                UserGuideBattleUIController guide = null;
+                GameHost.RunUntil(() => (guide = Object.FindObjectsOfType<UserGuideBattleUIController>().FirstOrDefault()) != null
+                    && guide.xiaomanId == 314 && Time.timeScale == 0, 60);
+                while (Time.timeScale == 0)
+                    GameHost.Tap(guide.touchCollider.transform);
+                GameHost.RunUntil(() => guide.currentGuideType == UserGuideBattleUIController.GuideType.TouchGuide && Time.timeScale == 0);
+                // (The battle's own UI controller: its placeholder root is hidden with the pause menu grown on it.)
+                var battle = UITaskManager.Instance.GetUITask("UserGuidePveBattleTask");
+                var battleUI = (PveBattleUIController)battle.GetType().BaseType
+                    .GetField("mBattleUICtrl", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(battle);
+                GameHost.Tap(battleUI.buttonAuto);
+                GameHost.RunUntil(() => GameHost.Find("lblExpCount") != null && GameHost.Label("lblExpCount") == "20", 120);
+                GameHost.RunUntil(() => GameHost.Find("buttonConfirm").GetComponent<UIButton>().isEnabled);
+                GameHost.Tap("buttonConfirm");
+                GameHost.RunUntil(() => GameHost.Find("PlayButton") != null);
+                var playerContext = GameClient.instance.playerContext;
+                Assert.True(playerContext.GetInstanceInfoById(0).DifficultEasyInfo.LevelList[0].IsCompleted);
+                Assert.False(playerContext.GetInstanceInfoById(1).IsLock);
             }
             finally
             {
