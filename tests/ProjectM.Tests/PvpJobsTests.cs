@@ -163,5 +163,45 @@ namespace ProjectM.Tests
                 GameHost.Server.AnswersOverlay = null;
             }
         }
+
+        // No challenge left and 10 gold: the purchase (20 gold) leads to the recharge screen, whose
+        // return comes back to the Dao Chang; the PVE levels still open after it.
+        [Fact]
+        public void DaoChangShortOfGoldReturnsFromRechargeAndTheLevelsStillOpen()
+        {
+            GameHost.StartToMainScene();
+            var overlay = Newtonsoft.Json.Linq.JObject.Parse(System.IO.File.ReadAllText(
+                System.IO.Path.Combine(GameHost.RepoRoot(), "stubs", "GameServer", "DaoChangFight.json")));
+            overlay["DaoChangInfoAck"]["ReleaseChallengeCount"] = 0;
+            overlay["DaoChangInfoReq"] = Newtonsoft.Json.Linq.JObject.Parse("{ 'PlayerMoneyInfoNtf': { 'CurrentGameMoney': 5000, 'CurrentGoldMoney': 10 } }");
+            GameHost.Server.AnswersOverlay = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllText(GameHost.Server.AnswersOverlay, overlay.ToString());
+            T Active<T>() where T : Object
+            {
+                GameHost.RunUntil(() => Object.FindObjectsOfType<T>().Length > 0);
+                return Object.FindObjectsOfType<T>()[0];
+            }
+            try
+            {
+                GameHost.Tap("DaoChangButton");
+                GameHost.RunUntil(() => GameHost.Find("BuyFightCountButton") != null);
+                GameHost.Tap("BuyFightCountButton");
+                Tap(Active<TipsWindowsUIController>().ConfirmButton);
+                Tap(Active<LackMoneyMsgBoxUIController>().rechargeButton);
+                Tap(Active<RechargeUIController>().ReturnButton);
+                GameHost.RunUntil(() => GameHost.Find("BuyFightCountButton") != null);
+                GameHost.Tap("MainUIButton");
+                GameHost.RunUntil(() => GameHost.Find("PVEButton") != null);
+                GameHost.Tap("PVEButton");
+                GameHost.RunUntil(() => GameHost.Find("EnterChapterButton") != null);
+                GameHost.Tap("EnterChapterButton");
+                GameHost.RunUntil(() => GameHost.Find("PlayButton") != null);
+            }
+            finally
+            {
+                System.IO.File.Delete(GameHost.Server.AnswersOverlay);
+                GameHost.Server.AnswersOverlay = null;
+            }
+        }
     }
 }

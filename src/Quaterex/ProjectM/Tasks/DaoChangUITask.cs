@@ -936,7 +936,7 @@ namespace Quaterex.ProjectM.Tasks
                 UITaskManager.Instance.StartUITask<LackMoneyMsgBoxUITask>(typeof(LackMoneyMsgBoxUITask).Name, (task) => 
                 {
                     task.SetupForStart(
-                        () => UITaskManager.Instance.StartUITask<DaoChangUITask>(typeof(PveInstanceLevelsTask).Name, pveInstanceLevelsTask => pveInstanceLevelsTask.SetupForStart(_state, _returnAction)),
+                        () => UITaskManager.Instance.StartUITask<DaoChangUITask>(typeof(DaoChangUITask).Name, pveInstanceLevelsTask => pveInstanceLevelsTask.SetupForStart(_state, _returnAction)),
                         () => {
                         // Only the second callback given to the lack-money box pauses this screen.
                         Pause();                       

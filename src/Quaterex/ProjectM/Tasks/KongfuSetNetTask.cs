@@ -21,7 +21,7 @@ namespace Quaterex.ProjectM.Tasks
             ClientCardInfo cardInfo,
             int index,
             ulong kongfuInstanceId)
-            : base(typeof(EquipSetNetTask).Name, 0, 8, false)
+            : base(typeof(KongfuSetNetTask).Name, 0, 8, false)
         {
             _cardInfo = cardInfo;
             _index = index;

@@ -292,7 +292,7 @@ namespace Quaterex.ProjectM.Tasks
     internal class PVPRecordReplayReqNetTask : NetworkTransactionTask
     {
         public PVPRecordReplayReqNetTask(UInt64 instanceId)
-            : base(typeof(ArenaPVPFightNetTask).Name)
+            : base(typeof(PVPRecordReplayReqNetTask).Name)
         {
             this._instanceId = instanceId;
         }
@@ -342,7 +342,7 @@ namespace Quaterex.ProjectM.Tasks
     internal class PVPRecordListReqNetTask : NetworkTransactionTask
     {
         public PVPRecordListReqNetTask( PVPFightType fightType)
-            : base(typeof(ArenaPVPFightNetTask).Name)
+            : base(typeof(PVPRecordListReqNetTask).Name)
         {
             this._fightType = fightType;
         }
