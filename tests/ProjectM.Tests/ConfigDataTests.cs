@@ -45,7 +45,7 @@ namespace ProjectM.Tests
             Assert.All(new[] { 101, 201, 301, 401, 501 }, id => Assert.NotEmpty(loader.GetStoryBoardListWithStartId(id)));
             Assert.All(new[] { 1001, 1002, 1003, 1011, 1012, 1013, 1014, 1015 }, id => Assert.NotNull(loader.GetCardInfo(id)));
             // PlayerContext.InitlizeForGameStart follows every chapter down to its levels' drops.
-            Assert.Equal(2, loader.GetPveInstanceInfoMap().Count);
+            Assert.Equal(3, loader.GetPveInstanceInfoMap().Count);
             foreach (ConfPveInstanceInfo instance in loader.GetPveInstanceInfoMap().Values)
             {
                 foreach (int listId in instance.InstanceDifficultList)

@@ -19,6 +19,8 @@ namespace ProjectM.Tests
             try
             {
                 GameHost.Server.PlayerFile = Path.Combine(GameHost.RepoRoot(), "stubs", "GameServer", "NewPlayer.json");
+                // A new device: auto-fight never switched on, so the guided battle teaches it.
+                PlayerPrefs.SetInt(ClientDefine.GetAutoFightPlayerPrefKey(), 0);
                 GameHost.BackToLogin();
                 GameHost.Tap("EnterGameButton");
                 GameHost.Find("AccountInput").GetComponent<UIInput>().value = "newcomer";
