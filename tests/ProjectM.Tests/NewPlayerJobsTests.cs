@@ -19,8 +19,6 @@ namespace ProjectM.Tests
             try
             {
                 GameHost.Server.PlayerFile = Path.Combine(GameHost.RepoRoot(), "stubs", "GameServer", "NewPlayer.json");
-                // A new device: auto-fight never switched on, so the guided battle teaches it.
-                PlayerPrefs.SetInt(ClientDefine.GetAutoFightPlayerPrefKey(), 0);
                 GameHost.BackToLogin();
                 GameHost.Tap("EnterGameButton");
                 GameHost.Find("AccountInput").GetComponent<UIInput>().value = "newcomer";
@@ -73,6 +71,8 @@ namespace ProjectM.Tests
                 GameHost.RunUntil(() => TaskManager.instance.FindTask("UserGuideUITask").state == TaskState.Running);
                 GameHost.Tap("EnterChapterButton");
                 GameHost.RunUntil(() => GameHost.Find("PlayButton") != null && TaskManager.instance.FindTask("UserGuideUITask").state == TaskState.Running);
+                // A new device: auto-fight never switched on, so the guided battle teaches it.
+                PlayerPrefs.SetInt(ClientDefine.GetAutoFightPlayerPrefKey(), 0);
                 GameHost.Tap("PlayButton");
                 GameHost.RunUntil(() => UITaskManager.Instance.GetUITask("UserGuidePveBattleTask")?.state == TaskState.Running);
 
