@@ -411,6 +411,7 @@ namespace Quaterex.ProjectM.Tasks
 		{
 			base.StartLoadUILayer();
 			_guideUILayer = SceneManager.instance.FindOrCreateLayer("UserGuideBattle_UI", ScreenLayerType.UI, new string[] { ResourcePathHelper.GetResPath("UserGuideBattle_UI") });
+			_guideUILayer.events += OnGuideUILoadFinished;
 		}
 		void OnGuideUILoadFinished(string layerName, string eventName, string param)
 		{
@@ -429,7 +430,7 @@ namespace Quaterex.ProjectM.Tasks
 		}
 		protected override bool CheckLoadResComplete()
 		{
-			bool ret = fieldLayer.isLoaded && uiLayer.isLoaded && mIsDynamicResLoaded;
+			bool ret = fieldLayer.isLoaded && uiLayer.isLoaded && _guideUILayer.isLoaded && mIsDynamicResLoaded;
 			return ret;
 		}
 		protected override void OnLoadResComplete()
