@@ -215,6 +215,35 @@ namespace ProjectM.Tests
         }
 
         [Fact]
+        public void SweepMeetsTheMysteryMerchantWhoseShopSells()
+        {
+            GameHost.StartToMainScene();
+            GameHost.Server.AnswersOverlay = System.IO.Path.Combine(GameHost.RepoRoot(), "stubs", "GameServer", "MysteryBussinessman.json");
+            try
+            {
+                // The sweep's answer tells that the merchant came: his notice opens his tab, his shop lists and sells.
+                TapShown("PVEButton");
+                TapShown("EnterChapterButton");
+                TapShown("FirstLevelGameObject(Clone)");
+                TapShown("SweepOneButton");
+                Tap(Shown<GameActivityMysteryBussinessmanIntoUIController>(1)[0].IntoButton);
+                var hub = Shown<GameActivityUIController>(1)[0];
+                GameHost.RunUntil(() => hub.MysteryBussinessmanUICtrl != null && hub.MysteryBussinessmanUICtrl.gameObject.activeInHierarchy);
+                Tap(hub.MysteryBussinessmanUICtrl.EnterButton);
+                var rows = Shown<EquipKongfuItemExchangeListItemUIController>(4).Where(r => r.gameObject.activeInHierarchy).ToList();
+                Assert.Equal(4, rows.Count);
+                Tap(rows.First(r => r.ShopItemInfo.ShopItemId == 2).ExchangeButton);
+                GameHost.RunUntil(() => GameClient.instance.playerContext.MysteryBussinessmanShopItemList.First(i => i.ShopItemId == 2).TodayExchangeCount == 1);
+                GameHost.RunUntil(() => GetItemShown() != null && GetItemShown().GetComponentsInChildren<UILabel>().Any(l => l.text == "Whetstone"));
+                CloseGetItem();
+            }
+            finally
+            {
+                GameHost.Server.AnswersOverlay = null;
+            }
+        }
+
+        [Fact]
         public void SignInTakesTodaysReward()
         {
             GameHost.StartToMainScene();

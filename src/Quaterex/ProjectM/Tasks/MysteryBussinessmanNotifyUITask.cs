@@ -191,6 +191,21 @@ namespace Quaterex.ProjectM.Tasks
             }
             PMCommonUtility.PlaySoundWithID("CommonButton");
 
+            // The activity screen reads the activity info: it is fetched first, as the main
+            // scene's activity button does.
+            BlockUIInput();
+            GameActivityInfoReqNetTask infoTask = new GameActivityInfoReqNetTask();
+            infoTask.onStop += (task_) =>
+            {
+                UnblockUIInput();
+                if ((task_ as GameActivityInfoReqNetTask).isSuccess)
+                    OnActivityInfoFetched();
+            };
+            infoTask.Start();
+        }
+
+        private void OnActivityInfoFetched()
+        {
             if (String.IsNullOrEmpty(_needPauseUITask) == false)
             {
                 // This screen is stopped rather than paused. A paused result screen can end itself
