@@ -230,12 +230,21 @@ namespace ProjectM.Tests
                 var hub = Shown<GameActivityUIController>(1)[0];
                 GameHost.RunUntil(() => hub.MysteryBussinessmanUICtrl != null && hub.MysteryBussinessmanUICtrl.gameObject.activeInHierarchy);
                 Tap(hub.MysteryBussinessmanUICtrl.EnterButton);
+                var playerContext = GameClient.instance.playerContext;
                 var rows = Shown<EquipKongfuItemExchangeListItemUIController>(4).Where(r => r.gameObject.activeInHierarchy).ToList();
                 Assert.Equal(4, rows.Count);
                 Tap(rows.First(r => r.ShopItemInfo.ShopItemId == 2).ExchangeButton);
-                GameHost.RunUntil(() => GameClient.instance.playerContext.MysteryBussinessmanShopItemList.First(i => i.ShopItemId == 2).TodayExchangeCount == 1);
+                GameHost.RunUntil(() => playerContext.MysteryBussinessmanShopItemList.First(i => i.ShopItemId == 2).TodayExchangeCount == 1);
                 GameHost.RunUntil(() => GetItemShown() != null && GetItemShown().GetComponentsInChildren<UILabel>().Any(l => l.text == "Whetstone"));
                 CloseGetItem();
+
+                // No free refresh is left: the gold refresh, once confirmed, lists his new wares (the shop
+                // knows a newer list by its server-time stamp, which moves once a second).
+                GameHost.RunUntil(() => playerContext.CurrentServerTime > playerContext.LastMysteryBussinessmanShopListUpdateTime);
+                Tap(Shown<ShopListUIController>(1)[0].MysterBussinessmanRefreshButton);
+                TapShown("ConfirmButton");
+                GameHost.RunUntil(() => Object.FindObjectsOfType<EquipKongfuItemExchangeListItemUIController>().Count(r => r.gameObject.activeInHierarchy) == 2);
+                Assert.Equal(new[] { 5, 3, 1 }, playerContext.MysteryBussinessmanShopItemList.Select(i => i.ShopItemId));
             }
             finally
             {
