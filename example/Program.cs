@@ -94,12 +94,19 @@ namespace ProjectM.Example
                     return 1;
                 case "drag":
                     var to = words.Length > 2 ? Find(words[2]) : null;
+                    // A swipe by pixels ("drag NAME DX DY"): NGUI's camera sends the pressed object OnDrag with the move.
+                    var move = words.Length > 2 ? words[2].Split(' ') : new string[0];
+                    if (target != null && to == null && move.Length == 2 && float.TryParse(move[0], out float dx) && float.TryParse(move[1], out float dy))
+                    {
+                        target.SendMessage("OnDrag", new Vector2(dx, dy), SendMessageOptions.DontRequireReceiver);
+                        return 1;
+                    }
                     if (target == null || to == null) break;
                     FingerGestures.Drag(target, target.transform.position, to, to.transform.position);
                     return 1;
                 case "focus": StandInPlayer.SetFocus(words.Length > 1 && words[1] == "on"); return 1;
                 default:
-                    Console.WriteLine("commands: tap NAME | type NAME TEXT | drag FROM TO | focus on|off | show | wait N | quit");
+                    Console.WriteLine("commands: tap NAME | type NAME TEXT | drag FROM TO|DX DY | focus on|off | show | wait N | quit");
                     return 0;
             }
             Console.WriteLine("no active {0} for: {1}", words[0] == "type" ? "input" : "object", command);

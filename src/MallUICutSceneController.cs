@@ -829,6 +829,10 @@ public class MallUICutSceneController : UIControllerBase
         // Phase one's scale tweens end in OnFirstResumeTweenFinished (the prefab's binding).
         EventDelegate.Add(ResumeA.GetComponent<TweenScale>().onFinished, OnFirstResumeTweenFinished);
         EventDelegate.Add(AdvancedResumeA.GetComponent<TweenScale>().onFinished, OnFirstResumeTweenFinished);
+        // Each card panel's fade ends in OnCardPanelTweenFinished: a ten draw shows its next card.
+        EventDelegate.Add(CardPanelCopper.GetComponent<TweenAlpha>().onFinished, OnCardPanelTweenFinished);
+        EventDelegate.Add(CardPanelSilver.GetComponent<TweenAlpha>().onFinished, OnCardPanelTweenFinished);
+        EventDelegate.Add(CardPanelGold.GetComponent<TweenAlpha>().onFinished, OnCardPanelTweenFinished);
 
         //输入顺序为从上向下排序的star对象
         levelStars.Add(levelStar04);

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using GameServer;
 using Quaterex.ProjectM.Core;
@@ -84,6 +85,44 @@ namespace ProjectM.Tests
             Tap(cutScene.OneGetConfirmButton);
             Tap(mall.MainUIButton);
             BackToMainScene();
+        }
+
+        [Fact]
+        public void MallTenDrawShowsItsTenCardsInTurn()
+        {
+            GameHost.StartToMainScene();
+            // The player holds 3000 gold when the mall opens; a ten-card draw costs 2500.
+            GameHost.Server.AnswersOverlay = System.IO.Path.Combine(GameHost.RepoRoot(), "stubs", "GameServer", "MallGold.json");
+            try
+            {
+                TapShown("MallButton");
+                var mall = Shown<MallUIController>(1)[0];
+                var playerContext = GameClient.instance.playerContext;
+                GameHost.RunUntil(() => playerContext.goldMoney == 3000);
+                Tap(mall.SuperRareGachaRootCtrl.GachaButton);
+                Tap(mall.btnSuperRareGachaTenGet);
+                var cutScene = mall.CutSceneCtrl;
+                GameHost.RunUntil(() => cutScene.AdvancedResumeB.activeInHierarchy && !cutScene.AdvancedResumeA.activeInHierarchy);
+                cutScene.AdvancedResumeB.SendMessage("OnDrag", new Vector2(100f, 0f), SendMessageOptions.DontRequireReceiver);
+                var shown = new List<string>();
+                GameHost.RunUntil(() =>
+                {
+                    if (cutScene.HeroIntroduceGroup.activeInHierarchy && cutScene.characterName.text != "" && !shown.Contains(cutScene.characterName.text))
+                        shown.Add(cutScene.characterName.text);
+                    return cutScene.TenGachaGetCtrl.activeInHierarchy;
+                }, 30);
+                Assert.Equal(10, shown.Count);
+                Assert.Equal("Feng Yi", cutScene.CardSprite10.CardNameLabel.text);
+                Assert.All(Enumerable.Range(201, 10), id => Assert.NotNull(playerContext.GetClientCardInfoById((ulong)id)));
+                Tap(cutScene.TenGetConfirmButton);
+                GameHost.RunUntil(() => mall.GachaRoot.activeInHierarchy && !cutScene.gameObject.activeInHierarchy);
+                Tap(mall.MainUIButton);
+                BackToMainScene();
+            }
+            finally
+            {
+                GameHost.Server.AnswersOverlay = null;
+            }
         }
 
         [Fact]
