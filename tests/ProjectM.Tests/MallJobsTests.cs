@@ -151,11 +151,14 @@ namespace ProjectM.Tests
         }
 
         [Fact]
-        public void ActivityHubTakesTheVipProfitGiftOfTheDay()
+        public void ActivityHubShowsTodaysMealsAndTakesTheVipProfitGift()
         {
             GameHost.StartToMainScene();
             TapShown("ActivityButton");
             var hub = Shown<GameActivityUIController>(1)[0];
+            // The server says lunch was eaten today: the meal tab shows it so, whatever the hour.
+            GameHost.RunUntil(() => hub.MesshallUICtrl.LunchState == GameActivityMesshallUIController.MealState.Eated);
+            Assert.NotEqual(GameActivityMesshallUIController.MealState.Eated, hub.MesshallUICtrl.SupperState);
             TapShown("VIPProfitTabItem");
             GameHost.RunUntil(() => hub.VIPProfitUICtrl.MoneyNumberLabel.text == "800");
             var gifts = Shown<GameActivityVIPProfitUIItemController>(7);

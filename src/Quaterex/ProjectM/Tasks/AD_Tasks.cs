@@ -453,6 +453,7 @@ namespace Quaterex.ProjectM.Tasks
             base.StartNetWorking();
             // All requests are sent back to back without waiting. The replies are matched by type
             // through the handlers, not by order.
+            GameClient.instance.playerContext.OnMesshallInfoReq();
             GameClient.instance.playerContext.OnRechargeActiveInfoReq();
             GameClient.instance.playerContext.OnMonthVIPInfoReq();
             GameClient.instance.playerContext.OnTimeLimitedGachaInfoReq();
