@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using GameServer;
 using Quaterex.ProjectM.Core;
@@ -87,6 +88,44 @@ namespace ProjectM.Tests
         }
 
         [Fact]
+        public void MallTenDrawShowsItsTenCardsInTurn()
+        {
+            GameHost.StartToMainScene();
+            // The player holds 3000 gold when the mall opens; a ten-card draw costs 2500.
+            GameHost.Server.AnswersOverlay = System.IO.Path.Combine(GameHost.RepoRoot(), "stubs", "GameServer", "MallGold.json");
+            try
+            {
+                TapShown("MallButton");
+                var mall = Shown<MallUIController>(1)[0];
+                var playerContext = GameClient.instance.playerContext;
+                GameHost.RunUntil(() => playerContext.goldMoney == 3000);
+                Tap(mall.SuperRareGachaRootCtrl.GachaButton);
+                Tap(mall.btnSuperRareGachaTenGet);
+                var cutScene = mall.CutSceneCtrl;
+                GameHost.RunUntil(() => cutScene.AdvancedResumeB.activeInHierarchy && !cutScene.AdvancedResumeA.activeInHierarchy);
+                cutScene.AdvancedResumeB.SendMessage("OnDrag", new Vector2(100f, 0f), SendMessageOptions.DontRequireReceiver);
+                var shown = new List<string>();
+                GameHost.RunUntil(() =>
+                {
+                    if (cutScene.HeroIntroduceGroup.activeInHierarchy && cutScene.characterName.text != "" && !shown.Contains(cutScene.characterName.text))
+                        shown.Add(cutScene.characterName.text);
+                    return cutScene.TenGachaGetCtrl.activeInHierarchy;
+                }, 30);
+                Assert.Equal(10, shown.Count);
+                Assert.Equal("Feng Yi", cutScene.CardSprite10.CardNameLabel.text);
+                Assert.All(Enumerable.Range(201, 10), id => Assert.NotNull(playerContext.GetClientCardInfoById((ulong)id)));
+                Tap(cutScene.TenGetConfirmButton);
+                GameHost.RunUntil(() => mall.GachaRoot.activeInHierarchy && !cutScene.gameObject.activeInHierarchy);
+                Tap(mall.MainUIButton);
+                BackToMainScene();
+            }
+            finally
+            {
+                GameHost.Server.AnswersOverlay = null;
+            }
+        }
+
+        [Fact]
         public void RechargeIsAnsweredUnpaidAndVipPrivilegesAreListed()
         {
             GameHost.StartToMainScene();
@@ -112,11 +151,14 @@ namespace ProjectM.Tests
         }
 
         [Fact]
-        public void ActivityHubTakesTheVipProfitGiftOfTheDay()
+        public void ActivityHubShowsTodaysMealsAndTakesTheVipProfitGift()
         {
             GameHost.StartToMainScene();
             TapShown("ActivityButton");
             var hub = Shown<GameActivityUIController>(1)[0];
+            // The server says lunch was eaten today: the meal tab shows it so, whatever the hour.
+            GameHost.RunUntil(() => hub.MesshallUICtrl.LunchState == GameActivityMesshallUIController.MealState.Eated);
+            Assert.NotEqual(GameActivityMesshallUIController.MealState.Eated, hub.MesshallUICtrl.SupperState);
             TapShown("VIPProfitTabItem");
             GameHost.RunUntil(() => hub.VIPProfitUICtrl.MoneyNumberLabel.text == "800");
             var gifts = Shown<GameActivityVIPProfitUIItemController>(7);
@@ -212,6 +254,44 @@ namespace ProjectM.Tests
             GameHost.RunUntil(() => hub.MysteryBussinessmanUICtrl.gameObject.activeInHierarchy);
             TapShown("MainSceneButton");
             BackToMainScene();
+        }
+
+        [Fact]
+        public void SweepMeetsTheMysteryMerchantWhoseShopSells()
+        {
+            GameHost.StartToMainScene();
+            GameHost.Server.AnswersOverlay = System.IO.Path.Combine(GameHost.RepoRoot(), "stubs", "GameServer", "MysteryBussinessman.json");
+            try
+            {
+                // The sweep's answer tells that the merchant came: his notice opens his tab, his shop lists and sells.
+                TapShown("PVEButton");
+                TapShown("EnterChapterButton");
+                TapShown("FirstLevelGameObject(Clone)");
+                TapShown("SweepOneButton");
+                Tap(Shown<GameActivityMysteryBussinessmanIntoUIController>(1)[0].IntoButton);
+                var hub = Shown<GameActivityUIController>(1)[0];
+                GameHost.RunUntil(() => hub.MysteryBussinessmanUICtrl != null && hub.MysteryBussinessmanUICtrl.gameObject.activeInHierarchy);
+                Tap(hub.MysteryBussinessmanUICtrl.EnterButton);
+                var playerContext = GameClient.instance.playerContext;
+                var rows = Shown<EquipKongfuItemExchangeListItemUIController>(4).Where(r => r.gameObject.activeInHierarchy).ToList();
+                Assert.Equal(4, rows.Count);
+                Tap(rows.First(r => r.ShopItemInfo.ShopItemId == 2).ExchangeButton);
+                GameHost.RunUntil(() => playerContext.MysteryBussinessmanShopItemList.First(i => i.ShopItemId == 2).TodayExchangeCount == 1);
+                GameHost.RunUntil(() => GetItemShown() != null && GetItemShown().GetComponentsInChildren<UILabel>().Any(l => l.text == "Whetstone"));
+                CloseGetItem();
+
+                // No free refresh is left: the gold refresh, once confirmed, lists his new wares (the shop
+                // knows a newer list by its server-time stamp, which moves once a second).
+                GameHost.RunUntil(() => playerContext.CurrentServerTime > playerContext.LastMysteryBussinessmanShopListUpdateTime);
+                Tap(Shown<ShopListUIController>(1)[0].MysterBussinessmanRefreshButton);
+                TapShown("ConfirmButton");
+                GameHost.RunUntil(() => Object.FindObjectsOfType<EquipKongfuItemExchangeListItemUIController>().Count(r => r.gameObject.activeInHierarchy) == 2);
+                Assert.Equal(new[] { 5, 3, 1 }, playerContext.MysteryBussinessmanShopItemList.Select(i => i.ShopItemId));
+            }
+            finally
+            {
+                GameHost.Server.AnswersOverlay = null;
+            }
         }
 
         [Fact]
