@@ -38,6 +38,9 @@ namespace UnityEngine
             // An effect's art holds no game script (a test such as "is it a character?" finds none).
             if (go._effectArt && type.Assembly != typeof(Object).Assembly)
                 return null;
+            // What the finger lands on (it holds a collider) holds one game script (a test such as "is it a coin?" on a character finds none).
+            if (type.Assembly != typeof(Object).Assembly && go._components.Any(c => c is Collider) && go._components.Any(c => c.GetType().Assembly != typeof(Object).Assembly))
+                return null;
             Component grown = go.AddComponent(type);
             // A tween rests, as on its prefab, until the code plays it.
             if (grown is UITweener tween)
@@ -48,12 +51,20 @@ namespace UnityEngine
         // Asked of an object the code built, it goes to the first placeholder under it (an instantiated prefab).
         internal static Component GrowUnder(GameObject go, Type type)
         {
+            // A game script asked under one that holds another grows on a panel of its own, as the art had it.
+            if (go._placeholder && GameScript(type) && go._components.Any(c => GameScript(c.GetType())))
+                return MakeChildPath(go.transform, type.Name).gameObject.GetComponent(type);
             if (go._placeholder)
                 return Grow(go, type);
             foreach (Transform child in go.transform._children)
                 if (GrowUnder(child.gameObject, type) is Component grown)
                     return grown;
             return null;
+        }
+
+        private static bool GameScript(Type type)
+        {
+            return type.Assembly != typeof(Object).Assembly;
         }
 
         internal static GameObject NewObject(string name, bool asset, bool effectArt = false)

@@ -83,11 +83,7 @@ namespace ProjectM.Tests
                 while (Time.timeScale == 0)
                     GameHost.Tap(guide.touchCollider.transform);
                 GameHost.RunUntil(() => guide.currentGuideType == UserGuideBattleUIController.GuideType.TouchGuide && Time.timeScale == 0);
-                // (The battle's own UI controller: its placeholder root is hidden with the pause menu grown on it.)
-                var battle = UITaskManager.Instance.GetUITask("UserGuidePveBattleTask");
-                var battleUI = (PveBattleUIController)battle.GetType().BaseType
-                    .GetField("mBattleUICtrl", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(battle);
-                GameHost.Tap(battleUI.buttonAuto);
+                GameHost.Tap("buttonAuto");
                 GameHost.RunUntil(() => GameHost.Find("lblExpCount") != null && GameHost.Label("lblExpCount") == "20", 120);
                 GameHost.RunUntil(() => GameHost.Find("buttonConfirm").GetComponent<UIButton>().isEnabled);
                 GameHost.Tap("buttonConfirm");

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Quaterex.ProjectM.BattleSimulater;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.Tasks;
 using Xunit;
@@ -159,13 +160,26 @@ namespace ProjectM.Tests
             GameHost.RunUntil(() => GameHost.Find("PlayButton") != null);
         }
 
-        // Main scene -> chapters -> levels -> play: the battle runs frame by frame to the result screen,
-        // which shows the server's drops; its confirm leads back to the levels and the main scene.
+        // Main scene -> chapters -> levels -> play: a card dragged onto an enemy is ordered to attack it;
+        // the battle runs frame by frame to the result screen, which shows the server's drops; its
+        // confirm leads back to the levels and the main scene.
         [Fact]
         public void PveLevelIsPlayedToItsResultScreen()
         {
             ToLevelsScreen();
             GameHost.Tap("PlayButton");
+
+            // The wave's skill-ball reels stop and leave the field to the player's finger.
+            PMCharacterController[] fighters = null;
+            GameHost.RunUntil(() => (fighters = UnityEngine.Object.FindObjectsOfType<PMCharacterController>()
+                .Where(c => c.fightActor != null && !c.fightActor.IsDead).ToArray()).Any(c => c.tag == "EnemyCharacter")
+                && !UnityEngine.Object.FindObjectsOfType<PveBattleTouchController>().Single().TouchBlocked, 60);
+            var card = fighters.First(c => c.tag == "ArmyCharacter");
+            var enemy = fighters.First(c => c.tag == "EnemyCharacter");
+            FingerGestures.Drag(card.gameObject, card.transform.position, enemy.gameObject, enemy.transform.position);
+            GameHost.Frames(2);
+            Assert.Contains(((PveBattle)card.fightActor.Battle).SimCtx.PlayerInputCmdList, cmd => cmd.CmdType == PlayerInputCmdType.ActorAttack
+                && cmd.SrcActor == card.fightActor.ActorId && cmd.Param == enemy.fightActor.ActorId);
 
             // The counters run up to the drops.
             GameHost.RunUntil(() => GameHost.Find("lblExpCount") != null && GameHost.Label("lblExpCount") == "20", 120);
