@@ -12,7 +12,7 @@ namespace UnityEngine
         // The editor would have bound arrays of UI items; the code loops over them or indexes them with data.
         private const int ArraySize = 10;
         // How deep blank children get their own fields filled.
-        private const int MaxDepth = 6;
+        private const int MaxDepth = 7;
 
         private static readonly Dictionary<Type, Type> _concrete = new Dictionary<Type, Type>();
 

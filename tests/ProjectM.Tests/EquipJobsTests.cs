@@ -30,7 +30,7 @@ namespace ProjectM.Tests
 
         static GetItemUIController GetItemShown()
         {
-            return Object.FindObjectsOfType<GetItemUIController>().FirstOrDefault(c => c.name.StartsWith("GetItemUIPrefab"));
+            return Object.FindObjectsOfType<GetItemUIController>().FirstOrDefault(c => c.GetComponentInParent<QuaterexLayoutDesc>().name.StartsWith("GetItemUIPrefab"));
         }
 
         static void CloseGetItem()
