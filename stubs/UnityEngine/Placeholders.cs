@@ -39,7 +39,7 @@ namespace UnityEngine
             if (go._effectArt && type.Assembly != typeof(Object).Assembly)
                 return null;
             // What the finger lands on (it holds a collider) holds one game script (a test such as "is it a coin?" on a character finds none).
-            if (type.Assembly != typeof(Object).Assembly && go._components.Any(c => c is Collider) && go._components.Any(c => c.GetType().Assembly != typeof(Object).Assembly))
+            if (GameScript(type) && go._components.Any(c => c is Collider) && go._components.Any(c => GameScript(c.GetType())))
                 return null;
             Component grown = go.AddComponent(type);
             // A tween rests, as on its prefab, until the code plays it.
@@ -62,6 +62,7 @@ namespace UnityEngine
             return null;
         }
 
+        // A type of the game's own, not the engine's or a plug-in's.
         private static bool GameScript(Type type)
         {
             return type.Assembly != typeof(Object).Assembly;
