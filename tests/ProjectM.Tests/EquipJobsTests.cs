@@ -226,7 +226,7 @@ namespace ProjectM.Tests
             Assert.Same(formation.BattleSlot1_2, icon.GetSlotCtrl());
             Tap(formation.CloseButton);
             var grid = GameClient.instance.playerContext.battleTeamGridList;
-            GameHost.RunUntil(() => grid[0].X == 1 && grid[0].Y == 2);
+            GameHost.RunUntil(() => grid[0].X == 1 && grid[0].Y == 2 && TaskManager.instance.FindTask("BattleTeamChangeFormationNetTask") == null);
             BackToMainScene();
         }
 
