@@ -36,7 +36,7 @@ namespace UnityEngine
             if (!go._placeholder || !typeof(Component).IsAssignableFrom(type) || Concrete(type).IsAbstract)
                 return null;
             // An effect's art holds no game script (a test such as "is it a character?" finds none).
-            if (go._effectArt && type.Assembly != typeof(Object).Assembly)
+            if (go._effectArt && GameScript(type))
                 return null;
             // What the finger lands on (it holds a collider) holds one game script (a test such as "is it a coin?" on a character finds none).
             if (GameScript(type) && go._components.Any(c => c is Collider) && go._components.Any(c => GameScript(c.GetType())))

@@ -9,14 +9,6 @@ namespace ProjectM.Tests
     [Collection("Game")]
     public class AdvJobsTests
     {
-
-        static T Shown<T>() where T : Object
-        {
-            T found = null;
-            GameHost.RunUntil(() => (found = Object.FindObjectsOfType<T>().FirstOrDefault()) != null);
-            return found;
-        }
-
         static void CloseGetItem()
         {
             var getItem = Shown<GetItemUIController>();

@@ -158,6 +158,14 @@ namespace ProjectM.Tests
             return Find(name).GetComponent<UILabel>().text;
         }
 
+        // The first object of that kind on screen, once there is one.
+        public static T Shown<T>() where T : UnityEngine.Object
+        {
+            T found = null;
+            RunUntil(() => (found = UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault()) != null);
+            return found;
+        }
+
         public static void RunUntil(Func<bool> done, int seconds = 20)
         {
             var end = DateTime.Now.AddSeconds(seconds);

@@ -13,14 +13,6 @@ namespace ProjectM.Tests
     [Collection("Game")]
     public class HubJobsTests
     {
-
-        static T Shown<T>() where T : Object
-        {
-            T found = null;
-            GameHost.RunUntil(() => (found = Object.FindObjectsOfType<T>().FirstOrDefault()) != null);
-            return found;
-        }
-
         static void CloseGetItem()
         {
             UIButton confirm = null;

@@ -12,13 +12,6 @@ namespace ProjectM.Tests
     [Collection("Game")]
     public class PvpJobsTests
     {
-        static T Shown<T>() where T : Object
-        {
-            T found = null;
-            GameHost.RunUntil(() => (found = Object.FindObjectOfType<T>()) != null);
-            return found;
-        }
-
         /// <summary>
         /// The names that the shown list items carry, sorted.
         /// </summary>
@@ -176,19 +169,14 @@ namespace ProjectM.Tests
             overlay["DaoChangInfoReq"] = Newtonsoft.Json.Linq.JObject.Parse("{ 'PlayerMoneyInfoNtf': { 'CurrentGameMoney': 5000, 'CurrentGoldMoney': 10 } }");
             GameHost.Server.AnswersOverlay = System.IO.Path.GetTempFileName();
             System.IO.File.WriteAllText(GameHost.Server.AnswersOverlay, overlay.ToString());
-            T Active<T>() where T : Object
-            {
-                GameHost.RunUntil(() => Object.FindObjectsOfType<T>().Length > 0);
-                return Object.FindObjectsOfType<T>()[0];
-            }
             try
             {
                 GameHost.Tap("DaoChangButton");
                 GameHost.RunUntil(() => GameHost.Find("BuyFightCountButton") != null);
                 GameHost.Tap("BuyFightCountButton");
-                Tap(Active<TipsWindowsUIController>().ConfirmButton);
-                Tap(Active<LackMoneyMsgBoxUIController>().rechargeButton);
-                Tap(Active<RechargeUIController>().ReturnButton);
+                Tap(Shown<TipsWindowsUIController>().ConfirmButton);
+                Tap(Shown<LackMoneyMsgBoxUIController>().rechargeButton);
+                Tap(Shown<RechargeUIController>().ReturnButton);
                 GameHost.RunUntil(() => GameHost.Find("BuyFightCountButton") != null);
                 GameHost.Tap("MainUIButton");
                 GameHost.RunUntil(() => GameHost.Find("PVEButton") != null);
