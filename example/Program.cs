@@ -114,10 +114,14 @@ namespace ProjectM.Example
         }
 
         /// <summary>
-        /// An active object by name or path; a path may also start at any active object ("item/unlockObj").
+        /// An active object by name or path; a path may also start at any active object ("item/unlockObj");
+        /// "NAME#N" is the Nth active object of that name, in the order show lists them (a list's rows).
         /// </summary>
         private static GameObject Find(string path)
         {
+            int hash = path.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(path.Substring(hash + 1), out int nth))
+                return UnityEngine.Object.FindObjectsOfType<GameObject>().Where(g => g.name == path.Substring(0, hash)).Skip(nth - 1).FirstOrDefault();
             GameObject found = GameObject.Find(path);
             int slash = path.IndexOf('/');
             if (found != null || slash <= 0)
