@@ -361,6 +361,8 @@ public class PvpBattleResultUIController : UIControllerBase
         // Handlers are added with +=. Calling this more than once would make each click fire its
         // handler again.
         RegAnyClickEvent();
+        // The win pattern's scale tween ends in OnWinPatternTweenScaleFinished (the prefab's binding).
+        EventDelegate.Add(spriteWinPattern.GetComponent<TweenScale>().onFinished, OnWinPatternTweenScaleFinished);
     }
 
     protected virtual void RegAnyClickEvent()
