@@ -2,8 +2,10 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
+using Newtonsoft.Json;
 
 namespace UnityEngine
 {
@@ -15,6 +17,7 @@ namespace UnityEngine
         private const int MaxDepth = 7;
 
         private static readonly Dictionary<Type, Type> _concrete = new Dictionary<Type, Type>();
+        private static readonly Dictionary<string, Dictionary<string, string[]>> _views = new Dictionary<string, Dictionary<string, string[]>>();
 
         // A concrete type for an abstract one that is asked for (Renderer gives the first renderer found).
         internal static Type Concrete(Type type)
@@ -129,9 +132,10 @@ namespace UnityEngine
                 {
                     if (value == null || ((Array)value).Length == 0)
                     {
-                        Array a = Array.CreateInstance(ft.GetElementType(), ArraySize);
-                        for (int i = 0; i < ArraySize; i++)
-                            a.SetValue(Blank(ft.GetElementType(), f.Name + i, c.transform), i);
+                        string[] names = Names(c.gameObject, f.Name);
+                        Array a = Array.CreateInstance(ft.GetElementType(), names.Length);
+                        for (int i = 0; i < names.Length; i++)
+                            a.SetValue(Blank(ft.GetElementType(), names[i], c.transform), i);
                         f.SetValue(c, a);
                     }
                 }
@@ -141,12 +145,26 @@ namespace UnityEngine
                     if (value == null)
                     {
                         var list = (IList)Activator.CreateInstance(ft);
-                        for (int i = 0; i < ArraySize; i++)
-                            list.Add(Blank(ft.GetGenericArguments()[0], f.Name + i, c.transform));
+                        foreach (string name in Names(c.gameObject, f.Name))
+                            list.Add(Blank(ft.GetGenericArguments()[0], name, c.transform));
                         f.SetValue(c, list);
                     }
                 }
             }
+        }
+
+        // The children a bound array or list holds: as the object's view names them
+        // (<dataPath>/Views/<object name>.json: field -> child names), else ten blanks named field + index.
+        private static string[] Names(GameObject go, string field)
+        {
+            if (!_views.TryGetValue(go.name, out Dictionary<string, string[]> view))
+            {
+                string file = Application.dataPath + "/Views/" + go.name + ".json";
+                _views[go.name] = view = File.Exists(file) ? JsonConvert.DeserializeObject<Dictionary<string, string[]>>(File.ReadAllText(file)) : null;
+            }
+            if (view != null && view.TryGetValue(field, out string[] names))
+                return names;
+            return Enumerable.Range(0, ArraySize).Select(i => field + i).ToArray();
         }
 
         private static Object Blank(Type type, string name, Transform parent)
