@@ -42,6 +42,9 @@ namespace ProjectM.Tests
             var result = Shown<PvpBattleResultUIController>();
             Assert.True(result.winUIGroup.activeSelf);
             Assert.Equal(4, GameClient.instance.playerContext.arenaRemainChallengeCount);
+            // The win tween ends in the count-up of the drop.
+            GameHost.RunUntil(() => string.Join(",", new[] { result.lblExpCount, result.lblGoldCount, result.lblLilianCount }
+                .Select(count => count.GetComponent<UILabel>().text)) == "20,300,10");
 
             // A won fight takes a drop card first: the card is picked for the player when time is up.
             GameHost.RunUntil(() => result.buttonConfirm.isEnabled, 40);
@@ -66,9 +69,7 @@ namespace ProjectM.Tests
 
             GameHost.Tap("robButton");
             GameHost.RunUntil(() => GameHost.Find("RobCountSelectionDlg") != null);
-            // The dialog's buttons answer by their names in the prefab: the first robs once.
-            var robOnce = GameHost.Find("RobCountSelectionDlg").GetComponent<SimpleFunctionalDlgItemController>().buttonList[0];
-            robOnce.name = "ButtonSweepOnce";
+            // Hei Feng is a robot: the rob-count dialog asks how often, and the player robs once.
             GameHost.Tap("ButtonSweepOnce");
             GameHost.RunUntil(() => GameHost.Find("btnSkip") != null);
             Frames(30);
@@ -126,6 +127,12 @@ namespace ProjectM.Tests
                 var fight = Shown<DaoChangUIFightController>();
                 Assert.Equal("Lin Feng,Tester,Bai Yun,Qiu Shui", string.Join(",", fight.RankingPlayerList.Take(4)
                     .Select(row => row.transform.FindChild("NameLabel").GetComponent<UILabel>().text)));
+                // The ranking opens on the default group's rewards by rank.
+                GameHost.Tap("CheckGroupRewardInfoButton");
+                GameHost.RunUntil(() => GameHost.Find("CheckTheRankingRootCancelButton") != null);
+                Assert.Equal("1:Gold 100,2:Gold 50", string.Join(",", Object.FindObjectsOfType<DaoChangUICheckRankingItemSubController>()
+                    .Select(row => row.TeamRankRewardRankNumLabel.text + ":" + row.RewardItemList[0].NameLabel.text + " " + row.RewardItemList[0].NumberValueLabel.text).OrderBy(row => row)));
+                GameHost.Tap("CheckTheRankingRootCancelButton");
 
                 GameHost.Tap("BeginFightButton");
                 GameHost.RunUntil(() => GameHost.Find("FightDialogChangeBattleTeamButton") != null);
