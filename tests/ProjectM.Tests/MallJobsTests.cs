@@ -129,10 +129,7 @@ namespace ProjectM.Tests
         public void RechargeIsAnsweredUnpaidAndVipPrivilegesAreListed()
         {
             GameHost.StartToMainScene();
-            TapShown("MallButton");
-            TapShown("GiftButton");
-            Shown<MallListItemUIController>(4);
-            TapShown("RechargeButton");
+            TapShown("GoldMoneyButton");
             RechargeInfoUIController slot = null;
             GameHost.RunUntil(() => (slot = Object.FindObjectsOfType<RechargeInfoUIController>()
                 .FirstOrDefault(s => s.ConfRechargeInfo != null && s.ConfRechargeInfo.ID == 1)) != null);

@@ -64,7 +64,12 @@ namespace Quaterex.ProjectM.Tasks
                 GameClient.instance.playerContext.EventOnMallRechargeAck += OnMallRechargeAck;
             }
 
-            return base.OnStart();
+            // The VIP privilege list shows the VIP gift boxes of the mall's gift list, so that list
+            // is fetched before the screen loads.
+            MallItemListReqNetTask giftListTask = new MallItemListReqNetTask(MallItemType.MallItemType_GIFT);
+            giftListTask.onStop += delegate(Task task) { base.OnStart(); };
+            giftListTask.Start();
+            return true;
         }
 
         protected override void OnStop()
