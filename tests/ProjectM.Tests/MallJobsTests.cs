@@ -254,9 +254,18 @@ namespace ProjectM.Tests
         }
 
         [Fact]
-        public void SweepMeetsTheMysteryMerchantWhoseShopSells()
+        public void PvpCreditBuyThenASweepMeetsTheMysteryMerchantWhoseShopSells()
         {
             GameHost.StartToMainScene();
+            // A buy in the PVP credit shop first: the same shop screen then serves the merchant.
+            TapShown("PVPButton");
+            TapShown("buttonUnselectedTabExchange");
+            Tap(Shown<EquipKongfuItemExchangeListItemUIController>(2).First(r => r.gameObject.activeInHierarchy && r.ShopItemInfo.ShopItemId == 1).ExchangeButton);
+            TapShown("ConfirmButton");
+            GameHost.RunUntil(() => GameClient.instance.playerContext.PvpCreditShopItemList.First(i => i.ShopItemId == 1).TodayExchangeCount == 1);
+            CloseGetItem();
+            TapShown("MainUIButton");
+            BackToMainScene();
             GameHost.Server.AnswersOverlay = System.IO.Path.Combine(GameHost.RepoRoot(), "stubs", "GameServer", "MysteryBussinessman.json");
             try
             {

@@ -359,8 +359,8 @@ namespace Quaterex.ProjectM.Core
         }
 
         /// <summary>
-        /// Only the PvP and card soul shops are searched, and the first item with that id is
-        /// returned. Any other shop type, or an id that is not found, returns null.
+        /// The list of that shop type is searched, and the first item with that id is returned.
+        /// Any other shop type, or an id that is not found, returns null.
         /// </summary>
         public ClientShopItemInfo GetShopItemById(int shopType, int shopItemId)
         {
@@ -379,6 +379,14 @@ namespace Quaterex.ProjectM.Core
                     if (item.ShopItemId == shopItemId)
                         return item;
                 }
+            }
+            else if (shopType == (int)ShopInfo.ShopType.ShopType_Guild)
+            {
+                return GuildShopItemList.Find(item => item.ShopItemId == shopItemId);
+            }
+            else if (shopType == (int)ShopInfo.ShopType.ShopType_MysteryBussinessman)
+            {
+                return MysteryBussinessmanShopItemList.Find(item => item.ShopItemId == shopItemId);
             }
             return null;
         }

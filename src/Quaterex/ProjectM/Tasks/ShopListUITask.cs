@@ -1245,6 +1245,10 @@ namespace Quaterex.ProjectM.Tasks
             // Input is blocked while the purchase is checked. Each branch must unblock it, either
             // directly or when its network task stops.
             BlockUIInput();
+            // The row controllers are kept so the purchase callback can refresh exactly the
+            // row that was bought, in every shop.
+            _cardExchangeCtrl = cardCtrl;
+            _itemExchangeCtrl = itemCtrl;
             ClientShopItemInfo.ExchangeableCondType condType = shopItemInfo.IsExchangeable();
             // When the client-side check fails, a tip appears for some currency types only, and no
             // request is sent.
@@ -1304,10 +1308,6 @@ namespace Quaterex.ProjectM.Tasks
                 // Only the arena credit shop opens the quantity dialog. Input is unblocked so the
                 // player can use it.
                 UnblockUIInput();
-                // The row controllers are kept so the purchase callback can refresh exactly the
-                // row that was bought.
-                _cardExchangeCtrl = cardCtrl;
-                _itemExchangeCtrl = itemCtrl;
                 _selectUseItem = shopItemInfo;
                 _currSelectedItemUseNum = 1;
                 // An item with no currency price is bought with gold through the plain buy dialog.
