@@ -144,7 +144,7 @@ namespace ProjectM.Tests
         }
 
         [Fact]
-        public void GuildJoinedShowsMembersLogAndAMembersTeamThenResigns()
+        public void GuildJoinedShowsMembersLogAMembersTeamAndItsShopThenResigns()
         {
             GameHost.StartToMainScene();
             var list = OpenGuildList();
@@ -168,6 +168,23 @@ namespace ProjectM.Tests
             GameHost.RunUntil(() => detail.GuildMemberDetailInfoRoot.gameObject.activeInHierarchy);
             Assert.Equal("Iron Fan", detail.GuildMemberDetailInfoRoot.MemberNameLabel.text);
             Tap(detail.GuildMemberDetailInfoRoot.CloseButton);
+
+            // The player is a member now: the stand-in's guild info says so when the shop returns to the guild.
+            GameHost.Server.AnswersOverlay = System.IO.Path.Combine(GameHost.RepoRoot(), "stubs", "GameServer", "GuildMember.json");
+            try
+            {
+                Tap(detail.ShopTabItem);
+                GameHost.RunUntil(() => GameHost.Find("GuildShopReturnButton") != null);
+                Tap(Object.FindObjectsOfType<EquipKongfuItemExchangeListItemUIController>().First(r => r.gameObject.activeInHierarchy && r.ShopItemInfo.ShopItemId == 1).ExchangeButton);
+                GameHost.RunUntil(() => GameClient.instance.playerContext.GuildShopItemList.First(i => i.ShopItemId == 1).TodayExchangeCount == 1);
+                CloseGetItem();
+                GameHost.Tap("GuildShopReturnButton");
+                GameHost.RunUntil(() => detail.gameObject.activeInHierarchy && detail.GuildNameLabel.text == "Iron Riders");
+            }
+            finally
+            {
+                GameHost.Server.AnswersOverlay = null;
+            }
 
             Tap(detail.GuildResignButton);
             Tap(detail.GuildMemberPromotionTipRoot.ConfirmButton);
