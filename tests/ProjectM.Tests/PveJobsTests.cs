@@ -32,10 +32,11 @@ namespace ProjectM.Tests
             GameHost.RunUntil(() => GameHost.Find("PVEButton") != null);
         }
 
-        // Events hub -> the money vault (ChuangWangBaoZang): its stages are listed, the cleared one is
-        // swept, which shows the drops and the challenges left.
+        // Events hub -> the money vault (ChuangWangBaoZang): its stages are listed; the uncleared one is
+        // fought to the result screen, which shows the server's drop and takes a challenge; back on the
+        // vault the cleared one is swept, which shows the drops and the challenges left.
         [Fact]
-        public void ActiveInstanceIsEnteredFromTheEventsHubAndSwept()
+        public void ActiveInstanceIsEnteredFromTheEventsHubFoughtAndSwept()
         {
             GameHost.StartToMainScene();
             GameHost.Tap("PVEExButton");
@@ -47,6 +48,14 @@ namespace ProjectM.Tests
             GameHost.RunUntil(() => GameHost.Find("challengeCountValueLabel") != null);
             Assert.Equal("2", GameHost.Label("challengeCountValueLabel"));
             Assert.Contains(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => l.text == "Broken Bridge");
+
+            GameHost.Tap("levelSelect_1");
+            GameHost.Tap("playButton");
+            GameHost.RunUntil(() => GameHost.Find("lblGoldCount") != null && GameHost.Label("lblGoldCount") == "1000", 120);
+            Assert.Equal(1, GameClient.instance.playerContext.MoneyInstanceChallengeCount);
+            GameHost.RunUntil(() => GameHost.Find("buttonConfirm").GetComponent<UIButton>().isEnabled);
+            GameHost.Tap("buttonConfirm");
+            GameHost.RunUntil(() => GameHost.Find("challengeCountValueLabel") != null);
 
             GameHost.Tap("playButton");
             GameHost.Tap("ButtonSweep");
@@ -114,7 +123,7 @@ namespace ProjectM.Tests
         }
 
         // Events hub -> Ju Xian Zhuang: its halls are listed; a hall's cleared difficulty is swept,
-        // and its uncleared one is fought to the result screen.
+        // which takes one of the challenges left, and its uncleared one is then fought to the result screen.
         [Fact]
         public void JuXianZhuangIsSweptAndFoughtToItsResult()
         {
@@ -124,9 +133,10 @@ namespace ProjectM.Tests
             GameHost.Tap("ButtonSweep");
             GameHost.RunUntil(() => GameHost.Find("RewardGameMoneyLabel") != null);
             Assert.Equal("300", GameHost.Label("RewardGameMoneyLabel"));
+            Assert.Equal("2", GameHost.Label("ChallengeCountValueLabel"));
             GameHost.Tap("ConfirmButton");
 
-            levels = ToJuXianZhuangDifficulties();
+            levels = HallDifficulties();
             levels.LevelSelect1.ChallengeButton.gameObject.SendMessage("OnClick");
             GameHost.RunUntil(() => GameHost.Find("lblGoldCount") != null && GameHost.Label("lblGoldCount") == "400", 120);
         }
@@ -140,6 +150,12 @@ namespace ProjectM.Tests
             hub.unlockObj.SendMessage("OnClick");
             GameHost.RunUntil(() => GameHost.Find("enterButton") != null);
             GameHost.Tap("enterButton");
+            return HallDifficulties();
+        }
+
+        // The first hall's challenge: its difficulties open while challenges are left.
+        static JuXianZhuangDifficultSelectUIController HallDifficulties()
+        {
             JuXianZhuangWeiRenInstanceItemController[] halls = null;
             GameHost.RunUntil(() => (halls = UnityEngine.Object.FindObjectsOfType<JuXianZhuangWeiRenInstanceItemController>()
                 .Where(h => h.gameObject.activeInHierarchy).ToArray()).Length == 2);
