@@ -1258,11 +1258,11 @@ namespace Quaterex.ProjectM.Tasks
                                                 // the alternate team setup. Both branches call
                                                 // CardInstanceId on the source card, so these modes
                                                 // require a non-null card.
-                                                battleTeamTask.SetupForStartByDaoChangChangeTeamSelfTeam(_equipSetSrcCardInfo.CardInstanceId, GameClient.instance.playerContext.GetClientEquipInfoById(ctrl.InstanceId));
+                                                battleTeamTask.SetupForStartByDaoChangChangeTeamSelfTeam(_equipSetSrcCardInfo.CardInstanceId, GameClient.instance.playerContext.GetClientEquipInfoById(ctrl.InstanceId), true);
                                             }
                                             else
                                             {
-                                                battleTeamTask.SetupForStartByNormalSelfTeam(_equipSetSrcCardInfo.CardInstanceId, GameClient.instance.playerContext.GetClientEquipInfoById(ctrl.InstanceId));
+                                                battleTeamTask.SetupForStartByNormalSelfTeam(_equipSetSrcCardInfo.CardInstanceId, GameClient.instance.playerContext.GetClientEquipInfoById(ctrl.InstanceId), true);
                                             }
                                         }
                                     );
@@ -1412,7 +1412,7 @@ namespace Quaterex.ProjectM.Tasks
                     {
                         UITaskManager.Instance.StartUITask<BattleTeamUITask>(typeof(BattleTeamUITask).Name, (btTask) =>
                         {
-                            btTask.SetupForStartByDaoChangChangeTeamSelfTeam(_equipSetSrcCardInfo.CardInstanceId, GameClient.instance.playerContext.GetClientEquipInfoById(equipInstanceId));
+                            btTask.SetupForStartByDaoChangChangeTeamSelfTeam(_equipSetSrcCardInfo.CardInstanceId, GameClient.instance.playerContext.GetClientEquipInfoById(equipInstanceId), true);
                         }
                         );
                     }
@@ -1420,7 +1420,7 @@ namespace Quaterex.ProjectM.Tasks
                     {
                         UITaskManager.Instance.StartUITask<BattleTeamUITask>(typeof(BattleTeamUITask).Name, (btTask) =>
                         {
-                            btTask.SetupForStartByNormalSelfTeam(_equipSetSrcCardInfo.CardInstanceId, GameClient.instance.playerContext.GetClientEquipInfoById(equipInstanceId));
+                            btTask.SetupForStartByNormalSelfTeam(_equipSetSrcCardInfo.CardInstanceId, GameClient.instance.playerContext.GetClientEquipInfoById(equipInstanceId), true);
                         }
                         );
                     }
