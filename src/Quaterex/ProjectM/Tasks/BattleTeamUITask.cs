@@ -2325,6 +2325,7 @@ namespace Quaterex.ProjectM.Tasks
                             actionList.Add("RemoveButtonAndUnSetKongfuEffect", () =>
                             {
                                 SetupAccompanyUIInfo(null, false, sender.KongfuInfo, false);
+                                ViewUpdateCtx.NeedShowAccompanyUI = true;
 
                                 UpdateDynamicDataAndView();
                             });
@@ -2341,6 +2342,7 @@ namespace Quaterex.ProjectM.Tasks
                             actionList.Add("RemoveButtonAndUnSetKongfuEffect", () =>
                             {
                                 SetupAccompanyUIInfo(null, false, sender.KongfuInfo, false);
+                                ViewUpdateCtx.NeedShowAccompanyUI = true;
 
                                 UpdateDynamicDataAndView();
                             });
