@@ -90,6 +90,7 @@ namespace ProjectM.Tests
             GameHost.RunUntil(() => GameHost.Find("RemoveButton") != null);
             GameHost.Tap("RemoveButton");
             GameHost.RunUntil(() => !playerContext.clientKongfuDict[4].IsEquip);
+            GameHost.RunUntil(() => accompany.Gongfu01.KongfuInfo == null && accompany.Gongfu01.NameLabel.text != "Thunder Palm");
             Tap(accompany.CloseButton);
             BackToMainScene();
         }
@@ -182,6 +183,7 @@ namespace ProjectM.Tests
             Tap(Shown<EquipKongfuListItemUIController>(2).First(e => e.InstanceId == 2).EquipButton);
             GameHost.RunUntil(() => Object.FindObjectsOfType<BattleTeamUIController>().Any(c => c.EquipArmor.EquipInfo != null && c.EquipArmor.EquipInfo.InstanceId == 2));
             Assert.True(GameClient.instance.playerContext.clientEquipDict[2].IsEquiped());
+            Assert.Equal("+150", GameHost.Label("Property1ValueLabel"));
             BackToMainScene();
         }
 
@@ -231,7 +233,7 @@ namespace ProjectM.Tests
         }
 
         [Fact]
-        public void BackpackShowsItemInfoAndOpensAPickOneChest()
+        public void BackpackShowsItemInfoOpensAPickOneChestAndRenamesWithTheNameCard()
         {
             GameHost.StartToMainScene();
             GameHost.Tap("PackageButton");
@@ -248,7 +250,14 @@ namespace ProjectM.Tests
             Assert.True(box.ConfirmButton.isEnabled);
             Tap(box.ConfirmButton);
             CloseGetItem();
+
+            Tap(Shown<ItemListItemUIController>(5).First(i => i.ItemId == 6).ItemUseButton);
+            var rename = Shown<RenameUIController>()[0];
+            rename.RenameInput.value = "Jade";
+            Tap(rename.ConfirmButton);
+            GameHost.RunUntil(() => GameClient.instance.playerContext.bjName == "Jade");
             BackToMainScene();
+            Assert.Equal("Jade", GameHost.Label("BJNameLable"));
         }
 
         [Fact]
