@@ -155,7 +155,7 @@ namespace ProjectM.Tests
 
             Tap(detail.GuildLogButton);
             GameHost.RunUntil(() => detail.GuildLogRoot.gameObject.activeInHierarchy);
-            Assert.Contains("Level UP to 3", detail.GuildLogRoot.LogItemUIPrefab.transform.parent.GetComponent<UITextList>().textLabel.text);
+            Assert.Contains("The guild rose to level 3", detail.GuildLogRoot.LogItemUIPrefab.transform.parent.GetComponent<UITextList>().textLabel.text);
             Tap(detail.GuildLogRoot.CloseButton);
 
             Tap(Object.FindObjectsOfType<GuildMemberInfoUIController>()
