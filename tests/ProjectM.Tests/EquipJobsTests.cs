@@ -141,6 +141,7 @@ namespace ProjectM.Tests
             var screen = Shown<KongfuReformEnhanceBaseUIController>()[0];
             Tap(screen.enhanceButton);
             Frames(30);
+            Assert.Equal("Choose arts to use up first", GameHost.Label("TipsLabel"));
             Assert.Equal(1u, tiger.EnhanceLevel);
 
             Tap(screen.autoAddButton);

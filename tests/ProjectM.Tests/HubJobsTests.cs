@@ -150,6 +150,7 @@ namespace ProjectM.Tests
             settings.CouponInput.value = "ab1";
             Tap(settings.CouponCommitBotton);
             GameHost.RunUntil(() => GameHost.Find("TipsLabel") != null);
+            Assert.Equal("Enter a code of at least 6 letters or digits", GameHost.Label("TipsLabel"));
             Assert.Empty(Object.FindObjectsOfType<GetItemUIController>());
 
             Tap(settings.CouponButton);
