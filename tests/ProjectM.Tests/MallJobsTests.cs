@@ -141,6 +141,22 @@ namespace ProjectM.Tests
             Assert.Equal(1, playerContext.VIPLevel);
             Assert.Equal("1", GameHost.Label("CurrentVipLabel"));
 
+            // Paid by the test's own switch, the recharge's dialog says so and its ConfirmButton closes it.
+            GameServerStandIn.RechargePaid = true;
+            try
+            {
+                Tap(slot.PriceButton);
+                GameHost.RunUntil(() => GameHost.Find("RechargeInfoLabel") != null);
+            }
+            finally
+            {
+                GameServerStandIn.RechargePaid = false;
+            }
+            Assert.Equal("Recharged.", GameHost.Label("RechargeInfoLabel"));
+            Assert.Equal(2, playerContext.VIPLevel);
+            GameHost.Tap("ConfirmButton");
+            GameHost.RunUntil(() => GameHost.Find("RechargeInfoLabel") == null);
+
             TapShown("CheckVIPWndButton");
             Assert.True(Shown<VipPrivilegeUIController>(6).Length >= 6);
             TapShown("MainUIButton");

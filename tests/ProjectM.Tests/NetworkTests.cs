@@ -154,6 +154,8 @@ namespace ProjectM.Tests
             var start = new System.Diagnostics.ProcessStartInfo("dotnet",
                 Path.Combine(AppContext.BaseDirectory, "ProjectM.Example.dll") + " EldaVoTestTask");
             start.WorkingDirectory = GameHost.RepoRoot();
+            // Its own temporary folder: ConfigDataTests copies the tables into the default persistent folder meanwhile.
+            start.Environment["TMPDIR"] = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "ProjectM.Offline")).FullName;
             start.RedirectStandardInput = true;
             start.RedirectStandardOutput = true;
             var output = new System.Text.StringBuilder();
