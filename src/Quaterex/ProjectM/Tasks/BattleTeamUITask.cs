@@ -2063,6 +2063,7 @@ namespace Quaterex.ProjectM.Tasks
                 AccompanyAutoEquipReqNetTask autoEquipReqTask = obj as AccompanyAutoEquipReqNetTask;
                 if (autoEquipReqTask.isSuccess)
                 {
+                    ViewUpdateCtx.NeedShowAccompanyUI = true;
                     UpdateDynamicDataAndView();
                 }
                 else
@@ -2222,6 +2223,7 @@ namespace Quaterex.ProjectM.Tasks
                                 // The change is recorded on the accompany context, so only the
                                 // accompany panel shows the removal effect.
                                 SetupAccompanyUIInfo(ctrl.EquipInfo, false, null, false);
+                                ViewUpdateCtx.NeedShowAccompanyUI = true;
 
                                 UpdateDynamicDataAndView();
                             });
@@ -2242,6 +2244,7 @@ namespace Quaterex.ProjectM.Tasks
                             actionList.Add("RemoveButtonAndUnSetEffect", () =>
                             {
                                 SetupAccompanyUIInfo(ctrl.EquipInfo, false, null, false);
+                                ViewUpdateCtx.NeedShowAccompanyUI = true;
 
                                 UpdateDynamicDataAndView();
                             });
