@@ -70,7 +70,7 @@ namespace ProjectM.Tests
         }
 
         [Fact]
-        public void EquipDetailFromTheTeamRemovesTheCardsEquipment()
+        public void EquipDetailFromTheTeamRemovesTheCardsEquipmentAndTheAccompanyPanelSetsItsOwn()
         {
             GameHost.StartToMainScene();
             var playerContext = GameClient.instance.playerContext;
@@ -91,6 +91,19 @@ namespace ProjectM.Tests
             GameHost.Tap("RemoveButton");
             GameHost.RunUntil(() => !playerContext.clientKongfuDict[4].IsEquip);
             GameHost.RunUntil(() => accompany.Gongfu01.KongfuInfo == null && accompany.Gongfu01.NameLabel.text != "Thunder Palm");
+
+            Tap(accompany.EquipWeapon.BackGround);
+            Tap(Shown<EquipKongfuListItemUIController>(2).First(e => e.InstanceId == 1).EquipButton);
+            GameHost.RunUntil(() => accompany.EquipWeapon.EquipInfo == playerContext.clientEquipDict[1] && accompany.EquipWeapon.NameLabel.text == "Iron Sword");
+            Tap(accompany.EquipWeapon.EquipmentSprite);
+            GameHost.RunUntil(() => GameHost.Find("RemoveButton") != null);
+            GameHost.Tap("RemoveButton");
+            GameHost.RunUntil(() => accompany.EquipWeapon.EquipInfo == null && accompany.EquipWeapon.NameLabel.text != "Iron Sword");
+            Tap(accompany.Gongfu02.BackGround);
+            Tap(Shown<EquipKongfuListItemUIController>().First(k => k.InstanceId == 2).EquipButton);
+            GameHost.RunUntil(() => accompany.Gongfu02.KongfuInfo == playerContext.clientKongfuDict[2] && accompany.Gongfu02.NameLabel.text == "Still Water");
+            Tap(accompany.EquipButton);
+            GameHost.RunUntil(() => accompany.EquipArmor.NameLabel.text == "Leather Vest" && accompany.EquipAccessorie.NameLabel.text == "Jade Ring");
             Tap(accompany.CloseButton);
             BackToMainScene();
         }
