@@ -172,11 +172,14 @@ namespace ProjectM.Tests
             // The server says lunch was eaten today: the meal tab shows it so, whatever the hour.
             GameHost.RunUntil(() => hub.MesshallUICtrl.LunchState == GameActivityMesshallUIController.MealState.Eated);
             Assert.NotEqual(GameActivityMesshallUIController.MealState.Eated, hub.MesshallUICtrl.SupperState);
+            // The tab asks supper from 18:00 on (the hour is the clock's): the server's answer marks it eaten.
+            var playerContext = GameClient.instance.playerContext;
+            playerContext.OnMesshallHaveMealReq(false);
+            GameHost.RunUntil(() => playerContext.IsSupperFinished);
             TapShown("VIPProfitTabItem");
             GameHost.RunUntil(() => hub.VIPProfitUICtrl.MoneyNumberLabel.text == "800");
             var gifts = Shown<GameActivityVIPProfitUIItemController>(7);
             Tap(gifts.Select(g => g.GetButton).First(b => b.gameObject.activeInHierarchy));
-            var playerContext = GameClient.instance.playerContext;
             GameHost.RunUntil(() => playerContext.VIPProfitGiftList[0].IsTaken && playerContext.HasTakeTodayVIPProfitReward);
             CloseGetItem();
             TapShown("MainSceneButton");
@@ -247,6 +250,23 @@ namespace ProjectM.Tests
             Tap((UIButton)reward.GetType().GetField("getButton").GetValue(reward));
             CloseGetItem();
             Assert.Equal(2, playerContext.TimeLimitedGachaRankList.Count(r => r.Score > 100));
+            // The refreshed ranking keeps its rows; the free draw shows its card, now the player's, and the new score.
+            Tap(hub.TimeLimitedGachaUICtrl.TLGRefreshButton);
+            GameHost.RunUntil(() => playerContext.TimeLimitedGachaRankList.Count == 4);
+            Tap(hub.TimeLimitedGachaUICtrl.buttonSuperRareGachaOneGet);
+            var cutScene = hub.TimeLimitedGachaUICtrl.CutSceneCtrl;
+            GameHost.RunUntil(() => cutScene.AdvancedResumeB.activeInHierarchy && !cutScene.AdvancedResumeA.activeInHierarchy);
+            cutScene.AdvancedResumeB.SendMessage("OnDrag", new Vector2(100f, 0f), SendMessageOptions.DontRequireReceiver);
+            GameHost.RunUntil(() => cutScene.characterName.text == "Shi Tou");
+            Assert.NotNull(playerContext.GetClientCardInfoById(301));
+            Assert.Equal(160, playerContext.TimeLimitedPlayerScore);
+            Tap(cutScene.CardPanelCollider.transform);
+            GameHost.RunUntil(() => cutScene.OneGachaGetCtrl.gameObject.activeInHierarchy);
+            Tap(cutScene.OneGetConfirmButton);
+
+            // The world's three reminders list with their texts.
+            TapShown("RemindActivityTabItem");
+            GameHost.RunUntil(() => Object.FindObjectsOfType<GameActivityActivityRemindUIItemController>().Count(r => r.MessageLabel.text.StartsWith("Event:")) == 3);
 
             TapShown("ShortTermRechargeTabItem");
             GameHost.RunUntil(() => hub.ShortTermRechargeUICtrl != null && hub.ShortTermRechargeUICtrl.GetComponentsInChildren<AccumulatedRechargeRewardItemUIController>().Length == 2);
@@ -293,6 +313,10 @@ namespace ProjectM.Tests
                 Tap(Shown<GameActivityMysteryBussinessmanIntoUIController>(1)[0].IntoButton);
                 var hub = Shown<GameActivityUIController>(1)[0];
                 GameHost.RunUntil(() => hub.MysteryBussinessmanUICtrl != null && hub.MysteryBussinessmanUICtrl.gameObject.activeInHierarchy);
+                // Summoning him for good needs VIP 3: the VIP 1 player is refused.
+                Tap(hub.MysteryBussinessmanUICtrl.ForeverButton);
+                TapShown("ConfirmButton");
+                GameHost.RunUntil(() => Object.FindObjectsOfType<TipsBoxUIController>().Any(t => t.TipsLabel.text == "Summoning the merchant for good needs VIP level 3"));
                 Tap(hub.MysteryBussinessmanUICtrl.EnterButton);
                 var playerContext = GameClient.instance.playerContext;
                 var rows = Shown<EquipKongfuItemExchangeListItemUIController>(4).Where(r => r.gameObject.activeInHierarchy).ToList();
