@@ -317,8 +317,36 @@ namespace ProjectM.Tests
                 Tap(hub.MysteryBussinessmanUICtrl.ForeverButton);
                 TapShown("ConfirmButton");
                 GameHost.RunUntil(() => Object.FindObjectsOfType<TipsBoxUIController>().Any(t => t.TipsLabel.text == "Summoning the merchant for good needs VIP level 3"));
-                Tap(hub.MysteryBussinessmanUICtrl.EnterButton);
+                // The 1980 gold pack, paid by the test's own switch, lifts the player to VIP 3; back on the
+                // merchant's tab, his summon (500 of the player's 800 gold) keeps him for good.
+                TapShown("MainSceneButton");
+                TapShown("GoldMoneyButton");
+                RechargeInfoUIController pack = null;
+                GameHost.RunUntil(() => (pack = Object.FindObjectsOfType<RechargeInfoUIController>()
+                    .FirstOrDefault(s => s.ConfRechargeInfo != null && s.ConfRechargeInfo.ID == 4)) != null);
                 var playerContext = GameClient.instance.playerContext;
+                GameServerStandIn.RechargePaid = true;
+                try
+                {
+                    Tap(pack.PriceButton);
+                    GameHost.RunUntil(() => playerContext.VIPLevel == 3);
+                }
+                finally
+                {
+                    GameServerStandIn.RechargePaid = false;
+                }
+                TapShown("ConfirmButton");
+                TapShown("MainUIButton");
+                TapShown("ActivityButton");
+                TapShown("MysteryBussinessmanTabItem");
+                GameHost.RunUntil(() => hub.MysteryBussinessmanUICtrl.ForeverMoneyLabel.text == "500" && playerContext.goldMoney == 800);
+                Tap(hub.MysteryBussinessmanUICtrl.ForeverButton);
+                TapShown("ConfirmButton");
+                GameHost.RunUntil(() => playerContext.MysteryBussinessmanCtx.LeaveTime == System.DateTime.MaxValue
+                    && !hub.MysteryBussinessmanUICtrl.ForeverButton.gameObject.activeInHierarchy);
+                Assert.False(hub.MysteryBussinessmanUICtrl.TimeOutLabel.gameObject.activeInHierarchy);
+                Assert.True(hub.MysteryBussinessmanUICtrl.TipsLabel02.gameObject.activeInHierarchy);
+                Tap(hub.MysteryBussinessmanUICtrl.EnterButton);
                 var rows = Shown<EquipKongfuItemExchangeListItemUIController>(4).Where(r => r.gameObject.activeInHierarchy).ToList();
                 Assert.Equal(4, rows.Count);
                 Tap(rows.First(r => r.ShopItemInfo.ShopItemId == 2).ExchangeButton);
