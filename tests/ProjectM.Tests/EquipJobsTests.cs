@@ -58,6 +58,7 @@ namespace ProjectM.Tests
             GameHost.Tap("SellCommitButton");
             CloseGetItem();
             Assert.Equal("0", GameHost.Label("ChoosedValueLabel"));
+            Assert.Equal("5130", GameHost.Label("CurrMoneyCountLabel"));
 
             GameHost.Tap("ReturnButton");
             GameHost.RunUntil(() => GameHost.Find("FragmentLabelButton") != null);

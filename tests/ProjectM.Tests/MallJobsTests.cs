@@ -349,6 +349,11 @@ namespace ProjectM.Tests
                 && l.GetComponentInParent<GetItemUIController>() != null));
             CloseGetItem();
 
+            // A free refresh brings a new list and takes one of the three free refreshes.
+            TapShown("CardSoulShopRefreshButton");
+            GameHost.RunUntil(() => string.Join(",", GameClient.instance.playerContext.CardSoulShopItemList.Select(i => i.ShopItemId)) == "5,4,2"
+                && GameHost.Label("FreeRefreshCountLabel") == "2");
+
             TapShown("MainUIButton");
             BackToMainScene();
         }

@@ -28,6 +28,22 @@ namespace ProjectM.Tests
             Assert.Equal("9", GameHost.Label("LevelRemainedChallengeCountLabel"));
 
             GameHost.Tap("ConfirmButton");
+
+            // The next sweep takes today's last challenges; the one after offers to buy more, which come back.
+            GameHost.Server.AnswersOverlay = ChallengesUsed();
+            try
+            {
+                GameHost.Tap("SweepOneButton");
+                GameHost.RunUntil(() => GameHost.Label("LevelRemainedChallengeCountLabel") == "0" && GameHost.Find("ConfirmButton") != null);
+                GameHost.Tap("ConfirmButton");
+                GameHost.Tap("SweepOneButton");
+                GameHost.Tap(GameHost.Shown<TipsWindowsUIController>().ConfirmButton);
+                GameHost.RunUntil(() => GameHost.Label("LevelRemainedChallengeCountLabel") == "10");
+            }
+            finally
+            {
+                GameHost.Server.AnswersOverlay = null;
+            }
             GameHost.Tap("MainUIButton");
             GameHost.RunUntil(() => GameHost.Find("PVEButton") != null);
         }
@@ -122,12 +138,25 @@ namespace ProjectM.Tests
                 && GameHost.Find("PlayButton") != null);
         }
 
-        // Events hub -> Ju Xian Zhuang: its halls are listed; a hall's cleared difficulty is swept,
-        // which takes one of the challenges left, and its uncleared one is then fought to the result screen.
+        // Events hub -> Ju Xian Zhuang: its halls are listed; with no challenge left the hall's challenge
+        // buys more; a hall's cleared difficulty is swept, which takes one of the challenges left, and its
+        // uncleared one is then fought to the result screen.
         [Fact]
         public void JuXianZhuangIsSweptAndFoughtToItsResult()
         {
-            var levels = ToJuXianZhuangDifficulties();
+            GameHost.Server.AnswersOverlay = ChallengesUsed();
+            try
+            {
+                ToJuXianZhuang();
+                FirstHall().ChallengeButton.gameObject.SendMessage("OnClick");
+                GameHost.Tap(GameHost.Shown<TipsWindowsUIController>().ConfirmButton);
+                GameHost.RunUntil(() => GameHost.Label("ChallengeCountValueLabel") == "3");
+            }
+            finally
+            {
+                GameHost.Server.AnswersOverlay = null;
+            }
+            var levels = HallDifficulties();
             levels.LevelSelect0.ChallengeButton.gameObject.SendMessage("OnClick");
             GameHost.RunUntil(() => GameHost.Find("ButtonSweep") != null);
             GameHost.Tap("ButtonSweep");
@@ -141,7 +170,7 @@ namespace ProjectM.Tests
             GameHost.RunUntil(() => GameHost.Find("lblGoldCount") != null && GameHost.Label("lblGoldCount") == "400", 120);
         }
 
-        static JuXianZhuangDifficultSelectUIController ToJuXianZhuangDifficulties()
+        static void ToJuXianZhuang()
         {
             GameHost.StartToMainScene();
             GameHost.Tap("PVEExButton");
@@ -150,20 +179,30 @@ namespace ProjectM.Tests
             hub.unlockObj.SendMessage("OnClick");
             GameHost.RunUntil(() => GameHost.Find("enterButton") != null);
             GameHost.Tap("enterButton");
-            return HallDifficulties();
+        }
+
+        static JuXianZhuangWeiRenInstanceItemController FirstHall()
+        {
+            JuXianZhuangWeiRenInstanceItemController[] halls = null;
+            GameHost.RunUntil(() => (halls = UnityEngine.Object.FindObjectsOfType<JuXianZhuangWeiRenInstanceItemController>()
+                .Where(h => h.gameObject.activeInHierarchy).ToArray()).Length == 2);
+            return halls[0];
         }
 
         // The first hall's challenge: its difficulties open while challenges are left.
         static JuXianZhuangDifficultSelectUIController HallDifficulties()
         {
-            JuXianZhuangWeiRenInstanceItemController[] halls = null;
-            GameHost.RunUntil(() => (halls = UnityEngine.Object.FindObjectsOfType<JuXianZhuangWeiRenInstanceItemController>()
-                .Where(h => h.gameObject.activeInHierarchy).ToArray()).Length == 2);
-            halls[0].ChallengeButton.gameObject.SendMessage("OnClick");
+            FirstHall().ChallengeButton.gameObject.SendMessage("OnClick");
             JuXianZhuangDifficultSelectUIController levels = null;
             GameHost.RunUntil(() => (levels = UnityEngine.Object.FindObjectsOfType<JuXianZhuangDifficultSelectUIController>()
                 .FirstOrDefault(l => l.gameObject.activeInHierarchy && l.LevelSelect1.gameObject.activeInHierarchy)) != null);
             return levels;
+        }
+
+        // The stand-in's world where today's challenges are used up.
+        static string ChallengesUsed()
+        {
+            return System.IO.Path.Combine(GameHost.RepoRoot(), "stubs", "GameServer", "ChallengesUsed.json");
         }
 
         static void ToLevelsScreen()

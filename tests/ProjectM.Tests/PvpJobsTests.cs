@@ -67,9 +67,18 @@ namespace ProjectM.Tests
             GameHost.Tap("fragmentPart_5");
             GameHost.RunUntil(() => Names<KongfuOpponentSelectEnemyItemController>(item => item.opponentNameLabel) == "Hei Feng,Mo Yan,Su Lan");
 
+            // Today's one win opens the first box: its items come to the player. The refresh brings other opponents.
+            Shown<KongfuOpponentSelectUIController>().itemBox1.openedBoxSprite.SendMessage("OnClick");
+            GameHost.RunUntil(() => GameHost.Find("getButton") != null);
+            GameHost.Tap("getButton");
+            GameHost.RunUntil(() => Names<GetItemUIItemController>(item => item.NameLabel) == "Experience Pill,Money");
+            Tap(Object.FindObjectOfType<GetItemUIController>().G1ItemRoot.ConfirmButton);
+            GameHost.Tap("refreshButton");
+            GameHost.RunUntil(() => Names<KongfuOpponentSelectEnemyItemController>(item => item.opponentNameLabel) == "Bai Shi,Lu Ping,Shan Gui");
+
             GameHost.Tap("robButton");
             GameHost.RunUntil(() => GameHost.Find("RobCountSelectionDlg") != null);
-            // Hei Feng is a robot: the rob-count dialog asks how often, and the player robs once.
+            // Shan Gui is a robot: the rob-count dialog asks how often, and the player robs once.
             GameHost.Tap("ButtonSweepOnce");
             GameHost.RunUntil(() => GameHost.Find("btnSkip") != null);
             Frames(30);

@@ -178,6 +178,11 @@ namespace ProjectM.Tests
                 Tap(Object.FindObjectsOfType<EquipKongfuItemExchangeListItemUIController>().First(r => r.gameObject.activeInHierarchy && r.ShopItemInfo.ShopItemId == 1).ExchangeButton);
                 GameHost.RunUntil(() => GameClient.instance.playerContext.GuildShopItemList.First(i => i.ShopItemId == 1).TodayExchangeCount == 1);
                 CloseGetItem();
+                // The refresh costs 10 contribution and brings a new list.
+                GameHost.Tap("GuildShopListRefreshButton");
+                Tap(Shown<TipsWindowsUIController>().ConfirmButton);
+                GameHost.RunUntil(() => string.Join(",", GameClient.instance.playerContext.GuildShopItemList.Select(i => i.ShopItemId)) == "4,5,1"
+                    && GameHost.Label("TotalGuildContributionValueLabel") == "490");
                 GameHost.Tap("GuildShopReturnButton");
                 GameHost.RunUntil(() => detail.gameObject.activeInHierarchy && detail.GuildNameLabel.text == "Iron Riders");
             }
