@@ -92,6 +92,18 @@ namespace ProjectM.Tests
             result.buttonConfirm.SendMessage("OnClick");
             GameHost.RunUntil(() => GameHost.Find("combineButton") != null);
 
+            // Hei Feng, a robot, robbed several times: the box shows both robs, the second won a Swallow Step fragment.
+            GameHost.Tap("fragmentPart_5");
+            GameHost.RunUntil(() => GameHost.Find("robButton") != null);
+            GameHost.Tap("robButton");
+            GameHost.RunUntil(() => GameHost.Find("ButtonSweepMulti") != null);
+            GameHost.Tap("ButtonSweepMulti");
+            GameHost.RunUntil(() => Names<SweepMsgBoxItemController>(item => item.RewardGameMoneyLabel) == "200,200"
+                && Names<SweepMsgBoxItemController>(item => item.TitleLabel) == "Swallow Step"
+                && Names<GetItemUIItemController>(item => item.NameLabel) == "Swallow Step fragment");
+            GameHost.Tap("ConfirmButton");
+            GameHost.RunUntil(() => GameHost.Find("combineButton") != null);
+
             // Swallow Step lacks a part: no combine. Still Water has all three: it combines.
             GameHost.Tap("combineButton");
             GameHost.RunUntil(() => GameHost.Find("TipsLabel") != null);
