@@ -116,9 +116,12 @@ public class AdventureUIIncidentSubSceneRootController : UIControllerBase {
             }
         }
         if (onFinished != null) {
-            // SetOnFinished replaces any earlier finish handler, so a walk started with null keeps
-            // a handler left by a previous run.
+            // SetOnFinished replaces any earlier finish handler, and a walk started with null
+            // clears any handler left by a previous run.
             cartPositionGraduater.SetOnFinished(new EventDelegate(onFinished.Invoke));
+        }
+        else {
+            cartPositionGraduater.onFinished.Clear();
         }
         // Tweens are enabled only after the rewind and handler setup, so the first frame plays
         // from the start position.
