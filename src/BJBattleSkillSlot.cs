@@ -122,7 +122,7 @@ public class BJBattleSkillSlot : MonoBehaviour
 
             // Guards against an index left past the end after the list shrinks through a new
             // InitWithSkillTypes.
-            if (mCurrentIndex == mIconList.Count)
+            if (mCurrentIndex >= mIconList.Count)
             {
                 mCurrentIndex = 0;
             }
