@@ -82,7 +82,7 @@ public class BJCameraShake : MonoBehaviour
 	
 	public IEnumerator Zoom(float _zoominduration,float _pauseduration,float _zoomoutduration)
 	{		
-		timer = RealTime.time;
+		float timer = RealTime.time;
 		
 		float wholeDuration = _zoominduration + _pauseduration + _zoomoutduration;
 		
