@@ -102,6 +102,9 @@ public class BJSkillBall : MonoBehaviour
         if (animationFinishedEvent != null)
             animationFinishedEvent.Invoke(this);
 
+        if (mDstCharacterCtrl != null)
+            mDstCharacterCtrl.OnCharDeadEvent -= OnDstCharacterDead;
+
         UnityEngine.Object.Destroy(gameObject);
     }
 
