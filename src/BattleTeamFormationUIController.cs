@@ -113,11 +113,11 @@ public class BattleTeamFormationUIController : UIControllerBase
         }
 
         // At this point i equals gridList.Count, so the card right after the grid cards goes to
-        // Reinforcement0.
+        // Reinforcement0, or to Reinforcement1 when it was saved there (slot 6).
         if (i < cardList.Count)
         {
             ClientCardInfo info = cardList[i];
-            BattleTeamFormationSlotController slotCtrl = Reinforcement0;
+            BattleTeamFormationSlotController slotCtrl = info.BattleTeamSlotIndex == 6 ? Reinforcement1 : Reinforcement0;
             BattleTeamFormationIconController icon = CreateIcon(slotCtrl.gameObject.transform);
             CardCtrlList.Add(icon);
 
@@ -131,7 +131,7 @@ public class BattleTeamFormationUIController : UIControllerBase
         if (i < cardList.Count)
         {
             ClientCardInfo info = cardList[i];
-            BattleTeamFormationSlotController slotCtrl = Reinforcement1;
+            BattleTeamFormationSlotController slotCtrl = info.BattleTeamSlotIndex == 5 ? Reinforcement0 : Reinforcement1;
             BattleTeamFormationIconController icon = CreateIcon(slotCtrl.gameObject.transform);
             CardCtrlList.Add(icon);
 
@@ -189,7 +189,7 @@ public class BattleTeamFormationUIController : UIControllerBase
     /// <summary>
     /// Grid cards get indexes 0, 1, 2... in CardCtrlList order, not by grid position.
     /// Reinforcements always come last with indexes 5 and 6. For example, 3 grid cards and one
-    /// reinforcement give indexes 0, 1, 2, 5.
+    /// reinforcement in the first reinforcement slot give indexes 0, 1, 2, 5.
     /// </summary>
     public void GetBattleTeamCardIdList(out List<UInt64> idList, out List<uint> indexList)
     {
@@ -209,9 +209,9 @@ public class BattleTeamFormationUIController : UIControllerBase
             }
             else
             {
-                // An instance id of 0 is treated as "no reinforcement yet". A third reinforcement
-                // icon would overwrite the second.
-                if (0 == firstReinforcement)
+                // An instance id of 0 is treated as "no reinforcement". The icon's current slot
+                // decides whether it is the first or the second reinforcement.
+                if (ctl == Reinforcement0)
                 {
                     firstReinforcement = elem.CardInstanceId;
                 }
