@@ -842,8 +842,8 @@ public class SimpleFunctionalDlgItemController : UIControllerBase
     #region init
     /// <summary>
     /// Throws ProjectMException if two labels, or two buttons, share a GameObject name, because
-    /// SetLabelText and the click event both identify parts by name. Each call adds another click
-    /// handler to every button, so calling it twice makes one click fire twice.
+    /// SetLabelText and the click event both identify parts by name. Each call leaves exactly one
+    /// click handler on every button, so calling it again does not make one click fire twice.
     /// </summary>
     public void Init()
     {
@@ -864,6 +864,7 @@ public class SimpleFunctionalDlgItemController : UIControllerBase
 			{
 				throw new Quaterex.ProjectM.LogicData.ProjectMException(string.Format("SimpleFunctionalDlgItemController: two same UIButton GameObject's name '{0}'", eachButton.name));
 			}
+			UIEventListener.Get(eachButton.gameObject).onClick -= OnButtonClick;
 			UIEventListener.Get(eachButton.gameObject).onClick += OnButtonClick;
 		}
     }
@@ -954,7 +955,7 @@ public class SimpleFunctionalDlgUIController : UIControllerBase
         }
 
         tempDlg.gameObject.SetActive(true);
-        // Runs on every setup, so see the note on Init about repeated click handlers.
+        // Runs on every setup; see the note on Init about click handlers.
         tempDlg.Init();
         if(onButtonClick != null)
         {
