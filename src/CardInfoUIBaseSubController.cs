@@ -342,6 +342,10 @@ public class CardInfoUIBaseSubController : UIControllerBase
         eventOnStartOverflyButtonClick = null;
         EventOnCharacterShowDrag = null;
         EventOnCharacterShowPress = null;
+        EventOnCharacterShowClick = null;
+        eventOnUnlockButtonClick = null;
+        eventOnCardBGButtonClick = null;
+        eventOnLinkInfoTabButtonClick = null;
         eventOnFindButtonClick = null;
     }
 
