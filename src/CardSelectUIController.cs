@@ -52,6 +52,12 @@ public class CardSelectUIController : UIControllerBase
         , SpriteInfo spriteInfo02, string cardName02, int cardId02
         , SpriteInfo spriteInfo03, string cardName03, int cardId03)
     {
+        if (cardItemList.Count == 0)
+        {
+            cardItemList.Add(cardSelectItem01);
+            cardItemList.Add(cardSelectItem02);
+            cardItemList.Add(cardSelectItem03);
+        }
         cardSelectItem01.InitCardSelectItem(spriteInfo01, cardName01, 0);
         cardSelectItem02.InitCardSelectItem(spriteInfo02, cardName02, 1);
         cardSelectItem03.InitCardSelectItem(spriteInfo03, cardName03, 2);
@@ -88,8 +94,7 @@ public class CardSelectUIController : UIControllerBase
 
     public override void ClearContext()
     {
-        // The list is filled only in Awake, so after this the selection display stops updating
-        // until the object wakes again.
+        // The list is filled in Awake and filled again by InitCardSelectUI when it is empty.
         cardItemList.Clear();
         cardSelectItem01.ClearContext();
         cardSelectItem02.ClearContext();
