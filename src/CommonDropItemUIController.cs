@@ -79,7 +79,7 @@ public class CommonDropItemUIController : UIControllerBase
 		}
 		// A null or empty name hides the name label. A count of 0 or less hides the count label;
 		// for example, 0 hides it and 3 shows "3".
-		if (string.IsNullOrEmpty(itemName))
+		if (string.IsNullOrEmpty(itemName) && NameLabel != null)
 		{
 			NameLabel.gameObject.SetActive(false);
 		}
