@@ -77,8 +77,9 @@ public class CumulativeConsumeRewardItemUIController : UIControllerBase
             // and the remaining slots stay unset.
             itemCtrl.SetItem(spriteDict[verticalIcon], isSpecial, (int)itemInfo.Num);
             itemCtrl.SetDropItem(itemInfo);
-            // Each call adds another handler to a reused slot, so calling this again on the same
-            // row fires the sprite click once per call.
+            // The handler is removed before being added, so a reused slot keeps a single handler
+            // however often this row is set.
+            itemCtrl.EventOnDropItemClick -=OnRewardItemSpriteClick;
             itemCtrl.EventOnDropItemClick +=OnRewardItemSpriteClick;
         }
 
