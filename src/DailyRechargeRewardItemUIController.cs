@@ -73,7 +73,8 @@ public class DailyRechargeRewardItemUIController : UIControllerBase
             // Throws if the icon name is not in the sprite dictionary.
             itemCtrl.SetItem(spriteDict[verticalIcon], isSpecial, (int)itemInfo.Num);
             itemCtrl.SetDropItem(itemInfo);
-            // Handlers accumulate on reused slots if this is called more than once.
+            // Reused slots keep a single handler when this is called more than once.
+            itemCtrl.EventOnDropItemClick -=OnGiftItemSpriteClick;
             itemCtrl.EventOnDropItemClick +=OnGiftItemSpriteClick;
         }
 
