@@ -244,6 +244,8 @@ public class EquipKongfuListItemUIController : EquipKongfuItemListItemUIControll
         string[] propertyName = new string[2];
         string[] propertyValue = new string[2];
 
+        this.SetProperty1(String.Empty, String.Empty);
+        this.SetProperty2(String.Empty, String.Empty);
         if(propertyList != null) {
             int propertyCount = propertyList.Count < propertyName.Length ? propertyList.Count : propertyName.Length;
 
