@@ -125,7 +125,7 @@ public class EvolutionSucessUIController : UIControllerBase
             case "NewKongfu":
                 this.NewKongfuGetRoot.SetActive(true);
                 break;
-            case " NoneKongfu":
+            case "NoneKongfu":
                 this.NoneKongfuGetRoot.SetActive(true);
                 break;
             default:
