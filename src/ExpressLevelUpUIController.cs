@@ -133,6 +133,8 @@ public class ExpressLevelUpUIController : UIControllerBase
 	public void ShowExpressLevelUpUI(int _lastLv, int _currLv)
 	{
 		NGUITools.SetActive(rootObj, true);
+		NGUITools.SetActive(bodyRoot, true);
+		NGUITools.SetActive(blackBackGround, true);
 
 		// ResetToBeginning comes before enabling, so a reused popup replays its scale-in from the
 		// start. Without it the tween would stay at its end value.
