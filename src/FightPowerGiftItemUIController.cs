@@ -63,8 +63,12 @@ public class FightPowerGiftItemUIController : UIControllerBase
 
     public void SetFightPowerGiftItem(ConfStaticBox staticBox, Dictionary<string,SpriteInfo> spriteDict)
     {
-        // Unlike the other rows, unused slots are not hidden here, so they keep whatever state the
-        // prefab or an earlier fill gave them.
+        // Every slot is hidden first, so unused slots do not show state from the prefab or an
+        // earlier fill.
+        for (int j = 0; j < GiftItemList.Count; j++)
+        {
+            GiftItemList[j].gameObject.SetActive(false);
+        }
         for(int i = 0;i < staticBox.Content.Count && i < GiftItemList.Count; i++)
         {
             CommonDropItemUIController itemCtrl = GiftItemList[i];
@@ -83,7 +87,8 @@ public class FightPowerGiftItemUIController : UIControllerBase
                 Num = itemInfo.Num
             };
             itemCtrl.SetDropItem(dropItemInfo);
-            // Adding on every fill stacks handlers on reused slots.
+            // Removing before adding keeps one handler per slot when a row is refilled.
+            itemCtrl.EventOnDropItemClick -= this.OnGiftItemSpriteClick;
             itemCtrl.EventOnDropItemClick += this.OnGiftItemSpriteClick;
         }
     }
