@@ -73,6 +73,8 @@ public class FlippingCardController : UIControllerBase
         // is turned off so the card can't be flipped again. Otherwise the back is shown and the
         // face is pre-turned 90 degrees, ready for the second half of the flip.
         mTweenScale.enabled = !_isReplay;
+        if (_isReplay)
+            this.gameObject.transform.localScale = Vector3.one;
 
         backSide.transform.localRotation = Quaternion.Euler(Vector3.zero);
         NGUITools.SetActive(backSide.gameObject, !_isReplay);
