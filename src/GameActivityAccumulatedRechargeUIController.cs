@@ -57,6 +57,12 @@ public class GameActivityAccumulatedRechargeUIController : UIControllerBase
         for(int i = 0;i < _accumulatedRechargeRewardItemCache.Count; i++)
         {
             GameObject rewardItemObj = _accumulatedRechargeRewardItemCache[i];
+            bool hasTier = i < playerCtx.RechargeActivityCtx.ActiveGiftBoxInfoList.Count && i < playerCtx.RechargeActivityCtx.ActiveGiftBoxStateList.Count;
+            rewardItemObj.SetActive(hasTier);
+            if(!hasTier)
+            {
+                continue;
+            }
             RechargeActiveInfoAck.GiftBoxInfo giftInfo = playerCtx.RechargeActivityCtx.ActiveGiftBoxInfoList[i];
             AccumulatedRechargeRewardItemUIController itemCtrl = rewardItemObj.GetComponent<AccumulatedRechargeRewardItemUIController>();
             // Clears handlers from the previous refresh before adding new ones, so a click is
