@@ -77,6 +77,10 @@ public class GameActivityBiaoJuProfitUIController : UIControllerBase
     public override void ClearContext()
     {
         BiaoJuProfitItem.ClearContext();
+        foreach (var item in BiaoJuProfitItemList)
+        {
+            GameObject.Destroy(item.gameObject);
+        }
         BiaoJuProfitItemList.Clear();
         EventOnBiaoJuProfitGetItemAction = null;
     }
