@@ -26,8 +26,8 @@ public class GameActivityFightPowerGiftUIController : UIControllerBase
 
     public void UpdateFightPowerGiftInfo(Dictionary<string, Quaterex.ProjectM.Core.SpriteInfo> spriteDict)
     {
-        // Rows are only created when the cache is empty. ClearContext empties the cache but does
-        // not destroy the existing objects, so the next update adds a new set next to them.
+        // Rows are only created when the cache is empty. ClearContext destroys the existing
+        // objects and empties the cache, so the next update creates a new set in their place.
         if (FightPowerGiftCache.Count <= 0)
         {
             for (int i = 0; i < GameClient.instance.playerContext.FightPowerGiftInfoList.Count; i++)
@@ -88,6 +88,7 @@ public class GameActivityFightPowerGiftUIController : UIControllerBase
         {
             FightPowerGiftItemUIController controller = itemInstance.GetComponent<FightPowerGiftItemUIController>();
             controller.ClearContext();
+            NGUITools.Destroy(itemInstance);
         }
 
         FightPowerGiftCache.Clear();
