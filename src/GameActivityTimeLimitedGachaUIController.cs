@@ -324,9 +324,12 @@ public class GameActivityTimeLimitedGachaUIController : UIControllerBase
             index1++;
         }
 
-        // The bar fills relative to the third reward's score, so it reads full at the last box.
+        // The bar fills relative to the last reward's score, so it reads full at the last box.
         // With score 150 and a third threshold of 300, the value is 0.5.
-        TLGScoreProgressBar.value = (float)playerCon.TimeLimitedPlayerScore / (float)playerCon.TimeLimitedGachaScoreRewardList[2].Score;
+        if (playerCon.TimeLimitedGachaScoreRewardList.Count > 0)
+        {
+            TLGScoreProgressBar.value = (float)playerCon.TimeLimitedPlayerScore / (float)playerCon.TimeLimitedGachaScoreRewardList[playerCon.TimeLimitedGachaScoreRewardList.Count - 1].Score;
+        }
 
         // Each refresh closes the draw dialog and hides the cut-scene root.
         ShowSuperRareGachaDlg(false);
@@ -620,7 +623,7 @@ public class GameActivityTimeLimitedGachaUIController : UIControllerBase
     /// </summary>
     public void OnCardListSpringFinished()
     {
-        if (cardSpriteList.Count == 0)
+        if (cardSpriteList.Count < 2)
         {
             return;
         }
