@@ -493,6 +493,7 @@ public class GameActivityUIController : UIControllerBase
             case "GameActivityMysteryBussinessmanUIController":
                 MysteryBussinessmanUICtrl = goUI.GetComponent<GameActivityMysteryBussinessmanUIController>();
                 break;
+            case "GameActivityVIPProfitUIController":
             case "GameActivityVIPProfitGiftUIController":
                 VIPProfitUICtrl = goUI.GetComponent<GameActivityVIPProfitUIController>();
                 break;
@@ -741,6 +742,13 @@ public class GameActivityUIController : UIControllerBase
             CumulativeConsumeUICtrl.ClearContext();
             GameObject.Destroy(CumulativeConsumeUICtrl.gameObject);
             CumulativeConsumeUICtrl = null;
+        }
+
+        if (RemindActivityUICtrl != null)
+        {
+            RemindActivityUICtrl.ClearContext();
+            GameObject.Destroy(RemindActivityUICtrl.gameObject);
+            RemindActivityUICtrl = null;
         }
 
         if (MysteryBussinessmanUICtrl != null)
