@@ -186,8 +186,11 @@ public class GoldCoinTestScene : MonoBehaviour
 	private IEnumerator GenerateGoldCoin(int _totalRounds, Vector3 _oriPosition, Vector3 _collectPos,
 	                                     float _bornPosStartRadius, float _bornPosStartRotation, float _bornPosRotSpd,float _burstInterval)
 	{
-		// burstRounds and the timers are fields and are never reset, so a second BurstGoldCoins
-		// call continues from the first call's state.
+		// burstRounds and the timers are fields, reset here so each BurstGoldCoins call starts
+		// from its first round.
+		burstRounds = 0;
+		mBurstGoldTimer = 0.0f;
+		mLastGoldGenerateTime = 0.0f;
 		while (burstRounds < _totalRounds)
 		{
 			// Uses the per-frame delta, because the coroutine yields once per frame.
