@@ -246,8 +246,8 @@ public class GuildPrayUIRankController : UIControllerBase
     }
 
     /// <summary>
-    /// The lists are set to null only when they held rows. An empty list stays non-null, so a later
-    /// SetupForInit works only in that case.
+    /// The lists are emptied after their rows are destroyed and stay non-null, so a later
+    /// SetupForInit or SwitchMode still works.
     /// </summary>
     public override void ClearContext()
     {
@@ -258,13 +258,13 @@ public class GuildPrayUIRankController : UIControllerBase
         {
             foreach (var go in _guildList)
                 GameObject.Destroy(go.gameObject);
-            _guildList = null;
+            _guildList.Clear();
         }
         if (_serverlist.Count != 0)
         {
             foreach (var go in _serverlist)
                 GameObject.Destroy(go.gameObject);
-            _serverlist = null;
+            _serverlist.Clear();
         }
     }
 
