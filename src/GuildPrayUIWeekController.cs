@@ -190,12 +190,16 @@ public class GuildPrayUIWeekController : UIControllerBase
 
     /// <summary>
     /// This reads the backing field directly. If RewardItemList was never accessed, it is null and
-    /// the foreach throws.
+    /// nothing is cleared.
     /// </summary>
     public override void ClearContext()
     {
 
         GetItemUIItemController[] rewardItemList = _rewardItemList;
+        if (rewardItemList == null)
+        {
+            return;
+        }
         foreach (var item in rewardItemList)
         {
             item.gameObject.SetActive(false);
