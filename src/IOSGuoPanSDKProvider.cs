@@ -179,6 +179,7 @@ public class IOSGuoPanSDKProvider : MonoBehaviour, ISDKProvider
         }
         if (code != 0)
         {
+            SDKManager.instance.OnSDKLoginEnd(code, uid, string.Empty);
             return;
         }
         string data = "?uid=" + uid + "&token=" + token;
