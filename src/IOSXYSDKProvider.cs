@@ -137,10 +137,10 @@ public class IOSXYSDKProvider : MonoBehaviour, ISDKProvider
                 token = s.Replace("token=", string.Empty);
             }
         }
-        // Any result other than 0 returns without telling SDKManager, so a failed login produces
-        // no callback.
+        // Any result other than 0 is passed to SDKManager with an empty auth string.
         if (result != 0)
         {
+            SDKManager.instance.OnSDKLoginEnd(result, uId, string.Empty);
             return;
         }
         string auth = "?uid=" + uId + "&token=" + token;
