@@ -645,6 +645,7 @@ public class LoginUIController : UIControllerBase
 		EventOnSelectServerButtonClick = null;
 		EventOnServerItemButtonClick = null;
 		EventOnAccountNameButtonClick = null;
+		EventOnSeverListCloseButtonClick = null;
 
 		EventOnLoginInputCloseButtonClick = null;
 		EventOnLoginInputLoginButtonClick = null;
