@@ -273,6 +273,12 @@ public class MailDetailInfoUIController : UIControllerBase
         Vector2 contentSize = labelAwardMailContent.localSize;
         spriteContentSplitter.transform.localPosition = new Vector3(0, 95 - contentSize.y, 0);
         // Show item list.
+        foreach (GetItemUIItemController tmpOldItem in awardItemList)
+        {
+            tmpOldItem.ClearContext();
+            Destroy(tmpOldItem.gameObject);
+        }
+        awardItemList.Clear();
         NGUITools.SetActive(awardItemSource, true);
         float x_start = -240.0f;
         // The first icon row starts 80 below the splitter, so longer text pushes the icons down.
