@@ -630,6 +630,11 @@ public class MainSceneUIController : UIControllerBase
         EventOnFirstRechargeButtonClick = null;
         EventOnDaoChangButtonClick = null;
         EventOnOtherButtonClick = null;
+        EventOnGameMoneyButtonClick = null;
+        EventOnCharacterRewardButtonClick = null;
+        EventOnHandBookButtonClick = null;
+        EventOnChatButtonClick = null;
+        EventOnCharacterClick = null;
 		EventOnButtonAddEnergy = null;
 		EventOnButtonAddStrength = null;
 
