@@ -687,16 +687,17 @@ public class MallUICutSceneController : UIControllerBase
     /// </summary>
     public void ShowOneGachaGetQuick( ClientCardInfo cardInfo, SpriteInfo normalSpriteInfo )
     {
+        GachaOPType = GachaOperationType.OneGacha;
         cardInfoList.Clear();
         cardInfoList.Add(cardInfo);
         // The single card replaces the list, and the result controller is filled at once.
         ClientCardInfo cardInfoObj = cardInfo;
-        var spriteInfoObj = new SpriteInfo(cardInfoObj.confCardPictureInfo.NormalPicRes);
-        spriteInfoObj = spriteInfoDic[spriteInfoObj.atlasPath];
-        OneGachaGetCtrl.SetCardInfo(cardInfo, spriteInfoObj);
-        // A synthetic drag of x = 100, which exceeds the 50 threshold, forces the swipe path. It
-        // runs phase three, the delayed card panel and the light.
-        this.OnSecondResumeDrag(null, new Vector2(100, 100));
+        var spriteInfoObj = normalSpriteInfo;
+        // The cut scene is hidden and the result screen is shown directly.
+        HideCutScene();
+        NGUITools.SetActive(OneGachaGetCtrl.gameObject, true);
+        NGUITools.SetActive(TenGachaGetCtrl, false);
+        OneGachaGetCtrl.SetCardInfo(cardInfoObj, spriteInfoObj);
         
     }
 
