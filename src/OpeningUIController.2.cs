@@ -28,6 +28,7 @@ public class OpeningUIController : UIControllerBase
 	private float TotalDealyTime;
 	private bool AddPlayTweenEffectOnce = true;
 	private bool showNextButtonClickOnce = true;
+	private bool endEventRaised;
 
 	public event Action EventOnEndButtonClick;
 
@@ -179,8 +180,9 @@ public class OpeningUIController : UIControllerBase
 	private IEnumerator DelayLoadFight(float time)
 	{
 		yield return new WaitForSeconds(time);
-		if (EventOnEndButtonClick != null)
+		if (!endEventRaised && EventOnEndButtonClick != null)
 		{
+			endEventRaised = true;
 			EventOnEndButtonClick();
 		}
 	}
@@ -221,8 +223,9 @@ public class OpeningUIController : UIControllerBase
 		// DelayLoadFight.
 		if (currentIndex >= TotalOpenList.Count)
 		{
-			if (EventOnEndButtonClick != null)
+			if (!endEventRaised && EventOnEndButtonClick != null)
 			{
+				endEventRaised = true;
 				EventOnEndButtonClick();
 			}
 		}
