@@ -831,15 +831,15 @@ public class PMCharacterController : Quaterex_Behaviour
 
     public void RemoveShaderTypeFromModel(PMShaderManager.EShaderType _shaderType)
     {
-        // This reads the current top before removal and throws if the list is empty. It also
-        // throws if removing leaves the list empty.
+        // This reads the current top before removal and throws if the list is empty. If removing
+        // leaves the list empty, the new top counts as Invalid.
         PMShaderManager.EShaderType _crtShaderType = mShaderTypeList[mShaderTypeList.Count - 1];
         if (mShaderTypeList.Contains(_shaderType))
         {
             mShaderTypeList.Remove(_shaderType);
             mShaderTypeList.Sort();
         }
-        PMShaderManager.EShaderType _newShaderType = mShaderTypeList[mShaderTypeList.Count - 1];
+        PMShaderManager.EShaderType _newShaderType = mShaderTypeList.Count > 0 ? mShaderTypeList[mShaderTypeList.Count - 1] : PMShaderManager.EShaderType.Invalid;
         // The shader manager is called only when the effective top shader changes.
         if (_newShaderType != _crtShaderType)
         {
