@@ -120,6 +120,7 @@ public class PVEEventUIController : UIControllerBase
         moJiaoRuQinController.gameObject.SetActive(false);
         adventureController.gameObject.SetActive(false);
         daoChangController.gameObject.SetActive(false);
+        SFExpressageController.gameObject.SetActive(false);
     }
 
     public void SetScrollBarPosition(float pos)
