@@ -73,7 +73,7 @@ public class PveBattleCharacterSkillUIController : UIControllerBase
         // A null ball list only resets icons and ball visibility here; the lit count is applied
         // just below.
         UpdateSkillButton(_actorId, _spInfo, _professionType, _neededSkillBallNum, null);
-        EnableSkillButton(_neededSkillBallNum <= _currSkillBallList[(int)_professionType - 1]);
+        EnableSkillButton(_currSkillBallList != null && _neededSkillBallNum <= _currSkillBallList[(int)_professionType - 1]);
 
         // Update skill ball count
         currentPos = -1;
