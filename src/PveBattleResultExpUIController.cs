@@ -163,6 +163,11 @@ public class PveBattleResultExpUIController : MonoBehaviour
             NGUITools.SetActive(sprite.gameObject, false);
         }
 
+        foreach (UILabel label in mLabelExpList)
+        {
+            NGUITools.SetActive(label.gameObject, false);
+        }
+
         mExpFighterNum = 0;
         int idx = 0;
         foreach (ProFightCardExp cardExp in mFightCardExpList)
