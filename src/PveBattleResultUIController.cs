@@ -176,6 +176,7 @@ public class PveBattleResultUIController : UIControllerBase
                     }
                 }
             }
+            gridDropItems.Reposition();
             // Stays disabled until the EnableConfirmButtonWithDelay coroutine started in OnEnable
             // finishes, so the win screen can't be closed at once.
             buttonConfirm.isEnabled = false;            
