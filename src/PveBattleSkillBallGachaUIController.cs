@@ -115,6 +115,7 @@ public class PveBattleSkillBallGachaUIController : UIControllerBase
 
         // reset runtime var
         mStopButtonTouched = false;
+        stopButton.isEnabled = true;
         _timeCounter = 0.0f;
         slotsStop = false;
         if (OnGachaUIShowEvent != null)
