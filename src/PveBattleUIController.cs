@@ -358,7 +358,7 @@ public class PveBattleUIController : UIControllerBase
 
     public void AddSkillBall(int _skillType)
     {
-        if (mSkillBallList.Count > MAX_SKILLBALLS)
+        if (mSkillBallList.Count >= MAX_SKILLBALLS)
             return;
 
         int val = 0;
