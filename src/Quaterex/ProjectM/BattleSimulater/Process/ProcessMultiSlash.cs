@@ -28,7 +28,7 @@ namespace Quaterex.ProjectM.BattleSimulater.Process
                     containOnEnd = false;
                     break;
                 }
-                if (i > 0 && m_processData.EventList[i].EventType != ProcessEventType.OnEnd)
+                if (i > 0 && m_processData.EventList[i].EventType == ProcessEventType.OnEnd)
                 {
                     containOnEnd = true;
                     break;
