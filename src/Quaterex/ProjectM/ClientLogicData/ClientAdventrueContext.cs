@@ -106,10 +106,9 @@ namespace Quaterex.ProjectM.ClientLogicData
 				{
 					continue;
 				}
-				// The shift is done on an int, so only levels up to 30 can be read correctly. From
-				// level 31 upward, 1 << n wraps around and never reaches the upper half of the
-				// long mask.
-				if (CurrentLevel >= i + 1 && (BonusTaken & (1 << (i + 1))) == 0)
+				// The shift is done on a long, so levels up to 63 can be read correctly and the
+				// whole long mask is reachable.
+				if (CurrentLevel >= i + 1 && (BonusTaken & (1L << (i + 1))) == 0)
 				{
 					return true;
 				}
