@@ -160,7 +160,7 @@ namespace Quaterex.ProjectM.ClientLogicData {
         /// </summary>
         /// <returns>0或1</returns>
         public int GetPVPRecordSelfTeamIndex () {
-            return _info.SelfTeamId;
+            return _info.SelfTeamId == 2 ? 0 : _info.SelfTeamId;
         }
     }
 }
