@@ -20,7 +20,7 @@ namespace Quaterex.ProjectM.ConfigDataLoader {
     }
 
     public int GetHashCode(T obj) {
-      return obj.GetHashCode();
+      return obj.ToString().GetHashCode();
     }
   }
 }
