@@ -146,16 +146,17 @@ namespace Quaterex.ProjectM.Core
 			    + GameClient.instance.preferences.ClientVersion + "/"
 				+ Utils.GetCurrentPlatform();
 
-			if (_downloadUrl.StartsWith("http://") == false)
+			var scheme = _downloadUrl.StartsWith("https://") ? "https://" : "http://";
+			if (_downloadUrl.StartsWith(scheme) == false)
 			{
 				Debug.LogError("LavaDownloadManager init failed: downloadUrl is not illegal");
 				return false;
 			}
 
-			_downloadUrl = _downloadUrl.Substring("http://".Length); 
+			_downloadUrl = _downloadUrl.Substring(scheme.Length); 
 			_downloadUrl = _downloadUrl.Replace("\\", "/");	
 			_downloadUrl = _downloadUrl.Replace("//", "/");	
-			_downloadUrl = _downloadUrl.Insert(0, "http://");
+			_downloadUrl = _downloadUrl.Insert(0, scheme);
 
 			State = StateId.Inited;
 			ErrCode = ErrorCode.None;
