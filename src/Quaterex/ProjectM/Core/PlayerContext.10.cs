@@ -76,11 +76,10 @@ namespace Quaterex.ProjectM.Core
             //顺风快递数据检测
             foreach (var item in SFExpressCtx.SFExpressTaskSlotInfoList)
             {
-                // States are compared as ints, so both Completed and TakenReward slots show the
+                // States are compared as ints, so only Completed slots show the
                 // marker.
                 var state = (int)item.State;
-                if (state == (int)ProSFExpressTaskSlotInfo.Types.StateType.StateType_Completed ||
-                    state == (int)ProSFExpressTaskSlotInfo.Types.StateType.StateType_TakenReward)
+                if (state == (int)ProSFExpressTaskSlotInfo.Types.StateType.StateType_Completed)
                 {
                     return true;
                 }
