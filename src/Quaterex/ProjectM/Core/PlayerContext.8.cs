@@ -219,7 +219,7 @@ namespace Quaterex.ProjectM.Core
 		public bool CheckReqVisible ()
 		{
 			bool visible = false;
-			int seconds = (int)(SendTime - DateTime.Now).TotalSeconds;
+			int seconds = (int)(DateTime.Now - SendTime).TotalSeconds;
 			if (seconds > 10) {
 				visible = true;
 			} else {
