@@ -304,6 +304,17 @@ namespace Quaterex.ProjectM.Core
             return null;
         }
 
+        private static void FailBundleLoading(BundleLoadingCtx vctx)
+        {
+            BundleLoadingCtx.bundleLoadingCtxDict.Remove(vctx.BundleName);
+            vctx.IsDone = true;
+            if (vctx.Parent != null)
+            {
+                vctx.Parent.UnloadBundle();
+                vctx.Parent = null;
+            }
+        }
+
         /// <summary>
         /// Loads of the same bundle name share one context. A later caller only registers its
         /// callback (raising the refcount) and waits for IsDone. The parent bundle is loaded first,
@@ -336,8 +347,9 @@ namespace Quaterex.ProjectM.Core
                 if (parentBundleData == null)
                 {
                     Debug.LogError("parentBundleData is null " + bundleData.parent);
-                    // On this failure path and the ones below, IsDone is never set and the context
-                    // stays in the dictionary, so any caller that joined it keeps waiting.
+                    // On this failure path and the ones below, the context is removed and marked
+                    // done, so any caller that joined it stops waiting.
+                    FailBundleLoading(vctx);
                     yield break;
                 }
                 string dnName = parentBundleData.name;
@@ -354,6 +366,7 @@ namespace Quaterex.ProjectM.Core
                 if (parentBundle == null)
                 {
                     Debug.LogError("load parentBundle Fail " + dnName);
+                    FailBundleLoading(vctx);
                     yield break;
                 }
             }
@@ -377,6 +390,7 @@ namespace Quaterex.ProjectM.Core
                 if (assetBundle == null)
                 {
                     Debug.LogError(string.Format("CreateFromMemoryImmediate fail buf={0} path={1}", buf.Length, fullPath));
+                    FailBundleLoading(vctx);
                     yield break;
                 }
                 // Callbacks run before IsDone is set, so a caller waiting on IsDone resumes only
