@@ -373,9 +373,10 @@ namespace Quaterex.ProjectM.Tasks
             OnUserGuideEnd();
             BlockUIInput();
             // With a caller-supplied return action the screen stops at once, with no network call.
-            // Input stays blocked in that case, because only the request path below unblocks it.
+            // Input is unblocked in that case before the screen stops.
             if(_returnAction != null)
             {   
+                UnblockUIInput();
                 Stop();
                 _returnAction();
             }
