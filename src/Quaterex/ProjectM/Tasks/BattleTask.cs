@@ -663,9 +663,10 @@ namespace Quaterex.ProjectM.Tasks
             mActorIdToCharCtrlMap.Clear();
             mSceneObjectToFlyObjectMap.Clear();
 
-            // mBattleSceneCtrl is dereferenced unconditionally. This requires loading to have
-            // completed and set it, and it is then set to null so it cannot be reused.
-            mBattleSceneCtrl.ClearContext();
+            // mBattleSceneCtrl is only set once loading has completed, and it is then set to
+            // null so it cannot be reused.
+            if (mBattleSceneCtrl != null)
+                mBattleSceneCtrl.ClearContext();
             mBattleSceneCtrl = null;
         }
 
