@@ -418,7 +418,8 @@ namespace Quaterex.ProjectM.Tasks
 
             foreach (var card in cardList)
             {
-                // Entries are not null-checked here, so the card list must not hold null cards.
+                // Empty positions in the card list are skipped.
+                if (card == null) continue;
                 ClientCardInfo accompanyCard = card.AccompanyCard;
                 if (accompanyCard == null) continue;
 
@@ -611,24 +612,23 @@ namespace Quaterex.ProjectM.Tasks
 
         private void SetAnotherBattleTeamCardIcon()
         {
-            // Only positions holding a card are drawn. Slots with no card keep whatever the
-            // controller showed before.
-            for (int i = 0; i < ModeCtx.AnotherTeamCardList.Count; i++)
+            // Every position is drawn. Slots with no card are drawn as empty.
+            for (int i = 0; i < Math.Max(ModeCtx.AnotherTeamCardList.Count, ConstDefine.BattleTeamSize); i++)
             {
                 SpriteInfo spriteInfo = null;
                 ClientCardInfo card = null;
                 int overflyLv = 0;
                 int evoLevel = 0;
 
-                card = ModeCtx.AnotherTeamCardList[i];
+                card = (i < ModeCtx.AnotherTeamCardList.Count) ? ModeCtx.AnotherTeamCardList[i] : null;
                 if (card != null)
                 {
                     spriteInfo = _spriteDict[card.confCardPictureInfo.IconRes];
                     overflyLv = card.OverFlyLevel;
                     evoLevel = card.EvolutionLevel;
-
-                    _battleTeamUICtrl.SetCardIcon(i, false, spriteInfo, overflyLv, evoLevel);
                 }
+
+                _battleTeamUICtrl.SetCardIcon(i, false, spriteInfo, overflyLv, evoLevel);
             }
         }
 
@@ -1035,7 +1035,7 @@ namespace Quaterex.ProjectM.Tasks
                         // The stored selection becomes that card's BattleTeamSlotIndex, and the
                         // two can differ when slots are sparse.
                         card = ModeCtx.AnotherTeamCardList[index];
-                        ModeCtx.CurrSelectedAnotherCardIndex = card.BattleTeamSlotIndex;
+                        if (card != null) ModeCtx.CurrSelectedAnotherCardIndex = card.BattleTeamSlotIndex;
                         break;
                     }
             }
@@ -1747,9 +1747,15 @@ namespace Quaterex.ProjectM.Tasks
             var card = GetCurrSelectedCardInfo();
             UITaskManager.Instance.StartUITask<CardInfoUITask>(typeof(CardInfoUITask).Name, (task) =>
             {
-                // The return always goes to the normal self-team view, even in the island-chief
-                // mode.
-                task.SetupOnStart(card, "CultivationButton,ChangeCardButton", ReturnToSelfTeamNormalView, "LinkInfo", null, null, "ChangeBattleTeamCard");
+                // The return goes back to the view of the current mode.
+                if (Mode == "DaoChangChangeTeamSelfBattleTeam")
+                {
+                    task.SetupOnStart(card, "ChangeCardButton", ReturnToDaoChangChangeTeamSelfTeamView, "LinkInfo", null, "DaoChangUITask", "ChangeBattleTeamCard");
+                }
+                else
+                {
+                    task.SetupOnStart(card, "CultivationButton,ChangeCardButton", ReturnToSelfTeamNormalView, "LinkInfo", null, null, "ChangeBattleTeamCard");
+                }
             });
         }
 
