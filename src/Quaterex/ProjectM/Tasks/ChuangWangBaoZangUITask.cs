@@ -422,8 +422,8 @@ namespace Quaterex.ProjectM.Tasks
 
             CommonUtility.PMCommonUtility.PlaySoundWithID("CommonButton");
 
-            // Input stays blocked until the reward box calls back; on failure no callback is set
-            // here, so only the tip box is shown.
+            // Input stays blocked until the reward box calls back; on failure it is released and
+            // the tip box is shown.
             BlockUIInput();
             var netTask = new ChuangWangBaoZangSweepReqNetTask(_currActiveInstanceId, _currSelectedLevel.LevelInfo.LevelId);
             netTask.onStop += (Task task) =>
@@ -454,6 +454,7 @@ namespace Quaterex.ProjectM.Tasks
                 }
                 else
                 {
+                    UnblockUIInput();
                     if (returnTask.isRelogin)
                     {
                         TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFailRelogin").Value, 2);
