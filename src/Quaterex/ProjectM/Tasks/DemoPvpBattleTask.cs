@@ -334,7 +334,10 @@ namespace Quaterex.ProjectM.Tasks
             Debug.WriteLine("DemoPvp stop");
             AudioManager.Instance.StopBackGroundMusic();
             // The UI context is cleared before the simulation context, and base.OnStop runs last.
-            _demoBattleUICtrl.ClearContext();
+            if (_demoBattleUICtrl != null)
+            {
+                _demoBattleUICtrl.ClearContext();
+            }
             _demoBattleUICtrl = null;
             ClearBattleSimContext();
             base.OnStop();
