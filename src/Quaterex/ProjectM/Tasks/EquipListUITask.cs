@@ -591,7 +591,7 @@ namespace Quaterex.ProjectM.Tasks
                             //同步选择
                             foreach (ClientEquipInfo equipInfo in _selectedList)
                             {
-                                _equipListUICtrl.anyItemListPrefabUIController.SetSelected<ClientKongfuInfo>(equipInfo.InstanceId, true);
+                                _equipListUICtrl.anyItemListPrefabUIController.SetSelected<ClientEquipInfo>(equipInfo.InstanceId, true);
                             }
                         }
 
