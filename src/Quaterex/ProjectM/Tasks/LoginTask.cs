@@ -641,9 +641,9 @@ namespace Quaterex.ProjectM.Tasks
 
             if (GameClient.instance.preferences.WorkWithPlatformSDK)
             {
-                BlockUIInput();
                 if (SDKManager.instance.Inited)
                 {
+                    BlockUIInput();
                     SDKManager.instance.SwitchAccount();
                 }
                 else
