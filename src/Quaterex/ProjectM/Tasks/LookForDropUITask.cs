@@ -253,9 +253,9 @@ namespace Quaterex.ProjectM.Tasks
         protected override void UpdateDynamicDataToViewImpl(string param = "")
         {
             // When nothing was loaded for the path the icon is passed as null. A null
-            // _fragmentIconPath makes ContainsKey throw, so a mode that matched no case reaches
-            // this line with a null key.
-            SpriteInfo fragmentIcon = _spriteDict.ContainsKey(_fragmentIconPath) ? _spriteDict[_fragmentIconPath] : null;
+            // _fragmentIconPath is checked before ContainsKey, which would throw on it; a mode
+            // that matched no case reaches this line with a null key.
+            SpriteInfo fragmentIcon = !string.IsNullOrEmpty(_fragmentIconPath) && _spriteDict.ContainsKey(_fragmentIconPath) ? _spriteDict[_fragmentIconPath] : null;
 
             switch (_mode)
             {
