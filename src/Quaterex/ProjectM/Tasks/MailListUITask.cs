@@ -71,8 +71,9 @@ namespace Quaterex.ProjectM.Tasks
             }
 
             _mailListUiCtrl.ShowMailListUI(true);
-            // Subscribed on every resource load, while OnStop removes it only once. Since
-            // IsNeedReloadDynamicRes returns true, reloads may add duplicate handlers.
+            // Subscribed on every resource load, removing any earlier subscription first so
+            // reloads (IsNeedReloadDynamicRes returns true) keep a single handler.
+            GameClient.instance.playerContext.EventOnMailStateUpdate -= OnMailStateUpdate;
             GameClient.instance.playerContext.EventOnMailStateUpdate += OnMailStateUpdate;
             
             //Push栈
