@@ -298,16 +298,11 @@ namespace Quaterex.ProjectM.Tasks
 		#region GiftBox & ItemBox 
 		protected virtual void OnItemButtonClick()
 		{
-			PMCommonUtility.PlaySoundWithID("CommonButton");
-			OnUserGuideEnd();
 			OnMallItemListButtonClick(MallItemType.MallItemType_ITEM);
 		}
 
 		protected virtual void OnGiftButtonClick()
 		{
-			PMCommonUtility.PlaySoundWithID("CommonButton");
-			OnUserGuideEnd();
-
 			OnMallItemListButtonClick(MallItemType.MallItemType_GIFT);
 		}
 
