@@ -365,8 +365,13 @@ namespace Quaterex.ProjectM.Tasks
 
         private void EnterSelectedEvent()
         {
-            // This assumes an item is selected. Callers reach it only after a selection.
+            // Nothing happens when no item is selected, for example when every item is locked.
             PVEEventItemController selected = _baseController.currentSelectedItem;
+
+            if (selected == null)
+            {
+                return;
+            }
 
             switch (selected.PVEEventType)
             {
@@ -412,10 +417,11 @@ namespace Quaterex.ProjectM.Tasks
                         UITaskManager.Instance.StartUITask<JuXianZhuangWeiRenUITask>(typeof(JuXianZhuangWeiRenUITask).Name,
                         (JuXianZhuangWeiRenUITask task) =>
                         {
-                            // The default activity is used when present, otherwise the dynamic
-                            // one. isSpecial is true exactly when the default activity exists.
-                            ProJuxianzhuangActiveInfo act = _juXianZhuangMsg.DefaultActive == null ? _juXianZhuangMsg.DynamicActive : _juXianZhuangMsg.DefaultActive;
-                            bool isSpecial = _juXianZhuangMsg.DefaultActive == null ? false : true;
+                            // The special item opens the dynamic activity; the regular one the default
+                            // activity when present, otherwise the dynamic one. isSpecial is passed as
+                            // the task's isDefaultInstance: true exactly when the default one opens.
+                            bool isSpecial = _juXianZhuangMsg.DefaultActive != null && selected != _baseController.specialJuXianZhuangController;
+                            ProJuxianzhuangActiveInfo act = isSpecial ? _juXianZhuangMsg.DefaultActive : _juXianZhuangMsg.DynamicActive;
 
                             task.SetupForStart(act, isSpecial, null);
                         });
