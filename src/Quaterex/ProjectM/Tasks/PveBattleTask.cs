@@ -433,6 +433,7 @@ namespace Quaterex.ProjectM.Tasks
             {
                 GameObject.Destroy(font.Value.gameObject);
             }
+            mFonts.Clear();
             mFontResPaths.Clear();
             // remove unused prefab to make sure every thing is clean
             GameObject.Destroy(mCharacterShadowPrefab);
