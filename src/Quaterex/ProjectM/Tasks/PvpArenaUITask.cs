@@ -149,7 +149,7 @@ namespace Quaterex.ProjectM.Tasks
                 }
 
                 // A rank gets a team-icon list only when the enemy has at least one team icon
-                // path. SelectGroupItem indexes this map by rank, so it needs that entry.
+                // path. SelectGroupItem treats a missing entry as an empty team-icon list.
                 foreach (string teamIconPath in arenaEnemyInfo.EnemyTeamIconsPath)
                 {
                     if (!_arenaEnemyTeamIcons.ContainsKey(arenaEnemyInfo.EnemyRank))
@@ -783,9 +783,13 @@ namespace Quaterex.ProjectM.Tasks
         private void SelectGroupItem(PvpArenaUIBottomGroupItemController sender)
         {
             List<SpriteInfo> spiriteInfoList = new List<SpriteInfo>();
-            // The indexer throws KeyNotFoundException when the selected rank has no team-icon
-            // entry from the cache build.
-            foreach (string resPath in _arenaEnemyTeamIcons[sender.arenaInfo.EnemyRank])
+            // A rank with no team-icon entry from the cache build has no team icons to show.
+            List<string> teamIcons;
+            if (!_arenaEnemyTeamIcons.TryGetValue(sender.arenaInfo.EnemyRank, out teamIcons))
+            {
+                teamIcons = new List<string>();
+            }
+            foreach (string resPath in teamIcons)
             {
                 SpriteInfo spriteInfo;
                 if (_spriteDict.TryGetValue(resPath, out spriteInfo))
