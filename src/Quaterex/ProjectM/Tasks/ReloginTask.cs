@@ -146,9 +146,11 @@ namespace Quaterex.ProjectM.Tasks
                 {
                     _uiCtrl.SetMessage(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("ReloginUI_StartReloginFail", "ReloginUI_StartReloginFail").Value + ret);
                     _uiCtrl.EnableButton(true, true);
+                    UnregisterNetEvent();
                 }
-                // Handlers stay registered after this path, including on failure, so the ack and
-                // init notifications can still arrive; a later Retry registers them again.
+                // Handlers stay registered after a successful start so the ack and init
+                // notifications can arrive; on failure they are released and a later Retry
+                // registers them again.
                 return;
             }
             _uiCtrl.SetMessage(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("ReloginUI_Disconnected", "ReloginUI_Disconnected").Value);
