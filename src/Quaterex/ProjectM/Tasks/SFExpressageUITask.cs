@@ -186,6 +186,7 @@ namespace Quaterex.ProjectM.Tasks
                 if (confTaskInfo == null)
                 {
                     Debug.LogError("SFExpressageUITask::CollectAllSpriteForLoadDynamicRes   ConfTaskInfo is Null  TaskId:" + taskId);
+                    continue;
                 }
                 
                 string itemIcon = null;
@@ -264,6 +265,7 @@ namespace Quaterex.ProjectM.Tasks
                     if (confTaskInfo == null)
                     {
                         Debug.LogError("SFExpressageUITask::CollectAllSpriteForLoadDynamicRes   ConfTaskInfo is Null  TaskId:" + taskId);
+                        continue;
                     }
 
                     string itemIcon = null;
