@@ -92,6 +92,7 @@ namespace Quaterex.ProjectM.Tasks
         {
             _robInfoList.Clear();
 			_robInfoList.AddRange (robInfoList);
+            _fragmentNameList.Clear();
             _enemyName = enemyName;
             _srcTaskName = srcTaskName;
             _mode = "KongfuRob";
