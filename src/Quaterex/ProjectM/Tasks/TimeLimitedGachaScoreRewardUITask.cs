@@ -48,6 +48,7 @@ namespace Quaterex.ProjectM.Tasks
             TimeLimitedGachaInfoAck.ScoreReward dropInfo = GameClient.instance.playerContext.TimeLimitedGachaScoreRewardList[_boxIndex];
 
             var staticBoxInfo = LogicDataHelper.ConfigDataLoader.GetStaticBoxInfo(dropInfo.BoxId);
+            _rewardItemList.Clear();
             foreach (var contentInfo in staticBoxInfo.Content)
             {
                 string iconName = null;
@@ -55,8 +56,8 @@ namespace Quaterex.ProjectM.Tasks
                 bool isRequireQuality = false;
 
                 PlayerContext.GetDetailFromItemIdAndType(contentInfo.Type, contentInfo.Id, out iconName, out qualityName, ref isRequireQuality);
-                // The item list is never cleared, so each cache refresh on a reused task appends
-                // the box contents again.
+                // The item list is cleared before each cache refresh, so a reused task holds only
+                // the current box contents.
                 _rewardItemList.Add(new PveInstanceLevelsBoxRewardUIController.BoxRewardItem(iconName, (int)contentInfo.Num, isRequireQuality));
             }
         }
