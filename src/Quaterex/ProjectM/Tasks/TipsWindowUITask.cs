@@ -373,8 +373,8 @@ namespace Quaterex.ProjectM.Tasks
         #region Event Handlers
         /// <summary>
         /// The task pauses before the callback runs, so the callback can start another task or
-        /// reopen this window. Clearing the callback afterwards means a second click never repeats
-        /// the action.
+        /// reopen this window. Clearing the callback before it runs means a second click never
+        /// repeats the action, while a callback it registers is kept.
         /// </summary>
         private void OnConfirmButtonClick()
         {
@@ -383,8 +383,9 @@ namespace Quaterex.ProjectM.Tasks
             this.Pause();
             if (EventOnConfirm != null)
             {
-                EventOnConfirm();
+                Action onConfirm = EventOnConfirm;
                 EventOnConfirm = null;
+                onConfirm();
             }
         }
 
