@@ -138,7 +138,7 @@ namespace Quaterex.ProjectM.Tasks
 				PlayerContext.GetDetailFromConfTreasureHuntCheckerboardInfo(step, ctx.RewardItemType, ctx.RewardItemId, out currStepSpriteName, out currStepRewardEventSpriteName, out currStepitemInfoText, ref isNeedReturnItemsDetailInfoData);
 				// A step whose sprite is not yet in _spriteDict makes the base class reload
 				// dynamic resources. One missing sprite is enough, so the loop stops there.
-				if (!_spriteDict.ContainsKey(currStepSpriteName))
+				if (currStepSpriteName != null && !_spriteDict.ContainsKey(currStepSpriteName))
 				{
 					return true;
 				}
