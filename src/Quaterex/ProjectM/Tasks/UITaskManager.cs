@@ -420,7 +420,7 @@ namespace Quaterex.ProjectM.Tasks
 					break;
 				case Quaterex.ProjectM.Config.ItemType.ItemType_Item:
 					var itemInfo = Quaterex.ProjectM.LogicData.LogicDataHelper.ConfigDataLoader.GetItemInfo(proDropitemInfo.Id);
-					ShowConfItem(itemInfo, (int)proDropitemInfo.Num, returnTask, beforeGoCard);
+					ShowConfItem(itemInfo, (int)proDropitemInfo.Num, returnTask, cardReturnActicon, beforeGoCard);
 					break;
 				default:
 					break;
