@@ -107,7 +107,7 @@ public abstract class QuaterexScreenLayer : MonoBehaviour
             else if (_cameraDepth == 0)
             {
                 layerCamera.depth = _cameraDepth;
-                if (!mountTrans.gameObject.activeSelf)
+                if (visible && !mountTrans.gameObject.activeSelf)
                 {
                     mountTrans.gameObject.SetActive(true);
                 }
@@ -118,7 +118,7 @@ public abstract class QuaterexScreenLayer : MonoBehaviour
             else
             {
                 layerCamera.depth = _cameraDepth;
-                if (!mountTrans.gameObject.activeSelf)
+                if (visible && !mountTrans.gameObject.activeSelf)
                 {
                     mountTrans.gameObject.SetActive(true);
                 }
@@ -238,10 +238,10 @@ public abstract class QuaterexScreenLayer : MonoBehaviour
         }
         Debug.Log("Loaded layer " + this.name + ", camera : " + layerCamera);
         UpdateCameraDepth();
+        // Set before raising LoadOk so handlers already see the layer as loaded.
+        isLoaded = true;
         if (events != null)
         {
-            // Set before raising LoadOk so handlers already see the layer as loaded.
-            isLoaded = true;
             events(name, ScreenLayerEvent.LoadOk, null);
         }
     }

@@ -190,8 +190,8 @@ namespace Quaterex.ProjectM.Core
             {
                 var layer = _stack[i];
                 layer.depth = i;
-                layer.cameraDepth = i;
                 layer.covered = covered;
+                layer.cameraDepth = i;
                 if (layer.opaque && layer.fullScreen)
                 {
                     covered = true;
