@@ -110,6 +110,8 @@ public class RechargeUIController : UIControllerBase {
         EventOnRechargeWndButtonClick = null;
         EventOnRechargeBonusItemClick = null;
         EventOnRechargeButtonClick = null;
+        EventOnVIPGiftBoxBuyButtonClick = null;
+        EventOnVIPGiftBoxItemSpriteClick = null;
         // Each slot controller clears its own listeners as well, so no callback outlives this
         // screen's context.
         foreach (var item in rechargeInfoCtrlList) {
