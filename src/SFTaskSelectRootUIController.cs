@@ -72,12 +72,16 @@ public class SFTaskSelectRootUIController : UIControllerBase
     public void UpdateTaskListInfo(LavaPlayerContext.SFExpressContext sFContext, Dictionary<string, SpriteInfo> spriteDict)
     {
         FreeRefreshCountLabel.text = sFContext.FreeReffreshNumLeft.ToString();
-        // Rows are never hidden here, so a shorter list after a refresh keeps earlier rows
-        // visible; more than three tasks overruns TaskItemList.
+        // All rows are hidden first and shown again per task found in config;
+        // more than three tasks overruns TaskItemList.
+        foreach (var taskItem in TaskItemList)
+        {
+            taskItem.gameObject.SetActive(false);
+        }
         for (int index = 0; index < sFContext.TaskList.Count; index++)
         {
             var taskInfo = LogicDataHelper.ConfigDataLoader.GetSFExpressTaskInfo(sFContext.TaskList[index]);
-            // A task id with no config entry leaves that row untouched.
+            // A task id with no config entry leaves that row hidden.
             if (taskInfo != null)
             {
                 TaskItemList[index].gameObject.SetActive(true);
