@@ -302,7 +302,7 @@ public class ShopListUIController : UIControllerBase
 
 	/// <summary>
 	/// The countdown's parent object is hidden when there is no next refresh or when the refresh
-	/// time has already passed. Nothing here shows the parent again.
+	/// time has already passed. A future refresh time shows the parent again.
 	/// </summary>
 	public void SetMysteryBussinessman(System.DateTime nextRefreshTime, System.DateTime currTime)
 	{
@@ -318,6 +318,7 @@ public class ShopListUIController : UIControllerBase
 			}
 			else 
 			{
+				MysteryBussinessmanRefreshTimeLabel.transform.parent.gameObject.SetActive(true);
 				System.TimeSpan refreshTimeSpan = nextRefreshTime - currTime;
 				MysteryBussinessmanRefreshTimeLabel.text = refreshTimeSpan > System.TimeSpan.Zero ? 
 					string.Format("{0}:{1}:{2}", (refreshTimeSpan.Days * 24 + refreshTimeSpan.Hours).ToString("00"), refreshTimeSpan.Minutes.ToString("00"), refreshTimeSpan.Seconds.ToString("00")) : "00:00:00";
@@ -337,8 +338,8 @@ public class ShopListUIController : UIControllerBase
 	}
 
 	/// <summary>
-	/// Drops all external listeners so the screen can be reused without firing old handlers. This
-	/// depends on Awake having created the list controller.
+	/// Drops all external listeners so the screen can be reused without firing old handlers. The
+	/// list controller is cleared only when Awake created it.
 	/// </summary>
 	public override void ClearContext ()
 	{
@@ -353,7 +354,10 @@ public class ShopListUIController : UIControllerBase
 		EventOnMysteryBussinessmanRefreshButtonClick = null;
 		EventOnMysteryBussinessmanShopReturnButtonClick = null;
 
-		anyItemListPrefabUIController.ClearContext();
+		if (anyItemListPrefabUIController != null)
+		{
+			anyItemListPrefabUIController.ClearContext();
+		}
 	}
 
 	void OnMainSceneButtonClick(UnityEngine.GameObject go)
