@@ -47,7 +47,10 @@ public class SkillRangeCircleController : SkillRangeObjectController
         set
         {
             mCharacterCtrl = value;
-            this.centerPosition = mCharacterCtrl.SimPosition;
+            if (mCharacterCtrl != null)
+            {
+                this.centerPosition = mCharacterCtrl.SimPosition;
+            }
         }
     }
     public Vector2D centerPosition
