@@ -16,7 +16,7 @@ public class UIControllerBase : MonoBehaviour
         currFrameCount++;
         if (this.execNextUpdateList.Count != 0)
         {
-            foreach (KeyValuePair<ulong, List<Action>> keyValue in this.execNextUpdateList)
+            foreach (KeyValuePair<ulong, List<Action>> keyValue in new List<KeyValuePair<ulong, List<Action>>>(this.execNextUpdateList))
             {
                 if (keyValue.Key == currFrameCount && keyValue.Value.Count != 0)
                 {
