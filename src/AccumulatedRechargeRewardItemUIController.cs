@@ -107,6 +107,7 @@ public class AccumulatedRechargeRewardItemUIController : UIControllerBase
             giftItem.SetItem(spriteDict[spriteId], isFragment, (int)contentItem.Num);
 
             giftItem.SetDropItem(contentItem);
+            giftItem.EventOnDropItemClick -= OnRewardItemSpriteClick;
             giftItem.EventOnDropItemClick += OnRewardItemSpriteClick;
         }
 
@@ -136,6 +137,7 @@ public class AccumulatedRechargeRewardItemUIController : UIControllerBase
             giftItem.SetItem(spriteDict[spriteId], isFragment, (int)contentItem.Num);
 
             giftItem.SetDropItem(contentItem);
+            giftItem.EventOnDropItemClick -= OnRewardItemSpriteClick;
             giftItem.EventOnDropItemClick += OnRewardItemSpriteClick;
         }
 
