@@ -59,9 +59,9 @@ public class GameActivityDailyRechargeUIController : UIControllerBase
     public void UpdateDailyRechargeInfo(Dictionary<string, Quaterex.ProjectM.Core.SpriteInfo> spriteDict)
     {
         PlayerContext playerContext = GameClient.instance.playerContext;
-        // The rows are created once, sized to the reward box list on the first call. The list must
-        // keep that length on later refreshes, because the rows are matched to the box info and
-        // state lists by index.
+        // The rows are created once, sized to the reward box list on the first call. They are
+        // matched to the box info and state lists by index, and rows past a shorter list are
+        // hidden.
         if (DailyRechargeRewardItemCache.Count <= 0)
         {
             // The template is switched on only while it is being cloned, so the copies come out
@@ -81,6 +81,12 @@ public class GameActivityDailyRechargeUIController : UIControllerBase
         for (int i = 0; i < DailyRechargeRewardItemCache.Count; i++)
         {
             GameObject itemInstance = DailyRechargeRewardItemCache[i];
+            bool hasTier = i < playerContext.DailyRechargeActivityCtx.ActivityRewardBoxInfoList.Count && i < playerContext.DailyRechargeActivityCtx.ActivityRewardBoxStateList.Count;
+            itemInstance.SetActive(hasTier);
+            if (!hasTier)
+            {
+                continue;
+            }
             DailyRechargeActiveInfoAck.GiftInfo giftInfo = playerContext.DailyRechargeActivityCtx.ActivityRewardBoxInfoList[i];
 
             DailyRechargeRewardItemUIController controller = itemInstance.GetComponent<DailyRechargeRewardItemUIController>();
