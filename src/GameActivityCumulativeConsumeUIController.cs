@@ -66,8 +66,7 @@ public class GameActivityCumulativeConsumeUIController : UIControllerBase
     {
         PlayerContext playerContext = GameClient.instance.playerContext;
         // Rows are built only on the first call, sized to the gift box list at that moment. Later
-        // calls reuse them, so the list must keep the same length or the index lookups below go
-        // out of range.
+        // calls reuse them, and rows past a shorter list are hidden.
         if (_cumulativeConsumeRewardItemCache.Count <= 0)
         {
             // The template must be active while it is cloned so the copies start active. It is
@@ -83,11 +82,17 @@ public class GameActivityCumulativeConsumeUIController : UIControllerBase
             cumulativeConsumeInfoItemSource.SetActive(false);
         }
 
-        // The box info list and the box state list are indexed together, so both must hold an
-        // entry for every cached row.
+        // The box info list and the box state list are indexed together; a row that either list
+        // has no entry for is hidden.
         for (int i = 0; i < _cumulativeConsumeRewardItemCache.Count; i++)
         {
             GameObject itemInstance = _cumulativeConsumeRewardItemCache[i];
+            bool hasTier = i < playerContext.ConsumeActivityCtx.ActivityGiftBoxInfoList.Count && i < playerContext.ConsumeActivityCtx.ActivityGiftBoxStateList.Count;
+            itemInstance.SetActive(hasTier);
+            if (!hasTier)
+            {
+                continue;
+            }
             ConsumeActiveInfoAck.GiftInfo giftInfo = playerContext.ConsumeActivityCtx.ActivityGiftBoxInfoList[i];
 
             CumulativeConsumeRewardItemUIController controller = itemInstance.GetComponent<CumulativeConsumeRewardItemUIController>();
