@@ -60,8 +60,7 @@ public class GameActivityShortTermRechargeUIController : UIControllerBase
         PlayerContext playerCtx = GameClient.instance.playerContext;
 
         // Rows are created only on the first call, one per entry of ActiveGiftBoxInfoList at that
-        // time; later calls reuse them, so both gift box lists must keep at least that many
-        // entries.
+        // time; later calls reuse them, and rows past a shorter list are hidden.
         if (_shortTermRechargeRewardItemCache.Count <= 0)
         {
             // The template is activated while cloning so the copies start active, then hidden so
@@ -79,6 +78,12 @@ public class GameActivityShortTermRechargeUIController : UIControllerBase
         for (int i = 0; i < _shortTermRechargeRewardItemCache.Count; i++)
         {
             GameObject item = _shortTermRechargeRewardItemCache[i];
+            bool hasTier = i < playerCtx.ShortTermRechargeActivityCtx.ActiveGiftBoxInfoList.Count && i < playerCtx.ShortTermRechargeActivityCtx.ActiveGiftBoxStateList.Count;
+            item.SetActive(hasTier);
+            if (!hasTier)
+            {
+                continue;
+            }
             var reward = playerCtx.ShortTermRechargeActivityCtx.ActiveGiftBoxInfoList[i];
             AccumulatedRechargeRewardItemUIController itemController = item.GetComponent<AccumulatedRechargeRewardItemUIController>();
             // ClearContext runs before the handlers are added again on each refresh.
