@@ -246,5 +246,17 @@ namespace ProjectM.Tests
             GameHost.Tap("MainUIButton");
             GameHost.RunUntil(() => GameHost.Find("PVEButton") != null);
         }
+
+        // The won battle drops two items (a piece and money): the result screen lays them out side by side.
+        [Fact]
+        public void PveResultScreenLaysOutItsDrops()
+        {
+            ToLevelsScreen();
+            GameHost.Tap("PlayButton");
+            GameHost.RunUntil(() => GameHost.Find("lblGoldCount") != null && GameHost.Label("lblGoldCount") == "100", 120);
+            var grid = GameHost.Shown<PveBattleResultUIController>().gridDropItems.transform;
+            Assert.Equal(2, grid.childCount);
+            Assert.NotEqual(grid.GetChild(0).localPosition, grid.GetChild(1).localPosition);
+        }
     }
 }
