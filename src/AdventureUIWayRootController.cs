@@ -127,9 +127,8 @@ public class AdventureUIWayRootController : UIControllerBase
             {
                 if (currArrivedLevel >= i + 1)
                 {
-                    // 1 << n is an int shift, so only bits up to 31 of the long mask can be
-                    // tested.
-                    if ((bonusState & (1 << (i + 1))) == 0)
+                    // The shift is done on a long, so the whole long mask can be tested.
+                    if ((bonusState & (1L << (i + 1))) == 0)
                     {
                         specialWayPointCtrler.SetBoxState(1);
                     }
