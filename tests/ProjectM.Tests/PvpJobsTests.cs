@@ -54,6 +54,24 @@ namespace ProjectM.Tests
             GameHost.RunUntil(() => GameHost.Find("BJNameLable") != null);
         }
     
+        [Fact]
+        public void ArenaRankShowsAnOpponentsTwoCardsWithoutTheOwnTeamsThird()
+        {
+            GameHost.StartToMainScene();
+            GameHost.Tap("FormationButton");
+            GameHost.RunUntil(() => GameHost.Find("CardPictureNameLabel") != null);
+            GameHost.Tap("MainUIButton");
+            GameHost.RunUntil(() => GameHost.Find("BJNameLable") != null);
+            GameHost.Tap("PVPButton");
+            GameHost.RunUntil(() => GameHost.Find("buttonUnselectedTabRank") != null);
+            GameHost.Tap("buttonUnselectedTabRank");
+            GameHost.RunUntil(() => Names<PvpRankItemUIController>(item => item.battleTeamNameLabel) == "Jian Xin,Tian Xia,Wu Shuang");
+            Tap(Object.FindObjectsOfType<PvpRankItemUIController>().First(item => item.battleTeamNameLabel.text == "Jian Xin").checkButton);
+            // The opponent has two cards: the third place shows empty, not the player's own third card.
+            var team = Shown<BattleTeamUIController>();
+            GameHost.RunUntil(() => team.CardItemList[1].CardSprite.gameObject.activeSelf);
+            Assert.False(team.CardItemList[2].CardSprite.gameObject.activeSelf);
+        }
 
         [Fact]
         public void KongfuRobRobsAMissingFragmentAndCombinesAWholeOne()
