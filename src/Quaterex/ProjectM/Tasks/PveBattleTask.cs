@@ -374,27 +374,31 @@ namespace Quaterex.ProjectM.Tasks
         {
             // Team 0 is the player's team; WinTeam 0 means the player won. The same test decides
             // victory in OnPostBattleEnd and on the story path.
-            if (currBattle.SimCtx.WinTeam == 0)
+            if (currBattle != null && currBattle.SimCtx.WinTeam == 0)
             {
                 DataEyeManger.instance.LevelComplete(_confLevel.Name);
             }
-            else
+            else if (currBattle != null)
             {
                 DataEyeManger.instance.LevelFail(_confLevel.Name, "Unknown");
             }
             AudioManager.Instance.StopBackGroundMusic();
             SDKManager.instance.ShowSDKToolbar(true);
 
-            mBattleUICtrl.ClearContext();
+            if (mBattleUICtrl != null)
+                mBattleUICtrl.ClearContext();
             mBattleUICtrl = null;
 
-            mGachaUICtrl.ClearContext();
+            if (mGachaUICtrl != null)
+                mGachaUICtrl.ClearContext();
             mGachaUICtrl = null;
 
-            mBattlePauseUI.ClearContext();
+            if (mBattlePauseUI != null)
+                mBattlePauseUI.ClearContext();
             mBattlePauseUI = null;
 
-            mBattleTouchCtrl.ClearContext();
+            if (mBattleTouchCtrl != null)
+                mBattleTouchCtrl.ClearContext();
             mBattleTouchCtrl = null;
 
             // This runs after the UI controllers are released. It nulls _confLevel and currBattle,
