@@ -84,6 +84,39 @@ namespace ProjectM.Tests
             GameHost.RunUntil(() => GameHost.Find("PVEButton") != null);
         }
 
+        // The money vault: a sweep the server refuses shows a tip and leaves the vault working, so the
+        // sweep is tried again.
+        [Fact]
+        public void ActiveInstanceSweepRefusedLeavesTheVaultWorking()
+        {
+            string refused = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ActiveInstanceSweepRefused.json");
+            System.IO.File.WriteAllText(refused, "{ \"ActiveInstanceSweepAck\": { \"Result\": 1 } }");
+            GameHost.StartToMainScene();
+            GameHost.Tap("PVEExButton");
+            GameHost.RunUntil(() => GameHost.Find("describeLabel") != null && GameHost.Label("describeLabel") != "");
+            GameHost.Find("chuangWangBaoZangController").GetComponent<PVEEventItemController>().unlockObj.SendMessage("OnClick");
+            GameHost.Tap("enterButton");
+            GameHost.RunUntil(() => GameHost.Find("challengeCountValueLabel") != null);
+            GameHost.Server.AnswersOverlay = refused;
+            try
+            {
+                GameHost.Tap("playButton");
+                GameHost.Tap("ButtonSweep");
+                GameHost.RunUntil(() => GameHost.Find("TipsLabel") != null && GameHost.Label("TipsLabel") == "Request failed");
+            }
+            finally
+            {
+                GameHost.Server.AnswersOverlay = null;
+            }
+            GameHost.Tap("playButton");
+            GameHost.Tap("ButtonSweep");
+            GameHost.RunUntil(() => GameHost.Find("RewardGameMoneyLabel") != null);
+            Assert.Equal("1", GameHost.Label("challengeCountValueLabel"));
+            GameHost.Tap("ConfirmButton");
+            GameHost.Tap("mainUIButton");
+            GameHost.RunUntil(() => GameHost.Find("PVEButton") != null);
+        }
+
         // Levels screen: the chapter's first chest (3 stars, reached) is claimed and shows its items;
         // the second (6 stars) offers no claim.
         [Fact]
