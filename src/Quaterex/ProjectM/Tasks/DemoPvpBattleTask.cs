@@ -96,7 +96,7 @@ namespace Quaterex.ProjectM.Tasks
         {
             _fightInfo = new ProPVPFightInfo();
             // The seed is fixed, so every run of the demo starts from the same random seed.
-            _fightInfo.RandomSeed = (int)0;
+            _fightInfo.RandomSeed = 0;
 
             // Every slot uses Index 0; slots are told apart by Grid. Each team's grid cells are
             // distinct.
@@ -104,12 +104,12 @@ namespace Quaterex.ProjectM.Tasks
             ProCardDetailInfo cardDetailInfo000 = new ProCardDetailInfo();
             ProCardInfo cardInfo000 = new ProCardInfo();
             cardInfo000.CardId = 1015;
-            cardInfo000.InstanceId = (ulong)23;
-            cardInfo000.EvolutionLevel = (uint)1;
-            cardInfo000.Level = (uint)1;
+            cardInfo000.InstanceId = 23;
+            cardInfo000.EvolutionLevel = 1;
+            cardInfo000.Level = 1;
             cardDetailInfo000.Card = cardInfo000;
             slotInfo000.Card = cardDetailInfo000;
-            slotInfo000.Index = (uint)0;
+            slotInfo000.Index = 0;
             slotInfo000.Grid = new ProVector2D { X = 2, Y = 1 };
             _fightInfo.Team0.Add(slotInfo000);
 
@@ -117,12 +117,12 @@ namespace Quaterex.ProjectM.Tasks
             ProCardDetailInfo cardDetailInfo001 = new ProCardDetailInfo();
             ProCardInfo cardInfo001 = new ProCardInfo();
             cardInfo001.CardId = 1013;
-            cardInfo001.InstanceId = (ulong)24;
-            cardInfo001.EvolutionLevel = (uint)1;
-            cardInfo001.Level = (uint)1;
+            cardInfo001.InstanceId = 24;
+            cardInfo001.EvolutionLevel = 1;
+            cardInfo001.Level = 1;
             cardDetailInfo001.Card = cardInfo001;
             slotInfo001.Card = cardDetailInfo001;
-            slotInfo001.Index = (uint)0;
+            slotInfo001.Index = 0;
             slotInfo001.Grid = new ProVector2D{ X = 1, Y = 1 };
             _fightInfo.Team0.Add(slotInfo001);
 
@@ -130,12 +130,12 @@ namespace Quaterex.ProjectM.Tasks
             ProCardDetailInfo cardDetailInfo002 = new ProCardDetailInfo();
             ProCardInfo cardInfo002 = new ProCardInfo();
             cardInfo002.CardId = 1012;
-            cardInfo002.InstanceId = (ulong)25;
-            cardInfo002.EvolutionLevel = (uint)1;
-            cardInfo002.Level = (uint)1;
+            cardInfo002.InstanceId = 25;
+            cardInfo002.EvolutionLevel = 1;
+            cardInfo002.Level = 1;
             cardDetailInfo002.Card = cardInfo002;
             slotInfo002.Card = cardDetailInfo002;
-            slotInfo002.Index = (uint)0;
+            slotInfo002.Index = 0;
             slotInfo002.Grid = new ProVector2D{ X = 1, Y = 0 };
             _fightInfo.Team0.Add(slotInfo002);
 
@@ -143,12 +143,12 @@ namespace Quaterex.ProjectM.Tasks
             ProCardDetailInfo cardDetailInfo003 = new ProCardDetailInfo();
             ProCardInfo cardInfo003 = new ProCardInfo();
             cardInfo003.CardId = 1011;
-            cardInfo003.InstanceId = (ulong)26;
-            cardInfo003.EvolutionLevel = (uint)1;
-            cardInfo003.Level = (uint)1;
+            cardInfo003.InstanceId = 26;
+            cardInfo003.EvolutionLevel = 1;
+            cardInfo003.Level = 1;
             cardDetailInfo003.Card = cardInfo003;
             slotInfo003.Card = cardDetailInfo003;
-            slotInfo003.Index = (uint)0;
+            slotInfo003.Index = 0;
             slotInfo003.Grid = new ProVector2D{ X = 0, Y = 2 };
             _fightInfo.Team0.Add(slotInfo003);
 
@@ -156,12 +156,12 @@ namespace Quaterex.ProjectM.Tasks
             ProCardDetailInfo cardDetailInfo004 = new ProCardDetailInfo();
             ProCardInfo cardInfo004 = new ProCardInfo();
             cardInfo004.CardId = 1014;
-            cardInfo004.InstanceId = (ulong)27;
-            cardInfo004.EvolutionLevel = (uint)1;
-            cardInfo004.Level = (uint)1;
+            cardInfo004.InstanceId = 27;
+            cardInfo004.EvolutionLevel = 1;
+            cardInfo004.Level = 1;
             cardDetailInfo004.Card = cardInfo004;
             slotInfo004.Card = cardDetailInfo004;
-            slotInfo004.Index = (uint)0;
+            slotInfo004.Index = 0;
             slotInfo004.Grid = new ProVector2D{ X = 0, Y = 1 };
             _fightInfo.Team0.Add(slotInfo004);
 
@@ -169,12 +169,12 @@ namespace Quaterex.ProjectM.Tasks
             ProCardDetailInfo cardDetailInfo005 = new ProCardDetailInfo();
             ProCardInfo cardInfo005 = new ProCardInfo();
             cardInfo005.CardId = 1001;
-            cardInfo005.InstanceId = (ulong)33;
-            cardInfo005.EvolutionLevel = (uint)1;
-            cardInfo005.Level = (uint)1;
+            cardInfo005.InstanceId = 33;
+            cardInfo005.EvolutionLevel = 1;
+            cardInfo005.Level = 1;
             cardDetailInfo005.Card = cardInfo005;
             slotInfo005.Card = cardDetailInfo005;
-            slotInfo005.Index = (uint)0;
+            slotInfo005.Index = 0;
             slotInfo005.Grid = new ProVector2D { X = 0, Y = 2 };
             // Team 1 holds card 1001 twice and card 1002 twice. Only card 1003 is unique in this
             // team, and it is the one the script casts for team 1.
@@ -184,12 +184,12 @@ namespace Quaterex.ProjectM.Tasks
             ProCardDetailInfo cardDetailInfo006 = new ProCardDetailInfo();
             ProCardInfo cardInfo006 = new ProCardInfo();
             cardInfo006.CardId = 1001;
-            cardInfo006.InstanceId = (ulong)35;
-            cardInfo006.EvolutionLevel = (uint)1;
-            cardInfo006.Level = (uint)1;
+            cardInfo006.InstanceId = 35;
+            cardInfo006.EvolutionLevel = 1;
+            cardInfo006.Level = 1;
             cardDetailInfo006.Card = cardInfo006;
             slotInfo006.Card = cardDetailInfo006;
-            slotInfo006.Index = (uint)0;
+            slotInfo006.Index = 0;
             slotInfo006.Grid = new ProVector2D { X = 0, Y = 0 };
             _fightInfo.Team1.Add(slotInfo006);
 
@@ -197,12 +197,12 @@ namespace Quaterex.ProjectM.Tasks
             ProCardDetailInfo cardDetailInfo007 = new ProCardDetailInfo();
             ProCardInfo cardInfo007 = new ProCardInfo();
             cardInfo007.CardId = 1003;
-            cardInfo007.InstanceId = (ulong)36;
-            cardInfo007.EvolutionLevel = (uint)1;
-            cardInfo007.Level = (uint)1;
+            cardInfo007.InstanceId = 36;
+            cardInfo007.EvolutionLevel = 1;
+            cardInfo007.Level = 1;
             cardDetailInfo007.Card = cardInfo007;
             slotInfo007.Card = cardDetailInfo007;
-            slotInfo007.Index = (uint)0;
+            slotInfo007.Index = 0;
             slotInfo007.Grid = new ProVector2D { X = 1, Y = 1 };
             _fightInfo.Team1.Add(slotInfo007);
 
@@ -210,12 +210,12 @@ namespace Quaterex.ProjectM.Tasks
             ProCardDetailInfo cardDetailInfo008 = new ProCardDetailInfo();
             ProCardInfo cardInfo008 = new ProCardInfo();
             cardInfo008.CardId = 1002;
-            cardInfo008.InstanceId = (ulong)37;
-            cardInfo008.EvolutionLevel = (uint)1;
-            cardInfo008.Level = (uint)1;
+            cardInfo008.InstanceId = 37;
+            cardInfo008.EvolutionLevel = 1;
+            cardInfo008.Level = 1;
             cardDetailInfo008.Card = cardInfo008;
             slotInfo008.Card = cardDetailInfo008;
-            slotInfo008.Index = (uint)0;
+            slotInfo008.Index = 0;
             slotInfo008.Grid = new ProVector2D { X = 2, Y = 2 };
             _fightInfo.Team1.Add(slotInfo008);
 
@@ -223,12 +223,12 @@ namespace Quaterex.ProjectM.Tasks
             ProCardDetailInfo cardDetailInfo009 = new ProCardDetailInfo();
             ProCardInfo cardInfo009 = new ProCardInfo();
             cardInfo009.CardId = 1002;
-            cardInfo009.InstanceId = (ulong)39;
-            cardInfo009.EvolutionLevel = (uint)1;
-            cardInfo009.Level = (uint)1;
+            cardInfo009.InstanceId = 39;
+            cardInfo009.EvolutionLevel = 1;
+            cardInfo009.Level = 1;
             cardDetailInfo009.Card = cardInfo009;
             slotInfo009.Card = cardDetailInfo009;
-            slotInfo009.Index = (uint)0;
+            slotInfo009.Index = 0;
             slotInfo009.Grid = new ProVector2D { X = 2, Y = 0 };
             _fightInfo.Team1.Add(slotInfo009);
 
