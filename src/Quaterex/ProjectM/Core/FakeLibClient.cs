@@ -765,13 +765,13 @@ namespace Quaterex.ProjectM.Core
             var proDropItemInfo = new ProDropItemInfo();
             proDropItemInfo.Type = (int)ItemType.ItemType_Equip;
             proDropItemInfo.Id = 1;
-            proDropItemInfo.Num = (UInt32)1;
+            proDropItemInfo.Num = 1;
             pveCommonFightResultVerifyAck.DropInfo.ItemDrop.Add(proDropItemInfo);
 
             var proDropItemInfo1 = new ProDropItemInfo();
             proDropItemInfo1.Type = (int)ItemType.ItemType_GameMoney;
             proDropItemInfo1.Id = 1;
-            proDropItemInfo1.Num = (UInt32)200;
+            proDropItemInfo1.Num = 200;
             pveCommonFightResultVerifyAck.DropInfo.ItemDrop.Add(proDropItemInfo1);
             eventHandler.OnMessage(pveCommonFightResultVerifyAck,_protoProvider.GetIdByType(pveCommonFightResultVerifyAck.GetType()));
         }
@@ -1226,13 +1226,13 @@ namespace Quaterex.ProjectM.Core
                     ack1.PVPFightType = pvpRecordListReq.PVPFightType;
                     // Half the time the parameter is -10..-1, otherwise 1..10. A negative value
                     // marks the record as Result 1, and a positive one as 0.
-                    ack1.RecordParam = (r.Next(2) == 1) ? (int)(r.Next(-10,(int)(0))) : (int)(r.Next(1,11));
+                    ack1.RecordParam = (r.Next(2) == 1) ? r.Next(-10,0) : r.Next(1,11);
                     ack1.Result = (ack1.RecordParam < 0) ? 1 : 0;
                     ack1.SelfTeamId = 0;
                     // Reads the card at battle-team index 0, so the player must have a battle team
                     // when the list is requested.
-                    ack1.Team0LeaderCardId = (int)playerContext.GetCardInfoByBattleTeamIndex(0).CardId;
-                    ack1.Team1LeaderCardId = (int)(r.Next(1,8));
+                    ack1.Team0LeaderCardId = playerContext.GetCardInfoByBattleTeamIndex(0).CardId;
+                    ack1.Team1LeaderCardId = r.Next(1,8);
                     ack.RecordList.Add(ack1);
                 }
                 eventHandler.OnMessage(ack, _protoProvider.GetIdByType(ack.GetType()));
@@ -1350,14 +1350,14 @@ namespace Quaterex.ProjectM.Core
                         hasAddLevel--;
                         break;
                     }
-                    needLegacy += LogicDataHelper.ConfigDataLoader.GetCardLevelInfo((int)(hasAddLevel)).Exp;
+                    needLegacy += LogicDataHelper.ConfigDataLoader.GetCardLevelInfo(hasAddLevel).Exp;
 
                     // The check runs after the cost is added, so the last level is undone when it
                     // overshoots. needLegacy therefore never ends above legacyPoint, unless the
                     // first step alone already costs more.
                     if (needLegacy > playerContext.legacyPoint)
                     {
-                        needLegacy -= LogicDataHelper.ConfigDataLoader.GetCardLevelInfo((int)(hasAddLevel)).Exp;
+                        needLegacy -= LogicDataHelper.ConfigDataLoader.GetCardLevelInfo(hasAddLevel).Exp;
                         hasAddLevel--;
                         break;
                     }
