@@ -78,7 +78,7 @@ namespace Quaterex.ProjectM.Tasks
                 // Bit i of boxStateBitSet marks box i as already claimed, read from the lowest bit
                 // up. For example, a value of 5 (binary 101) marks boxes 0 and 2 as claimed and
                 // leaves box 1 to the win-count check below.
-                uint temp = boxStateBitSet & (uint)1u;
+                uint temp = boxStateBitSet & 1u;
                 if (temp == 1u)
                 {
                     _boxState[i] = (byte)PlayerBoxState.RewardAlreadyGot;

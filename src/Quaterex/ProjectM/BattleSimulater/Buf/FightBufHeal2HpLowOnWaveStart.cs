@@ -15,7 +15,7 @@ namespace Quaterex.ProjectM.BattleSimulater.Buf
         protected override void OnWaveStart()
         {
             // 寻找队友里HP最低的
-            int percent = (int)100; 
+            int percent = 100; 
             Quaterex.ProjectM.BattleSimulater.FightActorNs.FightActor lowHpFightActor = null;
             // Only an actor with a strictly lower percent replaces the current pick, so on a tie
             // the first in list order is kept. With an empty team nobody is healed.
