@@ -188,7 +188,7 @@ namespace Quaterex.ProjectM.Core
             switch (err) {
                 // A connect failure also forces the disconnected state before EventOnConnectFail
                 // fires, so listeners see the state machine already out of the connected path.
-                case 90003:
+                case LibClientProtoProvider.MsgId_CCMSGConnectionFailure:
 					_fsm.SetStateCheck(PlayerContextStateMachine.EventCode.OnDisconnected);
 
                     if (EventOnConnectFail != null) {
@@ -197,12 +197,12 @@ namespace Quaterex.ProjectM.Core
                     break;
                 // Send and receive failures raise their events but leave the state machine
                 // unchanged; any state change is left to the disconnect notification.
-                case 90004:
+                case LibClientProtoProvider.MsgId_CCMSGConnectionSendFailure:
                     if (EventOnSendDataFail != null) {
                         EventOnSendDataFail();
                     }
                     break;
-                case 90005:
+                case LibClientProtoProvider.MsgId_CCMSGConnectionRecvFailure:
                     if (EventOnRecvDataFail != null) {
                         EventOnRecvDataFail();
                     }
