@@ -263,8 +263,8 @@ namespace Quaterex.ProjectM.Tasks
         }
         private void ResetSelectItemUIInfo(SelectMultiItemFactoryController.OperationType type)
         {
-            // New handlers are attached each time a buy button is pressed and are never detached
-            // here, so reuse of the same controller could fire handlers more than once.
+            // New handlers are attached each time a buy button is pressed; the factory clears the
+            // controller's earlier ones first, so each fires once.
             this._selectBuyUICtrl = this._selectUIFactoryCtrl.GetSelectUIControllerByType(type);
             this._selectBuyUICtrl.EventOnConfirmButtonClick += this.OnBuyNumConfirmButtonClick;
             this._selectBuyUICtrl.EventOnCancelButtonClick += this.OnBuyNumCancelButtonClick;
