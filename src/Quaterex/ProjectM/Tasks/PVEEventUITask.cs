@@ -418,12 +418,12 @@ namespace Quaterex.ProjectM.Tasks
                         (JuXianZhuangWeiRenUITask task) =>
                         {
                             // The special item opens the dynamic activity; the regular one the default
-                            // activity when present, otherwise the dynamic one. isSpecial is passed as
-                            // the task's isDefaultInstance: true exactly when the default one opens.
-                            bool isSpecial = _juXianZhuangMsg.DefaultActive != null && selected != _baseController.specialJuXianZhuangController;
-                            ProJuxianzhuangActiveInfo act = isSpecial ? _juXianZhuangMsg.DefaultActive : _juXianZhuangMsg.DynamicActive;
+                            // activity when present, otherwise the dynamic one. isDefaultInstance is true
+                            // exactly when the default one opens.
+                            bool isDefaultInstance = _juXianZhuangMsg.DefaultActive != null && selected != _baseController.specialJuXianZhuangController;
+                            ProJuxianzhuangActiveInfo act = isDefaultInstance ? _juXianZhuangMsg.DefaultActive : _juXianZhuangMsg.DynamicActive;
 
-                            task.SetupForStart(act, isSpecial, null);
+                            task.SetupForStart(act, isDefaultInstance, null);
                         });
                     }
                     break;
