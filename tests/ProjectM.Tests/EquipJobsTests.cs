@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Threading;
+using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.Core;
 using UnityEngine;
 using Xunit;
@@ -273,6 +274,17 @@ namespace ProjectM.Tests
             GameHost.RunUntil(() => GameClient.instance.playerContext.bjName == "Jade");
             BackToMainScene();
             Assert.Equal("Jade", GameHost.Label("BJNameLable"));
+        }
+
+        [Fact]
+        public void CountByTypeGivesTheEquipmentAndFragmentCounts()
+        {
+            GameHost.StartToMainScene();
+            var playerContext = GameClient.instance.playerContext;
+            Assert.Equal(1u, playerContext.GetCountByTypeId(ItemType.ItemType_Equip, 8));
+            Assert.Equal(10u, playerContext.GetCountByTypeId(ItemType.ItemType_EquipFragment, 4));
+            Assert.Equal(3u, playerContext.GetCountByTypeId(ItemType.ItemType_KongfuFragment, 3));
+            Assert.Equal(1u, playerContext.GetCountByTypeId(ItemType.ItemType_Kongfu, 2));
         }
 
         [Fact]

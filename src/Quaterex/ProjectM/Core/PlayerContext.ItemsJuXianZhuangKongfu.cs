@@ -543,9 +543,21 @@ namespace Quaterex.ProjectM.Core
                     break;
 
                 case ItemType.ItemType_Equip:
+                    foreach (var pair in clientEquipDict)
+                    {
+                        if (pair.Value.EquipId == itemId && !pair.Value.IsEquiped())
+                        {
+                            count++;
+                        }
+                    }
+                    break;
+
                 case ItemType.ItemType_EquipFragment:
-                case ItemType.ItemType_Kongfu:
                 case ItemType.ItemType_KongfuFragment:
+                    count = (uint)GetFragmentCount(type, itemId);
+                    break;
+
+                case ItemType.ItemType_Kongfu:
                     // Negative counts cannot be returned as uint; the int result is cast without a
                     // range check.
                     count = (uint)GetUnEquipedKongfuCountById(itemId, null);
