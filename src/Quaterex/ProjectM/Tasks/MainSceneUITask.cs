@@ -643,15 +643,15 @@ namespace Quaterex.ProjectM.Tasks
       }
     }
 
-    private bool CheckLoadResComplete()
+    protected override bool CheckLoadResComplete()
     {
-      // The rename layer is not part of this check, so setup can start before it reports loaded.
       bool resCompleted = _bgLayer.isLoaded
                       && _mainSceneUILayer.isLoaded
                       && _characterShowLayer.isLoaded
                       && _isDynamicResLoaded
                       && _playerInfoUILayer.isLoaded
-                      && _dailyTaskUILayer.isLoaded;//Might need check more, but now it is enough.
+                      && _dailyTaskUILayer.isLoaded
+                      && _renameUILayer.isLoaded;//Might need check more, but now it is enough.
 
       return resCompleted;
     }
