@@ -103,6 +103,21 @@ namespace ProjectM.Tests
         }
 
         [Fact]
+        public void ReturningToTheMainSceneKeepsTheTeamModels()
+        {
+            GameHost.StartToMainScene();
+            var platform = Object.FindObjectsOfType<MainSceneCharacterShowController>().First().showPlatform01;
+            var model = platform.GetChild(0).gameObject;
+            GameHost.Tap("PackageButton");
+            GameHost.RunUntil(() => GameHost.Find("MainUIButton") != null);
+            GameHost.Tap("MainUIButton");
+            GameHost.RunUntil(() => GameHost.Find("PVEButton") != null);
+            GameHost.Frames(60);
+            // The team is unchanged, so its models are not loaded again.
+            Assert.Same(model, platform.GetChild(0).gameObject);
+        }
+
+        [Fact]
         public void GameMoneySupplementCountsTheUse()
         {
             GameHost.StartToMainScene();

@@ -262,8 +262,8 @@ namespace Quaterex.ProjectM.Tasks
     }
 
     /// <summary>
-    /// A reload is needed when the battle team changed after the recorded time. The recorded time
-    /// starts at DateTime.MinValue, so any real update time in the context counts as newer.
+    /// A reload is needed when the battle team changed after the recorded time, which is taken
+    /// when the team's models are collected for loading.
     /// </summary>
     protected override bool IsNeedReloadDynamicRes()
     {
@@ -423,6 +423,7 @@ namespace Quaterex.ProjectM.Tasks
     /// </summary>
     protected override void CollectAllSpriteResPathForLoadDynamicRes(HashSet<string> atlasPaths, Dictionary<string, SpriteInfo> newDict, Dictionary<string, SpriteInfo> oldDict)
     {
+      _lastBattleTeamInfoUpdateTime = GameClient.instance.playerContext.LastBattleTeamInfoUpdateTime;
       for (int i = 0; i < GameClient.instance.playerContext.battleTeamCardList.Count && i < 5; i++)
       {
         ClientCardInfo onCarrayCardInfo = GameClient.instance.playerContext.battleTeamCardList[i];
