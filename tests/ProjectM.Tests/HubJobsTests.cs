@@ -117,6 +117,48 @@ namespace ProjectM.Tests
             Assert.Same(model, platform.GetChild(0).gameObject);
         }
 
+        // Using an energy item leaves none of them and 5 gold, too little for any supplement.
+        static string ShortOfGoldOverlay()
+        {
+            var overlay = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllText(overlay, "{ 'ItemUseReq': { 'ItemUpdateNtf': { 'Type': 2, 'ItemList': [ { 'ItemId': 9, 'ItemNum': 2 } ] },"
+                + " 'PlayerMoneyInfoNtf': { 'CurrentGameMoney': 5000, 'CurrentGoldMoney': 5 } } }");
+            return overlay;
+        }
+
+        static void UseAnEnergyItem()
+        {
+            // The art's strength button is the energy one.
+            GameHost.Tap("ButtonAddStrength");
+            Tap(Shown<TipsWindowsUIController>().ConfirmButton);
+            GameHost.RunUntil(() => GameClient.instance.playerContext.goldMoney == 5 && TaskManager.instance.FindTask("ItemUseNetTask") == null
+                && Object.FindObjectsOfType<TipsWindowsUIController>().Length == 0);
+        }
+
+        [Fact]
+        public void EnergyShortOfGoldPausesTheMainSceneForTheRecharge()
+        {
+            GameHost.StartToMainScene();
+            GameHost.Server.AnswersOverlay = ShortOfGoldOverlay();
+            try
+            {
+                UseAnEnergyItem();
+                GameHost.Tap("ButtonAddStrength");
+                GameHost.RunUntil(() => GameHost.Find("goldNumLabel") != null);
+                Tap(Shown<TipsWindowsUIController>().ConfirmButton);
+                Tap(Shown<LackMoneyMsgBoxUIController>().rechargeButton);
+                var recharge = Shown<RechargeUIController>();
+                Assert.Equal(TaskState.Paused, TaskManager.instance.FindTask("MainSceneUITask")?.state);
+                Tap(recharge.MainUIButton);
+                GameHost.RunUntil(() => GameHost.Find("PVEButton") != null);
+            }
+            finally
+            {
+                System.IO.File.Delete(GameHost.Server.AnswersOverlay);
+                GameHost.Server.AnswersOverlay = null;
+            }
+        }
+
         [Fact]
         public void GameMoneySupplementCountsTheUse()
         {

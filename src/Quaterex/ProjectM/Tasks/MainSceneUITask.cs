@@ -1509,7 +1509,7 @@ namespace Quaterex.ProjectM.Tasks
                     OnUIMainUIButtonClick();
                 });
               }, ()=>{
-                Stop();
+                Pause();
               });
             });
             return;
