@@ -160,6 +160,35 @@ namespace ProjectM.Tests
         }
 
         [Fact]
+        public void ShortOfGoldTheRechargeReturnsToTheMainScene()
+        {
+            GameHost.StartToMainScene();
+            GameHost.Server.AnswersOverlay = ShortOfGoldOverlay();
+            try
+            {
+                UseAnEnergyItem();
+                GameHost.Tap("GameMoneyButton");
+                GameHost.Tap("ButtonZhaoCaiJinBaoConfirm");
+                Tap(Shown<LackMoneyMsgBoxUIController>().rechargeButton);
+                Tap(Shown<RechargeUIController>().ReturnButton);
+                GameHost.RunUntil(() => GameHost.Find("PVEButton") != null);
+                GameHost.Tap("ButtonZhaoCaiJinBaoClose");
+
+                GameHost.Tap("ButtonAddStrength");
+                GameHost.RunUntil(() => GameHost.Find("goldNumLabel") != null);
+                Tap(Shown<TipsWindowsUIController>().ConfirmButton);
+                Tap(Shown<LackMoneyMsgBoxUIController>().rechargeButton);
+                Tap(Shown<RechargeUIController>().ReturnButton);
+                GameHost.RunUntil(() => GameHost.Find("PVEButton") != null);
+            }
+            finally
+            {
+                System.IO.File.Delete(GameHost.Server.AnswersOverlay);
+                GameHost.Server.AnswersOverlay = null;
+            }
+        }
+
+        [Fact]
         public void GameMoneySupplementCountsTheUse()
         {
             GameHost.StartToMainScene();

@@ -1226,7 +1226,7 @@ namespace Quaterex.ProjectM.Tasks
             var dialogTask = UITaskManager.Instance.StartUITask<LackMoneyMsgBoxUITask>(typeof(LackMoneyMsgBoxUITask).Name, 
             (task)=>{
                 task.SetupForStart(()=>{
-                    OnUIMainUIButtonClick();
+                    UITaskManager.Instance.StartUITask<MainSceneUITask>(typeof(MainSceneUITask).Name);
                 }, ()=>{
                     this.Pause();
                 });
@@ -1503,11 +1503,7 @@ namespace Quaterex.ProjectM.Tasks
       {
             var dialogTask = UITaskManager.Instance.StartUITask<LackMoneyMsgBoxUITask>(typeof(LackMoneyMsgBoxUITask).Name, (msgBoxTask)=>{
               msgBoxTask.SetupForStart(()=>{
-                 UITaskManager.Instance.StartUITask<KongfuRobBattleResultTask>(typeof(KongfuRobBattleResultTask).Name, 
-                (KongfuRobBattleResultTask)=>
-                {
-                    OnUIMainUIButtonClick();
-                });
+                 UITaskManager.Instance.StartUITask<MainSceneUITask>(typeof(MainSceneUITask).Name);
               }, ()=>{
                 Pause();
               });
