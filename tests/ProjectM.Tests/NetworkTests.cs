@@ -140,6 +140,32 @@ namespace ProjectM.Tests
             GameHost.Tap("MailButton");
             GameHost.RunUntil(() => result == 0 && TaskManager.instance.FindTask("ReloginTask") == null);
         }
+
+        /// <summary>
+        /// Two mail list requests back to back: the first one's ack arrives before the second's
+        /// waiting layer has loaded, and stops both; the second still reports its end.
+        /// </summary>
+        [Fact]
+        public void RequestStoppedBeforeItsWaitingLayerLoadedStillEnds()
+        {
+            GameHost.StartToMainScene();
+            var type = typeof(GameClient).Assembly.GetType("Quaterex.ProjectM.Tasks.MailBriefInfoListReqNetTask");
+            var first = (Task)Activator.CreateInstance(type, true);
+            first.Start();
+            GameHost.RunUntil(() => first.state == TaskState.Stopped);
+
+            first = (Task)Activator.CreateInstance(type, true);
+            first.Start();
+            StandInPlayer.RunFrame();
+            Assert.Equal(TaskState.Running, first.state);
+            Thread.Sleep(500);
+            var second = (Task)Activator.CreateInstance(type, true);
+            bool secondEnded = false;
+            second.onStop += t => secondEnded = true;
+            second.Start();
+            GameHost.RunUntil(() => first.state == TaskState.Stopped && second.state == TaskState.Stopped);
+            Assert.True(secondEnded);
+        }
     }
 
     public class OfflineStartTests

@@ -111,8 +111,13 @@ namespace Quaterex.ProjectM.Tasks
 
         protected override void OnStop()
         {
-            _uiCtrl.ClearContext();
-            _uiCtrl = null;
+            // The controller is set only once the waiting layer has loaded; the task may stop
+            // before that.
+            if (_uiCtrl != null)
+            {
+                _uiCtrl.ClearContext();
+                _uiCtrl = null;
+            }
 
             UnregisterNetworkEvent();
 
