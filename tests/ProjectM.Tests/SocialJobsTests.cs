@@ -221,5 +221,27 @@ namespace ProjectM.Tests
             GameHost.Tap("MainSceneButton");
             GameHost.RunUntil(() => GameHost.Find("BJNameLable") != null);
         }
+
+        [Fact]
+        public void GuildPrayReturnWhoseGuildInfoFailsStaysOnThePrayScreen()
+        {
+            GameHost.StartToMainScene();
+            var list = OpenGuildList();
+            Tap(GuildItems().First(i => i.GuildName.text == "Iron Riders").JoinButton);
+            var detail = Shown<GuildDetailInfoUIController>();
+            Tap(detail.GuildTabItem);
+            GameHost.RunUntil(() => GameHost.Find("TodayParyNumberLabel") != null && GameHost.Label("TodayParyNumberLabel") == "3");
+
+            // The connection drops: the guild info asked on the way back ends in a relogin.
+            int result = -1;
+            GameClient.instance.playerContext.EventOnLoginBySessionTokenAck += r => result = r;
+            GameHost.Server.Stop();
+            GameHost.Server.Start();
+            GameHost.Tap("BackButton");
+            GameHost.RunUntil(() => result == 0 && TaskManager.instance.FindTask("ReloginTask") == null);
+            Assert.Equal("3", GameHost.Label("TodayParyNumberLabel"));
+            GameHost.Tap("MainSceneButton");
+            GameHost.RunUntil(() => GameHost.Find("BJNameLable") != null);
+        }
     }
 }

@@ -320,12 +320,13 @@ namespace Quaterex.ProjectM.Tasks
                 {
                     UnblockUIInput();
                     srcTask.UnblockUIInput();
-                    // srcTask is the prayer task that invoked this callback. It is paused before
-                    // the next screen starts so that only one UI task is running at a time.
-                    srcTask.Pause();
                     var tmpTask = task as OnGuildInfoReqNetTask;
                     if (tmpTask.isSuccess)
                     {
+                        // srcTask is the prayer task that invoked this callback. It is paused before
+                        // the next screen starts so that only one UI task is running at a time; on
+                        // failure it stays running with a tip.
+                        srcTask.Pause();
                         // A guild id that is empty or "0" means the player has no guild, so the
                         // list and create screen is shown instead.
                         if (!string.IsNullOrEmpty(GameClient.instance.playerContext.GuildCtx.guildId)

@@ -569,7 +569,7 @@ namespace Quaterex.ProjectM.Tasks
 			{
 				return;
 			}
-			Pause();
+			BlockUIInput();
 			if (_returnBack != null)
 			{
 				_returnBack(this);
