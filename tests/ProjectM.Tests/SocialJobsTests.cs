@@ -243,5 +243,30 @@ namespace ProjectM.Tests
             GameHost.Tap("MainSceneButton");
             GameHost.RunUntil(() => GameHost.Find("BJNameLable") != null);
         }
+
+        [Fact]
+        public void GuildPrayRanksListBothWhenTheServerListComesFirst()
+        {
+            GameHost.StartToMainScene();
+            var list = OpenGuildList();
+            Tap(GuildItems().First(i => i.GuildName.text == "Iron Riders").JoinButton);
+            var detail = Shown<GuildDetailInfoUIController>();
+            Tap(detail.GuildTabItem);
+            GameHost.RunUntil(() => GameHost.Find("TodayParyNumberLabel") != null && GameHost.Label("TodayParyNumberLabel") == "3");
+            // The server list's ack comes before the guild list's.
+            GameHost.Server.AnswersOverlay = System.IO.Path.Combine(GameHost.RepoRoot(), "stubs", "GameServer", "PrayRankServerFirst.json");
+            try
+            {
+                GameHost.Tap("RankingButton");
+                GameHost.RunUntil(() => GameHost.Find("MyRankingNumberLabel") != null && GameHost.Label("MyRankingNumberLabel") == "2");
+                Assert.Equal("5", GameHost.Label("MyGuildRankingNumberLabel"));
+            }
+            finally
+            {
+                GameHost.Server.AnswersOverlay = null;
+            }
+            GameHost.Tap("MainSceneButton");
+            GameHost.RunUntil(() => GameHost.Find("BJNameLable") != null);
+        }
     }
 }

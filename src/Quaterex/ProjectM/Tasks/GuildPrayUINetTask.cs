@@ -162,8 +162,7 @@ namespace Quaterex.ProjectM.Tasks
 		}
 
 		/// <summary>
-		/// The guild ack only records its data. Stop happens on the server ack, so if the server
-		/// ack arrives before the guild ack, resultGuild is still null when onStop runs.
+		/// Each ack records its list; the task stops once both lists are in, whichever came first.
 		/// </summary>
 		void OnNetAck(GuildPrayRankListAck ack)
 		{
@@ -172,12 +171,19 @@ namespace Quaterex.ProjectM.Tasks
 				isSuccess = true;
 				resultGuild = ack;
 				_typeReq = false;
+				if (resultWorld != null)
+				{
+					this.Stop();
+				}
 			}
 			else
 			{
 				isSuccess = true;
 				resultWorld = ack;
-				this.Stop();
+				if (resultGuild != null)
+				{
+					this.Stop();
+				}
 			}
 		}
 	}

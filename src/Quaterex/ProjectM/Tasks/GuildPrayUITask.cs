@@ -323,7 +323,7 @@ namespace Quaterex.ProjectM.Tasks
 
 		/// <summary>
 		/// The request task asks for both guild and server lists at once, and finishes only after
-		/// the server list arrives.
+		/// both lists arrive.
 		/// </summary>
 		void OnRankingButtonClick()
 		{
