@@ -115,6 +115,24 @@ namespace ProjectM.Tests
             Assert.Equal(EndState(battle), EndState(replay));
         }
 
+        // A lone level-1 fighter on level 3 at monster level 14 falls in the boss wave on the very tick
+        // its orb runs out (seed 828): the orb has no colour left to give, and the battle ends as a loss.
+        [Fact]
+        public void AnOrbRunningOutAsTheLastFighterFallsEndsTheBattleAsALoss()
+        {
+            var card = new CardInfo(TeamCardIds[0]) { Level = 1 };
+            card.InitializeWithInstanceData();
+            var team = new PlayerBattleTeamInfo();
+            team.ActorInitGridIndex.Add(new Vector2D(0, 0));
+            team.CardInfoList.Add(card);
+            var simCtx = new PveBattleSimCtx();
+            var battle = new PveBattle(1UL, ConstDefine.BattleTickFrameTime, 828, 14, simCtx, null, 3, team);
+            RunToEnd(battle);
+            Assert.True(battle.IsInBossWave());
+            Assert.Equal(1, simCtx.WinTeam);
+            Assert.True(TeamGone(battle, 0), EndState(battle));
+        }
+
         [Fact]
         public void DamageIsAttackOverDefenceScaledBySkillPowerOrCritical()
         {

@@ -106,7 +106,8 @@ namespace Quaterex.ProjectM.BattleSimulater
             // The next interval is rolled before the orb is cleared, so spacing starts again from
             // this moment.
             m_nextRandomBallInterval = Random.Next(RandomBallTimespanMax - RandomBallTimespanMin + 1) + RandomBallTimespanMin;
-            if (!isDisappear)
+            // With team 0 gone the orb has no colour to give, so it disappears instead.
+            if (!isDisappear && m_battle.GetTeamActorList(0).Count != 0)
             {
                 bool isAddtoTVR = m_battle.AddRandomSkillBall(m_currRandomBall.CurrBallColor);
                 try
