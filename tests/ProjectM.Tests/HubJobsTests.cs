@@ -103,6 +103,92 @@ namespace ProjectM.Tests
         }
 
         [Fact]
+        public void ReturningToTheMainSceneKeepsTheTeamModels()
+        {
+            GameHost.StartToMainScene();
+            var platform = Object.FindObjectsOfType<MainSceneCharacterShowController>().First().showPlatform01;
+            var model = platform.GetChild(0).gameObject;
+            GameHost.Tap("PackageButton");
+            GameHost.RunUntil(() => GameHost.Find("MainUIButton") != null);
+            GameHost.Tap("MainUIButton");
+            GameHost.RunUntil(() => GameHost.Find("PVEButton") != null);
+            GameHost.Frames(60);
+            // The team is unchanged, so its models are not loaded again.
+            Assert.Same(model, platform.GetChild(0).gameObject);
+        }
+
+        // Using an energy item leaves none of them and 5 gold, too little for any supplement.
+        static string ShortOfGoldOverlay()
+        {
+            var overlay = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllText(overlay, "{ 'ItemUseReq': { 'ItemUpdateNtf': { 'Type': 2, 'ItemList': [ { 'ItemId': 9, 'ItemNum': 2 } ] },"
+                + " 'PlayerMoneyInfoNtf': { 'CurrentGameMoney': 5000, 'CurrentGoldMoney': 5 } } }");
+            return overlay;
+        }
+
+        static void UseAnEnergyItem()
+        {
+            // The art's strength button is the energy one.
+            GameHost.Tap("ButtonAddStrength");
+            Tap(Shown<TipsWindowsUIController>().ConfirmButton);
+            GameHost.RunUntil(() => GameClient.instance.playerContext.goldMoney == 5 && TaskManager.instance.FindTask("ItemUseNetTask") == null
+                && Object.FindObjectsOfType<TipsWindowsUIController>().Length == 0);
+        }
+
+        [Fact]
+        public void EnergyShortOfGoldPausesTheMainSceneForTheRecharge()
+        {
+            GameHost.StartToMainScene();
+            GameHost.Server.AnswersOverlay = ShortOfGoldOverlay();
+            try
+            {
+                UseAnEnergyItem();
+                GameHost.Tap("ButtonAddStrength");
+                GameHost.RunUntil(() => GameHost.Find("goldNumLabel") != null);
+                Tap(Shown<TipsWindowsUIController>().ConfirmButton);
+                Tap(Shown<LackMoneyMsgBoxUIController>().rechargeButton);
+                var recharge = Shown<RechargeUIController>();
+                Assert.Equal(TaskState.Paused, TaskManager.instance.FindTask("MainSceneUITask")?.state);
+                Tap(recharge.MainUIButton);
+                GameHost.RunUntil(() => GameHost.Find("PVEButton") != null);
+            }
+            finally
+            {
+                System.IO.File.Delete(GameHost.Server.AnswersOverlay);
+                GameHost.Server.AnswersOverlay = null;
+            }
+        }
+
+        [Fact]
+        public void ShortOfGoldTheRechargeReturnsToTheMainScene()
+        {
+            GameHost.StartToMainScene();
+            GameHost.Server.AnswersOverlay = ShortOfGoldOverlay();
+            try
+            {
+                UseAnEnergyItem();
+                GameHost.Tap("GameMoneyButton");
+                GameHost.Tap("ButtonZhaoCaiJinBaoConfirm");
+                Tap(Shown<LackMoneyMsgBoxUIController>().rechargeButton);
+                Tap(Shown<RechargeUIController>().ReturnButton);
+                GameHost.RunUntil(() => GameHost.Find("PVEButton") != null);
+                GameHost.Tap("ButtonZhaoCaiJinBaoClose");
+
+                GameHost.Tap("ButtonAddStrength");
+                GameHost.RunUntil(() => GameHost.Find("goldNumLabel") != null);
+                Tap(Shown<TipsWindowsUIController>().ConfirmButton);
+                Tap(Shown<LackMoneyMsgBoxUIController>().rechargeButton);
+                Tap(Shown<RechargeUIController>().ReturnButton);
+                GameHost.RunUntil(() => GameHost.Find("PVEButton") != null);
+            }
+            finally
+            {
+                System.IO.File.Delete(GameHost.Server.AnswersOverlay);
+                GameHost.Server.AnswersOverlay = null;
+            }
+        }
+
+        [Fact]
         public void GameMoneySupplementCountsTheUse()
         {
             GameHost.StartToMainScene();

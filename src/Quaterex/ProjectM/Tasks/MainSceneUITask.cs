@@ -262,8 +262,8 @@ namespace Quaterex.ProjectM.Tasks
     }
 
     /// <summary>
-    /// A reload is needed when the battle team changed after the recorded time. The recorded time
-    /// starts at DateTime.MinValue, so any real update time in the context counts as newer.
+    /// A reload is needed when the battle team changed after the recorded time, which is taken
+    /// when the team's models are collected for loading.
     /// </summary>
     protected override bool IsNeedReloadDynamicRes()
     {
@@ -423,6 +423,7 @@ namespace Quaterex.ProjectM.Tasks
     /// </summary>
     protected override void CollectAllSpriteResPathForLoadDynamicRes(HashSet<string> atlasPaths, Dictionary<string, SpriteInfo> newDict, Dictionary<string, SpriteInfo> oldDict)
     {
+      _lastBattleTeamInfoUpdateTime = GameClient.instance.playerContext.LastBattleTeamInfoUpdateTime;
       for (int i = 0; i < GameClient.instance.playerContext.battleTeamCardList.Count && i < 5; i++)
       {
         ClientCardInfo onCarrayCardInfo = GameClient.instance.playerContext.battleTeamCardList[i];
@@ -643,15 +644,15 @@ namespace Quaterex.ProjectM.Tasks
       }
     }
 
-    private bool CheckLoadResComplete()
+    protected override bool CheckLoadResComplete()
     {
-      // The rename layer is not part of this check, so setup can start before it reports loaded.
       bool resCompleted = _bgLayer.isLoaded
                       && _mainSceneUILayer.isLoaded
                       && _characterShowLayer.isLoaded
                       && _isDynamicResLoaded
                       && _playerInfoUILayer.isLoaded
-                      && _dailyTaskUILayer.isLoaded;//Might need check more, but now it is enough.
+                      && _dailyTaskUILayer.isLoaded
+                      && _renameUILayer.isLoaded;//Might need check more, but now it is enough.
 
       return resCompleted;
     }
@@ -1225,7 +1226,7 @@ namespace Quaterex.ProjectM.Tasks
             var dialogTask = UITaskManager.Instance.StartUITask<LackMoneyMsgBoxUITask>(typeof(LackMoneyMsgBoxUITask).Name, 
             (task)=>{
                 task.SetupForStart(()=>{
-                    OnUIMainUIButtonClick();
+                    UITaskManager.Instance.StartUITask<MainSceneUITask>(typeof(MainSceneUITask).Name);
                 }, ()=>{
                     this.Pause();
                 });
@@ -1502,13 +1503,9 @@ namespace Quaterex.ProjectM.Tasks
       {
             var dialogTask = UITaskManager.Instance.StartUITask<LackMoneyMsgBoxUITask>(typeof(LackMoneyMsgBoxUITask).Name, (msgBoxTask)=>{
               msgBoxTask.SetupForStart(()=>{
-                 UITaskManager.Instance.StartUITask<KongfuRobBattleResultTask>(typeof(KongfuRobBattleResultTask).Name, 
-                (KongfuRobBattleResultTask)=>
-                {
-                    OnUIMainUIButtonClick();
-                });
+                 UITaskManager.Instance.StartUITask<MainSceneUITask>(typeof(MainSceneUITask).Name);
               }, ()=>{
-                Stop();
+                Pause();
               });
             });
             return;
