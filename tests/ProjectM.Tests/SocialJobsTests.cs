@@ -198,15 +198,20 @@ namespace ProjectM.Tests
             GameHost.RunUntil(() => GameHost.Find("BJNameLable") != null);
         }
 
-        [Fact]
-        public void GuildPrayCountsThePrayAndListsBothRanks()
+        static void OpenPrayScreen()
         {
             GameHost.StartToMainScene();
-            var list = OpenGuildList();
+            OpenGuildList();
             Tap(GuildItems().First(i => i.GuildName.text == "Iron Riders").JoinButton);
             var detail = Shown<GuildDetailInfoUIController>();
             Tap(detail.GuildTabItem);
             GameHost.RunUntil(() => GameHost.Find("TodayParyNumberLabel") != null && GameHost.Label("TodayParyNumberLabel") == "3");
+        }
+
+        [Fact]
+        public void GuildPrayCountsThePrayAndListsBothRanks()
+        {
+            OpenPrayScreen();
 
             GameHost.Tap("RankingButton");
             GameHost.RunUntil(() => GameHost.Find("MyRankingNumberLabel") != null && GameHost.Label("MyRankingNumberLabel") == "2");
@@ -225,12 +230,7 @@ namespace ProjectM.Tests
         [Fact]
         public void GuildPrayReturnWhoseGuildInfoFailsStaysOnThePrayScreen()
         {
-            GameHost.StartToMainScene();
-            var list = OpenGuildList();
-            Tap(GuildItems().First(i => i.GuildName.text == "Iron Riders").JoinButton);
-            var detail = Shown<GuildDetailInfoUIController>();
-            Tap(detail.GuildTabItem);
-            GameHost.RunUntil(() => GameHost.Find("TodayParyNumberLabel") != null && GameHost.Label("TodayParyNumberLabel") == "3");
+            OpenPrayScreen();
 
             // The connection drops: the guild info asked on the way back ends in a relogin.
             int result = -1;
@@ -247,12 +247,7 @@ namespace ProjectM.Tests
         [Fact]
         public void GuildPrayRanksListBothWhenTheServerListComesFirst()
         {
-            GameHost.StartToMainScene();
-            var list = OpenGuildList();
-            Tap(GuildItems().First(i => i.GuildName.text == "Iron Riders").JoinButton);
-            var detail = Shown<GuildDetailInfoUIController>();
-            Tap(detail.GuildTabItem);
-            GameHost.RunUntil(() => GameHost.Find("TodayParyNumberLabel") != null && GameHost.Label("TodayParyNumberLabel") == "3");
+            OpenPrayScreen();
             // The server list's ack comes before the guild list's.
             GameHost.Server.AnswersOverlay = System.IO.Path.Combine(GameHost.RepoRoot(), "stubs", "GameServer", "PrayRankServerFirst.json");
             try
